@@ -1,0 +1,9 @@
+namespace WordApp.BaseWordView
+{
+    /// <summary>
+    /// Web view has no commands beyond the shared set.
+    /// </summary>
+    public class MainTextWebViewCommands : MainTextCommonCommands
+    {
+    }
+}

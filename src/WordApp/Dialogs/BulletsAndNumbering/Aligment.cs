@@ -1,0 +1,8 @@
+namespace WordApp.Dialogs.BulletsAndNumbering;
+
+public enum Aligment
+{
+    Left,
+    Center,
+    Right,
+}

@@ -1,0 +1,9 @@
+using quarefen.office.OOXML;
+using quarefen.wordbe;
+
+namespace WordApp.Dialogs.BulletsAndNumbering.BulletNumberFragment.ViewModels;
+
+public class NumberFragmentViewModel : BaseFragmentViewModel
+{
+    public NumberDefinitionEditor NumberDefinition { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace WordApp.Dialogs.BulletsAndNumbering;
+
+public enum ListSuffix
+{
+    Tab,
+    Space,
+    Nothing,
+}

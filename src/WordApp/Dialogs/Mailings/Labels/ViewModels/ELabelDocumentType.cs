@@ -1,0 +1,8 @@
+namespace WordApp.Dialogs.Mailings.Labels.ViewModels;
+
+public enum ELabelDocumentType
+{
+    FullPageSameDesign,
+    FullPageDifferentDesign,
+    SingleLabel,
+}

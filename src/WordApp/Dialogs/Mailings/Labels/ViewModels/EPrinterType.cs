@@ -1,0 +1,7 @@
+namespace WordApp.Dialogs.Mailings.Labels.ViewModels;
+
+public enum EPrinterType
+{
+    ContinuousFeedPrinter,
+    PagePrinter,
+}

@@ -1,0 +1,5 @@
+namespace WordApp.Dialogs.StyleEdit.ViewModels;
+
+public delegate void OnListTypeChanged();
+
+public delegate void OnNewListDefined();

@@ -1,0 +1,6 @@
+namespace WordApp.DocProperties;
+
+public interface IPropertyUpdate
+{
+    void Update();
+}

@@ -1,0 +1,7 @@
+namespace WordApp;
+
+internal enum DragMode
+{
+    Rectangular,
+    CentralSymetry,
+}

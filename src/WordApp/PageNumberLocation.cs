@@ -1,0 +1,8 @@
+namespace WordApp;
+
+public enum PageNumberLocation
+{
+    Header,
+    Footer,
+    Text,
+}

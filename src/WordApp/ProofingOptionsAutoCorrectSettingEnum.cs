@@ -1,0 +1,9 @@
+namespace WordApp;
+
+public enum ProofingOptionsAutoCorrectSettingEnum
+{
+    ShowAutoCorrect = 1,
+    CorrectTWoINitialCApitals = 2,
+    CapitalizeFirstLetterOfSentences = 3,
+    DetectHyperlinks = 4,
+}

@@ -1,0 +1,6 @@
+namespace WordApp;
+
+public enum ProofingOptionsSpellingOptionsSettingEnum
+{
+    CheckSpellingAsYouType = 1,
+}

@@ -1,0 +1,9 @@
+namespace WordApp;
+
+public enum StyleGroups
+{
+    AllStyles,
+    InUse,
+    CurrentDocument,
+    BuildIn,
+}

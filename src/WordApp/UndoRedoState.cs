@@ -1,0 +1,6 @@
+namespace WordApp;
+
+public struct UndoRedoState
+{
+    public bool WasInInkMode;
+}

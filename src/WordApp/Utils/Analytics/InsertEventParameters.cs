@@ -1,0 +1,6 @@
+namespace WordApp.Utils.Analytics;
+
+public enum InsertEventParameters
+{
+    object_type,
+}

@@ -1,0 +1,6 @@
+namespace WordApp.Utils.Analytics;
+
+public enum InsertEvents
+{
+    insert_graphic_object,
+}

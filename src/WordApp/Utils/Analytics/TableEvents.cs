@@ -1,0 +1,6 @@
+namespace WordApp.Utils.Analytics;
+
+public enum TableEvents
+{
+    move_table,
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace WordApp.Utils;
+
+public interface IDispatcherOperation
+{
+    bool Abort();
+    void Wait();
+
+    Task Task { get; }
+}

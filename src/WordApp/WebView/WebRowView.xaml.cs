@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+using MiraLor;
+using MiraLor.Logging;
+using MiraLor.RibbonFCSLogic.MainFuncs;
+using MiraLor.Input;
+using MiraLor.Utils;
+using MiraLor.Util;
+using MiraLor.Rendering;
+
+using MiraLor.Apps.Word;
+
+using Application = System.Windows.Application;
+using Point = System.Windows.Point;
+using Size = System.Windows.Size;
+using quarefen;
+
+using Views = WordApp.Views;
+
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using IDispatcher = WordApp.Utils.IDispatcher;
+
+namespace WordApp.WebView
+{
+    public partial class WebRowView : Canvas
+    {
+        /// <summary>
+        /// Canvas whose content and layout are defined entirely in its XAML.
+        /// </summary>
+        public WebRowView()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

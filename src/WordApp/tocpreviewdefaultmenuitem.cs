@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace WordApp
+{
+    /// <summary>
+    /// Interaction logic for TOCPreviewDefaultMenuitem.xaml
+    /// </summary>
+    public partial class TOCPreviewDefaultMenuItem : MenuItem
+    {
+        public TOCPreviewDefaultMenuItem()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Rebuilds the preview each time the item becomes visible, so it reflects the current
+        /// document.
+        /// </summary>
+        private void TOCPreviewView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if ((bool)e.NewValue) (Header as TOCPreviewViewModel)?.RefreshTOCPreview();
+        }
+    }
+}

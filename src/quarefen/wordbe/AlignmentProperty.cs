@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum AlignmentProperty
+{
+    Left,
+    Centered,
+    Right,
+    Justified,
+    Distribute,
+}

@@ -1,0 +1,8 @@
+namespace quarefen.wordbe;
+
+public enum ApplyRange
+{
+    StartCursorOnly,
+    Selection,
+    Document,
+}

@@ -1,0 +1,11 @@
+namespace quarefen.wordbe;
+
+public enum ArrowType
+{
+    NONE,
+    BLOCK,
+    CLASSIC,
+    DIAMOND,
+    OVAL,
+    OPEN,
+}

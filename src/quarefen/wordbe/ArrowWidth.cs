@@ -1,0 +1,8 @@
+namespace quarefen.wordbe;
+
+public enum ArrowWidth
+{
+    NARROW,
+    MEDIUM,
+    WIDE,
+}

@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum AutoIndentState
+{
+    noIndent,
+    leftTab,
+    leftFirstLineIndent,
+    center,
+    right,
+}

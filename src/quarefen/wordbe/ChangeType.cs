@@ -1,0 +1,12 @@
+namespace quarefen.wordbe;
+
+public enum ChangeType
+{
+    Unknown,
+    BookmarksChanged,
+    SubdocumentGraphicsChanged,
+    ThemeChanged,
+    StyleChanged,
+    TrackingStateChanged,
+    AuthorsChanged,
+}

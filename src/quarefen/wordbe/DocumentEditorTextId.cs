@@ -1,0 +1,14 @@
+namespace quarefen.wordbe;
+
+public enum DocumentEditorTextId
+{
+    mainText,
+    footnote,
+    endnote,
+    comment,
+    header,
+    footer,
+    mainTextTextbox,
+    headerTextbox,
+    footerTextbox,
+}

@@ -1,0 +1,7 @@
+namespace quarefen.wordbe;
+
+public enum EraserType
+{
+    ERASER_SUBPATH,
+    ERASER_PRECISE,
+}

@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum ErrorResponseCode
+{
+    badFormedRequest = 1,
+    noCollaborationOnThisVersion = 2,
+    noCollaborationOnThisFile = 3,
+    documentDeletedOnServer = 4,
+    versionGeneratorFailing = 5,
+}

@@ -1,0 +1,12 @@
+namespace quarefen.wordbe;
+
+public enum FinderResultDocumentId
+{
+    mainText,
+    footnote,
+    endnote,
+    comment,
+    header,
+    footer,
+    textbox,
+}

@@ -1,0 +1,9 @@
+namespace quarefen.wordbe;
+
+public enum GraphicHorizontalAlignment
+{
+    Left,
+    Center,
+    Right,
+    Absolute,
+}

@@ -1,0 +1,9 @@
+namespace quarefen.wordbe;
+
+public enum GraphicVerticalAlignment
+{
+    Top,
+    Center,
+    Bottom,
+    Absolute,
+}

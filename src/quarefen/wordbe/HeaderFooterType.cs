@@ -1,0 +1,8 @@
+namespace quarefen.wordbe;
+
+public enum HeaderFooterType
+{
+    DEFAULT,
+    EVEN,
+    FIRST,
+}

@@ -1,0 +1,8 @@
+namespace quarefen.wordbe;
+
+public enum HitGraphicArea
+{
+    MAIN_TEXT_AREA,
+    FOOTER_AREA,
+    HEADER_AREA,
+}

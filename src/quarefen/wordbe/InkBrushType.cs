@@ -1,0 +1,8 @@
+namespace quarefen.wordbe;
+
+public enum InkBrushType
+{
+    Pen,
+    Highlighter,
+    CalligraphicPen,
+}

@@ -1,0 +1,12 @@
+namespace quarefen.wordbe;
+
+public enum InputParagraphValidation
+{
+    ValidParagraph,
+    FirstLineNotFit,
+    LeftIndentNotFit,
+    RightIndentNotFit,
+    SpaceBeforeNotFit,
+    SpaceAfterNotFit,
+    LineSpacingNotFit,
+}

@@ -1,0 +1,7 @@
+namespace quarefen.wordbe;
+
+public enum OffsetFrom
+{
+    Page,
+    Text,
+}

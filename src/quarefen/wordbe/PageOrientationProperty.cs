@@ -1,0 +1,7 @@
+namespace quarefen.wordbe;
+
+public enum PageOrientationProperty
+{
+    PORTRAIT,
+    LANDSCAPE,
+}

@@ -1,0 +1,11 @@
+namespace quarefen.wordbe;
+
+public enum PasteFormatType
+{
+    UseThemeFormatting,
+    KeepSourceFormatting,
+    MergeFormatting,
+    Picture,
+    KeepTextOnly,
+    DefaultPasteFormatType,
+}

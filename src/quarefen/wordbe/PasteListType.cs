@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum PasteListType
+{
+    ContinueList,
+    NewList,
+    MergeList,
+    DontMergeList,
+    DefaultPasteListType,
+}

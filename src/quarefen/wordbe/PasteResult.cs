@@ -1,0 +1,9 @@
+namespace quarefen.wordbe;
+
+public enum PasteResult
+{
+    InvalidArgument,
+    CannotPasteTextBox,
+    Ok,
+    Error,
+}

@@ -1,0 +1,11 @@
+namespace quarefen.wordbe;
+
+public enum SectionPropertiesPredefinedColumns
+{
+    One,
+    Two,
+    Three,
+    Left,
+    Right,
+    Custom,
+}

@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum SectionTypeProperty
+{
+    NEXTPAGE,
+    NEXTCOLUMN,
+    CONTINUOUS,
+    EVENPAGE,
+    ODDPAGE,
+}

@@ -1,0 +1,10 @@
+namespace quarefen.wordbe;
+
+public enum SeverityLevel
+{
+    Debug,
+    Info,
+    Warning,
+    Error,
+    Critical,
+}
