@@ -10,7 +10,7 @@ namespace WordApp
     /// <summary>
     /// Custom commands for Word application
     /// </summary>
-    public class WordCommands : OfficeCommandsBase
+    public partial class WordCommands : OfficeCommandsBase
     {
         /// <summary>
         /// Ensures all manual commands are created and initialized
