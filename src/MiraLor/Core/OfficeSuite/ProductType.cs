@@ -1,0 +1,13 @@
+namespace OfficeSuite
+{
+    /// <summary>
+    /// The suite's applications.
+    /// </summary>
+    public enum ProductType
+    {
+        Documents,
+        Sheets,
+        Slides,
+        Pdf
+    }
+}
