@@ -1,0 +1,6 @@
+namespace MiraLor.Controls.FileMenuWindow.ViewModels
+{
+    public class PrintWhatItemViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiraLor
+{
+    public class FileMenuPrintMirrorMarginItem : FileMenuPrintMarginItem
+    {
+    }
+}

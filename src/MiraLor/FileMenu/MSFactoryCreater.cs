@@ -1,0 +1,6 @@
+namespace MiraLor
+{
+    public abstract class MSFactoryCreater
+    {
+    }
+}

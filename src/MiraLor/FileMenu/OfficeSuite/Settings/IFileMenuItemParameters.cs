@@ -1,0 +1,6 @@
+namespace OfficeSuite.Settings
+{
+    public interface IFileMenuItemParameters
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Office.Controls.FileMenuWindow.About
+{
+    public class OfficeSuiteLibrariesUsedProvider
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Office.Controls.FileMenuWindow.Account.ViewModels
+{
+    public class ProfileImages
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Office.Controls.FileMenuWindow.FileNew
+{
+    public interface IPaidTemplates
+    {
+    }
+}

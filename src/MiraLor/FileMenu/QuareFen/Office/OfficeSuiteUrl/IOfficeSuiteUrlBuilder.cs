@@ -1,0 +1,6 @@
+namespace QuareFen.Office.OfficeSuiteUrl
+{
+    public interface IOfficeSuiteUrlBuilder
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Office.Services
+{
+    public interface IRecoveryFilesManager
+    {
+    }
+}

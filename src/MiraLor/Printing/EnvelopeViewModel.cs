@@ -1,0 +1,6 @@
+namespace MiraLor.Printing
+{
+    public class EnvelopeViewModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiraLor.RecentFiles.DataFilters
+{
+    public class RecentFileFilter
+    {
+    }
+}

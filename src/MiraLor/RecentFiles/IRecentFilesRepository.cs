@@ -1,0 +1,6 @@
+namespace MiraLor.RecentFiles
+{
+    public interface IRecentFilesRepository
+    {
+    }
+}

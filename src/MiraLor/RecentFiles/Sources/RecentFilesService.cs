@@ -1,0 +1,6 @@
+namespace MiraLor.RecentFiles.Sources
+{
+    public class RecentFilesService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiraLor.RecentFiles.ViewModels
+{
+    public class RecentFilesViewModel
+    {
+    }
+}
