@@ -1,0 +1,6 @@
+namespace MiraLor.FileDialogs
+{
+    public class OpenFileSelector
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MiraLor
+{
+    public static class MSMessageBoxDontAskAgain
+    {
+    }
+}

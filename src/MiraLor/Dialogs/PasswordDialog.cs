@@ -1,0 +1,6 @@
+namespace MiraLor
+{
+    public class PasswordDialog : System.Windows.Window
+    {
+    }
+}
