@@ -1,0 +1,11 @@
+// Stands in for the native document engine: how tracked changes are shown.
+namespace quarefen.wordbe
+{
+    public enum TrackingVisualMode
+    {
+        entire_text,
+        final,
+        original,
+        current,
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the native document engine: declared here, members follow.
+namespace quarefen.wordbe
+{
+    public class WatermarkData
+    {
+    }
+}

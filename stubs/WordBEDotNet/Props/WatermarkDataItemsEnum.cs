@@ -1,0 +1,8 @@
+// Stands in for the native document engine: declared here, members follow.
+namespace quarefen.wordbe
+{
+    public enum WatermarkDataItemsEnum
+    {
+        CUSTOM,
+    }
+}
