@@ -1,0 +1,67 @@
+// Stands in for the native document engine: the editing interface of a document view.
+using System.Collections.Generic;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    /// <summary>
+    /// Edits one story of a document (the main text, a header or footer, a text box) at its
+    /// selection: typing, deleting, moving the cursor, applying properties, graphics.
+    /// </summary>
+    public partial class EditorView : EngineObject
+    {
+        internal readonly TextDocument Document;
+        internal readonly Story Story;
+
+        /// <summary>
+        /// The graphics selected in this view (none while editing text).
+        /// </summary>
+        internal readonly List<GraphicRecord> SelectedGraphics = new List<GraphicRecord>();
+
+        private int _subAnchor;
+        private int _subActive;
+
+        internal EditorView(TextDocument document, Story story = null)
+        {
+            Document = document;
+            Story = story ?? document.Main;
+        }
+
+        internal bool IsMain => Story == Document.Main;
+
+        /// <summary>
+        /// Where the selection started (the end that stays when it is extended).
+        /// </summary>
+        internal int Anchor
+        {
+            get { return IsMain ? Document.SelectionStart : _subAnchor; }
+            set { if (IsMain) Document.SelectionStart = value; else _subAnchor = value; }
+        }
+
+        /// <summary>
+        /// Where the cursor is (the end that moves).
+        /// </summary>
+        internal int Active
+        {
+            get { return IsMain ? Document.SelectionEnd : _subActive; }
+            set { if (IsMain) Document.SelectionEnd = value; else _subActive = value; }
+        }
+
+        internal int SelectionStart => System.Math.Min(Anchor, Active);
+        internal int SelectionEnd => System.Math.Max(Anchor, Active);
+
+        internal void Select(int anchor, int active)
+        {
+            Anchor = Story.Clamp(anchor);
+            Active = Story.Clamp(active);
+        }
+
+        internal NativeGraphicEditor CreateNativeGraphicEditor()
+        {
+            NativeGraphicEditor editor = new NativeGraphicEditor(Document, SelectedGraphics);
+            editor.Context = editor;
+            editor.InMainText = IsMain;
+            return editor;
+        }
+    }
+}

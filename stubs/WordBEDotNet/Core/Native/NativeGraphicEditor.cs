@@ -1,0 +1,118 @@
+// Stands in for the native document engine: the native side of a graphic properties editor.
+using System.Collections.Generic;
+using System.Linq;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    /// <summary>
+    /// A properties editor over the selected graphics of a document: loads the values they share
+    /// and writes the changed ones back on finishUpdate.
+    /// </summary>
+    internal sealed class NativeGraphicEditor : NativePropertiesEditor
+    {
+        public readonly TextDocument Document;
+        public readonly List<GraphicRecord> Graphics;
+        public bool InMainText = true;
+        public int PageStartPosition;
+        public bool ForceAmend;
+
+        public NativeGraphicEditor(TextDocument document, IEnumerable<GraphicRecord> graphics)
+        {
+            Document = document;
+            Graphics = graphics.ToList();
+            Source = Read;
+        }
+
+        private object Read(string name)
+        {
+            object common = null;
+            bool first = true;
+            foreach (GraphicRecord graphic in Graphics)
+            {
+                object value = ValueOf(graphic, name);
+                if (first)
+                {
+                    common = value;
+                    first = false;
+                }
+                else if (!Equals(common, value))
+                {
+                    return null;
+                }
+            }
+            return common;
+        }
+
+        private static object ValueOf(GraphicRecord graphic, string name)
+        {
+            object value;
+            if (graphic.Props.TryGetValue(name, out value))
+            {
+                return value;
+            }
+            switch (name)
+            {
+                case "graphicWidthProperty.absoluteSizeInInches":
+                    return graphic.Width / 1440f;
+                case "graphicHeightProperty.absoluteSizeInInches":
+                    return graphic.Height / 1440f;
+                case "graphicWidthProperty.originalSizeInInches":
+                    return graphic.Width / 1440f;
+                case "graphicHeightProperty.originalSizeInInches":
+                    return graphic.Height / 1440f;
+                case "hasFill":
+                    return graphic.Kind != GraphicKind.Picture;
+                case "hasLine":
+                    return graphic.Kind != GraphicKind.Picture;
+                case "rotationInRadiansProperty":
+                    return 0f;
+                case "flipXProperty":
+                case "flipYProperty":
+                    return false;
+                case "lockAspectRatioProperty":
+                    return graphic.Kind == GraphicKind.Picture;
+                case "lineWidthPointsProperty":
+                    return 0.75f;
+            }
+            return null;
+        }
+
+        public bool IsLine => Graphics.Count > 0 && Graphics.All(g => g.Kind == GraphicKind.Shape && g.Props.Get("isLine", false));
+
+        public bool AllPictures => Graphics.Count > 0 && Graphics.All(g => g.Kind == GraphicKind.Picture);
+
+        /// <summary>
+        /// Writes the changed values into the graphics (one undo step).
+        /// </summary>
+        public void Apply()
+        {
+            List<KeyValuePair<string, object>> changed = ChangedValues.ToList();
+            if (changed.Count == 0 || Graphics.Count == 0)
+            {
+                return;
+            }
+            Document.BeginChange("Graphic properties");
+            foreach (GraphicRecord graphic in Graphics)
+            {
+                foreach (KeyValuePair<string, object> pair in changed)
+                {
+                    if (pair.Key == "graphicWidthProperty.absoluteSizeInInches" && pair.Value is float)
+                    {
+                        graphic.Width = (float)pair.Value * 1440f;
+                    }
+                    else if (pair.Key == "graphicHeightProperty.absoluteSizeInInches" && pair.Value is float)
+                    {
+                        graphic.Height = (float)pair.Value * 1440f;
+                    }
+                    else
+                    {
+                        graphic.Props.Set(pair.Key, pair.Value);
+                    }
+                }
+            }
+            ClearChanged();
+            Document.EndChange();
+        }
+    }
+}

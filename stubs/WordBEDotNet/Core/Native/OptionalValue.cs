@@ -1,0 +1,46 @@
+// Stands in for the native document engine: the native side of an optional property.
+namespace quarefen.wordbe
+{
+    /// <summary>
+    /// An optional value as the engine keeps it inside an editor: either no value (unknown or
+    /// mixed over the selection) or one value. <see cref="Changed"/> tells that the user set it
+    /// since the editor was loaded, so an apply writes only the changed properties.
+    /// </summary>
+    internal sealed class OptionalValue
+    {
+        public bool HasValue;
+        public object Value;
+        public bool Changed;
+
+        public void Set(object value)
+        {
+            Value = value;
+            HasValue = true;
+            Changed = true;
+        }
+
+        /// <summary>
+        /// Loads a value read from the document; a null value means mixed or unknown.
+        /// </summary>
+        public void Load(object value)
+        {
+            Value = value;
+            HasValue = value != null;
+            Changed = false;
+        }
+
+        public void Reset()
+        {
+            Value = null;
+            HasValue = false;
+            Changed = false;
+        }
+
+        public void CopyFrom(OptionalValue other)
+        {
+            HasValue = other != null && other.HasValue;
+            Value = other?.Value;
+            Changed = true;
+        }
+    }
+}
