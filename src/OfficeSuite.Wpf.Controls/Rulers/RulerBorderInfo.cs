@@ -1,3 +1,5 @@
+using quarefen.wordbe;
+
 namespace OfficeSuite.Wpf.Controls.Rulers
 {
     /// <summary>
@@ -6,7 +8,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
     /// </summary>
     public class RulerBorderInfo
     {
-        public RulerBorderInfo(object border, double x, double y, double marginBeforeTw, double marginAfterTw)
+        public RulerBorderInfo(Border border, double x, double y, double marginBeforeTw, double marginAfterTw)
         {
             Border = border;
             X = x;
@@ -18,7 +20,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         /// <summary>
         /// The document's description of the border line.
         /// </summary>
-        public object Border { get; }
+        public Border Border { get; }
 
         /// <summary>
         /// Horizontal position on the page; a column border's marker on the horizontal ruler.
