@@ -1,0 +1,7 @@
+// Stands in for the native document engine: an open document.
+namespace quarefen.wordbe
+{
+    public partial class WBEWordDocument : EngineObject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the native document engine: the page view presentation.
+namespace quarefen.wordbe
+{
+    public partial class WBEPagesPresentation : WBEDocPresentation
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the native document engine: the engine's log output.
+namespace quarefen.wordbe
+{
+    public partial class LogWriter : EngineObject
+    {
+    }
+}
