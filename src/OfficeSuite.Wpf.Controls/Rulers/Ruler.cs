@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
@@ -72,7 +73,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
 
         public static readonly DependencyProperty TabsProperty =
             DependencyProperty.Register(nameof(Tabs), typeof(IEnumerable<TabStop>), typeof(Ruler),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, OnCollectionPropertyChanged));
 
         public static readonly DependencyProperty NewTabAlignmentProperty =
             DependencyProperty.Register(nameof(NewTabAlignment), typeof(TabAlignment), typeof(Ruler),
@@ -83,7 +84,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
 
         public static readonly DependencyProperty ColumnsProperty =
             DependencyProperty.Register(nameof(Columns), typeof(IEnumerable<IPageColumnDetails>), typeof(Ruler),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, OnCollectionPropertyChanged));
 
         public static readonly DependencyProperty ColumnSettingsProperty =
             DependencyProperty.Register(nameof(ColumnSettings), typeof(IPageColumnSettings), typeof(Ruler),
@@ -94,7 +95,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
 
         public static readonly DependencyProperty TableBordersProperty =
             DependencyProperty.Register(nameof(TableBorders), typeof(IEnumerable<RulerBorderInfo>), typeof(Ruler),
-                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, OnCollectionPropertyChanged));
 
         public static readonly DependencyProperty MoveTableBorderCommandProperty =
             DependencyProperty.Register(nameof(MoveTableBorderCommand), typeof(ICommand), typeof(Ruler));
@@ -448,6 +449,28 @@ namespace OfficeSuite.Wpf.Controls.Rulers
                 _dragDeltaTw = 0;
                 InvalidateVisual();
             }
+        }
+
+        /// <summary>
+        /// Redraws the ruler when a list it shows changes in place (a tab stop removed, the
+        /// columns rebuilt).
+        /// </summary>
+        private static void OnCollectionPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var ruler = (Ruler)d;
+            if (e.OldValue is INotifyCollectionChanged oldCollection)
+            {
+                oldCollection.CollectionChanged -= ruler.Collection_CollectionChanged;
+            }
+            if (e.NewValue is INotifyCollectionChanged newCollection)
+            {
+                newCollection.CollectionChanged += ruler.Collection_CollectionChanged;
+            }
+        }
+
+        private void Collection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            InvalidateVisual();
         }
 
         /// <summary>

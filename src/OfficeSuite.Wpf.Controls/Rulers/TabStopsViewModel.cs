@@ -1,21 +1,30 @@
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows;
+using System.Windows.Input;
+using Prism.Commands;
+using Prism.Mvvm;
 
 namespace OfficeSuite.Wpf.Controls.Rulers
 {
     /// <summary>
     /// The tab stops of the paragraph being edited, read through an <see cref="ITabsAccessor"/>
-    /// when created. The ruler and the tabs dialog change them here; a change is written back to
-    /// the paragraph when asked for (setToModel), and always when a stop is removed.
+    /// when created. The ruler and the tabs dialog change them here. The ruler's changes are
+    /// written back to the paragraph when it asks (setToModel), a removed stop always; the dialog's
+    /// commands write back at once.
     /// </summary>
-    public class TabStopsViewModel : INotifyPropertyChanged
+    public class TabStopsViewModel : BindableBase
     {
         private readonly ITabsAccessor _tabsAccessor;
         private FlowDirection _flowDirection = FlowDirection.LeftToRight;
+        private TabStop _selectedTab;
+        private int _newTabPosition;
+        private TabAlignment _newTabAlignment = TabAlignment.Start;
+        private TabLeader _newTabLeader = TabLeader.None;
+        private ICommand _setTabCommand;
+        private ICommand _clearTabCommand;
+        private ICommand _clearAllTabsCommand;
 
         public TabStopsViewModel(ITabsAccessor tabsAccessor)
         {
@@ -23,11 +32,9 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             Tabs = new ObservableCollection<TabStop>(tabsAccessor.GetTabs().OrderBy(tab => tab.PositionTw));
         }
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
         /// <summary>
         /// All stops of the paragraph in position order, the cleared ones included (they are
-        /// written back but not shown on the ruler).
+        /// written back but not shown).
         /// </summary>
         public ObservableCollection<TabStop> Tabs { get; }
 
@@ -37,15 +44,80 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         public FlowDirection FlowDirection
         {
             get { return _flowDirection; }
+            set { SetProperty(ref _flowDirection, value); }
+        }
+
+        /// <summary>
+        /// The stop chosen in the dialog's list; choosing one copies it into the New* fields.
+        /// </summary>
+        public TabStop SelectedTab
+        {
+            get { return _selectedTab; }
             set
             {
-                if (_flowDirection != value)
+                if (SetProperty(ref _selectedTab, value) && value != null)
                 {
-                    _flowDirection = value;
-                    NotifyPropertyChanged();
+                    NewTabPosition = value.PositionTw;
+                    NewTabAlignment = value.Alignment;
+                    NewTabLeader = value.TabLeader == TabLeader.NotSet ? TabLeader.None : value.TabLeader;
                 }
             }
         }
+
+        /// <summary>
+        /// Position, in twips, of the stop that SetTabCommand sets.
+        /// </summary>
+        public int NewTabPosition
+        {
+            get { return _newTabPosition; }
+            set { SetProperty(ref _newTabPosition, Math.Max(0, value)); }
+        }
+
+        public TabAlignment NewTabAlignment
+        {
+            get { return _newTabAlignment; }
+            set { SetProperty(ref _newTabAlignment, value); }
+        }
+
+        public TabLeader NewTabLeader
+        {
+            get { return _newTabLeader; }
+            set { SetProperty(ref _newTabLeader, value); }
+        }
+
+        /// <summary>
+        /// Sets a stop at NewTabPosition with NewTabAlignment and NewTabLeader.
+        /// </summary>
+        public ICommand SetTabCommand => _setTabCommand ?? (_setTabCommand = new DelegateCommand(() =>
+        {
+            AddNewTab(NewTabPosition, NewTabAlignment, setToModel: false);
+            TabStop tab = Tabs.First(t => t.PositionTw == NewTabPosition);
+            tab.TabLeader = NewTabLeader;
+            SelectedTab = tab;
+            WriteTabs();
+        }));
+
+        /// <summary>
+        /// Removes the selected stop.
+        /// </summary>
+        public ICommand ClearTabCommand => _clearTabCommand ?? (_clearTabCommand = new DelegateCommand(() =>
+        {
+            if (SelectedTab != null)
+            {
+                RemoveTab(SelectedTab.PositionTw);
+                SelectedTab = null;
+            }
+        }));
+
+        /// <summary>
+        /// Removes every stop of the paragraph.
+        /// </summary>
+        public ICommand ClearAllTabsCommand => _clearAllTabsCommand ?? (_clearAllTabsCommand = new DelegateCommand(() =>
+        {
+            Tabs.Clear();
+            SelectedTab = null;
+            WriteTabs();
+        }));
 
         /// <summary>
         /// Moves the stop at index in Tabs by delta twips, never before the start of the line.
@@ -100,7 +172,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 tab.Alignment = alignment;
                 tab.Cleared = false;
-                NotifyPropertyChanged(nameof(Tabs));
+                RaisePropertyChanged(nameof(Tabs));
             }
 
             if (setToModel)
@@ -114,6 +186,9 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             _tabsAccessor.SetTabs(Tabs.ToList());
         }
 
+        /// <summary>
+        /// Puts the stops back in position order, moving items so that the list's views follow.
+        /// </summary>
         private void SortTabs()
         {
             var sorted = Tabs.OrderBy(tab => tab.PositionTw).ToList();
@@ -125,12 +200,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
                     Tabs.Move(oldIndex, i);
                 }
             }
-            NotifyPropertyChanged(nameof(Tabs));
-        }
-
-        private void NotifyPropertyChanged([CallerMemberName] string propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(nameof(Tabs));
         }
     }
 }

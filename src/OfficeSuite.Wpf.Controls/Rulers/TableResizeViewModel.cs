@@ -1,8 +1,8 @@
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
+using Prism.Commands;
+using Prism.Mvvm;
 
 namespace OfficeSuite.Wpf.Controls.Rulers
 {
@@ -13,7 +13,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
     /// CompleteTableResizeCommand, which hands this model to the action given at construction.
     /// Positions and sizes are in device-independent units.
     /// </summary>
-    public class TableResizeViewModel : INotifyPropertyChanged
+    public class TableResizeViewModel : BindableBase
     {
         /// <summary>
         /// Thickness of the line that the view shows across the border.
@@ -41,8 +41,6 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             _commitAction = commitAction;
         }
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
         public bool Visible
         {
             get { return _visible; }
@@ -60,7 +58,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _horizontal, value))
                 {
-                    NotifyPropertyChanged(nameof(MinPoint), nameof(MaxPoint), nameof(Left), nameof(Top), nameof(Width), nameof(Height));
+                    RaisePropertiesChanged(nameof(MinPoint), nameof(MaxPoint), nameof(Left), nameof(Top), nameof(Width), nameof(Height));
                 }
             }
         }
@@ -93,7 +91,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _topOffset, value))
                 {
-                    NotifyPropertyChanged(nameof(Top));
+                    RaisePropertiesChanged(nameof(Top));
                 }
             }
         }
@@ -118,7 +116,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _viewPortSize, value))
                 {
-                    NotifyPropertyChanged(nameof(Width), nameof(Height));
+                    RaisePropertiesChanged(nameof(Width), nameof(Height));
                 }
             }
         }
@@ -133,7 +131,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _minMove, value))
                 {
-                    NotifyPropertyChanged(nameof(MinPoint));
+                    RaisePropertiesChanged(nameof(MinPoint));
                 }
             }
         }
@@ -148,7 +146,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _maxMove, value))
                 {
-                    NotifyPropertyChanged(nameof(MaxPoint));
+                    RaisePropertiesChanged(nameof(MaxPoint));
                 }
             }
         }
@@ -173,7 +171,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _scrollOffset, value))
                 {
-                    NotifyPropertyChanged(nameof(Left), nameof(Top));
+                    RaisePropertiesChanged(nameof(Left), nameof(Top));
                 }
             }
         }
@@ -188,7 +186,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 if (SetProperty(ref _selectedBorderPosition, value))
                 {
-                    NotifyPropertyChanged(nameof(Left), nameof(Top));
+                    RaisePropertiesChanged(nameof(Left), nameof(Top));
                 }
             }
         }
@@ -249,54 +247,13 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         /// Run by the view when the drag ends: hands this model, with its drag offsets, to the
         /// commit action.
         /// </summary>
-        public ICommand CompleteTableResizeCommand => _completeTableResizeCommand ?? (_completeTableResizeCommand = new CommitCommand(this));
+        public ICommand CompleteTableResizeCommand => _completeTableResizeCommand ?? (_completeTableResizeCommand = new DelegateCommand(() => _commitAction?.Invoke(this)));
 
-        private bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (Equals(field, value))
-            {
-                return false;
-            }
-
-            field = value;
-            NotifyPropertyChanged(propertyName);
-            return true;
-        }
-
-        private void NotifyPropertyChanged(params string[] propertyNames)
+        private void RaisePropertiesChanged(params string[] propertyNames)
         {
             foreach (string name in propertyNames)
             {
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-            }
-        }
-
-        /// <summary>
-        /// Hands the model to its commit action.
-        /// </summary>
-        private sealed class CommitCommand : ICommand
-        {
-            private readonly TableResizeViewModel _owner;
-
-            public CommitCommand(TableResizeViewModel owner)
-            {
-                _owner = owner;
-            }
-
-            public event EventHandler CanExecuteChanged
-            {
-                add { }
-                remove { }
-            }
-
-            public bool CanExecute(object parameter)
-            {
-                return _owner._commitAction != null;
-            }
-
-            public void Execute(object parameter)
-            {
-                _owner._commitAction?.Invoke(_owner);
+                RaisePropertyChanged(name);
             }
         }
     }

@@ -189,6 +189,14 @@ namespace MiraLor
         }
 
         /// <summary>
+        /// Called after the user has typed a number and it has become Value (clamped), even when
+        /// Value did not change.
+        /// </summary>
+        protected virtual void OnValueTyped(double? value)
+        {
+        }
+
+        /// <summary>
         /// Shows the current value in the text box again, dropping any text not yet committed.
         /// </summary>
         protected void UpdateText()
@@ -259,6 +267,7 @@ namespace MiraLor
             else if (TryParse(text, out double parsed))
             {
                 Value = parsed;
+                OnValueTyped(Value);
             }
 
             // Shows the clamped value, or restores the old text when the input was not a number.

@@ -63,6 +63,18 @@ namespace MiraLor
             base.OnValueChanged(oldValue, newValue);
         }
 
+        protected override void OnValueTyped(double? value)
+        {
+            // Typing the number that "Auto" stands for still gives the view model a value of its
+            // own, although Value itself did not change.
+            if (_viewModel != null && _viewModel.IsAuto && value.HasValue)
+            {
+                _viewModel.Value = value.Value;
+            }
+
+            base.OnValueTyped(value);
+        }
+
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (_viewModel is INotifyPropertyChanged oldNotifier)
