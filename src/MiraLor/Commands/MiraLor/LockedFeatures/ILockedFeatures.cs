@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace MiraLor.LockedFeatures
+{
+    /// <summary>
+    /// The premium features of an application and whether each is locked for the current user.
+    /// </summary>
+    public interface ILockedFeatures
+    {
+        /// <summary>
+        /// Every registered feature, in registration order.
+        /// </summary>
+        IEnumerable<LockedFeature> Features { get; }
+
+        /// <summary>
+        /// The feature registered under the id, or null.
+        /// </summary>
+        LockedFeature GetFeature(string featureId);
+
+        /// <summary>
+        /// True when the feature is registered, not free, and the application is not premium.
+        /// </summary>
+        bool IsLocked(string featureId);
+
+        /// <summary>
+        /// Asks for the feature before it runs: an unlocked feature may run; a locked one shows its
+        /// prompt and may run only when it can continue locked. Returns whether it may run.
+        /// </summary>
+        bool RequestFeature(string featureId);
+    }
+}
