@@ -1,0 +1,4 @@
+namespace MiraLor
+{
+    public delegate void ContextPopupEventHandler(object sender, ContextPopupEventArgs args);
+}
