@@ -51,6 +51,14 @@ namespace MiraLor
             return Title ?? string.Empty;
         }
 
+        /// <summary>
+        /// Lets a copy start without the listeners of the item it was copied from.
+        /// </summary>
+        protected void ClearPropertyChangedHandlers()
+        {
+            PropertyChanged = null;
+        }
+
         protected void NotifyPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -8,7 +8,7 @@ namespace MiraLor
     /// <summary>
     /// What the print panels share: the printers installed and the one last used.
     /// </summary>
-    public abstract class FileMenuPrintViewModelBase
+    public abstract class FileMenuPrintViewModelBase : ViewModelBase
     {
         private static string _lastUsedPrinterName;
 
