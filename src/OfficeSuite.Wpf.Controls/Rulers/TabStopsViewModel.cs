@@ -17,7 +17,11 @@ namespace OfficeSuite.Wpf.Controls.Rulers
     public class TabStopsViewModel : BindableBase
     {
         private readonly ITabsAccessor _tabsAccessor;
-        private FlowDirection _flowDirection = FlowDirection.LeftToRight;
+        /// <summary>
+        /// The FlowDirection, kept as its number so that the class loads where WPF's
+        /// PresentationCore is missing (the tests run under Mono); 0 is LeftToRight.
+        /// </summary>
+        private int _flowDirection;
         private TabStop _selectedTab;
         private int _newTabPosition;
         private TabAlignment _newTabAlignment = TabAlignment.Start;
@@ -43,8 +47,8 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         /// </summary>
         public FlowDirection FlowDirection
         {
-            get { return _flowDirection; }
-            set { SetProperty(ref _flowDirection, value); }
+            get { return (FlowDirection)_flowDirection; }
+            set { SetProperty(ref _flowDirection, (int)value); }
         }
 
         /// <summary>
