@@ -1,4 +1,3 @@
-using QuareFen.Win32;
 using OfficeSuite.Localization;
 using OfficeSuite.Wpf.Controls;
 using System.Windows;

@@ -1,0 +1,88 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MiraLor.Controls
+{
+    /// <summary>
+    /// A panel shown beside the document (themes, comments, bookmarks ...). The main window shows it
+    /// (<see cref="IsExpanded"/> becomes true) and hides it through <see cref="Close"/>; closing can be
+    /// vetoed by a <see cref="Closing"/> handler, and <see cref="CloseSideBar"/> tells the opener that
+    /// the sidebar is gone.
+    /// </summary>
+    public class SideBarBase : HeaderedContentControl
+    {
+        public static readonly DependencyProperty IsExpandedProperty =
+            DependencyProperty.Register("IsExpanded", typeof(bool), typeof(SideBarBase),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public static readonly DependencyProperty IsSelectedProperty =
+            DependencyProperty.Register("IsSelected", typeof(bool), typeof(SideBarBase),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        /// <summary>
+        /// Raised before the sidebar closes; setting Cancel keeps it open.
+        /// </summary>
+        public event CancelEventHandler Closing;
+
+        /// <summary>
+        /// Raised after the sidebar closed.
+        /// </summary>
+        public event Action CloseSideBar;
+
+        /// <summary>
+        /// Whether the sidebar is shown.
+        /// </summary>
+        public bool IsExpanded
+        {
+            get { return (bool)GetValue(IsExpandedProperty); }
+            set { SetValue(IsExpandedProperty, value); }
+        }
+
+        /// <summary>
+        /// Whether the sidebar is the one in front when the window shows several.
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return (bool)GetValue(IsSelectedProperty); }
+            set { SetValue(IsSelectedProperty, value); }
+        }
+
+        /// <summary>
+        /// Brings the sidebar in front of the others and gives it the keyboard focus.
+        /// </summary>
+        public void Select()
+        {
+            IsSelected = true;
+            BringIntoView();
+            if (!IsKeyboardFocusWithin)
+            {
+                MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.First));
+            }
+        }
+
+        /// <summary>
+        /// Closes the sidebar unless a <see cref="Closing"/> handler cancels; returns whether it closed.
+        /// A sidebar that is not shown closes at once.
+        /// </summary>
+        public bool Close()
+        {
+            if (IsExpanded)
+            {
+                var args = new CancelEventArgs();
+                Closing?.Invoke(this, args);
+                if (args.Cancel)
+                {
+                    return false;
+                }
+
+                IsExpanded = false;
+                IsSelected = false;
+            }
+
+            CloseSideBar?.Invoke();
+            return true;
+        }
+    }
+}
