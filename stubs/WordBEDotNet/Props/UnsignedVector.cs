@@ -1,4 +1,6 @@
 // Stands in for the native document engine: a vector of unsigned ints.
+using System.Collections.Generic;
+
 namespace quarefen.wordbe
 {
     public class UnsignedVector : EngineVector<uint>
@@ -8,6 +10,10 @@ namespace quarefen.wordbe
         }
 
         public UnsignedVector(int capacity) : base(capacity)
+        {
+        }
+
+        public UnsignedVector(IEnumerable<uint> items) : base(items)
         {
         }
     }

@@ -1,0 +1,61 @@
+// Stands in for the native document engine: a document's theme.
+using System.Collections.Generic;
+
+namespace quarefen.wordbe.Model
+{
+    /// <summary>
+    /// A theme: its colours (RGB, in <see cref="ThemeColorType"/> order) and its major (headings)
+    /// and minor (body) fonts per script.
+    /// </summary>
+    internal sealed class ThemeRecord
+    {
+        public string Name = "Office Theme";
+        public string ColorSchemeName = "Office";
+        public string FontSchemeName = "Office";
+        public List<uint> Colors = new List<uint>();
+        public string MajorLatin = "Calibri Light";
+        public string MinorLatin = "Calibri";
+        public string MajorEastAsia = string.Empty;
+        public string MinorEastAsia = string.Empty;
+        public string MajorComplex = string.Empty;
+        public string MinorComplex = string.Empty;
+
+        public static ThemeRecord Office()
+        {
+            return new ThemeRecord
+            {
+                Colors = new List<uint>
+                {
+                    0x000000, 0xFFFFFF, 0x44546A, 0xE7E6E6, 0x4472C4, 0xED7D31,
+                    0xA5A5A5, 0xFFC000, 0x5B9BD5, 0x70AD47, 0x0563C1, 0x954F72
+                }
+            };
+        }
+
+        public ThemeRecord Clone()
+        {
+            ThemeRecord copy = (ThemeRecord)MemberwiseClone();
+            copy.Colors = new List<uint>(Colors);
+            return copy;
+        }
+
+        public ThemeInfo ToInfo(string path)
+        {
+            return new ThemeInfo
+            {
+                _empty = false,
+                _name = Name,
+                _path = path ?? string.Empty,
+                _colors = new UnsignedVector(Colors),
+                _colorSchemeName = ColorSchemeName,
+                _fontSchemeName = FontSchemeName,
+                _majorLatinFont = MajorLatin,
+                _minorLatinFont = MinorLatin,
+                _majorEastAsiaFont = MajorEastAsia,
+                _minorEastAsiaFont = MinorEastAsia,
+                _majorComplexFont = MajorComplex,
+                _minorComplexFont = MinorComplex,
+            };
+        }
+    }
+}
