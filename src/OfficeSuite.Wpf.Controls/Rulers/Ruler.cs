@@ -622,15 +622,17 @@ namespace OfficeSuite.Wpf.Controls.Rulers
                     double firstLine = ToView(TextStartTw + LeftIndent + FirstLineIndent);
                     double left = ToView(TextStartTw + LeftIndent);
                     double right = ToView(TextEndTw - RightIndent);
-                    if (Math.Abs(along - firstLine) <= MarkerSize && across <= thickness / 2)
+                    // The band across the middle is left free, so that a margin under the
+                    // markers can still be taken.
+                    if (Math.Abs(along - firstLine) <= MarkerSize && across <= thickness * 0.45)
                     {
                         return DragKind.FirstLineIndent;
                     }
-                    if (Math.Abs(along - left) <= MarkerSize && across > thickness / 2)
+                    if (Math.Abs(along - left) <= MarkerSize && across >= thickness * 0.55)
                     {
                         return across > thickness * 0.75 ? DragKind.LeftIndent : DragKind.HangingIndent;
                     }
-                    if (Math.Abs(along - right) <= MarkerSize && across > thickness / 2)
+                    if (Math.Abs(along - right) <= MarkerSize && across >= thickness * 0.55)
                     {
                         return DragKind.RightIndent;
                     }
