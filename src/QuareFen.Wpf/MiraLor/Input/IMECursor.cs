@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 
 namespace MiraLor.Input
@@ -30,6 +31,15 @@ namespace MiraLor.Input
         {
             CommandManager.RegisterClassInputBinding(typeof(IMECursor), new KeyBinding(Space, Key.Space, ModifierKeys.None));
             CommandManager.RegisterClassInputBinding(typeof(IMECursor), new KeyBinding(ShiftSpace, Key.Space, ModifierKeys.Shift));
+        }
+
+        /// <summary>
+        /// Unless the markup sets TextEditor, the cursor types into the text editor of its
+        /// DataContext's CursorViewModel (the document view model it sits in).
+        /// </summary>
+        public IMECursor()
+        {
+            SetBinding(TextEditorProperty, new Binding("CursorViewModel.TextEditor"));
         }
 
         /// <summary>
