@@ -1,3 +1,8 @@
+using System;
+using MiraLor.RecentFiles.ViewModels;
+using MiraLor.ViewModels;
+using MiraLor.ViewModels.Collaboration;
+
 namespace MiraLor
 {
     /// <summary>
@@ -5,5 +10,24 @@ namespace MiraLor
     /// </summary>
     public interface IWindowViewModelParams
     {
+        /// <summary>
+        /// Makes the application's file menu parts.
+        /// </summary>
+        MSFactoryCreater FactoryCreater { get; }
+
+        RecentFilesViewModel RecentFiles { get; }
+
+        IDocumentDialogService DialogService { get; }
+
+        /// <summary>
+        /// How the window tells the user about co-editing.
+        /// </summary>
+        ICollaborationUI CollaborationUI { get; }
+
+        /// <summary>
+        /// Makes the application's co-editing delegate for a document; null when the application
+        /// does not support co-editing.
+        /// </summary>
+        Func<IDocumentCollaborationDelegate> CollaborationDelegateCreator { get; }
     }
 }
