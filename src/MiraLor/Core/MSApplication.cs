@@ -1,10 +1,16 @@
 using System;
 using System.Windows;
+using CommonServiceLocator;
+using MiraLor.Controls.Dialogs.TipOfTheDay;
+using MiraLor.LockedFeatures;
+using MiraLor.Preferences;
+using Prism.Events;
 
 namespace MiraLor
 {
     /// <summary>
-    /// An application of the suite: its name, icon and identity, its main window and view model.
+    /// An application of the suite: its name, icon and identity, its premium features and tips,
+    /// its main window and the window's view model.
     /// </summary>
     public abstract class MSApplication : Application
     {
@@ -22,6 +28,11 @@ namespace MiraLor
         /// The name of the running application's module ("Documents"), which names its data folder.
         /// </summary>
         public static string ModuleName { get; protected set; }
+
+        /// <summary>
+        /// The part of the main window that shows the sidebars; null without a main window.
+        /// </summary>
+        public static FrameworkElement SideBarWindow => (Current?.MainWindow as OfficeWindowBase)?.SideBarHost;
 
         public static void SetApplicationName(string applicationName)
         {
@@ -43,9 +54,47 @@ namespace MiraLor
         /// </summary>
         public event EventHandler LoadingCompleted;
 
+        /// <summary>
+        /// The view model of the main window.
+        /// </summary>
         public OfficeWindowViewModel WindowViewModel { get; protected set; }
 
-        protected void OnLoadingCompleted()
+        /// <summary>
+        /// The premium features of the application and whether each is locked.
+        /// </summary>
+        public abstract ILockedFeatures LockedFeatures { get; }
+
+        public abstract ITipsOfTheDay TipsOfTheDay { get; }
+
+        /// <summary>
+        /// The least the application exposes to UI automation, whatever the command line says.
+        /// </summary>
+        public virtual AutomationMode MinimumAutomationMode => AutomationMode.off;
+
+        /// <summary>
+        /// Remembers the folder of the pictures last inserted.
+        /// </summary>
+        public ILastOpenedLocationStore LastOpenedPictureStore { get; } = new LastOpenedLocationStore();
+
+        /// <summary>
+        /// Whether call-outs (the hints that point at parts of the window) may show.
+        /// </summary>
+        public bool CallOutsEnabled { get; private set; }
+
+        /// <summary>
+        /// The application's message bus.
+        /// </summary>
+        protected IEventAggregator Messenger => ServiceLocator.Current.GetInstance<IEventAggregator>();
+
+        /// <summary>
+        /// Lets call-outs show from now on.
+        /// </summary>
+        protected void EnableCallOuts()
+        {
+            CallOutsEnabled = true;
+        }
+
+        protected virtual void OnLoadingCompleted()
         {
             LoadingCompleted?.Invoke(this, EventArgs.Empty);
         }

@@ -16,7 +16,7 @@ namespace MiraLor.ViewModels.Collaboration
             this.delegateCreator = delegateCreator;
         }
 
-        public bool CollaborationSupported => delegateCreator != null;
+        public bool CollaborationSupported => Delegate != null;
 
         /// <summary>
         /// The document's delegate, made on first use; null when co-editing is not supported.

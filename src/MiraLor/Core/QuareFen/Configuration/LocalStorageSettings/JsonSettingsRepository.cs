@@ -15,7 +15,7 @@ namespace QuareFen.Configuration.LocalStorageSettings
     /// </summary>
     public class JsonSettingsRepository : ISettingsRepository
     {
-        private static readonly JsonSerializerOptions SerializerOptions = new JsonSerializerOptions { WriteIndented = true };
+        private static readonly JsonSerializerOptions FileOptions = new JsonSerializerOptions { WriteIndented = true };
 
         /// <summary>
         /// One lock per file, shared by every repository over it.
@@ -96,30 +96,9 @@ namespace QuareFen.Configuration.LocalStorageSettings
             }
         }
 
-        private T ReadSection<T>(JsonObject root) where T : class
+        private static T ReadSection<T>(JsonObject root) where T : class
         {
-            T settings = SettingsObjectFactory.Create<T>();
-            var section = root[SettingsObjectFactory.GetSectionName(typeof(T))] as JsonObject;
-
-            foreach (PropertyInfo property in SettingsObjectFactory.GetProperties(typeof(T)))
-            {
-                object value = SettingsObjectFactory.GetDefaultValue(property);
-                if (section != null && section.TryGetPropertyValue(property.Name, out JsonNode node))
-                {
-                    try
-                    {
-                        value = node?.Deserialize(property.PropertyType, SerializerOptions);
-                    }
-                    catch (Exception ex) when (ex is JsonException || ex is NotSupportedException || ex is InvalidOperationException)
-                    {
-                        Log.WriteRelease("Settings", "Stored value {0}.{1} could not be read: {2}", typeof(T).Name, property.Name, ex.Message);
-                    }
-                }
-
-                property.SetValue(settings, value);
-            }
-
-            return settings;
+            return (T)SettingsObjectFactory.FromJson(typeof(T), root[SettingsObjectFactory.GetSectionName(typeof(T))] as JsonObject);
         }
 
         /// <summary>
@@ -140,12 +119,12 @@ namespace QuareFen.Configuration.LocalStorageSettings
             bool dirty = false;
             foreach (PropertyInfo property in SettingsObjectFactory.GetProperties(typeof(T)))
             {
-                JsonNode newNode = JsonSerializer.SerializeToNode(property.GetValue(settings), property.PropertyType, SerializerOptions);
+                JsonNode newNode = SettingsObjectFactory.ToJson(property, property.GetValue(settings));
                 string newText = newNode?.ToJsonString() ?? "null";
                 bool stored = section.TryGetPropertyValue(property.Name, out JsonNode oldNode);
                 string oldText = stored
                     ? oldNode?.ToJsonString() ?? "null"
-                    : JsonSerializer.SerializeToNode(SettingsObjectFactory.GetDefaultValue(property), property.PropertyType, SerializerOptions)?.ToJsonString() ?? "null";
+                    : SettingsObjectFactory.ToJson(property, SettingsObjectFactory.GetDefaultValue(property))?.ToJsonString() ?? "null";
 
                 if (!stored || newText != oldText)
                 {
@@ -198,7 +177,7 @@ namespace QuareFen.Configuration.LocalStorageSettings
             }
 
             string temporaryPath = FilePath + ".tmp";
-            File.WriteAllText(temporaryPath, root.ToJsonString(SerializerOptions));
+            File.WriteAllText(temporaryPath, root.ToJsonString(FileOptions));
             if (File.Exists(FilePath))
             {
                 File.Delete(FilePath);
