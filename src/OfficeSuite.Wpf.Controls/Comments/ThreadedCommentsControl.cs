@@ -10,10 +10,11 @@ using System.Windows.Media.Animation;
 namespace OfficeSuite.Wpf.Controls.Comments
 {
     /// <summary>
-    /// The list of comment threads of the comments sidebar. Its items are the threads; the view
-    /// model of the sidebar binds IsEditingComment, EditingItem (the thread or comment whose text
-    /// is being edited) and DiscardEditCommand, through which the window asks it to go back to an
-    /// unfinished edit or to drop it.
+    /// The list of comment threads of the comments sidebar. Its items are the threads; its default
+    /// style binds them, IsEditingComment, EditingItem (the comment whose text is being edited) and
+    /// DiscardEditCommand to the threaded comments view model of its data context (Threads,
+    /// IsEditingComment, EditingComment, DiscardCommentEditCommand). Through them the window asks
+    /// it to go back to an unfinished edit or to drop it.
     /// </summary>
     public class ThreadedCommentsControl : ItemsControl
     {
