@@ -1,7 +1,58 @@
-// Stands in for the native document engine: declared here, members follow.
+// Stands in for the native document engine: one border line (of a paragraph, a table cell or a page).
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// A border: its line style, width in eighths of a point, colour and space from the text.
+    /// </summary>
     public class Border
     {
+        private BorderStyle _style = BorderStyle.NONE;
+        private int _size = 4;
+        private EditColor _color = new EditColor();
+
+        public BorderStyle getStyle()
+        {
+            return _style;
+        }
+
+        public void setStyle(BorderStyle style)
+        {
+            _style = style;
+        }
+
+        /// <param name="size">The width in eighths of a point.</param>
+        public void setSize(int size)
+        {
+            _size = size;
+        }
+
+        public EditColor getColor()
+        {
+            return _color;
+        }
+
+        public void setColor(EditColor color)
+        {
+            _color = color ?? new EditColor();
+        }
+
+        public Border clone()
+        {
+            return (Border)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// Borders are equal when they draw the same line.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            Border other = obj as Border;
+            return other != null && other._style == _style && other._size == _size && Equals(other._color, _color);
+        }
+
+        public override int GetHashCode()
+        {
+            return ((int)_style * 397) ^ _size;
+        }
     }
 }
