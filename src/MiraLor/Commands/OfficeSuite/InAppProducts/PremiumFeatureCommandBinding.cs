@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Windows.Input;
 using MiraLor;
 using MiraLor.LockedFeatures;
@@ -40,18 +39,12 @@ namespace OfficeSuite.InAppProducts
                 return;
             }
 
-            ILockedFeatures lockedFeatures = CurrentLockedFeatures();
+            ILockedFeatures lockedFeatures = MSApplication.Current?.LockedFeatures;
             if (lockedFeatures != null && !lockedFeatures.RequestFeature(PremiumFeatureId))
             {
                 // Handled stops the command: the later handlers and Executed do not run.
                 e.Handled = true;
             }
-        }
-
-        // TODO(fw-commands): OfficeDocumentApplication.LockedFeatures once fw-core declares it.
-        private static ILockedFeatures CurrentLockedFeatures()
-        {
-            return null;
         }
     }
 }
