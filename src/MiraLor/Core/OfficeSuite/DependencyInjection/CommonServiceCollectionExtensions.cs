@@ -1,0 +1,61 @@
+using AppInfo;
+using MiraLor.DialogServices;
+using MiraLor.MSConnect;
+using MiraLor.RecentFiles;
+using MiraLor.Utils.Analytics;
+using OfficeSuite.Logging;
+using OfficeSuite.Settings;
+using Prism.Events;
+using QuareFen.Logging;
+using QuareFen.Office.AppMode;
+using QuareFen.Wpf.AccentMarks;
+
+namespace OfficeSuite.DependencyInjection
+{
+    /// <summary>
+    /// Registers the services that every application of the suite resolves.
+    /// </summary>
+    public static class CommonServiceCollectionExtensions
+    {
+        /// <summary>
+        /// Registers the suite's common services for one of its products: the message bus, the
+        /// shared settings, the account and application mode, analytics, dialogs, the log file and
+        /// the application's identity.
+        /// </summary>
+        public static void RegisterCommonDependencies(this IServiceCollection services, ProductType product)
+        {
+            services.AddSingleton<IEventAggregator, EventAggregator>();
+            services.AddSingleton<ISharedSettingsRepository>(_ => new SharedSettingsRepository(PathConstants.SharedSettingsFile));
+            services.AddSingleton<IMSConnectService>(_ => MSConnect.Instance);
+            services.AddSingleton<IApplicationMode>(_ => MSConnect.Instance.ApplicationMode);
+            services.AddSingleton<IGA4Analytics, GA4Analytics>();
+            services.AddSingleton<IDialogsService, DialogsService>();
+            services.AddSingleton<AccentMarksInputService, AccentMarksInputService>();
+            services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager);
+            services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
+        }
+
+        /// <summary>
+        /// Registers the services of a desktop installation.
+        /// </summary>
+        public static void RegisterCommonWpfDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
+        {
+        }
+
+        /// <summary>
+        /// Registers the services of a Store installation.
+        /// </summary>
+        public static void RegisterCommonUwpDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
+        {
+        }
+
+        /// <summary>
+        /// Registers the repository of recent files, kept in the application's settings.
+        /// </summary>
+        public static void RegisterRecentFilesRepository(this IServiceCollection services)
+        {
+            services.AddSingleton<IRecentFilesRepository>(provider =>
+                new RecentFilesRepository((IApplicationSettingsRepository)provider.GetService(typeof(IApplicationSettingsRepository))));
+        }
+    }
+}
