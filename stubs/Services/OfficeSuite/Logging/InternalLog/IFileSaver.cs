@@ -1,0 +1,8 @@
+// Stand-in for the document-insights panel's file saver: it has nothing to show, downloads nothing and sends nothing. The
+// application only passes it on to DataProvider.
+namespace OfficeSuite.Logging.InternalLog
+{
+    public interface IFileSaver
+    {
+    }
+}
