@@ -1,0 +1,81 @@
+// Stands in for the native document engine: the EditorView members that insert and number captions.
+using System.Linq;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    public partial class EditorView
+    {
+        public CaptionEditor createCaptionEditor()
+        {
+            return new CaptionEditor(this);
+        }
+
+        /// <summary>
+        /// Numbers the captions of the editor's label again, in its number format.
+        /// </summary>
+        public void updateCaptions(CaptionEditor editor)
+        {
+            Document.BeginChange("Captions");
+            Renumber(editor);
+            Document.EndChange();
+        }
+
+        /// <summary>
+        /// Inserts a caption paragraph above or below the paragraph at the cursor.
+        /// </summary>
+        internal void InsertCaption(CaptionEditor editor)
+        {
+            int index = CaptionInsertIndex(editor.Above);
+            Document.BeginChange("Caption");
+            int pos = index < Story.Paragraphs.Count ? Story.ParagraphStart(index) : Story.ParagraphEnd(Story.Paragraphs.Count - 1);
+            if (index < Story.Paragraphs.Count)
+            {
+                Document.InsertText(Story, pos, "\r");
+            }
+            else
+            {
+                pos = Document.InsertText(Story, pos, "\r");
+            }
+            Paragraph caption = Story.Paragraphs[Story.ParagraphIndexAt(pos)];
+            caption.Props = new PropertyStore { { "captionLabel", editor.Label } };
+            Renumber(editor);
+            Select(Story.ParagraphEnd(Story.ParagraphIndexAt(pos)), Story.ParagraphEnd(Story.ParagraphIndexAt(pos)));
+            Document.EndChange();
+        }
+
+        /// <summary>
+        /// The index a new caption paragraph gets: that of the paragraph at the cursor (above) or
+        /// the one after it (below).
+        /// </summary>
+        internal int CaptionInsertIndex(bool above)
+        {
+            int index = Story.ParagraphIndexAt(Active);
+            return above ? index : index + 1;
+        }
+
+        /// <summary>
+        /// How many captions with a label come before a paragraph index.
+        /// </summary>
+        internal int CaptionsBefore(string label, int index)
+        {
+            return Story.Paragraphs.Take(index).Count(p => Equals(p.Props.Get<string>("captionLabel"), label));
+        }
+
+        private void Renumber(CaptionEditor editor)
+        {
+            int number = 0;
+            for (int i = 0; i < Story.Paragraphs.Count; i++)
+            {
+                if (!Equals(Story.Paragraphs[i].Props.Get<string>("captionLabel"), editor.Label))
+                {
+                    continue;
+                }
+                number++;
+                int start = Story.ParagraphStart(i);
+                Document.DeleteText(Story, start, Story.ParagraphEnd(i));
+                Document.InsertText(Story, start, editor.Text(number));
+            }
+        }
+    }
+}
