@@ -8,6 +8,7 @@ using QuareFen.Office.Controls.FileMenuWindow.About;
 using QuareFen.Office.Controls.FileMenuWindow.Account.ViewModels;
 using QuareFen.Office.Controls.FileMenuWindow.FileNew;
 using QuareFen.Office.Controls.FileMenuWindow.FileOpen;
+using QuareFen.Office.Controls.FileMenuWindow.Info;
 using QuareFen.Office.OfficeSuiteUrl;
 using QuareFen.Office.Services;
 
@@ -15,7 +16,7 @@ namespace QuareFen.Office.Controls.FileMenuWindow
 {
     /// <summary>
     /// The file menu every document application has: New, Open, Save, Save As, Print, Export to
-    /// PDF, Settings and About. What depends on the application comes from the application
+    /// PDF, Info, Settings and About. What depends on the application comes from the application
     /// itself (<see cref="IFileMenuApplication"/>).
     /// </summary>
     public class CommonFileMenuItemsFactory : IFileMenuItemsFactory
@@ -57,12 +58,13 @@ namespace QuareFen.Office.Controls.FileMenuWindow
 
         public IEnumerable<FileMenuItemViewModel> CreateFileMenuItems(FileMenuWindowViewModel fileMenuWindow)
         {
-            var application = MSApplication.Current as IFileMenuApplication;
+            var application = MSApplication.Current as OfficeDocumentApplication;
 
+            yield return new FileMenuPageViewModel("Info", "miFileMenuInfo", () => new FileMenuInfoViewModel(), HasDocument);
             yield return new FileMenuPageViewModel("New", "miFileMenuNew",
                 () => new FileMenuNewViewModel(fileMenuWindow, _paidTemplates));
             yield return new FileMenuPageViewModel("Open", "miFileMenuOpen",
-                () => new FileMenuOpenViewModel(fileMenuWindow, application?.RecentFilesViewModel));
+                () => new FileMenuOpenViewModel(fileMenuWindow, MSApplication.Current?.WindowViewModel?.RecentFiles));
             yield return new WindowCommandFileMenuItemViewModel("Save", "miFileMenuSave", ApplicationCommands.Save);
             yield return new WindowCommandFileMenuItemViewModel("SaveAs", "miFileMenuSaveAs", ApplicationCommands.SaveAs);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using MiraLor;
@@ -156,6 +157,29 @@ namespace QuareFen.Office.Controls.FileMenuWindow
             RequestClose();
             command.Execute(parameter, target);
             return true;
+        }
+
+        /// <summary>
+        /// Closes the menu and runs a file operation of the main window's view model; a failure
+        /// is shown to the user with the message of the key.
+        /// </summary>
+        public async void RunWindowOperation(Func<OfficeWindowViewModel, Task> operation, string messageKey)
+        {
+            OfficeWindowViewModel windowViewModel = MSApplication.Current?.WindowViewModel;
+            if (windowViewModel == null)
+            {
+                return;
+            }
+
+            RequestClose();
+            try
+            {
+                await operation(windowViewModel);
+            }
+            catch (Exception ex)
+            {
+                MSWindow.ShowErrorForException(Application.Current?.MainWindow, ex, messageKey, null);
+            }
         }
 
         private void SelectItem(FileMenuItemViewModel item)

@@ -19,7 +19,7 @@ namespace QuareFen.Office.Controls.FileMenuWindow.FileOpen
             RecentFiles = recentFiles;
             BrowseCommand = new DelegateCommand(arg => _fileMenuWindow.ExecuteWindowCommand(ApplicationCommands.Open, null));
             OpenRecentFileCommand = new DelegateCommand(
-                arg => _fileMenuWindow.ExecuteWindowCommand(ApplicationCommands.Open, (arg as RecentFileViewModel)?.FullPath),
+                arg => OpenRecentFile((RecentFileViewModel)arg),
                 arg => (arg as RecentFileViewModel)?.Exists == true);
         }
 
@@ -31,6 +31,11 @@ namespace QuareFen.Office.Controls.FileMenuWindow.FileOpen
         public ICommand BrowseCommand { get; }
 
         public ICommand OpenRecentFileCommand { get; }
+
+        private void OpenRecentFile(RecentFileViewModel file)
+        {
+            _fileMenuWindow.RunWindowOperation(windowViewModel => windowViewModel.OpenFile(file.FullPath), "OpenFileFailed");
+        }
 
         public void OnActivated(IFileMenuItemParameters parameters)
         {

@@ -1,0 +1,10 @@
+namespace MiraLor
+{
+    /// <summary>
+    /// Gives the file menu the application's maker of its print and export panels.
+    /// </summary>
+    public interface IMSFactoryCreaterProvider
+    {
+        MSFactoryCreater FactoryCreater { get; }
+    }
+}
