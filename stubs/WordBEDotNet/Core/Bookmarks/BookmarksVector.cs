@@ -1,7 +1,7 @@
 // Stands in for the native document engine: a list of bookmarks.
 namespace quarefen.wordbe
 {
-    public partial class BookmarksVector : System.Collections.Generic.List<Bookmark>
+    public partial class BookmarksVector : EngineVector<Bookmark>
     {
     }
 }

@@ -3,5 +3,8 @@ namespace quarefen.wordbe
 {
     public partial class IWBEBookmarkManagerListener : EngineObject
     {
+        public virtual void onBookmarksChanged()
+        {
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stands in for the native document engine: a list of comments.
 namespace quarefen.wordbe
 {
-    public partial class CommentInfoVector : System.Collections.Generic.List<CommentInfo>
+    public partial class CommentInfoVector : EngineVector<CommentInfo>
     {
     }
 }

@@ -1,7 +1,532 @@
 // Stands in for the native document engine: an open document.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using quarefen.wordbe.Model;
+
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// An open document: its model, its presentations (page and web view), undo and redo, load
+    /// and save of plain text, track changes, protection, the format painter and the document's
+    /// settings. Collaboration is a service that is not here: a session never starts.
+    /// </summary>
     public partial class WBEWordDocument : EngineObject
     {
+        internal readonly TextDocument Model;
+        internal Task Loading;
+        internal int LanguageCode;
+        internal bool LoadedOk;
+        private WBEWordDocumentListener _listener;
+        private readonly List<IWordDocumentChangeListener> _changeListeners = new List<IWordDocumentChangeListener>();
+        private WBEPagesPresentation _pages;
+        private WBEWebPresentation _web;
+        private string _protectionPassword;
+        private bool _spellCheckEnabled = true;
+        private SpellChecker _spellChecker;
+        private volatile bool _cancelLoading;
+        private int _autoSavePauses;
+        private PropertyStore _textFormat;
+        private PropertyStore _paragraphFormat;
+        private PropertyStore _graphicFormat;
+        private string _lastRepeatName;
+        private string _lastRepeatText;
+        private String16Vector _creators = new String16Vector();
+
+        internal WBEWordDocument(TextDocument model)
+        {
+            Model = model;
+        }
+
+        internal IEnumerable<WBEDocPresentation> Presentations => new WBEDocPresentation[] { _pages, _web }.Where(p => p != null);
+
+        internal void Load(string path, Encoding encoding, WBEDocumentLoaderListener listener)
+        {
+            try
+            {
+                listener?.onProgress(0);
+                if (_cancelLoading)
+                {
+                    listener?.onCanceled();
+                    return;
+                }
+                Model.Load(path, encoding);
+                LoadedOk = true;
+                listener?.onProgress(1000);
+                listener?.onSuccess();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                listener?.onError(WBEDocumentError.accessDenied);
+            }
+            catch (OutOfMemoryException)
+            {
+                listener?.onError(WBEDocumentError.outOfMemory);
+            }
+            catch (Exception exception)
+            {
+                WordBEDotNet.Log("load failed: " + exception.Message);
+                listener?.onError(WBEDocumentError.other);
+            }
+        }
+
+        internal void NotifyChange(ChangeType change)
+        {
+            foreach (IWordDocumentChangeListener listener in _changeListeners.ToArray())
+            {
+                listener.onChange(change);
+            }
+        }
+
+        public bool isLoadedOk()
+        {
+            Loading?.Wait();
+            return LoadedOk;
+        }
+
+        public void cancelLoading()
+        {
+            _cancelLoading = true;
+        }
+
+        public bool isModified()
+        {
+            return Model.Modified;
+        }
+
+        public void setListener(WBEWordDocumentListener listener)
+        {
+            _listener = listener;
+        }
+
+        public void registerChangeListener(IWordDocumentChangeListener listener)
+        {
+            if (listener != null && !_changeListeners.Contains(listener))
+            {
+                _changeListeners.Add(listener);
+            }
+        }
+
+        public WBEPagesPresentation createPagesPresentation(WBEPagesPresentationDelegate presentationDelegate, int displayPixelsPerInch)
+        {
+            _pages = new WBEPagesPresentation(this, presentationDelegate, displayPixelsPerInch);
+            return _pages;
+        }
+
+        public WBEWebPresentation createWebPresentation(WBEWebPresentationDelegate presentationDelegate, float viewPadding, int displayPixelsPerInch, bool forSubDocument)
+        {
+            _web = new WBEWebPresentation(this, presentationDelegate, viewPadding, displayPixelsPerInch);
+            return _web;
+        }
+
+        public void closePagesPresentation()
+        {
+            _pages = null;
+        }
+
+        public void closeWebPresentation()
+        {
+            _web = null;
+        }
+
+        public void willCloseDocument()
+        {
+        }
+
+        public void close(WordDocumentCloseType closeType)
+        {
+            if (closeType == WordDocumentCloseType.SAVE_CHANGES && Model.FilePath != null)
+            {
+                Model.Save(Model.FilePath);
+            }
+            _pages = null;
+            _web = null;
+            _changeListeners.Clear();
+        }
+
+        /// <summary>
+        /// Saves the main text as plain text; the listener hears the end.
+        /// </summary>
+        public void saveAsync(string path, WBEFileType fileType, WBEDocumentOperationListener listener)
+        {
+            Task.Run(() => Save(path, listener, true));
+        }
+
+        /// <summary>
+        /// Writes a copy (PDF, XPS ...) as plain text, leaving the document's own file alone.
+        /// </summary>
+        public void exportAsync(string path, WBEFileType fileType, WBEDocumentOperationListener listener)
+        {
+            Task.Run(() => Save(path, listener, false));
+        }
+
+        private volatile bool _cancelSaving;
+
+        private void Save(string path, WBEDocumentOperationListener listener, bool becomesFile)
+        {
+            try
+            {
+                listener?.onProgress(0);
+                if (_cancelSaving)
+                {
+                    _cancelSaving = false;
+                    listener?.onCanceled();
+                    return;
+                }
+                string filePath = Model.FilePath;
+                bool modified = Model.Modified;
+                Model.Save(path);
+                if (!becomesFile)
+                {
+                    Model.FilePath = filePath;
+                    Model.Modified = modified;
+                }
+                listener?.onProgress(1000);
+                listener?.onSuccess();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                listener?.onError(WBEDocumentError.accessDenied);
+            }
+            catch (IOException)
+            {
+                listener?.onError(WBEDocumentError.outOfStorage);
+            }
+        }
+
+        public void cancelSaving()
+        {
+            _cancelSaving = true;
+        }
+
+        /// <summary>
+        /// Loads the file again in place of the current content.
+        /// </summary>
+        public void reloadFromFileAsync(string path, WBEDocumentReloadListener listener)
+        {
+            Task.Run(() =>
+            {
+                try
+                {
+                    listener?.willChangeDocument();
+                    listener?.onProgress(0);
+                    Model.Load(path, Model.FileEncoding);
+                    listener?.onProgress(1000);
+                    listener?.onSuccess();
+                }
+                catch (Exception exception)
+                {
+                    WordBEDotNet.Log("reload failed: " + exception.Message);
+                    listener?.onError(exception is UnauthorizedAccessException ? WBEDocumentError.accessDenied : WBEDocumentError.other);
+                }
+            });
+        }
+
+        public bool CanUndo()
+        {
+            return Model.Undo.CanUndo;
+        }
+
+        public bool CanRedo()
+        {
+            return Model.Undo.CanRedo;
+        }
+
+        public void Undo()
+        {
+            Model.DoUndo();
+        }
+
+        public void Redo()
+        {
+            Model.DoRedo();
+        }
+
+        /// <summary>
+        /// Remembers the last typing so Repeat can type it again.
+        /// </summary>
+        internal void RecordRepeat(string name, string text)
+        {
+            _lastRepeatName = name;
+            _lastRepeatText = text;
+        }
+
+        public bool CanRepeat(RepeatCommandUIDelegate uiDelegate)
+        {
+            return _lastRepeatText != null && ActiveEditor != null;
+        }
+
+        /// <summary>
+        /// True when the last command to repeat is one the program carries out (paste, insert
+        /// picture ...) rather than typing.
+        /// </summary>
+        public bool IsUIRepeat()
+        {
+            return false;
+        }
+
+        public void Repeat(RepeatCommandUIDelegate uiDelegate)
+        {
+            if (_lastRepeatText != null && ActiveEditor != null)
+            {
+                ActiveEditor.InsertText(_lastRepeatText, _lastRepeatName ?? "Repeat");
+            }
+        }
+
+        /// <summary>
+        /// The editor of the presentation in use (page view first).
+        /// </summary>
+        internal EditorView ActiveEditor => (Presentations.FirstOrDefault())?.getEditorView();
+
+        public void TextFormatPainter_CopyFormat(WBEDocPresentation presentation)
+        {
+            EditorView editor = presentation.getEditorView();
+            Run run = editor.Story.RunsIn(editor.SelectionStart, editor.SelectionStart).First();
+            _textFormat = run.Props.Clone();
+            _paragraphFormat = editor.Story.Paragraphs[editor.Story.ParagraphIndexAt(editor.SelectionStart)].Props.Clone();
+        }
+
+        public bool HasTextFormatPainterProperties()
+        {
+            return _textFormat != null;
+        }
+
+        /// <summary>
+        /// Applies the copied span properties (and, for a whole paragraph, its paragraph
+        /// properties) to the selection, and forgets them.
+        /// </summary>
+        public void TextFormatPainter_PasteFormat(WBEDocPresentation presentation)
+        {
+            if (_textFormat == null)
+            {
+                return;
+            }
+            EditorView editor = presentation.getEditorView();
+            Model.BeginChange("Format painter");
+            foreach (Run run in editor.Story.RunsIn(editor.SelectionStart, editor.SelectionEnd, true))
+            {
+                run.Props = _textFormat.Clone();
+            }
+            if (_paragraphFormat != null && editor.SelectionEnd > editor.SelectionStart)
+            {
+                foreach (int pi in editor.Story.ParagraphsIn(editor.SelectionStart, editor.SelectionEnd))
+                {
+                    editor.Story.Paragraphs[pi].Props = _paragraphFormat.Clone();
+                }
+            }
+            _textFormat = null;
+            _paragraphFormat = null;
+            Model.EndChange();
+        }
+
+        public void GraphicFormatPainter_CopyFormat(WBEDocPresentation presentation)
+        {
+            GraphicRecord graphic = presentation.getEditorView().SelectedGraphics.FirstOrDefault();
+            _graphicFormat = graphic?.Props.Clone();
+        }
+
+        public bool HasGraphicFormatPainterProperties()
+        {
+            return _graphicFormat != null;
+        }
+
+        public void GraphicFormatPainter_PasteFormat(int pageIdx, int graphicId, int textPos, HitGraphicArea area, WBEPagesPresentation presentation)
+        {
+            GraphicRecord graphic = Model.Graphics.FirstOrDefault(g => g.Id == graphicId);
+            if (_graphicFormat == null || graphic == null)
+            {
+                return;
+            }
+            Model.BeginChange("Format painter");
+            graphic.Props = _graphicFormat.Clone();
+            _graphicFormat = null;
+            Model.EndChange();
+        }
+
+        public bool trackingEnabled()
+        {
+            return Model.TrackChanges;
+        }
+
+        internal readonly VisualizationMode Visualization = new VisualizationMode { trackingVisualMode = TrackingVisualMode.entire_text };
+
+        public VisualizationMode getVisualizationMode()
+        {
+            return Visualization;
+        }
+
+        public bool hasComments()
+        {
+            return Model.Comments.Count > 0;
+        }
+
+        public BookmarksVector getBookmarks()
+        {
+            BookmarksVector vector = new BookmarksVector();
+            vector.AddRange(Model.Bookmarks.Where(b => !b.Hidden).OrderBy(b => b.Name, StringComparer.CurrentCultureIgnoreCase).Select(b => new Bookmark(b)));
+            return vector;
+        }
+
+        public WBEBookmarkManager createBookmarkManager(IWBEBookmarkManagerListener listener)
+        {
+            return new WBEBookmarkManager(this, listener);
+        }
+
+        public WBEPageExporter createPageExporter(WBEFileType fileType)
+        {
+            return new WBEPageExporter(this, fileType);
+        }
+
+        public string getCurrentAuthorName()
+        {
+            return Model.Author;
+        }
+
+        public void setAuthorName(string name)
+        {
+            Model.Author = name ?? "";
+        }
+
+        public String16Vector getDocumentCreators()
+        {
+            return new String16Vector(_creators);
+        }
+
+        public void setDocumentCreators(String16Vector creators)
+        {
+            _creators = new String16Vector(creators);
+        }
+
+        public bool hasProtection()
+        {
+            return _protectionPassword != null;
+        }
+
+        /// <summary>
+        /// Protects the document with a password; answers whether it is protected.
+        /// </summary>
+        public bool setProtection(string password)
+        {
+            _protectionPassword = password ?? "";
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the protection when the password matches; answers whether it was removed.
+        /// </summary>
+        public bool removeProtection(string password)
+        {
+            if (_protectionPassword == null || _protectionPassword == (password ?? ""))
+            {
+                _protectionPassword = null;
+                return true;
+            }
+            return false;
+        }
+
+        public void enableSpellChecker(bool enable)
+        {
+            _spellCheckEnabled = enable;
+        }
+
+        internal bool SpellCheckEnabled => _spellCheckEnabled && _spellChecker != null;
+
+        internal SpellChecker SpellCheckerInUse => _spellChecker;
+
+        public void setSpellChecker(SpellChecker spellChecker)
+        {
+            _spellChecker = spellChecker;
+        }
+
+        /// <summary>
+        /// Keeps the defaults of new documents: the changed values of an editor, as "name=value"
+        /// lines in the defaults file.
+        /// </summary>
+        public void saveDefaultDocumentProperties(string defaultsPath, PropertiesEditorBase properties)
+        {
+            if (properties == null || string.IsNullOrEmpty(defaultsPath))
+            {
+                return;
+            }
+            foreach (KeyValuePair<string, object> pair in properties.NativeEditor.ChangedValues)
+            {
+                if (pair.Value == null)
+                {
+                    Defaults.Span.Remove(pair.Key);
+                }
+                else
+                {
+                    Defaults.Span[pair.Key] = pair.Value;
+                }
+            }
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(defaultsPath)));
+                System.IO.File.WriteAllLines(defaultsPath, Defaults.Span.Select(p => p.Key + "=" + p.Value));
+            }
+            catch (IOException exception)
+            {
+                WordBEDotNet.Log("defaults not saved: " + exception.Message);
+            }
+        }
+
+        internal readonly AutoCorrectRuleUpdateInfoVector AutoCorrectRules = new AutoCorrectRuleUpdateInfoVector();
+
+        public void updateAutoCorrectRules(AutoCorrectRuleUpdateInfoVector rules)
+        {
+            AutoCorrectRules.Clear();
+            if (rules != null)
+            {
+                AutoCorrectRules.AddRange(rules);
+            }
+        }
+
+        public void pauseAutoSave()
+        {
+            _autoSavePauses++;
+        }
+
+        public void resumeAutoSave()
+        {
+            _autoSavePauses = Math.Max(0, _autoSavePauses - 1);
+        }
+
+        public void startCollaborating(string documentId, string revision, string userId, string sessionId, string proxyUrl, int collabModelVersion, StringVector headers)
+        {
+        }
+
+        public static void closeCollaborationSessionForDocument(string documentId, string revision, string userId, string sessionId, string proxyUrl, StringVector headers)
+        {
+        }
+
+        public CollaborationSyncResult syncWithoutApply()
+        {
+            return new CollaborationSyncResult();
+        }
+
+        public bool hasPendingChanges()
+        {
+            return false;
+        }
+
+        public void applyPendingChanges()
+        {
+        }
+
+        public void disconnectCollaboration()
+        {
+        }
+
+        public void markDocumentSavedOnServer()
+        {
+            Model.Modified = false;
+        }
+
+        public void acknowledgeErrorAndLeaveCollaboration(ErrorResponseCode error)
+        {
+        }
     }
 }

@@ -21,10 +21,16 @@ namespace quarefen.wordbe
         private int _subAnchor;
         private int _subActive;
 
-        internal EditorView(TextDocument document, Story story = null)
+        /// <summary>
+        /// The presentation that shows this editor's story; told of every change.
+        /// </summary>
+        internal WBEDocPresentation Presentation;
+
+        internal EditorView(TextDocument document, Story story = null, WBEDocPresentation presentation = null)
         {
             Document = document;
             Story = story ?? document.Main;
+            Presentation = presentation;
         }
 
         internal bool IsMain => Story == Document.Main;

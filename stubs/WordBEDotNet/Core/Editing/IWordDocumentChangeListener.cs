@@ -3,5 +3,8 @@ namespace quarefen.wordbe
 {
     public partial class IWordDocumentChangeListener : EngineObject
     {
+        public virtual void onChange(ChangeType e)
+        {
+        }
     }
 }

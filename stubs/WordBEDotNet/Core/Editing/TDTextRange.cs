@@ -1,20 +1,22 @@
 // Stands in for the native document engine: a range of text positions.
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// A range [start, end) of text positions; the default range is invalid (-1, -1).
+    /// </summary>
     public partial class TDTextRange
     {
+        private int _start = -1;
+        private int _end = -1;
+
         public TDTextRange()
         {
         }
 
         public TDTextRange(int start, int end)
         {
-            _start = start;
-            _end = end;
+            set(start, end);
         }
-
-        private readonly int _start;
-        private readonly int _end;
 
         public int getStartPosition()
         {
@@ -29,6 +31,22 @@ namespace quarefen.wordbe
         public int getLength()
         {
             return _end - _start;
+        }
+
+        public bool isEmpty()
+        {
+            return _end <= _start;
+        }
+
+        public bool isInvalid()
+        {
+            return _start < 0 || _end < _start;
+        }
+
+        public void set(int start, int end)
+        {
+            _start = start;
+            _end = end;
         }
     }
 }

@@ -1,7 +1,380 @@
 // Stands in for the native document engine: the base of the document presentations.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using quarefen.wordbe.Model;
+
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// Shows a story of a document and edits it through its EditorView. Layout is plain: pages
+    /// of the section's fixed size one under the other, one text line per paragraph, a fixed
+    /// width per character; positions in the view are pixels (twips × dpi / 1440 × zoom).
+    /// </summary>
     public partial class WBEDocPresentation : EngineObject
     {
+        internal readonly WBEWordDocument Owner;
+        internal readonly EditorView Editor;
+        internal readonly int Dpi;
+        internal float Zoom = 1f;
+        internal Rect Viewport = new Rect(0, 0, 800, 600);
+        private readonly List<ITextDocumentListener> _textListeners = new List<ITextDocumentListener>();
+        private bool _showFormattingSymbols;
+        private bool _showTableGridLines = true;
+        private bool _zoomWithoutRedraw;
+
+        internal WBEDocPresentation(WBEWordDocument owner, Story story, int dpi)
+        {
+            Owner = owner;
+            Dpi = dpi > 0 ? dpi : 96;
+            Editor = new EditorView(owner.Model, story, this);
+        }
+
+        internal TextDocument Document => Owner.Model;
+
+        internal Story Story => Editor.Story;
+
+        /// <summary>
+        /// Pixels per twip at the current zoom.
+        /// </summary>
+        internal float Scale => Dpi / 1440f * Zoom;
+
+        internal float PageWidthTw => Document.Sections[0].Props.Get("pageWidth", TextDocument.PageWidth);
+
+        internal float PageHeightTw => Document.Sections[0].Props.Get("pageHeight", TextDocument.PageHeight);
+
+        public EditorView getEditorView()
+        {
+            return Editor;
+        }
+
+        /// <summary>
+        /// Called after each change of the document: redraw and tell the selection.
+        /// </summary>
+        internal virtual void OnDocumentChanged()
+        {
+            if (!_zoomWithoutRedraw)
+            {
+                Redraw();
+            }
+            OnSelectionChanged();
+        }
+
+        internal virtual void OnSelectionChanged()
+        {
+        }
+
+        internal virtual void Redraw()
+        {
+        }
+
+        internal void NotifyTextInserted(int pos, int length)
+        {
+            foreach (ITextDocumentListener listener in _textListeners.ToArray())
+            {
+                listener.notifyTextInserted(pos, length);
+            }
+        }
+
+        internal void NotifyTextDeleted(int pos, int length)
+        {
+            foreach (ITextDocumentListener listener in _textListeners.ToArray())
+            {
+                listener.notifyTextDeleted(pos, length);
+            }
+        }
+
+        public void registerTextChangeListener(ITextDocumentListener listener)
+        {
+            if (listener != null && !_textListeners.Contains(listener))
+            {
+                _textListeners.Add(listener);
+            }
+        }
+
+        public void unregisterTextChangeListener(ITextDocumentListener listener)
+        {
+            _textListeners.Remove(listener);
+        }
+
+        public Cursor getCursor()
+        {
+            return Editor.getMovingCursor();
+        }
+
+        public Selection getSelection()
+        {
+            return Editor.getSelection();
+        }
+
+        public void setSelection(Cursor cursor, bool extend)
+        {
+            if (cursor != null)
+            {
+                Editor.moveCursorAndExtendSelection(cursor.getTextPos(), extend, false);
+            }
+        }
+
+        public void goTo(int start, int end)
+        {
+            Editor.goTo(start, end);
+        }
+
+        /// <summary>
+        /// Types text at the selection (the input method and keyboard text).
+        /// </summary>
+        public void handleText(string text, int languageCode)
+        {
+            if (!string.IsNullOrEmpty(text))
+            {
+                Editor.InsertText(text);
+                Owner.RecordRepeat("Typing", text);
+            }
+        }
+
+        public void replaceText(int start, int end, string text, int languageCode)
+        {
+            Editor.replaceTextRange(start, end, new String(text ?? ""), languageCode);
+        }
+
+        // Layout: twips of the story in the whole view, one line per paragraph.
+
+        /// <summary>
+        /// The paragraph index that starts each page of this presentation.
+        /// </summary>
+        internal virtual int[] PageStarts()
+        {
+            return Editor.IsMain ? Document.PageStarts() : new[] { 0 };
+        }
+
+        internal int PageOfParagraph(int paragraph)
+        {
+            int[] starts = PageStarts();
+            int page = 0;
+            while (page + 1 < starts.Length && starts[page + 1] <= paragraph)
+            {
+                page++;
+            }
+            return page;
+        }
+
+        /// <summary>
+        /// A page's rectangle in the whole view, in twips.
+        /// </summary>
+        internal virtual Rect PageRectTw(int page)
+        {
+            return new Rect(0, page * (PageHeightTw + Layout.PageGap), PageWidthTw, PageHeightTw);
+        }
+
+        /// <summary>
+        /// Where a text position is in the whole view, in twips (the top of its line).
+        /// </summary>
+        internal Point PositionTw(int pos)
+        {
+            int pi, offset;
+            Story.Locate(pos, out pi, out offset);
+            int page = PageOfParagraph(pi);
+            Rect rect = PageRectTw(page);
+            int line = pi - PageStarts()[page];
+            return new Point(rect.X + Layout.Margin + offset * Layout.CharWidth, rect.Y + Layout.Margin + line * Layout.LineHeight);
+        }
+
+        /// <summary>
+        /// The text position nearest to a point of the whole view, in twips.
+        /// </summary>
+        internal int PositionAtTw(double x, double y)
+        {
+            int[] starts = PageStarts();
+            int page = 0;
+            while (page + 1 < starts.Length && PageRectTw(page + 1).Y <= y)
+            {
+                page++;
+            }
+            Rect rect = PageRectTw(page);
+            int last = page + 1 < starts.Length ? starts[page + 1] - 1 : Story.Paragraphs.Count - 1;
+            int pi = Math.Max(starts[page], Math.Min(last, starts[page] + (int)Math.Floor((y - rect.Y - Layout.Margin) / Layout.LineHeight)));
+            int offset = (int)Math.Round((x - rect.X - Layout.Margin) / Layout.CharWidth);
+            offset = Math.Max(0, Math.Min(offset, Story.Paragraphs[pi].Length));
+            return Story.ParagraphStart(pi) + offset;
+        }
+
+        internal Rect ToPixels(Rect twips)
+        {
+            return twips.IsEmpty ? twips : new Rect(twips.X * Scale, twips.Y * Scale, twips.Width * Scale, twips.Height * Scale);
+        }
+
+        /// <summary>
+        /// The cursor under a point of the viewport, in pixels.
+        /// </summary>
+        public Cursor getCursorFromViewPoint(WBEPoint point)
+        {
+            return CursorAtViewPoint(point.x, point.y);
+        }
+
+        public Cursor getCursorFromViewPoint(WBEPoint point, CursorHitParams parameters)
+        {
+            return CursorAtViewPoint(point.x, point.y);
+        }
+
+        internal Cursor CursorAtViewPoint(double x, double y)
+        {
+            double xTw = (x + Viewport.X) / Scale;
+            double yTw = (y + Viewport.Y) / Scale;
+            int pos = PositionAtTw(xTw, yTw);
+            Cursor cursor = Cursor.At(Editor, pos);
+            cursor.X = (int)xTw;
+            GraphicRecord graphic = Editor.IsMain ? Document.Graphics.FirstOrDefault(g => g.PageIndex == cursor.PageIdx &&
+                new Rect(PageRectTw(g.PageIndex).X + g.X, PageRectTw(g.PageIndex).Y + g.Y, g.Width, g.Height).Contains(xTw, yTw)) : null;
+            if (graphic != null)
+            {
+                cursor.GraphicId = graphic.Id;
+                cursor.GraphicTextPos = graphic.Start;
+                cursor.InTextBox = graphic.Kind == GraphicKind.TextBox;
+            }
+            return cursor;
+        }
+
+        /// <summary>
+        /// Moves the cursor to a point of the viewport (pixels); answers the new cursor.
+        /// </summary>
+        public Cursor moveCursorToViewPoint(double x, double y, bool select)
+        {
+            Cursor cursor = CursorAtViewPoint(x, y);
+            Editor.moveCursorAndExtendSelection(cursor.getTextPos(), false, false);
+            return cursor;
+        }
+
+        public bool moveCursorUpByScreen(bool extendSelection)
+        {
+            int lines = Math.Max(1, (int)(Viewport.Height / Scale / Layout.LineHeight));
+            int before = Editor.Active;
+            Editor.MoveLines(-lines, extendSelection);
+            return Editor.Active != before;
+        }
+
+        public bool moveCursorDownByScreen(bool extendSelection)
+        {
+            int lines = Math.Max(1, (int)(Viewport.Height / Scale / Layout.LineHeight));
+            int before = Editor.Active;
+            Editor.MoveLines(lines, extendSelection);
+            return Editor.Active != before;
+        }
+
+        /// <summary>
+        /// The rectangle of the character after a cursor, in viewport pixels.
+        /// </summary>
+        public Rect getSymbolRectInViewportAtCursor(Cursor cursor)
+        {
+            Point p = PositionTw(cursor?.getTextPos() ?? Editor.Active);
+            return new Rect(p.X * Scale - Viewport.X, p.Y * Scale - Viewport.Y, Layout.CharWidth * Scale, Layout.LineHeight * Scale);
+        }
+
+        internal Rect CursorBoxInViewport(Cursor cursor)
+        {
+            Point p = PositionTw(cursor?.getTextPos() ?? Editor.Active);
+            return new Rect(p.X * Scale - Viewport.X, p.Y * Scale - Viewport.Y, 1, Layout.LineHeight * Scale);
+        }
+
+        public Rect getViewportRect()
+        {
+            return Viewport;
+        }
+
+        public void setViewportRect(Rect viewport)
+        {
+            Viewport = viewport;
+            Redraw();
+        }
+
+        public float getZoom()
+        {
+            return Zoom;
+        }
+
+        public void setZoom(float zoom, WBEPoint center)
+        {
+            Zoom = Math.Max(0.1f, Math.Min(5f, zoom));
+            Redraw();
+        }
+
+        public void setZoom(float zoom, WBEPoint center, WBEPoint start)
+        {
+            setZoom(zoom, center);
+        }
+
+        public void enableZoomWithoutRedraw(bool enable)
+        {
+            _zoomWithoutRedraw = enable;
+            if (!enable)
+            {
+                Redraw();
+            }
+        }
+
+        public float getScaleTwipsToPixels()
+        {
+            return Scale;
+        }
+
+        public virtual float wholeWidth()
+        {
+            return PageWidthTw * Scale;
+        }
+
+        public virtual float wholeHeight()
+        {
+            int pages = PageStarts().Length;
+            return (pages * PageHeightTw + (pages - 1) * Layout.PageGap) * Scale;
+        }
+
+        /// <summary>
+        /// True when the whole document is laid out (always: layout is immediate here).
+        /// </summary>
+        public bool isWholeDocumentWrapped()
+        {
+            return true;
+        }
+
+        public bool isShowingFormatingSymbols()
+        {
+            return _showFormattingSymbols;
+        }
+
+        public void showFormatingSymbols(bool show)
+        {
+            _showFormattingSymbols = show;
+            Redraw();
+        }
+
+        public bool isShowingTableGridLines()
+        {
+            return _showTableGridLines;
+        }
+
+        public void showTableGridLines(bool show)
+        {
+            _showTableGridLines = show;
+            Redraw();
+        }
+
+        public DocumentStatisticCollector getDocumentStatistics()
+        {
+            return new DocumentStatisticCollector(Document, Editor.SelectionStart, Editor.SelectionEnd);
+        }
+
+        public SubDocumentInfo getCurrentEditingSubDocumentInfo()
+        {
+            return Editor.SubDocument ?? new SubDocumentInfo();
+        }
+
+        public void closeDocument()
+        {
+            _textListeners.Clear();
+        }
+
+        public void disableSystemLanguagePreference()
+        {
+        }
     }
 }

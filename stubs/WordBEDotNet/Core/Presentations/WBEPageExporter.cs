@@ -1,7 +1,61 @@
-// Stands in for the native document engine: the export of pages to images.
+// Stands in for the native document engine: the export of pages (PDF, XPS, printing).
+using System.Threading.Tasks;
+
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// Writes pages of a document to a file. The stand-in renders nothing: it writes the text of
+    /// the document (the ranges asked for are pages, which all hold their text).
+    /// </summary>
     public partial class WBEPageExporter : EngineObject
     {
+        private readonly WBEWordDocument _document;
+        private readonly WBEFileType _type;
+        private volatile bool _cancel;
+        internal bool CommentsVisible;
+        internal bool DrawBackground;
+        internal bool ForPrinting;
+        internal string WatermarkText;
+
+        internal WBEPageExporter(WBEWordDocument document, WBEFileType type)
+        {
+            _document = document;
+            _type = type;
+        }
+
+        public void setCommentsVisible(bool visible)
+        {
+            CommentsVisible = visible;
+        }
+
+        public void setDrawBackground(bool draw)
+        {
+            DrawBackground = draw;
+        }
+
+        public void setExportForPrinting(bool forPrinting)
+        {
+            ForPrinting = forPrinting;
+        }
+
+        public void setNonPrintableArea(int x, int y, int width, int height)
+        {
+        }
+
+        public void setWatermarkText(string text)
+        {
+            WatermarkText = text;
+        }
+
+        public void cancelExport()
+        {
+            _cancel = true;
+        }
+
+        public void doExport(string path, WBEDocumentOperationListener listener, RangesVector ranges)
+        {
+            _cancel = false;
+            _document.exportAsync(path, _type, listener);
+        }
     }
 }

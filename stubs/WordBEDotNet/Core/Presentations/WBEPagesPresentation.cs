@@ -1,7 +1,199 @@
 // Stands in for the native document engine: the page view presentation.
+using System;
+using System.Linq;
+using System.Windows;
+using quarefen.wordbe.Model;
+
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// The main text laid out on pages of the section's fixed size, one under the other; tells
+    /// its delegate which pages to redraw and when the selection moves.
+    /// </summary>
     public partial class WBEPagesPresentation : WBEDocPresentation
     {
+        private readonly WBEPagesPresentationDelegate _delegate;
+        private bool _showBalloons;
+        private bool _showBackground = true;
+        private bool _halfTransparentMainText;
+        private bool _onlyRevisionComments;
+
+        internal WBEPagesPresentation(WBEWordDocument owner, WBEPagesPresentationDelegate presentationDelegate, int dpi) : base(owner, owner.Model.Main, dpi)
+        {
+            _delegate = presentationDelegate;
+        }
+
+        internal override void Redraw()
+        {
+            int pages = getPageCount();
+            _delegate?.redrawPages(0, (uint)Math.Max(0, pages - 1), false);
+            _delegate?.updateScroll(0);
+        }
+
+        internal override void OnSelectionChanged()
+        {
+            _delegate?.selectionChanged();
+        }
+
+        public int getPageCount()
+        {
+            return PageStarts().Length;
+        }
+
+        /// <summary>
+        /// A page's rectangle in the whole view, in pixels.
+        /// </summary>
+        public Rect getPageRectInWholeView(int page)
+        {
+            return ToPixels(PageRectTw(page));
+        }
+
+        public int getFirstVisiblePage()
+        {
+            return PageAtPixelY(Viewport.Top);
+        }
+
+        public int getLastVisiblePage()
+        {
+            return PageAtPixelY(Viewport.Bottom);
+        }
+
+        public int getFirstVisibleRect()
+        {
+            return getFirstVisiblePage();
+        }
+
+        public int getLastVisibleRect()
+        {
+            return getLastVisiblePage();
+        }
+
+        public int getFirstCachedPage()
+        {
+            return Math.Max(0, getFirstVisiblePage() - 1);
+        }
+
+        public int getLastCachedPage()
+        {
+            return Math.Min(getPageCount() - 1, getLastVisiblePage() + 1);
+        }
+
+        private int PageAtPixelY(double y)
+        {
+            int page = (int)Math.Floor(y / Scale / (PageHeightTw + Layout.PageGap));
+            return Math.Max(0, Math.Min(getPageCount() - 1, page));
+        }
+
+        /// <summary>
+        /// The page under a point of the viewport (pixels).
+        /// </summary>
+        public int getPageIdxByViewportPoint(float x, float y)
+        {
+            return PageAtPixelY(y + Viewport.Y);
+        }
+
+        /// <summary>
+        /// The page that shows a text position of the main text.
+        /// </summary>
+        public int getPageForTextOffset(int textOffset)
+        {
+            return Document.PageOf(textOffset);
+        }
+
+        /// <summary>
+        /// The text position where a page starts.
+        /// </summary>
+        public int getPageTextOffset(int page)
+        {
+            int[] starts = PageStarts();
+            return Story.ParagraphStart(starts[Math.Max(0, Math.Min(page, starts.Length - 1))]);
+        }
+
+        public int getStartPageNumber(int textOffset)
+        {
+            return Document.SectionOf(textOffset).Props.Get("startPageNumber", 1);
+        }
+
+        public PageOrientation getPageOrientation(int page)
+        {
+            return PageWidthTw > PageHeightTw ? PageOrientation.Landscape : PageOrientation.Portrait;
+        }
+
+        /// <summary>
+        /// The zoom that fits a page's width, a whole page or two pages into the viewport.
+        /// </summary>
+        public float calculateSpecialZoomForType(ZoomType type)
+        {
+            float unit = Dpi / 1440f;
+            float widthZoom = (float)(Viewport.Width / (PageWidthTw * unit));
+            float heightZoom = (float)(Viewport.Height / (PageHeightTw * unit));
+            switch (type)
+            {
+                case ZoomType.fitWidth:
+                    return widthZoom;
+                case ZoomType.fitPage:
+                    return Math.Min(widthZoom, heightZoom);
+                case ZoomType.fitTwoPages:
+                    return Math.Min(widthZoom / 2, heightZoom);
+                default:
+                    return Zoom;
+            }
+        }
+
+        public void setZoom(ZoomType type)
+        {
+            Zoom = calculateSpecialZoomForType(type);
+            Redraw();
+        }
+
+        public void setZoom(ZoomType type, WBEPoint center)
+        {
+            setZoom(type);
+        }
+
+        public void showBalloonsPane(bool show)
+        {
+            _showBalloons = show;
+            Redraw();
+        }
+
+        public void showBackground(bool show, bool forPdf)
+        {
+            _showBackground = show;
+            Redraw();
+        }
+
+        public void drawMainTextWithHalfTransparency(bool halfTransparent)
+        {
+            _halfTransparentMainText = halfTransparent;
+            Redraw();
+        }
+
+        public void setOnlyRevisionCommentsVisible(bool onlyRevisionComments)
+        {
+            _onlyRevisionComments = onlyRevisionComments;
+            Redraw();
+        }
+
+        public bool isShowingTrackChangesSimpleMarkup()
+        {
+            return Owner.Visualization.simpleMarkup;
+        }
+
+        /// <summary>
+        /// The bars in the margin beside changed lines (simple markup), in twips of the page.
+        /// </summary>
+        public RectFVector getTrackChangesSimpleMarkupRectsForPage(int page)
+        {
+            RectFVector rects = new RectFVector();
+            foreach (RevisionRecord revision in Document.Revisions.Where(r => Document.PageOf(r.Start) == page))
+            {
+                Point top = PositionTw(revision.Start);
+                Rect pageRect = PageRectTw(page);
+                float y = (float)(top.Y - pageRect.Y);
+                rects.Add(new RectF(Layout.Margin / 2f, y, Layout.Margin / 2f + 15, y + Layout.LineHeight));
+            }
+            return rects;
+        }
     }
 }

@@ -1,7 +1,66 @@
 // Stands in for the native document engine: the web view presentation.
+using System;
+using System.Windows;
+using quarefen.wordbe.Model;
+
 namespace quarefen.wordbe
 {
+    /// <summary>
+    /// A story laid out as one long page as wide as the viewport (the web view, and a header,
+    /// footer or comment being edited); shown as tiles that its delegate draws.
+    /// </summary>
     public partial class WBEWebPresentation : WBEDocPresentation
     {
+        private readonly WBEWebPresentationDelegate _delegate;
+        private readonly float _padding;
+
+        internal WBEWebPresentation(WBEWordDocument owner, WBEWebPresentationDelegate presentationDelegate, float padding, int dpi, Story story = null)
+            : base(owner, story ?? owner.Model.Main, dpi)
+        {
+            _delegate = presentationDelegate;
+            _padding = padding;
+        }
+
+        internal override int[] PageStarts()
+        {
+            return new[] { 0 };
+        }
+
+        internal override Rect PageRectTw(int page)
+        {
+            double width = Math.Max(PageWidthTw, Viewport.Width / Math.Max(Scale, 0.0001f));
+            return new Rect(0, 0, width, Layout.Margin * 2 + Story.Paragraphs.Count * Layout.LineHeight);
+        }
+
+        public override float wholeWidth()
+        {
+            return (float)Math.Max(Viewport.Width, PageRectTw(0).Width * Scale);
+        }
+
+        public override float wholeHeight()
+        {
+            return (float)(PageRectTw(0).Height * Scale);
+        }
+
+        internal override void Redraw()
+        {
+            _delegate?.updateTile(new WBEWebTileInfo(0, ToPixels(PageRectTw(0))));
+            _delegate?.updateScroll(0);
+        }
+
+        internal override void OnSelectionChanged()
+        {
+            _delegate?.selectionChanged();
+        }
+
+        public Rect getCursorBoxInViewPort(Cursor cursor)
+        {
+            return CursorBoxInViewport(cursor);
+        }
+
+        public Rect getAutoCorrectBoxInViewPort(Cursor cursor, int autoCorrectRuleId)
+        {
+            return getSymbolRectInViewportAtCursor(cursor);
+        }
     }
 }

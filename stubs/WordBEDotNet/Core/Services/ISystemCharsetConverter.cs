@@ -3,5 +3,9 @@ namespace quarefen.wordbe
 {
     public partial class ISystemCharsetConverter : EngineObject
     {
+        public virtual bool convert(string inCharset, string outCharset, File inFile, File outFile)
+        {
+            return false;
+        }
     }
 }

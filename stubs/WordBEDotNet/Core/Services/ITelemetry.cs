@@ -3,5 +3,12 @@ namespace quarefen.wordbe
 {
     public partial class ITelemetry : EngineObject
     {
+        public virtual void sendEvent(string message, MapStringString data, MapStringString tags, SeverityLevel severityLevel)
+        {
+        }
+
+        public virtual void sendMessage(string message, SeverityLevel severityLevel)
+        {
+        }
     }
 }

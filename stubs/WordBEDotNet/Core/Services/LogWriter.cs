@@ -3,5 +3,8 @@ namespace quarefen.wordbe
 {
     public partial class LogWriter : EngineObject
     {
+        public virtual void WriteLog(string message)
+        {
+        }
     }
 }

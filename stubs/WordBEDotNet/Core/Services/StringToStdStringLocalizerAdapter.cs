@@ -3,5 +3,24 @@ namespace quarefen.wordbe
 {
     public partial class StringToStdStringLocalizerAdapter : EngineObject
     {
+        public virtual string getCurrentUILanguage()
+        {
+            return "en-US";
+        }
+
+        public virtual string getLocalizedDateTimeFromTemplateInString(string templateStr, long dateTime, string localeCode)
+        {
+            return null;
+        }
+
+        public virtual string localizeString(string lstr)
+        {
+            return lstr;
+        }
+
+        public virtual string localizeString(string lstr, string language)
+        {
+            return lstr;
+        }
     }
 }

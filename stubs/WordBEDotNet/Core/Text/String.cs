@@ -9,5 +9,10 @@ namespace quarefen.wordbe
         public String(string text) : base(text)
         {
         }
+
+        public static explicit operator String(string text)
+        {
+            return new String(text);
+        }
     }
 }

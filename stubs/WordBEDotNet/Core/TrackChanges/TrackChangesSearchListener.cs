@@ -3,5 +3,20 @@ namespace quarefen.wordbe
 {
     public partial class TrackChangesSearchListener : EngineObject
     {
+        public virtual void beginOfDocumentReached()
+        {
+        }
+
+        public virtual void changeFound(int position, int length)
+        {
+        }
+
+        public virtual void endOfDocumentReached()
+        {
+        }
+
+        public virtual void noChangesInDocument()
+        {
+        }
     }
 }

@@ -1,0 +1,328 @@
+// Stands in for the native document engine: typing and deleting in an editor view.
+using System;
+using System.Linq;
+using System.Text;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    public partial class EditorView
+    {
+        /// <summary>
+        /// The engine's break characters: a line break and a page break (as typed by the program).
+        /// </summary>
+        internal const char LineBreakChar = '\uE000';
+        internal const char PageBreakChar = '\uE001';
+        internal const char ColumnBreakChar = '\uE002';
+
+        /// <summary>
+        /// Runs a change as one undo step and tells the presentation and the listeners.
+        /// </summary>
+        internal void Change(string name, Action change)
+        {
+            Document.BeginChange(name);
+            change();
+            Document.EndChange();
+            Presentation?.OnDocumentChanged();
+        }
+
+        /// <summary>
+        /// Replaces the selection by text (typing): one undo step, the cursor after the text.
+        /// </summary>
+        internal void InsertText(string text, string name = "Typing")
+        {
+            Change(name, () => ReplaceRange(SelectionStart, SelectionEnd, text));
+        }
+
+        private void ReplaceRange(int start, int end, string text)
+        {
+            int length = Story.Length;
+            if (end > start)
+            {
+                string removed = Document.DeleteText(Story, start, end);
+                Presentation?.NotifyTextDeleted(start, removed.Length);
+            }
+            int after = Document.InsertText(Story, start, text);
+            if (after > start)
+            {
+                Presentation?.NotifyTextInserted(start, after - start);
+            }
+            SelectedGraphics.Clear();
+            Select(after, after);
+        }
+
+        public void insertString(String text, int languageCode)
+        {
+            string value = text?.toString() ?? "";
+            InsertText(value);
+            DocumentOwner?.RecordRepeat("Typing", value);
+        }
+
+        /// <summary>
+        /// The document that owns this editor (for repeat and change notices).
+        /// </summary>
+        internal WBEWordDocument DocumentOwner => Presentation?.Owner;
+
+        public void replaceTextRange(int start, int end, String text, int languageCode)
+        {
+            Change("Replace", () => ReplaceRange(Math.Min(start, end), Math.Max(start, end), text?.toString() ?? ""));
+        }
+
+        public void replaceStandardSelection(String text, int languageCode)
+        {
+            InsertText(text?.toString() ?? "", "Replace");
+        }
+
+        /// <summary>
+        /// Backspace: deletes the selection, or the character before the cursor.
+        /// </summary>
+        public void deleteLeft()
+        {
+            if (SelectionEnd > SelectionStart)
+            {
+                InsertText("", "Delete");
+            }
+            else if (Active > 0)
+            {
+                int pos = Active;
+                Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
+            }
+        }
+
+        /// <summary>
+        /// Delete: deletes the selection, or the character after the cursor.
+        /// </summary>
+        public void deleteRight()
+        {
+            if (SelectionEnd > SelectionStart)
+            {
+                InsertText("", "Delete");
+            }
+            else if (Active < Story.Length - 1)
+            {
+                int pos = Active;
+                Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
+            }
+        }
+
+        public void insertTab(int languageCode)
+        {
+            InsertText("\t");
+        }
+
+        /// <summary>
+        /// Shift+Tab: removes a tab before the cursor, or decreases the indent.
+        /// </summary>
+        public void insertShiftTab(int languageCode)
+        {
+            if (SelectionStart == SelectionEnd && Active > 0 && Story.GetText(Active - 1, Active) == "\t")
+            {
+                deleteLeft();
+            }
+            else
+            {
+                decreaseIndentation();
+            }
+        }
+
+        /// <summary>
+        /// Inserts a break character: the line break (U+E000) or page break (U+E001) the program
+        /// types; a page break starts a new paragraph that begins a page.
+        /// </summary>
+        public void insertTextBreak(String breakText)
+        {
+            string value = breakText?.toString() ?? "";
+            if (value.IndexOf(PageBreakChar) >= 0)
+            {
+                Change("Page break", () =>
+                {
+                    ReplaceRange(SelectionStart, SelectionEnd, "\r");
+                    Story.Paragraphs[Story.ParagraphIndexAt(Active)].Props["pageBreakBefore"] = true;
+                });
+            }
+            else
+            {
+                InsertText(value.Length > 0 ? value : LineBreakChar.ToString(), "Break");
+            }
+        }
+
+        /// <summary>
+        /// Ends the section at the cursor; the new section starts after a new paragraph.
+        /// </summary>
+        public void insertSectionBreak(int sectionBreakType)
+        {
+            if (!IsMain)
+            {
+                return;
+            }
+            Change("Section break", () =>
+            {
+                ReplaceRange(SelectionStart, SelectionEnd, "");
+                int pos = Active;
+                Document.InsertSectionBreak(pos);
+                Document.Sections[Document.SectionIndexOf(Story.ParagraphIndexAt(pos + 1))].Props["sectionType"] = sectionBreakType;
+                Select(pos + 1, pos + 1);
+            });
+        }
+
+        /// <summary>
+        /// Inserts a symbol in a font (the font applies to the symbol only).
+        /// </summary>
+        public void insertSymbol(int symbol, string font)
+        {
+            Change("Symbol", () =>
+            {
+                int start = SelectionStart;
+                ReplaceRange(SelectionStart, SelectionEnd, char.ConvertFromUtf32(symbol));
+                if (!string.IsNullOrEmpty(font))
+                {
+                    Document.ApplySpan(Story, start, Active, "fontName", font);
+                }
+            });
+        }
+
+        public int getTextLength()
+        {
+            return Story.Length - 1;
+        }
+
+        /// <summary>
+        /// The text of a range, for the input method (paragraph marks as '\r').
+        /// </summary>
+        public string getEntireTextStringForIC(int start, int length)
+        {
+            return Story.GetText(start, start + Math.Max(0, length));
+        }
+
+        public string getStringForIC(int start, int length)
+        {
+            return getEntireTextStringForIC(start, length);
+        }
+
+        /// <summary>
+        /// The text of a range without the engine's special characters (breaks, marks), which
+        /// become spaces.
+        /// </summary>
+        public string getStringWithoutSpecialCharacters(TDTextRange range)
+        {
+            if (range == null || range.isInvalid())
+            {
+                return "";
+            }
+            StringBuilder sb = new StringBuilder(Story.GetText(range.getStartPosition(), range.getEndPosition()));
+            for (int i = 0; i < sb.Length; i++)
+            {
+                if (sb[i] == Story.ParagraphMark || (sb[i] >= '\uE000' && sb[i] <= '\uF8FF'))
+                {
+                    sb[i] = ' ';
+                }
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        /// <summary>
+        /// The word at a cursor (letters and digits around it).
+        /// </summary>
+        public TDTextRange getWordAtCursor(Cursor cursor, GetWordAtCursorParams parameters)
+        {
+            int pos = cursor?.getTextPos() ?? Active;
+            return WordAt(pos);
+        }
+
+        internal TDTextRange WordAt(int pos)
+        {
+            string text = Story.Text;
+            pos = Math.Max(0, Math.Min(pos, text.Length));
+            int start = pos;
+            int end = pos;
+            while (start > 0 && char.IsLetterOrDigit(text[start - 1]))
+            {
+                start--;
+            }
+            while (end < text.Length && char.IsLetterOrDigit(text[end]))
+            {
+                end++;
+            }
+            return new TDTextRange(start, end);
+        }
+
+        /// <summary>
+        /// The range of the paragraph at a position (without its mark); an empty range at the
+        /// end of the text when asked for.
+        /// </summary>
+        public TDTextRange getParagraphAtPosition(int pos, bool outputEmptyRangeIfAtTheEnd)
+        {
+            if (outputEmptyRangeIfAtTheEnd && pos >= Story.Length - 1)
+            {
+                return new TDTextRange(Story.Length - 1, Story.Length - 1);
+            }
+            int pi = Story.ParagraphIndexAt(pos);
+            return new TDTextRange(Story.ParagraphStart(pi), Story.ParagraphEnd(pi));
+        }
+
+        /// <summary>
+        /// Changes the case of the selection (TextCapitalizationAndCaseType).
+        /// </summary>
+        public void changeTextCase(TextCapitalizationAndCaseType type)
+        {
+            ChangeCase(type.ToString());
+        }
+
+        /// <summary>
+        /// Shift+F3: cycles the selection through lower case, upper case and capitalised words.
+        /// </summary>
+        public void changeTextCapitalizationBaseOnCurrentSelection()
+        {
+            string text = Story.GetText(SelectionStart, SelectionEnd);
+            if (text.Length == 0)
+            {
+                return;
+            }
+            ChangeCase(text == text.ToUpperInvariant() ? "lower" : text == text.ToLowerInvariant() ? "title" : "upper");
+        }
+
+        private void ChangeCase(string kind)
+        {
+            int start = SelectionStart;
+            int end = SelectionEnd;
+            if (end <= start)
+            {
+                TDTextRange word = WordAt(Active);
+                start = word.getStartPosition();
+                end = word.getEndPosition();
+            }
+            if (end <= start)
+            {
+                return;
+            }
+            kind = kind.ToLowerInvariant();
+            Change("Change case", () =>
+            {
+                foreach (Run run in Story.RunsIn(start, end, true))
+                {
+                    if (kind.Contains("upper"))
+                    {
+                        run.Text = run.Text.ToUpper();
+                    }
+                    else if (kind.Contains("lower"))
+                    {
+                        run.Text = run.Text.ToLower();
+                    }
+                    else if (kind.Contains("toggle"))
+                    {
+                        run.Text = new string(run.Text.Select(c => char.IsUpper(c) ? char.ToLower(c) : char.ToUpper(c)).ToArray());
+                    }
+                    else if (kind.Contains("sentence"))
+                    {
+                        run.Text = run.Text.Length > 0 ? char.ToUpper(run.Text[0]) + run.Text.Substring(1).ToLower() : run.Text;
+                    }
+                    else
+                    {
+                        run.Text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(run.Text.ToLower());
+                    }
+                }
+                Select(start, end);
+            });
+        }
+    }
+}
