@@ -114,9 +114,9 @@ namespace quarefen.wordbe
             return Document.SectionOf(textOffset).Props.Get("startPageNumber", 1);
         }
 
-        public PageOrientation getPageOrientation(int page)
+        public PageOrientationProperty getPageOrientation(int page)
         {
-            return PageWidthTw > PageHeightTw ? PageOrientation.Landscape : PageOrientation.Portrait;
+            return PageWidthTw > PageHeightTw ? PageOrientationProperty.LANDSCAPE : PageOrientationProperty.PORTRAIT;
         }
 
         /// <summary>
