@@ -69,7 +69,12 @@ namespace MiraLor.Dialogs
             button.Click += (sender, e) =>
             {
                 Result = result;
-                DialogResult = !isCancel;
+
+                // A cancel button closes the dialog by itself.
+                if (!isCancel)
+                {
+                    DialogResult = true;
+                }
             };
             _buttons.Children.Add(button);
             return button;
