@@ -1,3 +1,4 @@
+using MiraLor;
 using QuareFen;
 using QuareFen.AppMode;
 using QuareFen.Commands;

@@ -14,6 +14,7 @@ using OfficeSuite.Wpf.Controls.Commands;
 using WordApp.Dialogs.FontEdit;
 using WordApp.DocProperties;
 using Prism.Commands;
+using DelegateCommand = Prism.Commands.DelegateCommand;
 using System;
 using System.Windows.Input;
 using System.Web;
