@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using OfficeSuite.Localization;
 using OfficeSuite.Settings;
+using QuareFen.Utils.FilesConversion;
 using QuareFen.Logging;
 
 namespace MiraLor
@@ -33,7 +34,7 @@ namespace MiraLor
             AllowDrop = true;
             CommandBindings.Add(new CommandBinding(ApplicationCommands.New, (s, e) => RunFileOperation(() => ViewModel.NewDocument(), "OpenFileFailed"),
                 (s, e) => e.CanExecute = ViewModel?.SupportsNew == true && !HasRunningTask));
-            CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, (s, e) => RunFileOperation(() => ViewModel.Open(), "OpenFileFailed"),
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, (s, e) => OpenPickedFile(),
                 (s, e) => e.CanExecute = ViewModel != null && !HasRunningTask));
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Save, (s, e) => RunFileOperation(() => ViewModel.Save(), "SaveFileFailed"),
                 (s, e) => e.CanExecute = CanSaveExecute()));
@@ -189,6 +190,59 @@ namespace MiraLor
         }
 
         /// <summary>
+        /// Whether a PDF file is converted into a document when it is opened.
+        /// </summary>
+        protected virtual bool ShouldConvertPdf()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// How a PDF file is converted when it is opened; null when the application has no
+        /// preference.
+        /// </summary>
+        protected virtual PDFExportFormat? GetConvertFromPDFFormat()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Opens a file the way its kind asks: a template as a new document, a PDF through its
+        /// conversion, Apple iWork files not at all (the user is told so), any other file as it is.
+        /// </summary>
+        public void OpenDocumentFile(string filePath)
+        {
+            if (HasExtension(filePath, AppleiWorkFileExtensions))
+            {
+                MSMessageBox.Show(this, LocalizersRegistry.Localize("AppleiWorkFilesNotSupported"), MSApplication.ApplicationName,
+                    MSMessageBoxButton.OK, MSMessageBoxImage.Warning);
+            }
+            else if (HasExtension(filePath, GetUserTemplateFileExtensions()))
+            {
+                RunFileOperation(() => ViewModel.OpenTemplate(filePath), "OpenFileFailed");
+            }
+            else if (HasExtension(filePath, new[] { ".pdf" }) && ShouldConvertPdf())
+            {
+                ConvertPdf(filePath, GetConvertFromPDFFormat() ?? PDFExportFormat.Reflow);
+            }
+            else
+            {
+                RunFileOperation(() => ViewModel.OpenFile(filePath), "OpenFileFailed");
+            }
+        }
+
+        /// <summary>
+        /// Converting a PDF needs the conversion service, which cannot be had here; the user is
+        /// told so and the file stays closed.
+        /// </summary>
+        private void ConvertPdf(string filePath, PDFExportFormat format)
+        {
+            Log.WriteRelease(nameof(MSWindow), "PDF conversion ({0}) of {1} is not available", format, filePath);
+            MSMessageBox.Show(this, LocalizersRegistry.Localize("PdfConversionNotAvailable"), LocalizersRegistry.Localize("ConvertPdfToWordDialogTitle") ?? MSApplication.ApplicationName,
+                MSMessageBoxButton.OK, MSMessageBoxImage.Information);
+        }
+
+        /// <summary>
         /// Whether the window may close; asked before the document is saved.
         /// </summary>
         protected virtual bool CanClose()
@@ -284,12 +338,12 @@ namespace MiraLor
         protected override void OnDragOver(DragEventArgs e)
         {
             base.OnDragOver(e);
-            e.Effects = GetDroppedFiles(e).Any(IsOpenableFile) ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Effects = GetDroppedFiles(e).Any(f => IsOpenableFile(f) || HasExtension(f, AppleiWorkFileExtensions)) ? DragDropEffects.Copy : DragDropEffects.None;
             e.Handled = true;
         }
 
         /// <summary>
-        /// Opens the first dropped file the window accepts; a template opens as a new document.
+        /// Opens the first dropped file the window accepts.
         /// </summary>
         protected override void OnDrop(DragEventArgs e)
         {
@@ -301,26 +355,20 @@ namespace MiraLor
             }
 
             e.Handled = true;
-            if (files.Any(f => HasExtension(f, AppleiWorkFileExtensions)))
+            string file = files.FirstOrDefault(f => IsOpenableFile(f) || HasExtension(f, AppleiWorkFileExtensions));
+            if (file != null)
             {
-                MSMessageBox.Show(this, LocalizersRegistry.Localize("AppleiWorkFilesNotSupported"), MSApplication.ApplicationName,
-                    MSMessageBoxButton.OK, MSMessageBoxImage.Warning);
-                return;
+                OpenDocumentFile(file);
             }
+        }
 
-            string file = files.FirstOrDefault(IsOpenableFile);
-            if (file == null)
+        private void OpenPickedFile()
+        {
+            HideFileMenu();
+            string filePath = ViewModel.PickFileToOpen();
+            if (filePath != null)
             {
-                return;
-            }
-
-            if (HasExtension(file, GetUserTemplateFileExtensions()))
-            {
-                RunFileOperation(() => ViewModel.OpenTemplate(file), "OpenFileFailed");
-            }
-            else
-            {
-                RunFileOperation(() => ViewModel.OpenFile(file), "OpenFileFailed");
+                OpenDocumentFile(filePath);
             }
         }
 

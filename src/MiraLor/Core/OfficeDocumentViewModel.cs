@@ -36,6 +36,7 @@ namespace MiraLor
         {
             IsMainDocument = isMainDocument;
             collaborationManager = dependencies?.CollaborationManager;
+            Authors = new DocumentAuthorsViewModel(this);
         }
 
         /// <summary>
@@ -125,6 +126,11 @@ namespace MiraLor
         /// </summary>
         public bool Syncing => false;
 
+        /// <summary>
+        /// The authors of the document's comments and changes.
+        /// </summary>
+        public DocumentAuthorsViewModel Authors { get; }
+
         public abstract string CurrentAuthor { get; set; }
 
         public abstract List<string> DocumentAuthors { get; set; }
@@ -168,6 +174,7 @@ namespace MiraLor
             CurrentFile = new DocumentFile(null, string.Format(NewFileFormat, ++newDocumentCount));
             RealContentType = CurrentFile.Extension;
             IsModified = false;
+            Authors.RefreshDocumentAuthors();
         }
 
         /// <summary>
@@ -181,6 +188,7 @@ namespace MiraLor
             {
                 RealContentType = await OpenAsync(filePath, TempFolder, MaxCollabModelVersion);
                 IsModified = false;
+                Authors.RefreshDocumentAuthors();
                 Log.WriteRelease(nameof(OfficeDocumentViewModel), "Opened {0}", filePath);
             }
             catch

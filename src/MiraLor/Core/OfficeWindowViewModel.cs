@@ -121,18 +121,11 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Asks for a file with the open dialog and opens it; false when the user cancelled.
+        /// Asks for a file to open with the open dialog; null when the user cancelled.
         /// </summary>
-        public async Task<bool> Open()
+        public string PickFileToOpen()
         {
-            string filter = FileOpenExtensions();
-            if (!new OpenFileSelector(LastOpenedDocumentStore).TryGetFileName(filter, out string filePath))
-            {
-                return false;
-            }
-
-            await OpenFile(filePath);
-            return true;
+            return new OpenFileSelector(LastOpenedDocumentStore).TryGetFileName(FileOpenExtensions(), out string filePath) ? filePath : null;
         }
 
         /// <summary>

@@ -1,12 +1,13 @@
-using System;
 using System.Threading.Tasks;
 
-namespace OfficeSuite.Bootstrapper
+namespace System
 {
     /// <summary>
-    /// Lets work run on without anybody awaiting it.
+    /// Lets work run on without anybody awaiting it. It lives in the System namespace because the
+    /// application's start (the bootstrapper), its App and its document view model all use it and
+    /// share no other namespace.
     /// </summary>
-    public static class TaskExtensions
+    public static class TaskForgetExtensions
     {
         /// <summary>
         /// Nobody waits for the task; if it fails, its error goes to onError.
