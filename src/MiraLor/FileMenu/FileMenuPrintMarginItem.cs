@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using OfficeSuite.Localization;
+using quarefen.MeasureTypes;
 
 namespace MiraLor
 {
@@ -111,13 +112,35 @@ namespace MiraLor
 
         private static bool NearlyEqual(int twips, int otherTwips, double delta)
         {
-            // TODO(fw-filemenu): the user's unit once MeasureUnitsManager is published; inches until then.
-            return Math.Abs(twips - otherTwips) / 1440.0 <= delta;
+            double value = MeasureUnitsManager.ConvertToPredefinedUserUnit(UnitType.Twip, twips);
+            double otherValue = MeasureUnitsManager.ConvertToPredefinedUserUnit(UnitType.Twip, otherTwips);
+            return Math.Abs(value - otherValue) <= delta;
         }
 
         private static string FormatInUserUnit(int twips)
         {
-            return (twips / 1440.0).ToString("0.##", CultureInfo.CurrentCulture) + "\"";
+            UnitType unit = MeasureUnitsManager.CurrentUserMeasureUnit;
+            double value = MeasureUnitsManager.ConvertToPredefinedUserUnit(UnitType.Twip, twips);
+            return string.Format(CultureInfo.CurrentCulture, LocalizersRegistry.Localize(UnitFormatKey(unit)) ?? "{0:0.##}", value);
+        }
+
+        /// <summary>
+        /// The key of the format that shows a length in the unit, such as {0:0.##}" for inches.
+        /// </summary>
+        private static string UnitFormatKey(UnitType unit)
+        {
+            switch (unit)
+            {
+                case UnitType.CentimeterUnit:
+                case UnitType.UnitCentimeter:
+                    return "MarginFormatCentimeters";
+                case UnitType.MilimeterUnit:
+                    return "MarginFormatMillimeters";
+                case UnitType.PointUnit:
+                    return "MarginFormatPoints";
+                default:
+                    return "MarginFormatInches";
+            }
         }
     }
 }
