@@ -15,7 +15,11 @@ namespace System
         public static void Forget(this Task task, Action<Exception> onError = null)
         {
             task.ContinueWith(
-                t => onError?.Invoke(t.Exception.GetBaseException()),
+                t =>
+                {
+                    Exception error = t.Exception.GetBaseException();
+                    onError?.Invoke(error);
+                },
                 TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
         }
     }

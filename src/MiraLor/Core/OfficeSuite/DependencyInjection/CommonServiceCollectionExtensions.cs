@@ -6,6 +6,7 @@ using MiraLor.Utils.Analytics;
 using OfficeSuite.Logging;
 using OfficeSuite.Settings;
 using Prism.Events;
+using QuareFen.Core.Contracts.Interfaces;
 using QuareFen.Logging;
 using QuareFen.Office.AppMode;
 using QuareFen.Wpf.AccentMarks;
@@ -32,6 +33,7 @@ namespace OfficeSuite.DependencyInjection
             services.AddSingleton<IDialogsService, DialogsService>();
             services.AddSingleton<AccentMarksInputService, AccentMarksInputService>();
             services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager);
+            services.AddSingleton<ILogger, Logger>();
             services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
         }
 
