@@ -21,11 +21,5 @@ namespace MiraLor.LockedFeatures
         /// True when the feature is registered, not free, and the application is not premium.
         /// </summary>
         bool IsLocked(string featureId);
-
-        /// <summary>
-        /// Asks for the feature before it runs: an unlocked feature may run; a locked one shows its
-        /// prompt and may run only when it can continue locked. Returns whether it may run.
-        /// </summary>
-        bool RequestFeature(string featureId);
     }
 }

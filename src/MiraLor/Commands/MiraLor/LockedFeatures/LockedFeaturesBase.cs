@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OfficeSuite.Localization;
 
 namespace MiraLor.LockedFeatures
 {
@@ -32,18 +31,6 @@ namespace MiraLor.LockedFeatures
         {
             var feature = GetFeature(featureId);
             return feature != null && !feature.IsFree && !IsPremium;
-        }
-
-        public bool RequestFeature(string featureId)
-        {
-            if (!IsLocked(featureId))
-            {
-                return true;
-            }
-
-            var feature = GetFeature(featureId);
-            ShowLockedFeaturePrompt(feature);
-            return feature.CanContinueLocked;
         }
 
         /// <summary>
@@ -80,33 +67,6 @@ namespace MiraLor.LockedFeatures
                 "EncryptAndProtectDocumentsRelatedFeatureText",
                 "ExpandDriveStorageRelatedFeatureText"
             };
-        }
-
-        /// <summary>
-        /// Tells the user that the feature is premium: its title, its message and the related
-        /// premium features. Purchases cannot be made here, so there is nothing to buy.
-        /// </summary>
-        protected virtual void ShowLockedFeaturePrompt(LockedFeature feature)
-        {
-            string title = LocalizersRegistry.Localize(feature.TitleKey) ?? feature.Id;
-            var lines = new List<string>();
-            string message = LocalizersRegistry.Localize(feature.MessageKey);
-            if (!string.IsNullOrEmpty(message))
-            {
-                lines.Add(message);
-            }
-
-            foreach (string key in feature.RelatedFeatures)
-            {
-                string related = LocalizersRegistry.Localize(key);
-                if (!string.IsNullOrEmpty(related))
-                {
-                    lines.Add("\u2022 " + related);
-                }
-            }
-
-            MSMessageBox.Show(string.Join(Environment.NewLine, lines), title, MSMessageBoxButton.OK,
-                MSMessageBoxImage.Information, "dialogPremiumFeature");
         }
 
         private List<LockedFeature> EnsureFeatures()

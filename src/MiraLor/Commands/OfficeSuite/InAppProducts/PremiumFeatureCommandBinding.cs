@@ -1,13 +1,13 @@
 using System.Windows.Input;
 using MiraLor;
 using MiraLor.LockedFeatures;
+using MiraLor.Utils.Analytics;
 
 namespace OfficeSuite.InAppProducts
 {
     /// <summary>
-    /// A command binding for a premium feature. Before the command runs, the application's locked
-    /// features are asked for the feature: a locked feature shows its prompt instead, and the
-    /// command runs only when the feature can continue locked. The handlers added to the binding
+    /// A command binding for a premium feature. Before the command runs, a locked feature shows
+    /// its dialog instead, and the command runs only when the feature can continue locked. The handlers added to the binding
     /// after it was created run only when the command may run.
     /// </summary>
     public class PremiumFeatureCommandBinding : CommandBinding
@@ -40,7 +40,14 @@ namespace OfficeSuite.InAppProducts
             }
 
             ILockedFeatures lockedFeatures = MSApplication.Current?.LockedFeatures;
-            if (lockedFeatures != null && !lockedFeatures.RequestFeature(PremiumFeatureId))
+            if (lockedFeatures == null)
+            {
+                return;
+            }
+
+            var result = new LockedFeaturesDialogService(lockedFeatures)
+                .ShowLockedFeatureDialogIfNeeded(PremiumFeatureId, null, TriggeredBySource.RibbonButton);
+            if (!result.CanContinue)
             {
                 // Handled stops the command: the later handlers and Executed do not run.
                 e.Handled = true;
