@@ -26,6 +26,11 @@ namespace quarefen.wordbe
             _size = size;
         }
 
+        public int getSize()
+        {
+            return _size;
+        }
+
         public EditColor getColor()
         {
             return _color;
@@ -34,6 +39,11 @@ namespace quarefen.wordbe
         public void setColor(EditColor color)
         {
             _color = color ?? new EditColor();
+        }
+
+        public bool equals(Border other)
+        {
+            return Equals(other);
         }
 
         public Border clone()

@@ -32,6 +32,27 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Every style, the hidden ones too (the same list as <see cref="styleInfo"/>).
+        /// </summary>
+        public int allStyleInfoCount()
+        {
+            return _infos.Count;
+        }
+
+        public DocumentStyleInfo allStyleInfo(int index)
+        {
+            return _infos[index];
+        }
+
+        /// <summary>
+        /// The id of the style with a name (case ignored), or -1.
+        /// </summary>
+        public int getStyleID(string name)
+        {
+            return _infos.FirstOrDefault(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase))?._styleId ?? -1;
+        }
+
+        /// <summary>
         /// The style with an id, or an empty info (id -1) for an unknown id.
         /// </summary>
         public DocumentStyleInfo styleInfoById(int styleId)

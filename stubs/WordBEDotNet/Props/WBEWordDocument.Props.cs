@@ -1,4 +1,5 @@
 // Stands in for the native document engine: the WBEWordDocument members that hand out the document's styles, lists, theme, table styles and preview drawers.
+using System.Collections.Generic;
 using System.Linq;
 using quarefen.MeasureTypes;
 using quarefen.wordbe.Model;
@@ -41,19 +42,24 @@ namespace quarefen.wordbe
             return new WBETableStyles(Model, Enumerable.Empty<string>());
         }
 
-        public IntVector getBulletedListIDs()
+        /// <summary>
+        /// The bullet lists the document's paragraphs use, each with each level it is used at.
+        /// </summary>
+        public IntPairVector getBulletedListIDs()
         {
-            return ListIds(EditorView.NumberingType.Bullet);
+            return ListIdsAndLevels(EditorView.NumberingType.Bullet);
         }
 
-        public IntVector getSingleLeveledListIDs()
+        public IntPairVector getSingleLeveledListIDs()
         {
-            return ListIds(EditorView.NumberingType.Numbering);
+            return ListIdsAndLevels(EditorView.NumberingType.Numbering);
         }
 
         public IntVector getMultiLeveledListIDs()
         {
-            return ListIds(EditorView.NumberingType.MultiLevel);
+            IntVector ids = new IntVector();
+            ids.AddRange(Model.Lists.Where(l => l.Type == EditorView.NumberingType.MultiLevel).Select(l => l.Id));
+            return ids;
         }
 
         public WBEListPreviewDrawer getListPreviewDrawer()
@@ -72,11 +78,20 @@ namespace quarefen.wordbe
             return new WBEStyleEditorPreviewDrawer(width?.Value ?? 0, height?.Value ?? 0);
         }
 
-        private IntVector ListIds(EditorView.NumberingType type)
+        private IntPairVector ListIdsAndLevels(EditorView.NumberingType type)
         {
-            IntVector ids = new IntVector();
-            ids.AddRange(Model.Lists.Where(l => l.Type == type).Select(l => l.Id));
-            return ids;
+            IntPairVector pairs = new IntPairVector();
+            foreach (NumberDefinitionRecord list in Model.Lists.Where(l => l.Type == type))
+            {
+                IEnumerable<int> levels = Model.Main.Paragraphs
+                    .Where(p => p.Props.Get("listId", -1) == list.Id)
+                    .Select(p => p.Props.Get("listLevel", 0))
+                    .Distinct()
+                    .OrderBy(level => level)
+                    .DefaultIfEmpty(0);
+                pairs.AddRange(levels.Select(level => new IntIntPair(list.Id, level)));
+            }
+            return pairs;
         }
     }
 }
