@@ -4,6 +4,8 @@ using CommonServiceLocator;
 using MiraLor.Controls.Dialogs.TipOfTheDay;
 using MiraLor.LockedFeatures;
 using MiraLor.Preferences;
+using MiraLor.Settings;
+using OfficeSuite.Settings;
 using Prism.Events;
 
 namespace MiraLor
@@ -87,6 +89,24 @@ namespace MiraLor
         protected IEventAggregator Messenger => ServiceLocator.Current.GetInstance<IEventAggregator>();
 
         /// <summary>
+        /// Shows the tip that follows the last one shown, and remembers it in the application's
+        /// settings.
+        /// </summary>
+        public void ShowNextTipOfTheDay()
+        {
+            var repository = ServiceLocator.Current.GetInstance<IApplicationSettingsRepository>();
+            int number = 0;
+            TipOfTheDayViewModel tip = TipsOfTheDay?.GetNextTip(repository.Read<ITipsOfTheDaySettings>().LastTipNumber, out number);
+            if (tip == null)
+            {
+                return;
+            }
+
+            repository.Write<ITipsOfTheDaySettings>(settings => settings.LastTipNumber = number);
+            MSMessageBox.Show(MainWindow, tip.Message, tip.Title, MSMessageBoxButton.OK, MSMessageBoxImage.Information);
+        }
+
+        /// <summary>
         /// Lets call-outs show from now on.
         /// </summary>
         protected void EnableCallOuts()
@@ -94,9 +114,20 @@ namespace MiraLor
             CallOutsEnabled = true;
         }
 
+        /// <summary>
+        /// Raises LoadingCompleted, then shows the tip of the day unless the user turned the tips
+        /// off or automated tests drive the application.
+        /// </summary>
         protected virtual void OnLoadingCompleted()
         {
             LoadingCompleted?.Invoke(this, EventArgs.Empty);
+
+            if (!AppConfiguration.AutomationTestModeEnabled
+                && ServiceLocator.IsLocationProviderSet
+                && ServiceLocator.Current.GetInstance<IApplicationSettingsRepository>().Read<ITipsOfTheDaySettings>().ShowTipsAtStartup)
+            {
+                ShowNextTipOfTheDay();
+            }
         }
     }
 }
