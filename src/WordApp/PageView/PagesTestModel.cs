@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
-using WordApp.Views.ZoomableCanvas;
+using static WordApp.Views.ZoomableCanvas;
 
 namespace WordApp.PageView
 {

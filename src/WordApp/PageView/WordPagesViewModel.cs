@@ -18,7 +18,7 @@ using WordApp.Dialogs;
 using WordApp.Sidebars.Comments;
 using WordApp.SubDocumentViews;
 using WordApp.Utils;
-using WordApp.Views.ZoomableCanvas;
+using static WordApp.Views.ZoomableCanvas;
 using WordApp.WebView;
 using WordApp.WordViewModel;
 using WordApp.Words;

@@ -9,7 +9,7 @@ using System.Windows.Threading;
 using WordApp.BaseWordView;
 using WordApp.PageView;
 using WordApp.Views;
-using WordApp.Views.ZoomableCanvas;
+using static WordApp.Views.ZoomableCanvas;
 
 namespace WordApp.WebView
 {
