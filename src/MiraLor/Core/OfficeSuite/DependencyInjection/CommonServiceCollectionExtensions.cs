@@ -9,6 +9,7 @@ using Prism.Events;
 using QuareFen.Core.Contracts.Interfaces;
 using QuareFen.Logging;
 using QuareFen.Office.AppMode;
+using QuareFen.Office.AutoUpdate;
 using QuareFen.Wpf.AccentMarks;
 
 namespace OfficeSuite.DependencyInjection
@@ -38,17 +39,27 @@ namespace OfficeSuite.DependencyInjection
         }
 
         /// <summary>
-        /// Registers the services of a desktop installation.
+        /// Registers the services of a desktop installation, which updates itself through its
+        /// update channel.
         /// </summary>
         public static void RegisterCommonWpfDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
         {
+            RegisterUpdateServices(services);
         }
 
         /// <summary>
-        /// Registers the services of a Store installation.
+        /// Registers the services of a Store installation; the store updates it, and the update
+        /// channel only reports the channel followed.
         /// </summary>
         public static void RegisterCommonUwpDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
         {
+            RegisterUpdateServices(services);
+        }
+
+        private static void RegisterUpdateServices(IServiceCollection services)
+        {
+            services.AddSingleton<IUpdateChannelStore, UpdateChannelStore>();
+            services.AddTransient<IBetaChannelViewModel, BetaChannelViewModel>();
         }
 
         /// <summary>
