@@ -16,6 +16,8 @@ namespace MiraLor.RecentFiles.ViewModels
         private readonly MSConnect.MSConnect _msConnect;
         private readonly Func<MSConnect.MSConnectUser, RecentFilesService> _serviceFactory;
         private RecentFilesService _service;
+        private OfficeWindowViewModel _windowViewModel;
+        private OfficeDocumentViewModel _document;
 
         public RecentFilesViewModel(IEventAggregator messenger, MSConnect.MSConnect msConnect, RecentFileFilter filter, Func<MSConnect.MSConnectUser, RecentFilesService> serviceFactory)
         {
@@ -24,6 +26,15 @@ namespace MiraLor.RecentFiles.ViewModels
             _serviceFactory = serviceFactory ?? throw new ArgumentNullException(nameof(serviceFactory));
 
             messenger?.GetEvent<RecentFileUsedEvent>().Subscribe(AddRecentFile);
+
+            // The application's window is made after this list; its documents are followed once
+            // it is there.
+            MSApplication application = MSApplication.Current;
+            if (application != null)
+            {
+                AttachTo(application.WindowViewModel);
+                application.LoadingCompleted += (sender, e) => AttachTo(application.WindowViewModel);
+            }
 
             RemoveCommand = new DelegateCommand(arg => Remove(arg as RecentFileViewModel));
             TogglePinCommand = new DelegateCommand(arg => TogglePin(arg as RecentFileViewModel));
@@ -78,6 +89,50 @@ namespace MiraLor.RecentFiles.ViewModels
 
             Service.AddOrUpdate(path);
             Refresh();
+        }
+
+        /// <summary>
+        /// Follows the window's documents: each document opened from a file, and each file a
+        /// document is saved to, goes to the top of the list.
+        /// </summary>
+        private void AttachTo(OfficeWindowViewModel windowViewModel)
+        {
+            if (windowViewModel == null || windowViewModel == _windowViewModel)
+            {
+                return;
+            }
+
+            _windowViewModel = windowViewModel;
+            _windowViewModel.DocumentChanged += (sender, e) => OnDocumentChanged();
+            OnDocumentChanged();
+        }
+
+        private void OnDocumentChanged()
+        {
+            if (_document != null)
+            {
+                _document.Saved -= Document_Saved;
+            }
+
+            _document = _windowViewModel.Document;
+            if (_document != null)
+            {
+                _document.Saved += Document_Saved;
+                AddDocumentFile();
+            }
+        }
+
+        private void Document_Saved(object sender, EventArgs e)
+        {
+            AddDocumentFile();
+        }
+
+        private void AddDocumentFile()
+        {
+            if (_document != null && !_document.IsNewFile && !string.IsNullOrEmpty(_document.LocalFilePath))
+            {
+                AddRecentFile(_document.LocalFilePath);
+            }
         }
 
         private void Remove(RecentFileViewModel file)
