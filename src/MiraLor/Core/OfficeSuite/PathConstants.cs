@@ -9,10 +9,19 @@ namespace OfficeSuite
     public static class PathConstants
     {
         /// <summary>
-        /// The suite's folder in the user's local application data.
+        /// The environment variable that, when set, names the folder used instead of the one in
+        /// the user's local application data (for portable installations and tests).
+        /// </summary>
+        public const string DataDirectoryVariable = "OFFICESUITE_DATA_DIR";
+
+        /// <summary>
+        /// The suite's folder in the user's local application data, or the folder the
+        /// OFFICESUITE_DATA_DIR environment variable names.
         /// </summary>
         public static string ApplicationDataDirectory { get; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OfficeSuite");
+            Environment.GetEnvironmentVariable(DataDirectoryVariable) is string directory && directory.Length > 0
+                ? Path.GetFullPath(directory)
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OfficeSuite");
 
         /// <summary>
         /// The documents application's own folder.

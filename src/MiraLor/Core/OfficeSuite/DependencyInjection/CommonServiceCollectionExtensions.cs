@@ -1,3 +1,4 @@
+using System.IO;
 using AppInfo;
 using MiraLor.DialogServices;
 using MiraLor.MSConnect;
@@ -33,7 +34,8 @@ namespace OfficeSuite.DependencyInjection
             services.AddSingleton<IGA4Analytics, GA4Analytics>();
             services.AddSingleton<IDialogsService, DialogsService>();
             services.AddSingleton<AccentMarksInputService, AccentMarksInputService>();
-            services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager);
+            services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager
+                ?? (Log.FileManager = new LoggerWriterFileManager(Path.Combine(PathConstants.ApplicationDataDirectory, "Logs"), "OfficeSuite.log")));
             services.AddSingleton<ILogger, Logger>();
             services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
         }
