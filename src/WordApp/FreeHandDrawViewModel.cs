@@ -4,6 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using MiraLor;
 using quarefen.wordbe;
+using Cursor = System.Windows.Input.Cursor;
 
 namespace WordApp
 {
@@ -73,6 +74,16 @@ namespace WordApp
         }
 
         /// <summary>
+        /// The visible part of the document (whole-view coordinates), which the surface covers;
+        /// the presenter keeps it up to date as the view scrolls and zooms.
+        /// </summary>
+        public Rect Viewport
+        {
+            get { return rect; }
+            set { rect = value; }
+        }
+
+        /// <summary>
         /// Pen attributes of the surface: the line width follows the zoom.
         /// </summary>
         public DrawingAttributes DrawingAttributes => _drawingAttributes;
@@ -111,7 +122,7 @@ namespace WordApp
         public void StartFreeHandDrawing(Rect viewport, HitGraphicArea location)
         {
             InsertLocation = location;
-            rect = viewport;
+            Viewport = viewport;
             double width = _pixelsAndIPs.twipsToIP((double)FreeDrawStrokeWidthTwips);
             _drawingAttributes = new DrawingAttributes
             {
@@ -144,7 +155,7 @@ namespace WordApp
                 _presenter.EndFreeHandDrawing(this);
             }
             Strokes = new StrokeCollection();
-            InsertLocation = null;
+            InsertLocation = default(HitGraphicArea);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
-using System.Windows.Media;
 using quarefen.wordbe;
+using Color = System.Windows.Media.Color;
 
 namespace WordApp.DocProperties
 {

@@ -1,10 +1,11 @@
 namespace WordApp.GlobalDataProvider
 {
     /// <summary>
-    /// Gives access to the running application, handed to the data provider and the border
-    /// editors.
+    /// The suite's companion apps, handed to the data provider and to the border editors:
+    /// the data provider's IAppsProvider (OfficeSuite.Logging.InternalLog)
+    /// as the application's own code names it.
     /// </summary>
-    public interface IAppsProvider
+    public interface IAppsProvider : OfficeSuite.Logging.InternalLog.IAppsProvider
     {
     }
 }

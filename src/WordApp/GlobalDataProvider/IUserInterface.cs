@@ -1,9 +1,11 @@
 namespace WordApp.GlobalDataProvider
 {
     /// <summary>
-    /// The user interface that the data provider and the border editors report to.
+    /// The user interface that the data provider and the border editors report to:
+    /// the data provider's IUserInterface (OfficeSuite.Logging.InternalLog)
+    /// as the application's own code names it.
     /// </summary>
-    public interface IUserInterface
+    public interface IUserInterface : OfficeSuite.Logging.InternalLog.IUserInterface
     {
     }
 }
