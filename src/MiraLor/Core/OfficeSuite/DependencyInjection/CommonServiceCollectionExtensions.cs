@@ -1,3 +1,4 @@
+using System.IO;
 using AppInfo;
 using MiraLor.DialogServices;
 using MiraLor.MSConnect;
@@ -9,6 +10,7 @@ using Prism.Events;
 using QuareFen.Core.Contracts.Interfaces;
 using QuareFen.Logging;
 using QuareFen.Office.AppMode;
+using QuareFen.Office.AutoUpdate;
 using QuareFen.Wpf.AccentMarks;
 
 namespace OfficeSuite.DependencyInjection
@@ -32,23 +34,34 @@ namespace OfficeSuite.DependencyInjection
             services.AddSingleton<IGA4Analytics, GA4Analytics>();
             services.AddSingleton<IDialogsService, DialogsService>();
             services.AddSingleton<AccentMarksInputService, AccentMarksInputService>();
-            services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager);
+            services.AddSingleton<LoggerWriterFileManager>(_ => Log.FileManager
+                ?? (Log.FileManager = new LoggerWriterFileManager(Path.Combine(PathConstants.ApplicationDataDirectory, "Logs"), "OfficeSuite.log")));
             services.AddSingleton<ILogger, Logger>();
             services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
         }
 
         /// <summary>
-        /// Registers the services of a desktop installation.
+        /// Registers the services of a desktop installation, which updates itself through its
+        /// update channel.
         /// </summary>
         public static void RegisterCommonWpfDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
         {
+            RegisterUpdateServices(services);
         }
 
         /// <summary>
-        /// Registers the services of a Store installation.
+        /// Registers the services of a Store installation; the store updates it, and the update
+        /// channel only reports the channel followed.
         /// </summary>
         public static void RegisterCommonUwpDependencies(this IServiceCollection services, bool isPremium, bool isAdministrative)
         {
+            RegisterUpdateServices(services);
+        }
+
+        private static void RegisterUpdateServices(IServiceCollection services)
+        {
+            services.AddSingleton<IUpdateChannelStore, UpdateChannelStore>();
+            services.AddTransient<IBetaChannelViewModel, BetaChannelViewModel>();
         }
 
         /// <summary>
