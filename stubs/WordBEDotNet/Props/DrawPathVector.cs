@@ -1,7 +1,7 @@
-// Stands in for the native document engine: declared here, members follow.
+// Stands in for the native document engine: the paths of a shape.
 namespace quarefen.wordbe
 {
-    public class DrawPathVector
+    public class DrawPathVector : EngineVector<DrawPath>
     {
     }
 }
