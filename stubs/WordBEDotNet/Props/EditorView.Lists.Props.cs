@@ -97,17 +97,21 @@ namespace quarefen.wordbe
         /// </summary>
         public void insertList(NumberDefinitionEditor editor, int level)
         {
-            NumberDefinitionRecord record = editor.Commit();
-            NumberDefinitionRecord existing = Document.Lists.FirstOrDefault(l => l.SameLevels(record));
             Document.BeginChange("List");
-            if (existing == null)
-            {
-                record.Id = Document.Lists.Count == 0 ? 1 : Document.Lists.Max(l => l.Id) + 1;
-                Document.Lists.Add(record);
-                existing = record;
-            }
-            SetList(existing.Id, level);
+            SetList(AddListDefinition(editor), level);
             Document.EndChange();
+        }
+
+        /// <summary>
+        /// Adds a definition to the document's lists (or finds the one with the same levels), for
+        /// a style to use; answers its list id.
+        /// </summary>
+        public int createListDefinition(NumberDefinitionEditor editor)
+        {
+            Document.BeginChange("List");
+            int listId = AddListDefinition(editor);
+            Document.EndChange();
+            return listId;
         }
 
         public void insertListByIDAndLevel(int listId, int level)
@@ -218,6 +222,19 @@ namespace quarefen.wordbe
         public int findFirstAdvancedItemListValue()
         {
             return getListItemValueAtCursor() - CursorParagraph.Props.Get("listAdvance", 0);
+        }
+
+        private int AddListDefinition(NumberDefinitionEditor editor)
+        {
+            NumberDefinitionRecord record = editor.Commit();
+            NumberDefinitionRecord existing = Document.Lists.FirstOrDefault(l => l.SameLevels(record));
+            if (existing != null)
+            {
+                return existing.Id;
+            }
+            record.Id = Document.Lists.Count == 0 ? 1 : Document.Lists.Max(l => l.Id) + 1;
+            Document.Lists.Add(record);
+            return record.Id;
         }
 
         private Paragraph CursorParagraph => Story.Paragraphs[Story.ParagraphIndexAt(Active)];

@@ -33,6 +33,17 @@ namespace quarefen.wordbe
         public IntOptionalProperty start => IntProperty("start");
 
         /// <summary>
+        /// The level's <see cref="NumberFormatProperty"/>.
+        /// </summary>
+        public IntOptionalProperty numberFormat => IntProperty("numberFormat");
+
+        /// <summary>
+        /// The number sequence style of the number format dialog (a
+        /// <see cref="NumberDefinitionEditor.NumberSequenceStyles"/> value).
+        /// </summary>
+        public IntOptionalProperty numberSequenceStyle => IntProperty("numberSequenceStyle");
+
+        /// <summary>
         /// The span properties of the level's number or bullet; setting it takes over the values
         /// of the given editor.
         /// </summary>

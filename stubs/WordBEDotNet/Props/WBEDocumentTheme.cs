@@ -9,7 +9,7 @@ namespace quarefen.wordbe
     /// "folHlink"; "tx1", "bg1", "tx2", "bg2" too), lightened by a tint or darkened by a shade
     /// (0 to 255, as in the document; any other value leaves the colour as it is).
     /// </summary>
-    public class WBEDocumentTheme
+    public class WBEDocumentTheme : IDisposable
     {
         private static readonly string[] Names = { "dk1", "lt1", "dk2", "lt2", "accent1", "accent2", "accent3", "accent4", "accent5", "accent6", "hlink", "folHlink" };
 
@@ -34,6 +34,28 @@ namespace quarefen.wordbe
         public int getThemeRGBColor(string name, int shade, int tint)
         {
             return unchecked((int)0xFF000000) | Rgb(name, shade, tint);
+        }
+
+        /// <summary>
+        /// The headings font of a script (1 Latin, 2 East Asian, 3 complex; any other value Latin).
+        /// </summary>
+        public string getMajorFontName(int script)
+        {
+            ThemeRecord theme = _document.Theme;
+            return script == 2 ? theme.MajorEastAsia : script == 3 ? theme.MajorComplex : theme.MajorLatin;
+        }
+
+        /// <summary>
+        /// The body font of a script (1 Latin, 2 East Asian, 3 complex; any other value Latin).
+        /// </summary>
+        public string getMinorFontName(int script)
+        {
+            ThemeRecord theme = _document.Theme;
+            return script == 2 ? theme.MinorEastAsia : script == 3 ? theme.MinorComplex : theme.MinorLatin;
+        }
+
+        public void Dispose()
+        {
         }
 
         private int Rgb(string name, int shade, int tint)
