@@ -2,8 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
-namespace MiraLor.Controls
+namespace MiraLor
 {
     /// <summary>
     /// A panel shown beside the document (themes, comments, bookmarks ...). The main window shows it
@@ -13,6 +14,16 @@ namespace MiraLor.Controls
     /// </summary>
     public class SideBarBase : HeaderedContentControl
     {
+        public SideBarBase()
+        {
+            // A close button in the sidebar's header sends ApplicationCommands.Close.
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, (sender, e) =>
+            {
+                RequestClose();
+                e.Handled = true;
+            }));
+        }
+
         public static readonly DependencyProperty IsExpandedProperty =
             DependencyProperty.Register("IsExpanded", typeof(bool), typeof(SideBarBase),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -58,7 +69,23 @@ namespace MiraLor.Controls
             BringIntoView();
             if (!IsKeyboardFocusWithin)
             {
-                MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.First));
+                MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
+            }
+        }
+
+        /// <summary>
+        /// Closes the sidebar the way its window does (so the window stops showing it), or by itself
+        /// when it is not in a suite window.
+        /// </summary>
+        public void RequestClose()
+        {
+            if (Window.GetWindow(this) is OfficeWindowBase window && window.SideBars.Contains(this))
+            {
+                window.HideSideBar(this);
+            }
+            else
+            {
+                Close();
             }
         }
 
