@@ -241,7 +241,8 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Saves the document to its own file, in the format its content has.
+        /// Saves the document to its own file, in the format its content has (the file's
+        /// extension when that format is unknown).
         /// </summary>
         public Task Save()
         {
@@ -250,7 +251,8 @@ namespace MiraLor
                 throw new InvalidOperationException("A new document needs a file name to be saved.");
             }
 
-            return SaveAs(LocalFilePath, RealContentType ?? CurrentFile.Extension, null);
+            string fileType = string.IsNullOrEmpty(RealContentType) ? CurrentFile.Extension : RealContentType;
+            return SaveAs(LocalFilePath, fileType, null);
         }
 
         /// <summary>
