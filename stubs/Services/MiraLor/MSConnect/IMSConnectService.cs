@@ -10,8 +10,6 @@ namespace MiraLor.MSConnect
         /// </summary>
         MSConnectUser User { get; }
 
-        bool IsSignedIn { get; }
-
         /// <summary>
         /// The id under which this device is registered with the account; null when it is not.
         /// </summary>

@@ -24,8 +24,6 @@ namespace MiraLor.MSConnect
         /// </summary>
         public MSConnectUser User => null;
 
-        public bool IsSignedIn => User != null;
-
         /// <summary>
         /// Always null: the device is not registered.
         /// </summary>

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MiraLor.LockedFeatures
 {
     /// <summary>
@@ -7,11 +5,6 @@ namespace MiraLor.LockedFeatures
     /// </summary>
     public interface ILockedFeatures
     {
-        /// <summary>
-        /// Every registered feature, in registration order.
-        /// </summary>
-        IEnumerable<LockedFeature> Features { get; }
-
         /// <summary>
         /// The feature registered under the id, or null.
         /// </summary>

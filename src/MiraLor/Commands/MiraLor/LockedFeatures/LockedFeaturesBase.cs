@@ -20,8 +20,6 @@ namespace MiraLor.LockedFeatures
         /// </summary>
         protected abstract void RegisterFeatures();
 
-        public IEnumerable<LockedFeature> Features => EnsureFeatures().ToList();
-
         public LockedFeature GetFeature(string featureId)
         {
             return EnsureFeatures().FirstOrDefault(f => f.Id == featureId);

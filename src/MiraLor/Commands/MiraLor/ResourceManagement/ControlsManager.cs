@@ -18,19 +18,10 @@ namespace MiraLor.ResourceManagement
         private static bool _descriptorsManualByDefault = true;
 
         /// <summary>
-        /// The command set given to Initialize; null before.
-        /// </summary>
-        public static OfficeCommandsBase Commands { get; private set; }
-
-        /// <summary>
-        /// The namespace given to Initialize, under which the application's resources are found.
-        /// </summary>
-        public static string ResourcesNamespace { get; private set; }
-
-        /// <summary>
         /// Registers the descriptors of the command set. Calling it again registers them again;
         /// a descriptor registered under an existing id replaces the old one, and commands already
-        /// created keep their identity.
+        /// created keep their identity. The resources namespace is not needed: the controls' images
+        /// are found in the application's resources by DpiAwareImageTools.
         /// </summary>
         public static void Initialize(OfficeCommandsBase commands, string resourcesNamespace)
         {
@@ -39,8 +30,6 @@ namespace MiraLor.ResourceManagement
                 throw new ArgumentNullException(nameof(commands));
             }
 
-            Commands = commands;
-            ResourcesNamespace = resourcesNamespace ?? string.Empty;
             commands.InitializeCommandDescriptors();
         }
 
