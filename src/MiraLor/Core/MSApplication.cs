@@ -16,6 +16,8 @@ namespace MiraLor
     /// </summary>
     public abstract class MSApplication : Application
     {
+        private ILockedFeaturesDialogService lockedFeaturesDialogService;
+
         public static new MSApplication Current => Application.Current as MSApplication;
 
         public static MSApplication CurrentMSApp => Current;
@@ -67,6 +69,13 @@ namespace MiraLor
         public abstract ILockedFeatures LockedFeatures { get; }
 
         public abstract ITipsOfTheDay TipsOfTheDay { get; }
+
+        /// <summary>
+        /// Shows the dialog of a premium feature that is locked; made on first use from
+        /// LockedFeatures.
+        /// </summary>
+        public ILockedFeaturesDialogService LockedFeaturesDialogService =>
+            lockedFeaturesDialogService ?? (lockedFeaturesDialogService = new LockedFeaturesDialogService(LockedFeatures));
 
         /// <summary>
         /// The least the application exposes to UI automation, whatever the command line says.
