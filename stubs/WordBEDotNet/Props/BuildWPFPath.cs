@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Windows;
+using System.Windows.Media;
 
 namespace quarefen.wordbe
 {
@@ -16,12 +17,12 @@ namespace quarefen.wordbe
 
         public string PathMarkup => _markup.ToString();
 
-        public List<List<Point>> LinePoints { get; } = new List<List<Point>>();
+        public List<PointCollection> LinePoints { get; } = new List<PointCollection>();
 
         internal void MoveTo(double x, double y)
         {
             Append("M", x, y);
-            LinePoints.Add(new List<Point> { new Point(x, y) });
+            LinePoints.Add(new PointCollection { new Point(x, y) });
         }
 
         internal void LineTo(double x, double y)
@@ -29,7 +30,7 @@ namespace quarefen.wordbe
             Append("L", x, y);
             if (LinePoints.Count == 0)
             {
-                LinePoints.Add(new List<Point>());
+                LinePoints.Add(new PointCollection());
             }
             LinePoints[LinePoints.Count - 1].Add(new Point(x, y));
         }
