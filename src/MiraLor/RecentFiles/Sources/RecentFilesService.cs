@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using MiraLor.MSConnect;
 using MiraLor.RecentFiles.DataFilters;
+using QuareFen.Core.Contracts.Interfaces;
 
 namespace MiraLor.RecentFiles.Sources
 {
@@ -20,12 +21,14 @@ namespace MiraLor.RecentFiles.Sources
 
         private readonly IRecentFilesRepository _repository;
         private readonly RecentFileFilter _filter;
+        private readonly ILogger _logger;
 
-        public RecentFilesService(MSConnectUser user, IRecentFilesRepository repository, MSConnect.MSConnect msConnect, RecentFileFilter filter)
+        public RecentFilesService(MSConnectUser user, IRecentFilesRepository repository, MSConnect.MSConnect msConnect, RecentFileFilter filter, ILogger logger)
         {
             User = user;
             _repository = repository ?? throw new ArgumentNullException(nameof(repository));
             _filter = filter;
+            _logger = logger;
         }
 
         public MSConnectUser User { get; }
@@ -37,7 +40,7 @@ namespace MiraLor.RecentFiles.Sources
         /// </summary>
         public List<RecentFile> GetRecentFiles()
         {
-            return _repository.Load(AccountId)
+            return Load()
                 .Where(file => _filter == null || _filter.IsSupported(file.Path))
                 .OrderByDescending(file => file.IsPinned)
                 .ThenByDescending(file => file.LastAccessed)
@@ -91,14 +94,38 @@ namespace MiraLor.RecentFiles.Sources
         /// </summary>
         private void Update(Action<List<RecentFile>> change)
         {
-            List<RecentFile> files = _repository.Load(AccountId);
+            List<RecentFile> files = Load();
             change(files);
 
             List<RecentFile> kept = files
                 .OrderByDescending(file => file.LastAccessed)
                 .Where((file, index) => file.IsPinned || index < MaxRecentFiles)
                 .ToList();
-            _repository.Store(AccountId, kept);
+            try
+            {
+                _repository.Store(AccountId, kept);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                // The list stays as it was; the document itself is not affected.
+                _logger?.WriteError("RecentFiles", "Storing the recent files failed: {0}", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The stored list; empty when the settings cannot be read.
+        /// </summary>
+        private List<RecentFile> Load()
+        {
+            try
+            {
+                return _repository.Load(AccountId);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                _logger?.WriteError("RecentFiles", "Reading the recent files failed: {0}", ex.Message);
+                return new List<RecentFile>();
+            }
         }
 
         private static RecentFile Find(List<RecentFile> files, string path)
