@@ -34,6 +34,14 @@ namespace MiraLor
         }
 
         /// <summary>
+        /// Closes without a result: a modal dialog then returns false.
+        /// </summary>
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
         /// Double-clicking a symbol acts as the Insert button.
         /// </summary>
         private void Symbols_MouseDoubleClick(object sender, MouseButtonEventArgs e)

@@ -1,5 +1,3 @@
-using System.Windows;
-
 namespace MiraLor
 {
     /// <summary>
@@ -44,12 +42,6 @@ namespace MiraLor
             }
 
             _dialog = new SymbolDialog { DataContext = _viewModel };
-            Window owner = Application.Current?.MainWindow;
-            if (owner != null && owner.IsVisible)
-            {
-                _dialog.Owner = owner;
-            }
-
             _dialog.Closed += (sender, e) => _dialog = null;
             _dialog.Show();
         }
