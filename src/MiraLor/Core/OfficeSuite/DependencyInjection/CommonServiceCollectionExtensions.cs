@@ -11,6 +11,9 @@ using QuareFen.Core.Contracts.Interfaces;
 using QuareFen.Logging;
 using QuareFen.Office.AppMode;
 using QuareFen.Office.AutoUpdate;
+using QuareFen.Office.Controls.FileMenuWindow.FileNew;
+using QuareFen.Office.OfficeSuiteUrl;
+using QuareFen.Office.Services;
 using QuareFen.Wpf.AccentMarks;
 
 namespace OfficeSuite.DependencyInjection
@@ -22,8 +25,8 @@ namespace OfficeSuite.DependencyInjection
     {
         /// <summary>
         /// Registers the suite's common services for one of its products: the message bus, the
-        /// shared settings, the account and application mode, analytics, dialogs, the log file and
-        /// the application's identity.
+        /// shared settings, the account and application mode, analytics, dialogs, the log, the
+        /// application's identity, its web addresses, document recovery and templates.
         /// </summary>
         public static void RegisterCommonDependencies(this IServiceCollection services, ProductType product)
         {
@@ -38,6 +41,9 @@ namespace OfficeSuite.DependencyInjection
                 ?? (Log.FileManager = new LoggerWriterFileManager(Path.Combine(PathConstants.ApplicationDataDirectory, "Logs"), "OfficeSuite.log")));
             services.AddSingleton<ILogger, Logger>();
             services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
+            services.AddSingleton<IOfficeSuiteUrlBuilder, OfficeSuiteUrlBuilder>();
+            services.AddSingleton<IRecoveryFilesManager, RecoveryFilesManager>();
+            services.AddSingleton<IPaidTemplates, PaidTemplates>();
         }
 
         /// <summary>
