@@ -280,6 +280,7 @@ namespace TextEditing
         /// </summary>
         protected void RemoveShapeSelection()
         {
+            EditorViewModel?.ShapesSheetEditor?.clearShapeSelection();
             EditorViewModel?.ClearSelection();
             ClickOnShapeGroup = false;
         }

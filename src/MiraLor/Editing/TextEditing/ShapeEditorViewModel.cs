@@ -276,6 +276,12 @@ namespace TextEditing
         /// </summary>
         public void CancelChanges()
         {
+            ShapesSheetEditor sheet = ShapesSheetEditor;
+            if (_isPerformingChanges && sheet?.isPerformingChanges() == true)
+            {
+                sheet.cancelChanges();
+            }
+
             _pendingOffset = new Vector();
             EndChanging();
         }
@@ -287,6 +293,12 @@ namespace TextEditing
         {
             if (_isCrop)
             {
+                ShapesSheetEditor sheet = ShapesSheetEditor;
+                if (sheet?.isCropModeActive() == true)
+                {
+                    sheet.cropModeEnd();
+                }
+
                 OnCropEnded();
             }
             else if (CanCrop)
