@@ -24,7 +24,7 @@ namespace WordApp.BaseWordView
         protected override void SetupBindings()
         {
             WordPagesViewModel pVM = ViewModel as WordPagesViewModel;
-            WordPagesViewCtr v = View;
+            WordBaseView v = View;
 
             #region for pageView and non-inherited commands
 
