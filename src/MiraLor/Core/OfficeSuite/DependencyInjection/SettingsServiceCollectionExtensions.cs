@@ -9,16 +9,15 @@ namespace OfficeSuite.DependencyInjection
     {
         /// <summary>
         /// Registers the application's settings repository over the given file. On its first
-        /// resolve the repository is brought up to date by the registered IApplicationSettingsMigrator,
-        /// if there is one.
+        /// resolve the repository is brought up to date by the IApplicationSettingsMigrator
+        /// registered by then, if there is one.
         /// </summary>
         public static void RegisterApplicationSettingsDependencies(this IServiceCollection services, string settingsFilePath)
         {
-            bool hasMigrator = services.IsRegistered<IApplicationSettingsMigrator>();
             services.AddSingleton<IApplicationSettingsRepository>(provider =>
             {
                 var repository = new ApplicationSettingsRepository(settingsFilePath);
-                if (hasMigrator)
+                if (services.IsRegistered<IApplicationSettingsMigrator>())
                 {
                     ((IApplicationSettingsMigrator)provider.GetService(typeof(IApplicationSettingsMigrator))).Migrate(repository);
                 }
