@@ -279,8 +279,8 @@ namespace WordApp
             }
             set
             {
-                // A null value (mixed state cleared from the UI) falls back to e_multiple.
-                ColumnTypeImpl = value.GetValueOrDefault(quarefen.wordbe.SectionPropertiesPredefinedColumns.e_multiple);
+                // A null value (mixed state cleared from the UI) falls back to Custom.
+                ColumnTypeImpl = value.GetValueOrDefault(quarefen.wordbe.SectionPropertiesPredefinedColumns.Custom);
                 LoadedMultipleColumns = false;
             }
         }

@@ -1166,7 +1166,7 @@ namespace WordApp
                     return null;
                 }
 
-                return Model.getEditorView().generateStateInfo(AppConfiguration.AutomationMode == AutomationMode.IW ? quarefen.wordbe.DumpOutput.VERBOSE : quarefen.wordbe.DumpOutput.DEFAULT);
+                return Model.getEditorView().generateStateInfo(AppConfiguration.AutomationMode == AutomationMode.IW ? quarefen.wordbe.DumpOutput.json : quarefen.wordbe.DumpOutput.debugText);
             }
         }
         private bool _isVerticalText;

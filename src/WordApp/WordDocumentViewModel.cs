@@ -1240,7 +1240,7 @@ namespace WordApp
 				String selectedEncoding = "";
 				_charsetConverter = null;
 				if (fileFormat == quarefen.wordbe.Format.PLAIN_TEXT ||
-					 fileFormat == (quarefen.wordbe.Format.UNDEF))
+					 fileFormat == (quarefen.wordbe.Format.UNKNOWN))
 				{
 					// Text and undetected formats larger than fileSizeLimit (512 MiB, 536870912
 					// bytes) are refused before charset detection reads the file.

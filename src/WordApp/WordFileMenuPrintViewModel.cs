@@ -343,7 +343,7 @@ namespace WordApp
         {
             var pageOrientation = WordDocument.PagesViewModel.GetPageOrientation(pageIdx);
             // Every document orientation other than portrait is printed as landscape.
-            return pageOrientation != quarefen.wordbe.PageOrientation.Portrait ? PageOrientation.Landscape : PageOrientation.Portrait;
+            return pageOrientation != quarefen.wordbe.PageOrientationProperty.PORTRAIT ? PageOrientation.Landscape : PageOrientation.Portrait;
         }
 
         private async void OpenPageSetup(object arg)

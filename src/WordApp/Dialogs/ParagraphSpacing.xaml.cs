@@ -34,7 +34,7 @@ namespace WordApp.Dialogs
             {
                 InputParagraphValidation status = vm.ValidateParagraphProperties();
 
-                if (status == InputParagraphValidation.OK)
+                if (status == InputParagraphValidation.ValidParagraph)
                 {
                     return true; // OK !!
                 }

@@ -904,7 +904,7 @@ namespace WordApp.DocProperties
 
         public string ValidateInput(InputValidation validation)
         {
-            if (InputValidation.VALID == validation)
+            if (InputValidation.Valid == validation)
             {
                 return string.Empty;
             }

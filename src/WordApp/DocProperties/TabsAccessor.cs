@@ -45,7 +45,7 @@ namespace WordApp.DocProperties
             return WordBEDotNet.createTabElement(
                 tabStop.Cleared ? TabElementAlignment.JC_CLEAR : this._mapper.Transform(tabStop.Alignment),
                 tabStop.PositionTw,
-                tabStop.TabLeader);
+                this._mapper.Transform(tabStop.TabLeader));
         }
 
         private readonly WordUiToLibEnumMapper _mapper = new WordUiToLibEnumMapper();

@@ -522,7 +522,7 @@ namespace WordApp.Sidebars.PageBorders
         void ApplyBorders(IBorderEditor editor)
         {
             var editorView = EditorViewForApply(editor);
-            editor?.Apply(editorView, ApplyBordersTo == EApplyBordersTo.WholeDocument ? ApplyRange.WholeDocument : ApplyRange.CurrentSelection);
+            editor?.Apply(editorView, ApplyBordersTo == EApplyBordersTo.WholeDocument ? ApplyRange.Document : ApplyRange.Selection);
             editor?.ResetAndRefresh(editorView);
         }
 
