@@ -6,14 +6,14 @@ namespace WordApp
 {
     public class TextChangesRangeUpdater : IDisposable
     {
-        private ViewModels.WordBasePresenterViewModel textVM;
+        private WordBasePresenterViewModel textVM;
         /// <summary>
         /// Weak references let ranges that clients have dropped be collected; they are pruned on
         /// the next text change.
         /// </summary>
         private List<WeakReference<TextRangeProvider>> ranges = new List<WeakReference<TextRangeProvider>>();
 
-        public TextChangesRangeUpdater(ViewModels.WordBasePresenterViewModel textVM)
+        public TextChangesRangeUpdater(WordBasePresenterViewModel textVM)
         {
             this.textVM = textVM;
             this.textVM.TextDocumentChangeEvents.TextInserted += TextDocumentChangeEvents_TextInserted;

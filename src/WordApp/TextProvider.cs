@@ -22,7 +22,7 @@ namespace WordApp
 
         private WordDocumentViewModel DocumentViewModel { get; }
 
-        private ViewModels.WordBasePresenterViewModel ViewModel
+        private WordBasePresenterViewModel ViewModel
         {
             get
             {

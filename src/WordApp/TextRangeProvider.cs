@@ -44,7 +44,7 @@ namespace WordApp
         }
 
         public PixelsTwipsAndIPs TwipsAndIPs => twipsAndIPs ?? (twipsAndIPs = new PixelsTwipsAndIPs());
-        protected ViewModels.WordBasePresenterViewModel ViewModel => DocumentViewModel.ActiveViewModel;
+        protected WordBasePresenterViewModel ViewModel => DocumentViewModel.ActiveViewModel;
         protected WordDocumentViewModel DocumentViewModel { get; }
         protected quarefen.wordbe.EditorView EditorView => ViewModel.Model.getEditorView();
         protected int DocumentLength => EditorView.getTextLength();

@@ -12,7 +12,7 @@ namespace WordApp
 
         private WordDocumentViewModel DocumentViewModel { get; }
 
-        private ViewModels.WordBasePresenterViewModel ViewModel
+        private WordBasePresenterViewModel ViewModel
         {
             get
             {

@@ -40,7 +40,7 @@ namespace WordApp.PageView
             }
         }
 
-        public WordTextInRectsViewModel(WordDocumentViewModel documentVM, WordBaseView.ViewCommands commandsPolicy) :
+        public WordTextInRectsViewModel(WordDocumentViewModel documentVM, ViewCommands commandsPolicy) :
             base(documentVM, commandsPolicy)
         {
             TableSelectionManager = new TableSelectionTaskManager(new WordTextInRectsTableSelectionModel(this),
