@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using MiraLor.ViewModels;
 
 namespace TextEditing
 {
@@ -19,6 +20,10 @@ namespace TextEditing
         public static readonly DependencyProperty EditorViewModelProperty =
             DependencyProperty.Register("EditorViewModel", typeof(ShapeEditorViewModel), typeof(ShapeEditor),
             new FrameworkPropertyMetadata(null, (d, e) => ((ShapeEditor)d).OnEditorViewModelChanged((ShapeEditorViewModel)e.OldValue)));
+
+        public static readonly DependencyProperty HandlersProperty =
+            DependencyProperty.Register("Handlers", typeof(IEnumerable<IPointViewModel>), typeof(ShapeEditor),
+            new FrameworkPropertyMetadata(null, (d, e) => ((ShapeEditor)d).Draw()));
 
         public static readonly DependencyProperty InkViewModelProperty =
             DependencyProperty.Register("InkViewModel", typeof(InkViewModel), typeof(ShapeEditor),
@@ -39,10 +44,32 @@ namespace TextEditing
 
         private readonly DrawingGroup _drawing = new DrawingGroup();
         private Vector _arrowKeyOffset;
+        private IPointViewModel _draggedHandler;
 
         public ShapeEditor()
         {
             Focusable = true;
+        }
+
+        /// <summary>
+        /// Raised when the user starts dragging one of the <see cref="Handlers"/>.
+        /// </summary>
+        public event HandlerDragEventHandler HandlerDragStarted;
+
+        /// <summary>
+        /// Raised when the user releases the handle being dragged.
+        /// </summary>
+        public event HandlerDragEventHandler HandlerDragCompleted;
+
+        /// <summary>
+        /// The resize and adjust handles of the selected shapes, their points relative to the graphic's
+        /// top-left corner (control units); without them the frame shows its eight corner and side
+        /// handles, which are not dragged.
+        /// </summary>
+        public IEnumerable<IPointViewModel> Handlers
+        {
+            get { return (IEnumerable<IPointViewModel>)GetValue(HandlersProperty); }
+            set { SetValue(HandlersProperty, value); }
         }
 
         public ShapeEditorViewModel EditorViewModel
@@ -443,6 +470,50 @@ namespace TextEditing
             drawingContext.DrawDrawing(_drawing);
         }
 
+        /// <summary>
+        /// A press on a handle starts dragging it.
+        /// </summary>
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            IPointViewModel handler = HitHandler(e.GetPosition(this));
+            if (handler == null || EditorViewModel?.CanEditDocumentF() != true)
+            {
+                return;
+            }
+
+            _draggedHandler = handler;
+            CaptureMouse();
+            HandlerDragStarted?.Invoke(handler);
+            e.Handled = true;
+        }
+
+        protected override void OnPreviewMouseMove(MouseEventArgs e)
+        {
+            base.OnPreviewMouseMove(e);
+            if (_draggedHandler != null)
+            {
+                Vector position = e.GetPosition(this) - GraphicRectInUI().TopLeft;
+                _draggedHandler.Point = new Point(position.X, position.Y);
+                Draw();
+                e.Handled = true;
+            }
+        }
+
+        protected override void OnPreviewMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonUp(e);
+            IPointViewModel handler = _draggedHandler;
+            if (handler != null)
+            {
+                _draggedHandler = null;
+                ReleaseMouseCapture();
+                HandlerDragCompleted?.Invoke(handler);
+                Draw();
+                e.Handled = true;
+            }
+        }
+
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
             base.OnRenderSizeChanged(sizeInfo);
@@ -536,7 +607,8 @@ namespace TextEditing
                 return;
             }
 
-            foreach (Point handle in HandlePoints(rect))
+            IEnumerable<Point> handles = Handlers?.Select(handler => rect.TopLeft + new Vector(handler.X, handler.Y)) ?? HandlePoints(rect);
+            foreach (Point handle in handles)
             {
                 context.DrawRectangle(Brushes.White, SelectionPen,
                     new Rect(handle.X - HandleSize / 2, handle.Y - HandleSize / 2, HandleSize, HandleSize));
@@ -583,6 +655,21 @@ namespace TextEditing
                 };
                 context.DrawGeometry(null, pen, geometry);
             }
+        }
+
+        /// <summary>
+        /// The handle under the point (control units), if any.
+        /// </summary>
+        private IPointViewModel HitHandler(Point point)
+        {
+            if (Handlers == null || EditorViewModel?.HasSelectedShape != true)
+            {
+                return null;
+            }
+
+            Point topLeft = GraphicRectInUI().TopLeft;
+            return Handlers.FirstOrDefault(handler =>
+                Math.Abs(topLeft.X + handler.X - point.X) <= HandleSize && Math.Abs(topLeft.Y + handler.Y - point.Y) <= HandleSize);
         }
 
         private static IEnumerable<Point> HandlePoints(Rect rect)
