@@ -246,8 +246,7 @@ namespace TextEditing
         /// </summary>
         public void CropToFill_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = false;
-            e.Handled = true;
+            Unavailable(e);
         }
 
         public void CropToFill_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -257,8 +256,7 @@ namespace TextEditing
 
         public void CropToFit_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = false;
-            e.Handled = true;
+            Unavailable(e);
         }
 
         public void CropToFit_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -268,8 +266,7 @@ namespace TextEditing
 
         public void CropToShape_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = false;
-            e.Handled = true;
+            Unavailable(e);
         }
 
         public void CropToShape_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -279,12 +276,17 @@ namespace TextEditing
 
         public void CropAspectRatio_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = false;
-            e.Handled = true;
+            Unavailable(e);
         }
 
         public void CropAspectRatio_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            e.Handled = true;
+        }
+
+        private static void Unavailable(CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = false;
             e.Handled = true;
         }
 
