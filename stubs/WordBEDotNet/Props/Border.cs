@@ -1,4 +1,6 @@
 // Stands in for the native document engine: one border line (of a paragraph, a table cell or a page).
+using quarefen.MeasureTypes;
+
 namespace quarefen.wordbe
 {
     /// <summary>
@@ -9,6 +11,7 @@ namespace quarefen.wordbe
         private BorderStyle _style = BorderStyle.NONE;
         private int _size = 4;
         private EditColor _color = new EditColor();
+        private Points _space = new Points(0);
 
         public BorderStyle getStyle()
         {
@@ -41,6 +44,19 @@ namespace quarefen.wordbe
             _color = color ?? new EditColor();
         }
 
+        /// <summary>
+        /// The space between the border and the text (or the page edge), in points.
+        /// </summary>
+        public Points getSpace()
+        {
+            return _space;
+        }
+
+        public void setSpace(Points space)
+        {
+            _space = space ?? new Points(0);
+        }
+
         public bool equals(Border other)
         {
             return Equals(other);
@@ -48,7 +64,9 @@ namespace quarefen.wordbe
 
         public Border clone()
         {
-            return (Border)MemberwiseClone();
+            Border copy = (Border)MemberwiseClone();
+            copy._space = new Points(_space.Value);
+            return copy;
         }
 
         /// <summary>
@@ -57,7 +75,8 @@ namespace quarefen.wordbe
         public override bool Equals(object obj)
         {
             Border other = obj as Border;
-            return other != null && other._style == _style && other._size == _size && Equals(other._color, _color);
+            return other != null && other._style == _style && other._size == _size && Equals(other._color, _color)
+                && other._space.Value == _space.Value;
         }
 
         public override int GetHashCode()

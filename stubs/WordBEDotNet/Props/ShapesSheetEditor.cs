@@ -20,9 +20,10 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The selected graphics, where the native object is a view that has them.
+        /// The selected graphics, where the native object is a view or a shapes editor that has them.
         /// </summary>
-        private List<GraphicRecord> Selected => (NativeObject as EditorView)?.SelectedGraphics ?? new List<GraphicRecord>();
+        private List<GraphicRecord> Selected => (NativeObject as EditorView)?.SelectedGraphics
+            ?? (NativeObject as WordShapeEditor)?.SelectedGraphics ?? new List<GraphicRecord>();
 
         /// <summary>
         /// The rotation of the first selected shape, in degrees.

@@ -464,7 +464,7 @@ namespace quarefen.wordbe
             }
             try
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(defaultsPath)));
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(defaultsPath)));
                 System.IO.File.WriteAllLines(defaultsPath, Defaults.Span.Select(p => p.Key + "=" + p.Value));
             }
             catch (IOException exception)

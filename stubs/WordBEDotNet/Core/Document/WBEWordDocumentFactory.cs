@@ -45,7 +45,7 @@ namespace quarefen.wordbe
             {
                 return Format.ACCESS_DENIED;
             }
-            switch (Path.GetExtension(path).ToLowerInvariant())
+            switch (System.IO.Path.GetExtension(path).ToLowerInvariant())
             {
                 case ".docx":
                 case ".dotx":

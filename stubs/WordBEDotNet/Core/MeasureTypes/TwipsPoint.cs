@@ -3,5 +3,14 @@ namespace quarefen.MeasureTypes
 {
     public partial class TwipsPoint
     {
+        public TwipsPoint(Twips x, Twips y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public Twips x { get; set; }
+
+        public Twips y { get; set; }
     }
 }

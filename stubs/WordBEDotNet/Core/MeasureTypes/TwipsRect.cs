@@ -1,7 +1,0 @@
-// Stands in for the native document engine: a rectangle in twips.
-namespace quarefen.MeasureTypes
-{
-    public partial class TwipsRect
-    {
-    }
-}
