@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MiraLor.Controls
+namespace MiraLor
 {
     /// <summary>
     /// A panel shown beside the document (themes, comments, bookmarks ...). The main window shows it
