@@ -38,8 +38,8 @@ namespace WordApp
             // auto correct
             _autoCorrectRulesMap = new Dictionary<quarefen.wordbe.AutoCorrectRulesID, int>();
             _autoCorrectRulesMap.Add(quarefen.wordbe.AutoCorrectRulesID.capitalizeFirstLetterOfSentence, (int)ProofingOptionsAutoCorrectSettingEnum.CapitalizeFirstLetterOfSentences);
-            _autoCorrectRulesMap.Add(quarefen.wordbe.AutoCorrectRulesID.recognizeHyperlink, (int)ProofingOptionsAutoCorrectSettingEnum.HyperLink);
-            _autoCorrectRulesMap.Add(quarefen.wordbe.AutoCorrectRulesID.correctTWoINitialCApitals, (int)ProofingOptionsAutoCorrectSettingEnum.CAPitals);
+            _autoCorrectRulesMap.Add(quarefen.wordbe.AutoCorrectRulesID.recognizeHyperlink, (int)ProofingOptionsAutoCorrectSettingEnum.DetectHyperlinks);
+            _autoCorrectRulesMap.Add(quarefen.wordbe.AutoCorrectRulesID.correctTWoINitialCApitals, (int)ProofingOptionsAutoCorrectSettingEnum.CorrectTWoINitialCApitals);
 
             // correct spelling
             _correctSpellingMap = new Dictionary<quarefen.wordbe.AutoCorrectRulesID, int>();
@@ -102,7 +102,7 @@ namespace WordApp
             showAutoCorrect = false;
             foreach (var item in autoCorrectSettingsList)
             {
-                if (item.SettingType == (int)ProofingOptionsAutoCorrectSettingEnum.AutoCorrect)
+                if (item.SettingType == (int)ProofingOptionsAutoCorrectSettingEnum.ShowAutoCorrect)
                 {
                     showAutoCorrect = item.Value;
                     break;

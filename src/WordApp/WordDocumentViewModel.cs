@@ -902,7 +902,7 @@ namespace WordApp
 			}
 
 			// In print preview, only commands flagged CanExecuteInPrintPreview pass this point.
-			if (_printPreviewMode && ((flags & CommandTypeFlags.CanExecuteInPrintPreview) != CommandTypeFlags.NoFlags) == false)
+			if (_printPreviewMode && ((flags & CommandTypeFlags.CanExecuteInPrintPreview) != CommandTypeFlags.ChangeCommand) == false)
 			{
 				return false;
 			}
@@ -911,7 +911,7 @@ namespace WordApp
 			// CanExecuteWhenLoading pass.
 			if (_tasks.HasLoadTask || NeedToWaitDriveSyncing())
 			{
-				if ((flags & CommandTypeFlags.CanExecuteWhenLoading) == CommandTypeFlags.NoFlags)
+				if ((flags & CommandTypeFlags.CanExecuteWhenLoading) == CommandTypeFlags.ChangeCommand)
 				{
 					return false;
 				}
@@ -919,7 +919,7 @@ namespace WordApp
 
 			// Read commands may run alongside other read tasks and in view mode. Other commands
 			// need no read task and edit mode.
-			if ((flags & CommandTypeFlags.ReadCommand) != CommandTypeFlags.NoFlags)
+			if ((flags & CommandTypeFlags.ReadCommand) != CommandTypeFlags.ChangeCommand)
 			{
 				return true;
 			}
@@ -2860,7 +2860,7 @@ namespace WordApp
 		/// </param>
 		public void AddAsyncTask(AsyncTask task, CommandTypeFlags taskType)
 		{
-			if ((taskType & CommandTypeFlags.ReadCommand) != CommandTypeFlags.NoFlags)
+			if ((taskType & CommandTypeFlags.ReadCommand) != CommandTypeFlags.ChangeCommand)
 			{
 				_tasks.AddReadTask(task);
 			}

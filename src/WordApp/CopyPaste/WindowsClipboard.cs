@@ -358,7 +358,7 @@ namespace WordApp.CopyPaste
                     else
                         result = HtmlToRtfConvertTask.Value == null ? ISystemClipboard.AvailableType.NotAvailable :
                             HtmlToRtfConvertTask.Value.IsCompleted && string.IsNullOrEmpty(HtmlToRtfConvertTask.Value.Result) ? ISystemClipboard.AvailableType.NotAvailable :
-                            ISystemClipboard.AvailableType.AvaialbleConverted;
+                            ISystemClipboard.AvailableType.AvailableConverted;
                 }
                 else if (mimeType == DocxMimeType)
                     result = ClipboardWord.ContainsData(DocxMimeType) ? ISystemClipboard.AvailableType.AvaialbleOriginal : ISystemClipboard.AvailableType.NotAvailable;
@@ -378,7 +378,7 @@ namespace WordApp.CopyPaste
                     if (ContainsMimeTypeInClipboard(mimeType))
                         result = ISystemClipboard.AvailableType.AvaialbleOriginal;
                     else if (mimeType == PngMimeType && (ClipboardWord.ContainsImage() || ClipboardWord.ContainsData(DataFormats.EnhancedMetafile)))
-                         result = ISystemClipboard.AvailableType.AvaialbleConverted;
+                         result = ISystemClipboard.AvailableType.AvailableConverted;
                 }
 
                 return result;

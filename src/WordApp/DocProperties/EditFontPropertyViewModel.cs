@@ -1,7 +1,7 @@
 using System;
 using quarefen.wordbe;
 using static MiraLor.FontListItemViewModel;
-using static MiraLor.Controls.SideBars.ThemesSideBar;
+using MiraLor.Controls.SideBars.ThemesSideBar;
 
 namespace WordApp.DocProperties
 {

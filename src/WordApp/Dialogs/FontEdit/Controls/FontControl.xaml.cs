@@ -6,7 +6,7 @@ namespace WordApp.Dialogs.FontEdit.Controls
 	using System.Windows.Controls;
 	using System.Windows.Media;
 	using DocProperties;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 	using quarefen.office.OfficeSettings;
 	using MiraLor;
 	using MiraLor.Utils;
