@@ -27,6 +27,18 @@ namespace WordApp
         }
 
         /// <summary>
+        /// The resize icon sits just below and right of the table's bottom-right corner.
+        /// </summary>
+        public TableSelectAndResizeSegmentViewModel(Rect tableRect, Size minTableSize, Size maxTableSize, ITableSelectionAndMoveDelegate o, int tableId)
+            : base(tableRect, new Rect(tableRect.Right, tableRect.Bottom, IconSize.Width, IconSize.Height),
+                  IconBrush, o, $"TableResize_{tableId}")
+        {
+            _minTableSize = minTableSize;
+            _maxTableSize = maxTableSize;
+            SetMouseOverCursor(SelectAndResizeTableCursor);
+        }
+
+        /// <summary>
         /// Size is clamped to the min/max bounds, e.g. a width of 100 dragged by -150 becomes the
         /// minimum width rather than -50.
         /// </summary>

@@ -1675,7 +1675,7 @@ namespace WordApp
             StopEditSubDocument(true);
         }
 
-        public virtual void StopEditSubDocument(bool focusCursor)
+        public virtual void StopEditSubDocument(bool focusCursor = true)
         {
             // The graphic edit is closed before the sub-document text, matching the order in which
             // they were nested.

@@ -27,6 +27,16 @@ namespace WordApp
             IconBrush = new ImageBrush(image);
         }
 
+        /// <summary>
+        /// The move icon sits just above and left of the table's top-left corner.
+        /// </summary>
+        public TableSelectAndMoveSegmentViewModel(Rect tableRect, ITableSelectionAndMoveDelegate o, int tableId)
+            : base(tableRect, new Rect(tableRect.Left - IconSize.Width, tableRect.Top - IconSize.Height, IconSize.Width, IconSize.Height),
+                  IconBrush, o, $"TableMove_{tableId}")
+        {
+            SetMouseOverCursor(SelectAndMoveTableCursor);
+        }
+
         public override void DeltaDragHandle(Vector delta)
         {
             // The preview rectangle always follows the mouse, even when the move would be refused.

@@ -1784,7 +1784,7 @@ namespace WordApp.PageView
 
         public void forceHitSubText(SubDocumentInfo subDocInfo, TDTextRange selection)
         {
-            if (subDocInfo.getSubDocumentType() == SubDocumentInfo.WBESubDocType.SubDocument_MainText)
+            if (subDocInfo.getSubDocumentType() == quarefen.wordbe.DocumentEditorTextId.mainText)
             { 
                 ReturnToMainTextEdit();
             }
