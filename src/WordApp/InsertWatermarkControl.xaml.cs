@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using quarefen.wordbe;
+using String = System.String;
 
 namespace WordApp
 {

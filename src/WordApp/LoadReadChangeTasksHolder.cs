@@ -146,15 +146,15 @@ namespace WordApp
         }
 
         /// <summary>
-        /// Any status other than NotStarted is treated as finished, so a task leaves the holder as
-        /// soon as it starts running.
+        /// A task's status leaves running only once it has finished, failed or been canceled, and
+        /// the task then leaves the holder.
         /// </summary>
         void Task_StatusChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(AsyncTask.Status))
             {
                 AsyncTask task = sender as AsyncTask;
-                if (task.Status != AsyncTaskStatus.NotStarted)
+                if (task.Status != AsyncTask.TaskStatus.running)
                     UnregisterTask(task);
             }
         }

@@ -7,6 +7,7 @@ using Prism.Mvvm;
 using System.Windows;
 using WordApp.DocProperties;
 using quarefen.wordbe;
+using Color = System.Windows.Media.Color;
 using System.Windows.Input;
 using WordApp.ViewModels.Mouse;
 using MiraLor;

@@ -3,6 +3,7 @@ using System.Windows.Media;
 using MiraLor;
 
 using quarefen.wordbe;
+using Color = System.Windows.Media.Color;
 using QuareFen.Wpf.Controls;
 using WordApp.DocProperties;
 using System.Windows.Input;

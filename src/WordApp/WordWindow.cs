@@ -1,4 +1,5 @@
 using MiraLor;
+using MSConnect = MiraLor.MSConnect;
 using QuareFen;
 using QuareFen.AppMode;
 using QuareFen.Commands;

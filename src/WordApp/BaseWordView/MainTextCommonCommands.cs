@@ -62,20 +62,20 @@ namespace WordApp.BaseWordView
                 BindEditingCommand(WordCommands.LayoutMenuLandscape, dVM.PageSetupOrientationLandscape,
                     CommandTypeFlags.CanExecuteInPrintPreview);
 
-                // All column commands go to one handler and share the "Column Actions" owner name,
+                // All column commands go to one handler and share the "Column Actions" premium feature,
                 // so the handler has to tell them apart by the command or parameter it receives.
                 BindEditingCommand(WordCommands.ColumnOne, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
                 BindEditingCommand(WordCommands.ColumnTwo, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
                 BindEditingCommand(WordCommands.ColumnThree, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
                 BindEditingCommand(WordCommands.ColumnLeft, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
                 BindEditingCommand(WordCommands.ColumnRight, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
                 BindEditingCommand(WordCommands.ColumnEditDialog, dVM.SetPredefinedColumn, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Column Actions");
+                    premiumFeatureId: "Column Actions");
 
                 // This command is the only one here that binds to the presenter view model rather
                 // than the editor commands.

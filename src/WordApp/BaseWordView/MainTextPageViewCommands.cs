@@ -109,15 +109,15 @@ namespace WordApp.BaseWordView
                 BindEditingCommand(WordCommands.EditTextInShape, StartEditTextOfShape, CommandTypeFlags.ReadCommand);
 
                 BindEditingCommand(WordCommands.DeleteCommentWithId, pVM.DeleteComment, pVM.CanRemoveComment,
-                    CommandTypeFlags.ChangeCommand, commandOwnerName: "Threaded Comment");
+                    CommandTypeFlags.ChangeCommand, premiumFeatureId: "Threaded Comment");
                 BindEditingCommand(WordCommands.WordInsertFootnote, pVM.InsertFootnote, CommandTypeFlags.ChangeCommand);
                 BindEditingCommand(WordCommands.WordInsertEndnote, pVM.InsertEndnote, CommandTypeFlags.ChangeCommand);
 
                 BindEditingCommand(WordCommands.InsertWatermark, pVM.DocumentEditorCommands.InsertWatermark,
-                    CommandTypeFlags.ChangeCommand, commandOwnerName: "Add Watermark");
+                    CommandTypeFlags.ChangeCommand, premiumFeatureId: "Add Watermark");
                 BindEditingCommand(WordCommands.RemoveWatermark, pVM.DocumentEditorCommands.RemoveWatermark,
                     pVM.DocumentEditorCommands.CanRemoveWatermark, CommandTypeFlags.ChangeCommand,
-                    commandOwnerName: "Add Watermark");
+                    premiumFeatureId: "Add Watermark");
 
                 #region Header & Footer commands
 
@@ -160,11 +160,11 @@ namespace WordApp.BaseWordView
                 #region Threaded comments
 
                 BindEditingCommand(WordCommands.ReviewDeleteComment, pVM.DeleteSelectedComment, pVM.CanDeleteSelectedComment,
-                    CommandTypeFlags.ChangeCommand, commandOwnerName: "Threaded Comment");
+                    CommandTypeFlags.ChangeCommand, premiumFeatureId: "Threaded Comment");
                 BindEditingCommand(WordCommands.ReviewDeleteAllComments, pVM.DeleteAllComments, pVM.CanDeleteCommentsInDocument,
-                    CommandTypeFlags.ChangeCommand, commandOwnerName: "Threaded Comment");
+                    CommandTypeFlags.ChangeCommand, premiumFeatureId: "Threaded Comment");
                 BindEditingCommand(WordCommands.ReviewDeleteAllCommentsForPage, pVM.DeleteCommentsForPage, pVM.CanDeleteCommentsInPage,
-                    CommandTypeFlags.ChangeCommand, commandOwnerName: "Threaded Comment");
+                    CommandTypeFlags.ChangeCommand, premiumFeatureId: "Threaded Comment");
 
                 #endregion
             }

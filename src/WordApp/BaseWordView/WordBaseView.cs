@@ -24,6 +24,7 @@ using MiraLor.Utils;
 using MiraLor.Utils.Analytics;
 using MiraLor.WPF.Controls.TouchSelection;
 using quarefen.wordbe;
+using Color = System.Windows.Media.Color;
 using OfficeSuite;
 using OfficeSuite.AIAssistant;
 using OfficeSuite.AIAssistant.Implementation;

@@ -21,26 +21,26 @@ namespace WordApp.PageView
                 _footerHeight = 40;
                 _pageWidth = 300;
                 _headerInfo = new HeaderFooterInfoViewModel(
-                    documentType: 0, 
-                    isHeader: true, 
-                    hFType: quarefen.wordbe.HeaderFooterType.FIRST, 
+                    pageIdx: 0, 
+                    forHeader: true, 
+                    hfType: quarefen.wordbe.HeaderFooterType.FIRST, 
                     isActive: true, 
                     isLinkedToPrevious: false, 
-                    isAvailable: false, 
-                    isEmpty: false, 
-                    pageNumber: 0, 
-                    isCursorInHf: true);
+                    canLinkToPrevious: false, 
+                    differentFirstPage: false, 
+                    pageTextPosition: 0, 
+                    differentEvenPage: true);
 
                 _footerInfo = new HeaderFooterInfoViewModel(
-                    documentType: 0,
-                    isHeader: false,
-                    hFType: quarefen.wordbe.HeaderFooterType.FIRST,
+                    pageIdx: 0,
+                    forHeader: false,
+                    hfType: quarefen.wordbe.HeaderFooterType.FIRST,
                     isActive: true,
                     isLinkedToPrevious: false,
-                    isAvailable: false,
-                    isEmpty: false,
-                    pageNumber: 0,
-                    isCursorInHf: false);
+                    canLinkToPrevious: false,
+                    differentFirstPage: false,
+                    pageTextPosition: 0,
+                    differentEvenPage: false);
             }
         }
 

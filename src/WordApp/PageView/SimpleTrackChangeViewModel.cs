@@ -2,7 +2,6 @@ using MiraLor;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using static MiraLor.Utils;
 
 namespace WordApp.PageView
 {

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using quarefen.wordbe;
+using String = System.String;
 using MiraLor;
 using MiraLor.ViewModels;
 using MiraLor.Input;
