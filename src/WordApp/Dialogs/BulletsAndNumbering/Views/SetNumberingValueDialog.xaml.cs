@@ -13,6 +13,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     public SetNumberingValueDialog()
     {
       InitializeComponent();
+      xOkButton.Click += (sender, e) => DialogResult = true;
     }
   }
 }
