@@ -43,6 +43,7 @@ namespace WordApp.WebView
         public WordWebView()
         {
             InitializeComponent();
+            xScrollViewer.ScrollChanged += (sender, e) => { if (_myViewModel != null) _myViewModel.Viewport = new Rect(e.HorizontalOffset, e.VerticalOffset, e.ViewportWidth, e.ViewportHeight); };
             IsVisibleChanged += WordWebView_IsVisibleChanged;
         }
 
