@@ -13,6 +13,36 @@ namespace quarefen.wordbe
         private EditColor _color = new EditColor();
         private Points _space = new Points(0);
 
+        /// <summary>
+        /// The line style (the same as getStyle and setStyle).
+        /// </summary>
+        public BorderStyle Style
+        {
+            get { return _style; }
+            set { _style = value; }
+        }
+
+        /// <summary>
+        /// True when the line has the automatic colour.
+        /// </summary>
+        public bool LineColorAutomatic
+        {
+            get
+            {
+                EditColor.ColorType type = _color.getType();
+                return type == EditColor.ColorType.NONE || type == EditColor.ColorType.auto;
+            }
+        }
+
+        /// <summary>
+        /// The line width in twips (the size is in eighths of a point: 8 eighths make 20 twips).
+        /// </summary>
+        public int Width
+        {
+            get { return _size * 5 / 2; }
+            set { _size = value * 2 / 5; }
+        }
+
         public BorderStyle getStyle()
         {
             return _style;

@@ -32,9 +32,10 @@ namespace quarefen.wordbe
             Name = record?.Name ?? string.Empty;
             BaseId = record?.BaseId ?? (type == StyleType.SpanStyle ? 1 : 0);
             Native = new NativePropertiesEditor(name => OwnValue(record, name), context);
-            NativePropertiesEditor span = new NativePropertiesEditor(name => Value(record, name, true), context);
+            NativePropertiesEditor span = new NativePropertiesEditor(name => Value(record, name, true), context) { Unsetable = true };
             SpanEditor = new SpanPropertiesEditor(HandleTable.Add(span), true);
             ParagraphEditor = new ParagraphPropertiesEditor(name => Value(record, name, false), context);
+            ParagraphEditor.NativeEditor.Unsetable = true;
         }
 
         public bool IsChanged => Changed || Native.IsChanged || SpanEditor.isChanged() || ParagraphEditor.isChanged();

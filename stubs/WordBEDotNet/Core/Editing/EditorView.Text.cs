@@ -43,6 +43,7 @@ namespace quarefen.wordbe
                 Presentation?.NotifyTextDeleted(start, removed.Length);
             }
             int after = Document.InsertText(Story, start, text);
+            ApplyPendingSpan(start, after);
             if (after > start)
             {
                 Presentation?.NotifyTextInserted(start, after - start);
@@ -168,15 +169,18 @@ namespace quarefen.wordbe
         /// <summary>
         /// Inserts a symbol in a font (the font applies to the symbol only).
         /// </summary>
-        public void insertSymbol(int symbol, string font)
+        public void insertSymbol(int symbol, EditFont font)
         {
             Change("Symbol", () =>
             {
                 int start = SelectionStart;
                 ReplaceRange(SelectionStart, SelectionEnd, char.ConvertFromUtf32(symbol));
-                if (!string.IsNullOrEmpty(font))
+                if (font != null)
                 {
-                    Document.ApplySpan(Story, start, Active, "fontName", font);
+                    int end = Active;
+                    Select(start, end);
+                    SetSpan("editFont", font);
+                    Select(end, end);
                 }
             });
         }
@@ -250,7 +254,7 @@ namespace quarefen.wordbe
         /// The range of the paragraph at a position (without its mark); an empty range at the
         /// end of the text when asked for.
         /// </summary>
-        public TDTextRange getParagraphAtPosition(int pos, bool outputEmptyRangeIfAtTheEnd)
+        public TDTextRange getParagraphAtPosition(int pos, bool outputEmptyRangeIfAtTheEnd = false)
         {
             if (outputEmptyRangeIfAtTheEnd && pos >= Story.Length - 1)
             {

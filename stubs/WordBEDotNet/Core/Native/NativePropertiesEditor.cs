@@ -22,6 +22,26 @@ namespace quarefen.wordbe
         public Func<string, object> Source;
 
         /// <summary>
+        /// The properties may be left without a value (a style's properties fall back to the
+        /// base style).
+        /// </summary>
+        public bool Unsetable;
+
+        /// <summary>
+        /// The ranges of the properties that have one: name, smallest, largest value.
+        /// </summary>
+        private static readonly Dictionary<string, object[]> Limits = new Dictionary<string, object[]>
+        {
+            { "fontSize", new object[] { 1f, 1638f } },
+            { "nonCsFontSize", new object[] { 1f, 1638f } },
+            { "csFontSize", new object[] { 1f, 1638f } },
+            { "lineWidthPointsProperty", new object[] { 0f, 1584f } },
+            { "spaceBefore", new object[] { 0f, 31680f } },
+            { "spaceAfter", new object[] { 0f, 31680f } },
+            { "characterScale", new object[] { 1, 600 } }
+        };
+
+        /// <summary>
         /// What the editor works on (the EditorView, a graphic, a style ...), for its apply.
         /// </summary>
         public object Context;
@@ -39,7 +59,12 @@ namespace quarefen.wordbe
                 OptionalValue value;
                 if (!_values.TryGetValue(name, out value))
                 {
-                    value = new OptionalValue();
+                    value = new OptionalValue { Unsetable = Unsetable };
+                    if (Limits.TryGetValue(name, out object[] limits))
+                    {
+                        value.Min = limits[0];
+                        value.Max = limits[1];
+                    }
                     value.Load(Source?.Invoke(name));
                     _values[name] = value;
                 }
@@ -56,7 +81,7 @@ namespace quarefen.wordbe
             NativePropertiesEditor part;
             if (!_parts.TryGetValue(name, out part))
             {
-                part = new NativePropertiesEditor(n => Source?.Invoke(name + "." + n), Context);
+                part = new NativePropertiesEditor(n => Source?.Invoke(name + "." + n), Context) { Unsetable = Unsetable };
                 _parts[name] = part;
             }
             return part;
@@ -162,7 +187,11 @@ namespace quarefen.wordbe
         public NativePropertiesEditor Clone()
         {
             NativePropertiesEditor copy = (NativePropertiesEditor)MemberwiseClone();
-            copy._values = _values.ToDictionary(p => p.Key, p => new OptionalValue { HasValue = p.Value.HasValue, Value = p.Value.Value, Changed = p.Value.Changed });
+            copy._values = _values.ToDictionary(p => p.Key, p => new OptionalValue
+            {
+                HasValue = p.Value.HasValue, Value = p.Value.Value, Changed = p.Value.Changed, Unset = p.Value.Unset, Unsetable = p.Value.Unsetable,
+                Initial = p.Value.Initial, Min = p.Value.Min, Max = p.Value.Max
+            });
             copy._parts = _parts.ToDictionary(p => p.Key, p => p.Value.Clone());
             return copy;
         }

@@ -12,11 +12,41 @@ namespace quarefen.wordbe
         public object Value;
         public bool Changed;
 
+        /// <summary>
+        /// Set to no value on purpose (a style property given back to its base style).
+        /// </summary>
+        public bool Unset;
+
+        /// <summary>
+        /// The property may be left without a value (the properties of a style).
+        /// </summary>
+        public bool Unsetable;
+
+        /// <summary>
+        /// The value read from the document when the editor was loaded.
+        /// </summary>
+        public object Initial;
+
+        /// <summary>
+        /// The smallest and largest values the property takes, or null.
+        /// </summary>
+        public object Min;
+        public object Max;
+
         public void Set(object value)
         {
             Value = value;
             HasValue = true;
             Changed = true;
+            Unset = false;
+        }
+
+        public void SetUnset()
+        {
+            Value = null;
+            HasValue = false;
+            Changed = true;
+            Unset = true;
         }
 
         /// <summary>
@@ -27,6 +57,8 @@ namespace quarefen.wordbe
             Value = value;
             HasValue = value != null;
             Changed = false;
+            Unset = false;
+            Initial = value;
         }
 
         public void Reset()
@@ -34,6 +66,7 @@ namespace quarefen.wordbe
             Value = null;
             HasValue = false;
             Changed = false;
+            Unset = false;
         }
 
         public void CopyFrom(OptionalValue other)

@@ -10,5 +10,26 @@ namespace quarefen.wordbe
         public BorderOptionalProperty()
         {
         }
+
+        /// <summary>
+        /// The border itself, to read or change in place; a property without a value gets one
+        /// (no border) first.
+        /// </summary>
+        public Border Border
+        {
+            get
+            {
+                Border border = value();
+                if (border == null)
+                {
+                    border = new Border();
+                    OptionalValue native = Native;
+                    bool changed = native.Changed;
+                    native.Set(border);
+                    native.Changed = changed;
+                }
+                return border;
+            }
+        }
     }
 }

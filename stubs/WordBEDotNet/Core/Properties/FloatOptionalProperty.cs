@@ -12,5 +12,25 @@ namespace quarefen.wordbe
         public FloatOptionalProperty()
         {
         }
+
+        public bool hasMinValue()
+        {
+            return HasMin;
+        }
+
+        public float minValue()
+        {
+            return HasMin ? Convert.ToSingle(Min) : float.MinValue;
+        }
+
+        public bool hasMaxValue()
+        {
+            return HasMax;
+        }
+
+        public float maxValue()
+        {
+            return HasMax ? Convert.ToSingle(Max) : float.MaxValue;
+        }
     }
 }

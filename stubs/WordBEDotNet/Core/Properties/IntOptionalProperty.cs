@@ -12,5 +12,30 @@ namespace quarefen.wordbe
         public IntOptionalProperty()
         {
         }
+
+        public bool hasMinValue()
+        {
+            return HasMin;
+        }
+
+        public int minValue()
+        {
+            return HasMin ? Convert.ToInt32(Min) : int.MinValue;
+        }
+
+        public bool hasMaxValue()
+        {
+            return HasMax;
+        }
+
+        public int maxValue()
+        {
+            return HasMax ? Convert.ToInt32(Max) : int.MaxValue;
+        }
+
+        public void setMaxValue(int max)
+        {
+            SetMax(max);
+        }
     }
 }

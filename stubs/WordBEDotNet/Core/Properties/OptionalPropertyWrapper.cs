@@ -52,6 +52,49 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Takes the value away on purpose: an apply clears the property (a style's property
+        /// then comes from its base style).
+        /// </summary>
+        public void unsetValue()
+        {
+            Native.SetUnset();
+        }
+
+        public bool isValueUnset()
+        {
+            return Native.Unset;
+        }
+
+        /// <summary>
+        /// True where the property may be left without a value (a style's properties).
+        /// </summary>
+        public bool isUnsetable()
+        {
+            return Native.Unsetable;
+        }
+
+        /// <summary>
+        /// True when the value was set or unset since the editor was loaded.
+        /// </summary>
+        public bool isChanged()
+        {
+            return Native.Changed;
+        }
+
+        public bool hasInitialValue()
+        {
+            return Native.Initial is T;
+        }
+
+        /// <summary>
+        /// The value the property had when its editor was loaded.
+        /// </summary>
+        public T initialValue()
+        {
+            return Native.Initial is T ? (T)Native.Initial : default(T);
+        }
+
+        /// <summary>
         /// Clears the value, as when the property is unknown; an apply leaves it alone.
         /// </summary>
         public void reset()
@@ -60,6 +103,20 @@ namespace quarefen.wordbe
             native.Value = null;
             native.HasValue = false;
             native.Changed = false;
+            native.Unset = false;
+        }
+
+        internal bool HasMin => Native.Min is IConvertible;
+
+        internal bool HasMax => Native.Max is IConvertible;
+
+        internal object Min => Native.Min;
+
+        internal object Max => Native.Max;
+
+        internal void SetMax(object max)
+        {
+            Native.Max = max;
         }
     }
 }
