@@ -9,11 +9,12 @@ namespace quarefen.wordbe
     public partial class EditorView
     {
         /// <summary>
-        /// The engine's break characters: a line break and a page break (as typed by the program).
+        /// The engine's break characters as the program types them: a page break, a column break
+        /// and a text wrapping (line) break.
         /// </summary>
-        internal const char LineBreakChar = '\uE000';
-        internal const char PageBreakChar = '\uE001';
-        internal const char ColumnBreakChar = '\uE002';
+        internal const char PageBreakChar = '\uE000';
+        internal const char ColumnBreakChar = '\uE001';
+        internal const char LineBreakChar = '\uE002';
 
         /// <summary>
         /// Runs a change as one undo step and tells the presentation and the listeners.
@@ -127,8 +128,9 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Inserts a break character: the line break (U+E000) or page break (U+E001) the program
-        /// types; a page break starts a new paragraph that begins a page.
+        /// Inserts a break character: the page break (U+E000), column break (U+E001) or text
+        /// wrapping break (U+E002) the program types; a page break starts a new paragraph that
+        /// begins a page, the others stay in the text.
         /// </summary>
         public void insertTextBreak(String breakText)
         {

@@ -43,6 +43,14 @@ namespace quarefen.wordbe
             return _start < 0 || _end < _start;
         }
 
+        /// <summary>
+        /// True when a position lies in the range (its end included).
+        /// </summary>
+        public bool contains(int pos)
+        {
+            return pos >= _start && pos <= _end;
+        }
+
         public void set(int start, int end)
         {
             _start = start;

@@ -209,12 +209,12 @@ namespace quarefen.wordbe
         /// </summary>
         public Cursor getCursorFromViewPoint(WBEPoint point)
         {
-            return CursorAtViewPoint(point.x, point.y);
+            return CursorAtViewPoint(point.x(), point.y());
         }
 
         public Cursor getCursorFromViewPoint(WBEPoint point, CursorHitParams parameters)
         {
-            return CursorAtViewPoint(point.x, point.y);
+            return CursorAtViewPoint(point.x(), point.y());
         }
 
         internal Cursor CursorAtViewPoint(double x, double y)

@@ -10,7 +10,7 @@ namespace quarefen.wordbe
     /// The main text laid out on pages of the section's fixed size, one under the other; tells
     /// its delegate which pages to redraw and when the selection moves.
     /// </summary>
-    public partial class WBEPagesPresentation : WBEDocPresentation
+    public partial class WBEPagesPresentation : WBETextInRectsPresentation
     {
         private readonly WBEPagesPresentationDelegate _delegate;
         private bool _showBalloons;
@@ -18,7 +18,7 @@ namespace quarefen.wordbe
         private bool _halfTransparentMainText;
         private bool _onlyRevisionComments;
 
-        internal WBEPagesPresentation(WBEWordDocument owner, WBEPagesPresentationDelegate presentationDelegate, int dpi) : base(owner, owner.Model.Main, dpi)
+        internal WBEPagesPresentation(WBEWordDocument owner, WBEPagesPresentationDelegate presentationDelegate, int dpi) : base(owner, owner.Model.Main, null, dpi)
         {
             _delegate = presentationDelegate;
         }
@@ -33,6 +33,11 @@ namespace quarefen.wordbe
         internal override void OnSelectionChanged()
         {
             _delegate?.selectionChanged();
+        }
+
+        internal override int[] PageStarts()
+        {
+            return Document.PageStarts();
         }
 
         public int getPageCount()
@@ -58,12 +63,12 @@ namespace quarefen.wordbe
             return PageAtPixelY(Viewport.Bottom);
         }
 
-        public int getFirstVisibleRect()
+        public override int getFirstVisibleRect()
         {
             return getFirstVisiblePage();
         }
 
-        public int getLastVisibleRect()
+        public override int getLastVisibleRect()
         {
             return getLastVisiblePage();
         }
@@ -76,6 +81,16 @@ namespace quarefen.wordbe
         public int getLastCachedPage()
         {
             return Math.Min(getPageCount() - 1, getLastVisiblePage() + 1);
+        }
+
+        public override int getFirstCachedRect()
+        {
+            return getFirstCachedPage();
+        }
+
+        public override int getLastCachedRect()
+        {
+            return getLastCachedPage();
         }
 
         private int PageAtPixelY(double y)

@@ -3,14 +3,23 @@ namespace quarefen.wordbe
 {
     public partial class WBEPoint
     {
+        private readonly float _x;
+        private readonly float _y;
+
         public WBEPoint(float x, float y)
         {
-            this.x = x;
-            this.y = y;
+            _x = x;
+            _y = y;
         }
 
-        public float x { get; set; }
+        public float x()
+        {
+            return _x;
+        }
 
-        public float y { get; set; }
+        public float y()
+        {
+            return _y;
+        }
     }
 }

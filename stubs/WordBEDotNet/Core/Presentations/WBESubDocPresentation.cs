@@ -1,13 +1,11 @@
 // Stands in for the native document engine: a sub-document being edited.
-using quarefen.wordbe.Model;
-
 namespace quarefen.wordbe
 {
     /// <summary>
     /// A sub-document (header, footer, text box) being edited: in one rectangle (a web
     /// presentation of its story) or in several (linked text boxes).
     /// </summary>
-    public partial class WBESubDocPresentation : WBEDocPresentation
+    public partial class WBESubDocPresentation : EngineObject
     {
         public enum SubDocType
         {
@@ -16,11 +14,22 @@ namespace quarefen.wordbe
         }
 
         private readonly WBEWebPresentation _single;
+        private readonly WBEMultiRectSubDocPresentation _multi;
 
-        internal WBESubDocPresentation(WBEWordDocument owner, Story story, int dpi, WBEWebPresentation single = null) : base(owner, story, dpi)
+        internal WBESubDocPresentation(WBEWebPresentation single)
         {
             _single = single;
         }
+
+        internal WBESubDocPresentation(WBEMultiRectSubDocPresentation multi)
+        {
+            _multi = multi;
+        }
+
+        /// <summary>
+        /// The presentation that edits the sub-document.
+        /// </summary>
+        internal WBEDocPresentation Presentation => (WBEDocPresentation)_single ?? _multi;
 
         public SubDocType getType()
         {
@@ -34,7 +43,7 @@ namespace quarefen.wordbe
 
         public WBEMultiRectSubDocPresentation asMultiRectPresentation()
         {
-            return this as WBEMultiRectSubDocPresentation;
+            return _multi;
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the native document engine: a story shown in a column of rectangles (comments, notes).
 using System;
+using System.Linq;
 using System.Windows;
 using quarefen.wordbe.Model;
 
@@ -49,22 +50,22 @@ namespace quarefen.wordbe
             return ToPixels(PageRectTw(rect));
         }
 
-        public int getFirstVisibleRect()
+        public virtual int getFirstVisibleRect()
         {
             return 0;
         }
 
-        public int getLastVisibleRect()
+        public virtual int getLastVisibleRect()
         {
             return getRectsCount() - 1;
         }
 
-        public int getFirstCachedRect()
+        public virtual int getFirstCachedRect()
         {
             return 0;
         }
 
-        public int getLastCachedRect()
+        public virtual int getLastCachedRect()
         {
             return getRectsCount() - 1;
         }
@@ -76,9 +77,86 @@ namespace quarefen.wordbe
             return new Rect((p.X - rect.X) * Scale, (p.Y - rect.Y) * Scale, 1, Layout.LineHeight * Scale);
         }
 
-        public Rect getAutoCorrectBoxInRect(Cursor cursor, int autoCorrectRuleId)
+        public Rect getAutoCorrectBoxInRect(Cursor cursor, AutoCorrectRulesID autoCorrectRuleId)
         {
             return getCursorBoxInRect(cursor);
+        }
+
+        /// <summary>
+        /// The tiles of a page: one tile, the page, in pixels of the page (an empty picture).
+        /// </summary>
+        public TilesVector getTilesForPage(int rect)
+        {
+            TilesVector tiles = new TilesVector();
+            if (rect >= 0 && rect < getRectsCount())
+            {
+                Rect whole = getRectInWholeView(rect);
+                tiles.Add(new WBETileInfo(new Rect(0, 0, whole.Width, whole.Height)));
+            }
+            return tiles;
+        }
+
+        /// <summary>
+        /// The low-resolution tiles shown until the tiles are drawn: the same single tile.
+        /// </summary>
+        public TilesVector getThumbsForPage(int rect)
+        {
+            return getTilesForPage(rect);
+        }
+
+        /// <summary>
+        /// The selection's boxes on a rectangle, in twips of the rectangle.
+        /// </summary>
+        public RectFVector getSelectionOverlays(int rect)
+        {
+            return SelectionRectsOnPage(rect);
+        }
+
+        /// <summary>
+        /// The boxes of a text range on a rectangle, in twips of the rectangle.
+        /// </summary>
+        public TextPositionsInfos getTextPositions(int rect, int start, int end)
+        {
+            TextPositionsInfos infos = new TextPositionsInfos();
+            Rect rectTw = PageRectTw(rect);
+            foreach (Rect box in RangeRectsTw(start, end).Where(r => r.Y >= rectTw.Y && r.Y < rectTw.Bottom))
+            {
+                infos.Add(new TextPositionInfo(new Rect(box.X - rectTw.X, box.Y - rectTw.Y, box.Width, box.Height)));
+            }
+            return infos;
+        }
+
+        /// <summary>
+        /// A graphic's box in pixels of its rectangle.
+        /// </summary>
+        public Rect getGraphicRectInRect(Cursor cursor)
+        {
+            Rect rect = GraphicRectTw(cursor);
+            return rect.IsEmpty ? rect : new Rect(rect.X * Scale, rect.Y * Scale, rect.Width * Scale, rect.Height * Scale);
+        }
+
+        public TableSelectionInfos getTableSelectionInfosForPage(int rect)
+        {
+            return TableInfos(rect, PageRectTw(rect).TopLeft);
+        }
+
+        /// <summary>
+        /// Where the table border under a cursor is, in pixels of its rectangle.
+        /// </summary>
+        public WBEPoint getSelectedTableBorderPositonInRect(Cursor cursor)
+        {
+            int page = cursor != null ? cursor.getPageIdx() : 0;
+            return TableBorderPosition(cursor, PageRectTw(Math.Max(0, Math.Min(page, getRectsCount() - 1))).TopLeft);
+        }
+
+        public float getTableBorderMinMove(Cursor cursor)
+        {
+            return TableBorderMinMove(cursor);
+        }
+
+        public float getTableBorderMaxMove(Cursor cursor)
+        {
+            return TableBorderMaxMove(cursor);
         }
     }
 }

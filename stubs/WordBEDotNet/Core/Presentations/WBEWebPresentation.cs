@@ -58,9 +58,44 @@ namespace quarefen.wordbe
             return CursorBoxInViewport(cursor);
         }
 
-        public Rect getAutoCorrectBoxInViewPort(Cursor cursor, int autoCorrectRuleId)
+        public Rect getAutoCorrectBoxInViewPort(Cursor cursor, AutoCorrectRulesID autoCorrectRuleId)
         {
             return getSymbolRectInViewportAtCursor(cursor);
+        }
+
+        /// <summary>
+        /// The selection's boxes on a tile (the web view has one tile: the whole story), in
+        /// twips of the tile.
+        /// </summary>
+        public RectFVector getSelectionRectsForTile(int tileId)
+        {
+            return SelectionRectsOnPage(0);
+        }
+
+        /// <summary>
+        /// The tables of the story, with their areas in twips from the viewport's corner.
+        /// </summary>
+        public TableSelectionInfos getTableSelectionInfos()
+        {
+            return TableInfos(0, new Point(Viewport.X / Scale, Viewport.Y / Scale));
+        }
+
+        /// <summary>
+        /// Where the table border under a cursor is, in pixels of the whole view.
+        /// </summary>
+        public WBEPoint getSelectedTableBorderPositonInViewPort(Cursor cursor)
+        {
+            return TableBorderPosition(cursor, new Point(0, 0));
+        }
+
+        public float getTableBorderMinMove(Cursor cursor)
+        {
+            return TableBorderMinMove(cursor);
+        }
+
+        public float getTableBorderMaxMove(Cursor cursor)
+        {
+            return TableBorderMaxMove(cursor);
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stands in for the native document engine: the segments of a cell selection.
 namespace quarefen.wordbe
 {
-    public partial class TableCellSelectionSegments
+    public partial class TableCellSelectionSegments : EngineVector<CellSelectionSegment>
     {
     }
 }
