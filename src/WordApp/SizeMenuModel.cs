@@ -1,4 +1,5 @@
 using MiraLor;
+using quarefen.MeasureTypes;
 using OfficeSuite.Localization;
 using System;
 using System.Collections.Generic;

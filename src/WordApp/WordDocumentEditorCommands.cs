@@ -21,6 +21,7 @@ using OnlineImageSearch;
 using System.Collections.Generic;
 using WordApp.DocProperties.Paragraph.ViewModels;
 using WordApp.Dialogs.BulletsAndNumbering.Views;
+using WordApp.Dialogs.BulletsAndNumbering;
 using WordApp.Dialogs.BulletsAndNumbering.ViewModels;
 using WordApp.DocProperties.CharacterStyle;
 using WordApp.Dialogs.Mailings.Labels.ViewModels;

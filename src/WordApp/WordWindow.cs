@@ -1,4 +1,7 @@
 using MiraLor;
+using MiraLor.ResourceManagement;
+using MiraLor.Utils;
+using MiraLor.Utils.Analytics;
 using MSConnect = MiraLor.MSConnect;
 using QuareFen;
 using QuareFen.AppMode;
@@ -121,6 +124,23 @@ namespace WordApp
                     fileMenuWindow.SelectFileMenu(selectedMenu, disableBackCommand, parameters);
                 });
             }
+        }
+
+        /// <summary>
+        /// Creates the file menu view on first use, in the window's file menu host. A close request
+        /// from the menu hides it, and the host shows it only while the file menu is visible.
+        /// </summary>
+        private void CreateFileMenu()
+        {
+            if (fileMenuWindow != null)
+            {
+                return;
+            }
+
+            fileMenuWindow = new FileMenuView();
+            fileMenuWindow.FileMenuCloseRequested += (sender, e) => HideFileMenu();
+            xFileMenuHost.Content = fileMenuWindow;
+            ShowHideFileMenu += (sender, visible) => xFileMenuHost.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         protected override string[] AppleiWorkFileExtensions
