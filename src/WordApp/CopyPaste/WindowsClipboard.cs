@@ -1,6 +1,7 @@
 using System;
 using quarefen.wordbe;
 using File = quarefen.wordbe.File;
+using Path = System.IO.Path;
 using ClipboardWord = System.Windows.Clipboard;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -15,6 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using QuareFen.Logging;
 using QuareFen.Telemetry;
+using SeverityLevel = QuareFen.Telemetry.SeverityLevel;
 
 namespace WordApp.CopyPaste
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows;
-using quarefen.office.wordsheetinterface;
 using QuareFen.Wpf.Dialogs;
 using OfficeSuite.Localization;
 using WordApp.Utils;

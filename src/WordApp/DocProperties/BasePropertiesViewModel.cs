@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiraLor;
-using OfficeSuite.Services;
 using WordApp.ViewModels;
 using System.Linq;
 

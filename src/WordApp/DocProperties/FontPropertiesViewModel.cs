@@ -279,7 +279,7 @@ namespace WordApp.DocProperties
         {
             // Automatic shade uses a separate transaction; every other colour type is passed
             // through unchanged.
-            if (colorName.getType() == EditColor.type.auto)
+            if (colorName.getType() == EditColor.ColorType.auto)
             {
                 CallAsync(_editor.applyShadeAutoColorTransaction);
             }

@@ -13,8 +13,6 @@ using WordApp.ViewModels;
 using WordApp.ViewModels.Mouse;
 using System.ComponentModel;
 using OfficeSuite.DependencyInjection;
-using OfficeSuite.Services;
-using WordApp.DocProperties.Table.ViewModels;
 
 namespace WordApp.DocProperties
 {

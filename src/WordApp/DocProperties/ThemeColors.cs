@@ -1,6 +1,8 @@
 using quarefen.wordbe;
 using System;
+using String = System.String;
 using System.Windows.Media;
+using Color = System.Windows.Media.Color;
 using OfficeSuite.Localization;
 
 namespace WordApp.DocProperties

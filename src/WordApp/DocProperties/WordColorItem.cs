@@ -1,5 +1,6 @@
 using QuareFen.Wpf.Controls;
 using System.Windows.Media;
+using Color = System.Windows.Media.Color;
 using quarefen.wordbe;
 using OfficeSuite.Localization;
 

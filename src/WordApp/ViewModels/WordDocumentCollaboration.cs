@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using quarefen.wordbe;
 using MiraLor.ViewModels.Collaboration;
+using CollaborationSyncResult = MiraLor.ViewModels.Collaboration.CollaborationSyncResult;
 using WordApp;
 
 namespace WordApp.ViewModels

@@ -1,6 +1,7 @@
 using quarefen.wordbe;
 using System;
 using System.IO;
+using File = System.IO.File;
 
 namespace WordApp.DocProperties.Paragraph
 {

@@ -3,7 +3,6 @@ using Microsoft.CSharp.RuntimeBinder;
 using QuareFen.Configuration.LocalStorageSettings;
 using QuareFen.Serialization;
 using MiraLor.Settings.Migrations;
-using WordApp.Controls.Dialogs;
 
 namespace WordApp.Settings.Migrations
 {

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using quarefen.wordbe;
 using QuareFen.Logic.Managers;
-using QuareFen.Wpf.Extensions;
 using MiraLor;
 using OfficeSuite.Wpf.Controls.Comments;
 using OfficeSuite.Wpf.Controls.Comments.BaseClasses;

@@ -9,8 +9,6 @@ using MiraLor.Utils;
 using QuareFen.Wpf.Controls;
 using quarefen.MeasureTypes;
 using quarefen.wordbe;
-using WordApp.Background;
-using WordApp.Borders;
 using WordApp.Controls;
 using WordApp.DocProperties;
 using WordApp.Dialogs.FormatShape;

@@ -2,7 +2,6 @@ using QuareFen.Office.OptionsDialog;
 using Prism.Events;
 using System.Windows;
 using System.Windows.Controls;
-using WordApp.Commands.PageLayout;
 using WordApp.Sidebars.PageBorders;
 
 namespace WordApp.Views.MenuBar

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using OfficeSuite.Wpf.Controls.Commands;
 using WordApp.Dialogs.FontEdit;
 using WordApp.DocProperties;
 using Prism.Commands;
@@ -18,7 +17,6 @@ using DelegateCommand = Prism.Commands.DelegateCommand;
 using System;
 using System.Windows.Input;
 using System.Web;
-using OfficeSuite.Wpf.Controls.Dialogs;
 using OfficeSuite;
 using WindowAdapter = QuareFen.Wpf.Dialogs.WindowAdapter;
 

@@ -7,11 +7,9 @@ namespace WordApp.Dialogs.FontEdit.Controls
 	using System.Windows.Media;
 	using DocProperties;
 	using CommonServiceLocator;
-	using quarefen.office.OfficeSettings;
 	using MiraLor;
 	using MiraLor.Utils;
 	using OfficeSuite.Localization;
-	using OfficeSuite.Utils;
 	using Fonts = System.Windows.Media.Fonts;
 
 	/// <summary>

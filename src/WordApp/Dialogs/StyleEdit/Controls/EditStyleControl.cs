@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using QuareFen.Wpf.Dialogs;
 using MiraLor;
-using MiraLor.Dialogs.Template;
 using WordApp.Dialogs.StyleEdit.ViewModels;
 using OfficeSuite.Localization;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using QuareFen.Wpf.Dialogs;
 using MiraLor;
-using MiraLor.Dialogs.Template;
 using WordApp.Dialogs.StyleEdit.ViewModels;
 using OfficeSuite.Localization;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using WordApp.Commands.Insert;
 
 namespace WordApp.Views.Ribbon.Tabs
 {

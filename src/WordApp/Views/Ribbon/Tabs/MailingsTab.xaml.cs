@@ -1,5 +1,4 @@
 using CommonServiceLocator;
-using QuareFen.Office.MailingTools;
 using quarefen.wordbe;
 using System.Windows;
 using System.Windows.Controls;

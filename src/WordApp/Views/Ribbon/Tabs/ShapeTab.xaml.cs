@@ -1,11 +1,7 @@
 using System.Windows.Controls;
 using Microsoft.Win32;
 using System.Windows;
-using WordApp.Commands;
-using WordApp.Sidebars.LoadSave;
 using CommonServiceLocator;
-using QuareFen.Office.OfficeSuiteInterop;
-using quarefen.office.system;
 
 namespace WordApp.Views.Ribbon.Tabs
 {

@@ -1,12 +1,7 @@
 using System.Windows.Controls;
 using Microsoft.Win32;
 using System.Windows;
-using WordApp.Commands;
 using CommonServiceLocator;
-using QuareFen.Office.OfficeSuiteInterop;
-using QuareFen.Office.MailingTools;
-using QuareFen.Office.GUILogic;
-using quarefen.office.system;
 
 namespace WordApp.Views.Ribbon.Tabs
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CommonServiceLocator;
-using QuareFen.Office.OfficeSuiteInterop;
 
 namespace WordApp.Views.Ribbon.Tabs
 {

@@ -1,4 +1,3 @@
-using quarefen.office.OOXML;
 using quarefen.wordbe;
 
 namespace WordApp.Dialogs.BulletsAndNumbering.BulletNumberFragment.ViewModels;

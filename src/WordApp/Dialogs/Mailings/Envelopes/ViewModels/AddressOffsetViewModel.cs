@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Windows.Input;
 using quarefen.MeasureTypes;
 using MiraLor;
-using MiraLor.Collections;
 
 namespace WordApp.Dialogs.Mailings.Envelopes.ViewModels
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Printing;
 using quarefen.wordbe;
 using MiraLor;
-using MiraLor.Collections;
 using MiraLor.Printing;
 using QuareFen.Telemetry;
 using OfficeSuite.Localization;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using MiraLor.Collections;
 
 namespace WordApp.Dialogs.Mailings.Labels.Controls
 {

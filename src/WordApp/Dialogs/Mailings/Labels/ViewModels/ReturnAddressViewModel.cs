@@ -1,7 +1,7 @@
 using System.IO;
 using MiraLor;
 using OfficeSuite.Localization;
-using Utils = WordApp.Utils.PathUtils;
+using PathUtils = WordApp.Utils.PathUtils;
 
 namespace WordApp.Dialogs.Mailings.Labels.ViewModels
 {
@@ -11,7 +11,7 @@ namespace WordApp.Dialogs.Mailings.Labels.ViewModels
 	/// </summary>
 	public class TempLabelContentViewModel : WebViewInDialogViewModel
 	{
-		public TempLabelContentViewModel() : base(Utils.CreateTempFileWithExtension(".docx"),
+		public TempLabelContentViewModel() : base(PathUtils.CreateTempFileWithExtension(".docx"),
 			LocalizersRegistry.Localize("LabelContentDialog_Title"),
 			LocalizersRegistry.Localize("GeneralDialog_OK"))
 		{
