@@ -20,10 +20,12 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The selected graphics, where the native object is a view or a shapes editor that has them.
+        /// The selected graphics, where the native object is a view or a shapes or handles editor
+        /// that has them.
         /// </summary>
         private List<GraphicRecord> Selected => (NativeObject as EditorView)?.SelectedGraphics
-            ?? (NativeObject as WordShapeEditor)?.SelectedGraphics ?? new List<GraphicRecord>();
+            ?? (NativeObject as WordShapesEditor)?.SelectedGraphics ?? (NativeObject as WordShapeEditor)?.SelectedGraphics
+            ?? new List<GraphicRecord>();
 
         /// <summary>
         /// The rotation of the first selected shape, in degrees.

@@ -7,7 +7,7 @@ namespace quarefen.wordbe
     /// </summary>
     public partial class SubDocumentBaseInfo
     {
-        internal SubDocumentInfo.WBESubDocType Type = SubDocumentInfo.WBESubDocType.SubDocument_MainText;
+        internal DocumentEditorTextId Type = DocumentEditorTextId.mainText;
         internal int Index = -1;
         internal bool Valid;
 
@@ -15,7 +15,7 @@ namespace quarefen.wordbe
         {
         }
 
-        internal SubDocumentBaseInfo(SubDocumentInfo.WBESubDocType type, int index)
+        internal SubDocumentBaseInfo(DocumentEditorTextId type, int index)
         {
             Type = type;
             Index = index;
@@ -29,25 +29,25 @@ namespace quarefen.wordbe
 
         public bool isNoteSubDocInfo()
         {
-            return Type == SubDocumentInfo.WBESubDocType.SubDocument_Footnote || Type == SubDocumentInfo.WBESubDocType.SubDocument_Endnote;
+            return Type == DocumentEditorTextId.footnote || Type == DocumentEditorTextId.endnote;
         }
 
         public bool isCommentSubDocInfo()
         {
-            return Type == SubDocumentInfo.WBESubDocType.SubDocument_Comment;
+            return Type == DocumentEditorTextId.comment;
         }
 
         public bool isHeaderSubDocInfo()
         {
-            return Type == SubDocumentInfo.WBESubDocType.SubDocument_Header;
+            return Type == DocumentEditorTextId.header;
         }
 
         public bool isHeaderFooterSubDocInfo()
         {
-            return Type == SubDocumentInfo.WBESubDocType.SubDocument_Header || Type == SubDocumentInfo.WBESubDocType.SubDocument_Footer;
+            return Type == DocumentEditorTextId.header || Type == DocumentEditorTextId.footer;
         }
 
-        public SubDocumentInfo.WBESubDocType getSubDocumentType()
+        public DocumentEditorTextId getSubDocumentType()
         {
             return Type;
         }

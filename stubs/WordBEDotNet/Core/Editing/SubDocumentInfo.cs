@@ -9,19 +9,6 @@ namespace quarefen.wordbe
     /// </summary>
     public partial class SubDocumentInfo : SubDocumentBaseInfo, IDisposable
     {
-        public enum WBESubDocType
-        {
-            SubDocument_MainText,
-            SubDocument_Header,
-            SubDocument_Footer,
-            SubDocument_Comment,
-            SubDocument_TextBox,
-            SubDocument_HeaderTextBox,
-            SubDocument_FooterTextBox,
-            SubDocument_Footnote,
-            SubDocument_Endnote
-        }
-
         internal uint PageIndex;
         internal int TextOffset;
         internal bool Exists = true;
@@ -58,7 +45,7 @@ namespace quarefen.wordbe
             LeftPadding = other.LeftPadding;
         }
 
-        internal SubDocumentInfo(WBESubDocType type, int index, uint pageIndex) : base(type, index)
+        internal SubDocumentInfo(DocumentEditorTextId type, int index, uint pageIndex) : base(type, index)
         {
             PageIndex = pageIndex;
         }
@@ -114,12 +101,12 @@ namespace quarefen.wordbe
 
         public bool isHeaderTextBoxSubDocInfo()
         {
-            return Type == WBESubDocType.SubDocument_HeaderTextBox;
+            return Type == DocumentEditorTextId.headerTextbox;
         }
 
         public bool isFooterTextBoxSubDocInfo()
         {
-            return Type == WBESubDocType.SubDocument_FooterTextBox;
+            return Type == DocumentEditorTextId.footerTextbox;
         }
 
         public bool isLinkedTextBox()

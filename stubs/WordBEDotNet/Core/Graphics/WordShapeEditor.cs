@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
 using quarefen.MeasureTypes;
 using quarefen.wordbe.Model;
 
@@ -34,15 +33,6 @@ namespace quarefen.wordbe
         internal WordShapeEditor(EditorView editor)
         {
             Editor = editor;
-        }
-
-        /// <summary>
-        /// The editor's native handle: a ShapesSheetEditor built over it works on the same
-        /// selected graphics.
-        /// </summary>
-        public static new HandleRef getCPtr(WordShapeEditor obj)
-        {
-            return EngineObject.getCPtr(obj);
         }
 
         internal List<GraphicRecord> SelectedGraphics => Editor.SelectedGraphics;

@@ -3,15 +3,15 @@ namespace quarefen.wordbe
 {
     public partial class WBEDocPresentation
     {
-        private WordShapeEditor _shapesEditor;
+        private WordShapesEditor _shapesEditor;
 
         /// <summary>
-        /// The editor of the graphic selected in this presentation; the header and footer
-        /// share the main text's editor here.
+        /// The editor of the shapes of this presentation; the header and footer share the main
+        /// text's editor here.
         /// </summary>
-        public WordShapeEditor getShapesEditor(bool headerFooter)
+        public WordShapesEditor getShapesEditor(bool headerFooter)
         {
-            return _shapesEditor ?? (_shapesEditor = new WordShapeEditor(Editor));
+            return _shapesEditor ?? (_shapesEditor = new WordShapesEditor(this));
         }
     }
 }

@@ -3,6 +3,17 @@ namespace quarefen.wordbe
 {
     public partial class StringToStdStringLocalizerAdapter : EngineObject
     {
+        /// <summary>
+        /// The program's localizer: the engine's own strings (track changes balloons, field
+        /// texts) are localized through it.
+        /// </summary>
+        internal static StringToStdStringLocalizerAdapter Current { get; private set; }
+
+        public static void setLocalizer(StringToStdStringLocalizerAdapter localizer)
+        {
+            Current = localizer;
+        }
+
         public virtual string getCurrentUILanguage()
         {
             return "en-US";

@@ -1,0 +1,158 @@
+// Stands in for the native document engine: copy, cut, paste and drop through the system clipboard.
+using System.Collections.Generic;
+using System.Linq;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    /// <summary>
+    /// The stand-in copies the selection as plain text (paragraphs as line ends) and pastes the
+    /// clipboard's plain text at the selection.
+    /// </summary>
+    public partial class WBEDocPresentation
+    {
+        private static NativeSystemClipboard NativeClipboard(ISystemClipboard clipboard)
+        {
+            return clipboard == null ? null : HandleTable.Get<NativeSystemClipboard>(ISystemClipboard.getCPtr(clipboard).Handle);
+        }
+
+        private string SelectedText()
+        {
+            return Story.GetText(Editor.SelectionStart, Editor.SelectionEnd).Replace(Story.ParagraphMark.ToString(), "\r\n");
+        }
+
+        public void copy(ISystemClipboard clipboard)
+        {
+            NativeSystemClipboard native = NativeClipboard(clipboard);
+            if (native != null && Editor.SelectionEnd > Editor.SelectionStart)
+            {
+                native.PutText(SelectedText());
+            }
+        }
+
+        public void cut(ISystemClipboard clipboard)
+        {
+            if (Editor.SelectionEnd <= Editor.SelectionStart)
+            {
+                return;
+            }
+            copy(clipboard);
+            Editor.InsertText(string.Empty, "Cut");
+        }
+
+        /// <summary>
+        /// Puts the address of the hyperlink at the cursor on the clipboard.
+        /// </summary>
+        public void copyHyperlinkUrl(ISystemClipboard clipboard)
+        {
+            string url = Editor.getLinkURLAtCursorOrSelection();
+            if (url.Length > 0)
+            {
+                NativeClipboard(clipboard)?.PutText(url);
+            }
+        }
+
+        /// <summary>
+        /// Pastes the clipboard's text over the selection; a picture-only paste of text pastes
+        /// the text.
+        /// </summary>
+        public PasteResult paste(ISystemClipboard clipboard, int languageCode, PasteType pasteType)
+        {
+            NativeSystemClipboard native = NativeClipboard(clipboard);
+            if (native == null)
+            {
+                return PasteResult.InvalidArgument;
+            }
+            string text = native.TakeText();
+            if (string.IsNullOrEmpty(text))
+            {
+                return PasteResult.Error;
+            }
+            Editor.InsertText(text, "Paste");
+            return PasteResult.Ok;
+        }
+
+        /// <summary>
+        /// Drops dragged content at a text position: a drag from the selection moves it there.
+        /// </summary>
+        public void dropToPosition(ISystemClipboard clipboard, int languageCode, PasteType pasteType, int position)
+        {
+            NativeSystemClipboard native = NativeClipboard(clipboard);
+            string text = native?.TakeText();
+            if (string.IsNullOrEmpty(text))
+            {
+                return;
+            }
+            int start = Editor.SelectionStart;
+            int end = Editor.SelectionEnd;
+            bool move = end > start && position >= 0 && (position < start || position > end) && SelectedText() == text;
+            Editor.Change("Drop", () =>
+            {
+                int at = Story.Clamp(position);
+                if (move)
+                {
+                    Document.DeleteText(Story, start, end);
+                    if (at > end)
+                    {
+                        at -= end - start;
+                    }
+                }
+                int after = Document.InsertText(Story, at, text);
+                Editor.Select(at, after);
+            });
+        }
+
+        /// <summary>
+        /// The ways the clipboard's content can be pasted: the formattings for text, the list
+        /// choices when it holds lists.
+        /// </summary>
+        public List<AvailablePasteType> getAvailablePasteTypes(ISystemClipboard clipboard)
+        {
+            List<AvailablePasteType> types = new List<AvailablePasteType>();
+            NativeSystemClipboard native = NativeClipboard(clipboard);
+            if (native == null || string.IsNullOrEmpty(native.TakeText()))
+            {
+                return types;
+            }
+            types.Add(new AvailablePasteType(PasteFormatType.KeepSourceFormatting));
+            types.Add(new AvailablePasteType(PasteFormatType.MergeFormatting));
+            types.Add(new AvailablePasteType(PasteFormatType.KeepTextOnly));
+            if (native.WillContainLists)
+            {
+                types.Add(new AvailablePasteType(PasteListType.ContinueList));
+                types.Add(new AvailablePasteType(PasteListType.NewList));
+            }
+            return types;
+        }
+
+        /// <summary>
+        /// The clipboard formats that can be pasted (paste special).
+        /// </summary>
+        public StringVector getAvailableClipboardMimeTypes(ISystemClipboard clipboard)
+        {
+            StringVector types = new StringVector();
+            NativeSystemClipboard native = NativeClipboard(clipboard);
+            if (native == null)
+            {
+                return types;
+            }
+            foreach (string type in new[] { NativeClipboardTypes.PlainText, NativeClipboardTypes.Rtf, NativeClipboardTypes.Html })
+            {
+                if (native.CallHasType(type))
+                {
+                    types.Add(type);
+                }
+            }
+            if (types.Count == 0 && !string.IsNullOrEmpty(native.TakeText()))
+            {
+                types.Add(NativeClipboardTypes.PlainText);
+            }
+            return types;
+        }
+
+        public PasteFormatType getDefaultPasteFormatType(ISystemClipboard clipboard)
+        {
+            return PasteFormatType.KeepSourceFormatting;
+        }
+    }
+}
