@@ -6,6 +6,7 @@ using DocumentLibrary;
 using MiraLor;
 using quarefen.wordbe;
 using Shape = DocumentLibrary.Shape;
+using ShapeIdType = DocumentLibrary.ShapeIdType;
 
 namespace TextEditing
 {
