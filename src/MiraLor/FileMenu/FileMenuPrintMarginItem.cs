@@ -132,7 +132,6 @@ namespace MiraLor
             switch (unit)
             {
                 case UnitType.CentimeterUnit:
-                case UnitType.UnitCentimeter:
                     return "MarginFormatCentimeters";
                 case UnitType.MilimeterUnit:
                     return "MarginFormatMillimeters";
