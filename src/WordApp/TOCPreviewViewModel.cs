@@ -11,8 +11,9 @@ namespace WordApp
     /// The picture of the table of contents in the insert menu: three headings, one per level,
     /// each indented by its level and followed by a dotted leader and its page number, in the
     /// document's heading font. LeftRightMargin and TopBottomMargin are the blank border around
-    /// it, in device-independent units. RefreshTOCPreview draws it again (the menu does so each
-    /// time it opens, as the document's theme may have changed).
+    /// it, in device-independent units. The picture is drawn by RefreshTOCPreview when the menu
+    /// shows it; ResetTOCPreview drops it after each change of the document (its theme may have
+    /// changed), so that the next showing draws it again.
     /// </summary>
     public class TOCPreviewViewModel : ViewModelBase
     {
@@ -40,8 +41,24 @@ namespace WordApp
             private set { SetProperty(ref _preview, value); }
         }
 
+        /// <summary>
+        /// Drops the picture; the next RefreshTOCPreview draws it again.
+        /// </summary>
+        public void ResetTOCPreview()
+        {
+            Preview = null;
+        }
+
+        /// <summary>
+        /// Draws the picture unless it is already drawn.
+        /// </summary>
         public void RefreshTOCPreview()
         {
+            if (Preview != null)
+            {
+                return;
+            }
+
             string fontName = _documentViewModel?.WordDocumentThemeViewModel?.GetThemeFontName(EFontListItemType.Major, FontScriptType.Latin);
             var typeface = new Typeface(string.IsNullOrEmpty(fontName) ? DefaultFontName : fontName);
 
