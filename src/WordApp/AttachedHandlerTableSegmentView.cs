@@ -1,4 +1,3 @@
-using MiraLor.Resources;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using Fluent;
 using MiraLor;
-using OfficeApp;
 
 namespace WordApp
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
-using OfficeApp;
 
 namespace WordApp
 {

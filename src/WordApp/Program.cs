@@ -6,9 +6,7 @@ using System.Diagnostics.Contracts;
 using MiraLor;
 using quarefen;
 using quarefen.wordbe;
-using quarefen.wordbewin;
 using MiraLor.Input;
-using MiraLor.Themes;
 using OfficeSuite.Localization;
 
 namespace WordApp

@@ -6,7 +6,6 @@ using System.Windows.Input;
 
 using MiraLor;
 
-using MiraLor.GenericLib;
 
 using OfficeSuite.Settings;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using quarefen;
 using quarefen.wordbe;
-using Utils;
 using WordApp.WebView;
 using MiraLor;
 using MiraLor.Utils;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Utils;
 using quarefen.wordbe;
 using quarefen;
 using quarefen.MeasureTypes;

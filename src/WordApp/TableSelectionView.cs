@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using DocumentFormat.OpenXml.Office2021.PowerPoint.Comment;
-using MiraLor.Designer.Extensions;
 using MiraLor.Utils;
 using MiraLor.ViewModels;
 using System;

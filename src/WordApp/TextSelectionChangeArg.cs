@@ -1,5 +1,4 @@
 using System.Windows;
-using MiraLor.Designer.Extensions;
 using MiraLor.Utils;
 
 namespace WordApp

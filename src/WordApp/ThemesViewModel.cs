@@ -8,7 +8,6 @@ using System.Windows.Media.Imaging;
 using QuareFen.Logging;
 using MiraLor.Controls.SideBars;
 using MiraLor.ViewModels;
-using quarefen.wbe;
 using quarefen.wordbe;
 
 namespace WordApp

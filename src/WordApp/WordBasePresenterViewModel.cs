@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using quarefen.MeasureTypes;
-using QuareFen.Wpf.Enums;
 using MiraLor;
 using MiraLor.Controls;
 using OfficeSuite.Localization;

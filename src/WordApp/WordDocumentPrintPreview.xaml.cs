@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MiraLor;
-using OfficeApp;
 
 namespace WordApp
 {

@@ -1,7 +1,6 @@
 extern alias MSO;
 extern alias SSO;
 
-using MSApplication.MSBackStage.StatusArrow;
 using System.Windows;
 using System.Windows.Controls;
 

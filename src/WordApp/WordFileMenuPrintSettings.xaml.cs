@@ -2,12 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using QuareFen.Office.Controls;
-using WordGenericView.ViewModels;
-using QuareFen.Office.Word.ViewModeling;
 using WordApp.Dialogs.Mailings.Envelopes.Controls;
-using WordApp.Dialogs.Mailings.Envelopes.ViewModeling;
-using ViewModelingCommon;
-using ViewModeling.ViewModels;
 
 namespace WordApp
 {

@@ -1,9 +1,9 @@
 using MiraLor;
-using MiraLor.Constants;
-using MiraLor.Models;
-using QuareFen.Wpf.Utility;
 using OfficeSuite.Localization;
 using quarefen.wordbe;
+using File = System.IO.File;
+using Path = System.IO.Path;
+using String = System.String;
 using System;
 using System.Printing;
 using System.Threading.Tasks;
@@ -111,7 +111,7 @@ namespace WordApp
 
             // The export must finish before printing starts, because the print job reads this
             // file.
-            await WordDocument.Export(_tempPrintFileName, WBEFileType.Xps, LocalizersRegistry.Localize("ExportFileStatusText"), watermarkTxt, RangePages, true, printBackgroundGraphics, rect, PrintMarkups);
+            await WordDocument.Export(_tempPrintFileName, WBEFileType.Xps, LocalizersRegistry.Localize("ExportFileStatusText"), watermarkTxt, RangePages, true, printBackgroundGraphics == true, rect, PrintMarkups);
 
             // The wrapper serves as the progress sink for the print call and as the entry
             // registered in the document's async task list.

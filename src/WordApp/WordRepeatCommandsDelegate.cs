@@ -1,5 +1,4 @@
 using quarefen;
-using quarefen.docx;
 using quarefen.wordbe;
 using MiraLor;
 

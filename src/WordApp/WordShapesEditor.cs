@@ -7,10 +7,7 @@ using System.Windows.Media;
 using Prism.Mvvm;
 using quarefen.wordbe;
 using MiraLor.Input;
-using MiraLor.Interface;
-using MiraLor.Services;
 using DocumentLibrary;
-using DocumentLibrary.Shapes;
 using TextEditing;
 using WordApp;
 using WordApp.PageView;
@@ -19,22 +16,12 @@ using MiraLor;
 using MiraLor.Controls;
 using MiraLor.Utils;
 using MathUtils = Shared.Geometry.MathUtils;
-using MiraLor.Shared.Geometry;
 using System;
-using MiraLor.Drawing;
-using MiraLor.UIResources;
-using MiraLor.Controls.Drawing;
-using DocumentLibrary.Drawing;
-using Prism.Ioc;
 using quarefen.MeasureTypes;
 using System.Windows.Input;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using WordApp.ViewModels.DocComments;
-using QuareFen.DependencyInjection;
-using quarefen.wordbe.Document;
-using MiraLor.Interface.Controls;
 
 namespace WordApp
 {

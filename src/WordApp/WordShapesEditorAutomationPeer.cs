@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using MiraLor.Input;
 using MiraLor.Utils;
-using QuareFen.DependencyInjection;
-using MiraLor.Interface.Controls;
 
 namespace WordApp
 {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using MiraLor.Utils;
 using Point = System.Windows.Point;
 using Rectangle = System.Windows.Shapes.Rectangle;
-using Utils;
 using WordApp.WebView;
 using Panel = System.Windows.Controls.Panel;
 using Binding = System.Windows.Data.Binding;

@@ -1,4 +1,3 @@
-using quarefen.office.mobidrive;
 using MiraLor.Controls.Dialogs.TipOfTheDay;
 using MiraLor.LockedFeatures;
 using MiraLor.LockedFeatures.RelatedFeatures;

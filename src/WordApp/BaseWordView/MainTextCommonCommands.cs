@@ -4,16 +4,9 @@ using System.Windows.Threading;
 using DocumentFormat.OpenXml.Vml;
 using MiraLor;
 using MiraLor.ResourceManagement;
-using MiraLor.Rm;
-using OfficeSuite.BaseViews;
-using OfficeSuite.DataObjects;
-using OfficeSuite.Sdm.CommandSDM;
-using OfficeSuite.ViewModels;
-using OfficeSuite.Wpf.VisualTree;
 using WordApp.PageView;
 using WordApp.SubDocumentViews;
 using WordApp.ViewModels;
-using WordSDM;
 
 namespace WordApp.BaseWordView
 {

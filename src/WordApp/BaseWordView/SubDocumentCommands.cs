@@ -1,8 +1,5 @@
-using MiraLor.Rm;
-using OfficeSuite.BaseViews;
 using WordApp.PageView;
 using WordApp.SubDocumentViews;
-using WordSDM;
 
 namespace WordApp.BaseWordView
 {

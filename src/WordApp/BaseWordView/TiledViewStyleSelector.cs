@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MiraLor.Msword;
 using OfficeSuite.Wpf.Controls.Rulers;
 using WordApp.PageView;
 using WordApp.SubDocumentViews;

@@ -1,11 +1,8 @@
 using quarefen.wordbe;
 using QuareFen.Logging;
-using QuareFen.Security;
 using MiraLor;
-using MiraLor.Commands;
 using MiraLor.Input;
 using MiraLor.ResourceManagement;
-using MiraLor.Win;
 using OfficeSuite.InAppProducts;
 using System;
 using System.Collections.Generic;
@@ -15,9 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using WordApp.BaseWordView;
-using WordApp.DocumentView.Broadcast;
-using WordApp.PageTextView;
-using WordApp.Resources;
 
 namespace WordApp.BaseWordView
 {

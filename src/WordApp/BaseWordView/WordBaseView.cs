@@ -29,7 +29,6 @@ using OfficeSuite;
 using OfficeSuite.AIAssistant;
 using OfficeSuite.AIAssistant.Implementation;
 using OfficeSuite.AIAssistant.ViewModels;
-using WordApp.Controls.TouchSelection;
 using WordApp.Dialogs;
 using WordApp.DocProperties;
 using WordApp.PageView;

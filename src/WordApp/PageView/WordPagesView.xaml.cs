@@ -10,10 +10,8 @@ using MiraLor;
 using MiraLor.ViewModels;
 using MiraLor.Input;
 using System.Windows.Threading;
-using WordApp.Animations;
 using WordApp.BaseWordView;
 using WordApp.DocProperties;
-using WordApp.TouchEdit;
 using WordApp.Utils;
 
 namespace WordApp.PageView

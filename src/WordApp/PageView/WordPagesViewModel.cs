@@ -20,10 +20,6 @@ using WordApp.SubDocumentViews;
 using WordApp.Utils;
 using static WordApp.Views.ZoomableCanvas;
 using WordApp.WebView;
-using WordApp.WordViewModel;
-using WordApp.Words;
-using WordApp.WordTextInRectsView;
-using XamlBridge;
 using WordBE = quarefen.wordbe;
 using Cursor = quarefen.wordbe.Cursor;
 

@@ -1,5 +1,4 @@
 using QuareFen;
-using QuareFen.WPFwordbe;
 using MiraLor.Input;
 using quarefen.wordbe;
 using MiraLor.Utils;

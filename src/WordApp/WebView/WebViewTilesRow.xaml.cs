@@ -4,14 +4,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using MiraLor;
-using MiraLor.Logging;
-using MiraLor.RibbonFCSLogic.MainFuncs;
 using MiraLor.Input;
 using MiraLor.Utils;
-using MiraLor.Util;
-using MiraLor.Rendering;
 
-using MiraLor.Apps.Word;
 
 using Application = System.Windows.Application;
 using Point = System.Windows.Point;
