@@ -45,6 +45,7 @@ namespace quarefen.wordbe.Model
             state.Extra["lists"] = Lists.Select(l => l.Clone()).ToList();
             state.Extra["theme"] = Theme.Clone();
             state.Extra["tableLook"] = TableLook;
+            state.Extra["notes"] = Notes.Select(n => n.CloneNote()).ToList();
         }
 
         partial void OnRestore(DocumentState state)
@@ -65,6 +66,10 @@ namespace quarefen.wordbe.Model
             if (state.Extra.TryGetValue("tableLook", out value))
             {
                 TableLook = (int)value;
+            }
+            if (state.Extra.TryGetValue("notes", out value))
+            {
+                Notes = ((List<NoteRecord>)value).Select(n => n.CloneNote()).ToList();
             }
         }
 

@@ -56,10 +56,18 @@ namespace quarefen.wordbe
         /// <summary>
         /// Selects the bookmarked range.
         /// </summary>
-        public void goToBookmark(Bookmark bookmark, object viewManager)
+        public void goToBookmark(Bookmark bookmark, IDocumentViewManager viewManager)
         {
             BookmarkRecord record = Model.Bookmarks.FirstOrDefault(b => b.Name == bookmark?.name);
-            if (record != null)
+            if (record == null)
+            {
+                return;
+            }
+            if (viewManager != null)
+            {
+                viewManager.startEditOfMainText(new TDTextRange(record.Start, record.End));
+            }
+            else
             {
                 (_document.Presentations.FirstOrDefault(p => p.getEditorView().IsMain))?.getEditorView().goTo(record.Start, record.End);
             }

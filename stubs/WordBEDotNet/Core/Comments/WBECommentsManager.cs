@@ -158,7 +158,6 @@ namespace quarefen.wordbe
             Document.BeginChange(name);
             change();
             Document.EndChange();
-            _presentation.OnDocumentChanged();
         }
 
         /// <summary>

@@ -43,6 +43,11 @@ namespace quarefen.wordbe
 
         internal IEnumerable<WBEDocPresentation> Presentations => new WBEDocPresentation[] { _pages, _web }.Where(p => p != null);
 
+        /// <summary>
+        /// The page view of the document, when one is open.
+        /// </summary>
+        internal WBEPagesPresentation Pages => _pages;
+
         internal void Load(string path, Encoding encoding, WBEDocumentLoaderListener listener)
         {
             try

@@ -17,14 +17,14 @@ namespace quarefen.wordbe
         internal const char LineBreakChar = '\uE002';
 
         /// <summary>
-        /// Runs a change as one undo step and tells the presentation and the listeners.
+        /// Runs a change as one undo step; the end of the change tells the presentations.
         /// </summary>
         internal void Change(string name, Action change)
         {
+            SleepIfAsked();
             Document.BeginChange(name);
             change();
             Document.EndChange();
-            Presentation?.OnDocumentChanged();
         }
 
         /// <summary>

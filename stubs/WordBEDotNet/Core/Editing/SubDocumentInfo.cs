@@ -19,6 +19,7 @@ namespace quarefen.wordbe
         internal bool CanLinkToPrevious;
         internal bool LinkedTextBox;
         internal int LeftPadding;
+        internal int SizeTo;
 
         public SubDocumentInfo()
         {
@@ -43,6 +44,7 @@ namespace quarefen.wordbe
             CanLinkToPrevious = other.CanLinkToPrevious;
             LinkedTextBox = other.LinkedTextBox;
             LeftPadding = other.LeftPadding;
+            SizeTo = other.SizeTo;
         }
 
         internal SubDocumentInfo(DocumentEditorTextId type, int index, uint pageIndex) : base(type, index)
@@ -92,6 +94,15 @@ namespace quarefen.wordbe
         public bool getCanLinkToPrev()
         {
             return CanLinkToPrevious;
+        }
+
+        /// <summary>
+        /// For a header, its distance from the top of the page; for a footer, from the bottom
+        /// (twips).
+        /// </summary>
+        public int getSizeTo()
+        {
+            return SizeTo;
         }
 
         public int getLeftPadding()

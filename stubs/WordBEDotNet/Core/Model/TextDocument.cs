@@ -61,6 +61,7 @@ namespace quarefen.wordbe.Model
         public List<BookmarkRecord> Bookmarks = new List<BookmarkRecord>();
         public List<RevisionRecord> Revisions = new List<RevisionRecord>();
         public List<GraphicRecord> Graphics = new List<GraphicRecord>();
+        public List<NoteRecord> Notes = new List<NoteRecord>();
         public PropertyStore Props = new PropertyStore();
         public readonly UndoStack Undo = new UndoStack();
 
@@ -168,7 +169,7 @@ namespace quarefen.wordbe.Model
         }
 
         private IEnumerable<RangeRecord> Records =>
-            Comments.Cast<RangeRecord>().Concat(Bookmarks).Concat(Revisions).Concat(Graphics);
+            Comments.Cast<RangeRecord>().Concat(Bookmarks).Concat(Revisions).Concat(Graphics).Concat(Notes);
 
         /// <summary>
         /// Inserts text; in the main story the records follow and, with track changes on, the

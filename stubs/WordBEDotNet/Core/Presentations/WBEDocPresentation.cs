@@ -29,6 +29,20 @@ namespace quarefen.wordbe
             Owner = owner;
             Dpi = dpi > 0 ? dpi : 96;
             Editor = new EditorView(owner.Model, story, this);
+            owner.Model.Changed += OnModelChanged;
+        }
+
+        private bool _closed;
+
+        /// <summary>
+        /// Every change of the document (through any editor) redraws the presentation.
+        /// </summary>
+        private void OnModelChanged(object sender, EventArgs args)
+        {
+            if (!_closed)
+            {
+                OnDocumentChanged();
+            }
         }
 
         internal TextDocument Document => Owner.Model;
@@ -370,6 +384,8 @@ namespace quarefen.wordbe
 
         public void closeDocument()
         {
+            _closed = true;
+            Document.Changed -= OnModelChanged;
             _textListeners.Clear();
         }
 

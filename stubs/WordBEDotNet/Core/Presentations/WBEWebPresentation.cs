@@ -1,5 +1,6 @@
 // Stands in for the native document engine: the web view presentation.
 using System;
+using System.Linq;
 using System.Windows;
 using quarefen.wordbe.Model;
 
@@ -96,6 +97,21 @@ namespace quarefen.wordbe
         public float getTableBorderMaxMove(Cursor cursor)
         {
             return TableBorderMaxMove(cursor);
+        }
+
+        /// <summary>
+        /// Puts a page number at the cursor of the header or footer this presentation edits.
+        /// </summary>
+        public void insertPageNumber(int startingPageNumber, NumberFormatProperty numberFormat, bool continueFromPrevious)
+        {
+            Editor.Change("PageNumber", () =>
+            {
+                int at = Editor.SelectionStart;
+                Document.InsertText(Story, at, EditorView.PageNumberChar.ToString());
+                Editor.Select(at + 1, at + 1);
+                Section section = Document.Sections.FirstOrDefault(s => s.Header == Story || s.Footer == Story) ?? Document.Sections[0];
+                WBEPagesPresentation.SetNumbering(section, startingPageNumber, numberFormat, continueFromPrevious);
+            });
         }
     }
 }

@@ -1,0 +1,222 @@
+// Stands in for the native document engine: headers, footers and notes of the page view.
+using System;
+using System.Linq;
+using System.Windows;
+using quarefen.wordbe.Model;
+
+namespace quarefen.wordbe
+{
+    /// <summary>
+    /// A section's header sits between the header distance and the top margin of each of its
+    /// pages, its footer between the bottom margin and the footer distance; a note's text is
+    /// its own story. Editing one opens a web presentation of its story.
+    /// </summary>
+    public partial class WBEPagesPresentation
+    {
+        private const int DefaultHeaderDistance = 720;
+
+        private int SectionOfPage(int page)
+        {
+            int[] starts = PageStarts();
+            int paragraph = starts[Math.Max(0, Math.Min(page, starts.Length - 1))];
+            return Document.SectionIndexOf(paragraph);
+        }
+
+        private int FirstPageOfSection(int section)
+        {
+            for (int page = 0; page < getPageCount(); page++)
+            {
+                if (SectionOfPage(page) == section)
+                {
+                    return page;
+                }
+            }
+            return -1;
+        }
+
+        internal SubDocumentInfo HeaderFooterInfo(int page, bool header)
+        {
+            int si = SectionOfPage(page);
+            Section section = Document.Sections[si];
+            Story story = header ? section.Header : section.Footer;
+            SubDocumentInfo info = new SubDocumentInfo(header ? DocumentEditorTextId.header : DocumentEditorTextId.footer, si, (uint)Math.Max(0, page))
+            {
+                TextOffset = getPageTextOffset(page),
+                Exists = story != null,
+                HeaderFooter = HeaderFooterType.DEFAULT,
+                FirstPage = section.Props.Get("titlePage", false),
+                EvenOddPages = Document.Props.Get("evenAndOddHeaders", false),
+                LinkedToPrevious = si > 0 && section.Props.Get(header ? "headerLinked" : "footerLinked", true),
+                CanLinkToPrevious = si > 0,
+                SizeTo = Convert.ToInt32(section.Props.Get<object>(header ? "headerDistance" : "footerDistance", DefaultHeaderDistance))
+            };
+            return info;
+        }
+
+        public WBEPageHeaderFooterInfo getHeaderFooterInfoForPage(int page)
+        {
+            Section section = Document.Sections[SectionOfPage(page)];
+            float top = Convert.ToSingle(section.Props.Get<object>("topMargin", 1440f));
+            float bottom = Convert.ToSingle(section.Props.Get<object>("bottomMargin", 1440f));
+            SubDocumentInfo header = HeaderFooterInfo(page, true);
+            SubDocumentInfo footer = HeaderFooterInfo(page, false);
+            float headerHeight = Math.Max(Layout.LineHeight, top - header.SizeTo);
+            float footerHeight = Math.Max(Layout.LineHeight, bottom - footer.SizeTo);
+            return new WBEPageHeaderFooterInfo(header, footer,
+                new WBERect(0, header.SizeTo, PageWidthTw, headerHeight),
+                new WBERect(0, PageHeightTw - footer.SizeTo - footerHeight, PageWidthTw, footerHeight));
+        }
+
+        /// <summary>
+        /// Gives the section of a page an empty header or footer; answers its info.
+        /// </summary>
+        public SubDocumentInfo createHeaderFooter(int page, bool header)
+        {
+            Section section = Document.Sections[SectionOfPage(page)];
+            if ((header ? section.Header : section.Footer) == null)
+            {
+                Editor.Change(header ? "Header" : "Footer", () =>
+                {
+                    Section live = Document.Sections[SectionOfPage(page)];
+                    if (header)
+                    {
+                        live.Header = new Story();
+                    }
+                    else
+                    {
+                        live.Footer = new Story();
+                    }
+                });
+            }
+            return HeaderFooterInfo(page, header);
+        }
+
+        /// <summary>
+        /// The first page that shows the header or footer of a section (by its index).
+        /// </summary>
+        public int getHeaderFooterPageIdxBySubDocumentIndex(int sectionIndex)
+        {
+            return Math.Max(0, FirstPageOfSection(sectionIndex));
+        }
+
+        /// <summary>
+        /// The first page after a page whose header (or footer) is another one: the first page of
+        /// the next section; -1 when there is none.
+        /// </summary>
+        public int getNextDifferentHeaderFooterPage(int page, bool header)
+        {
+            int section = SectionOfPage(page);
+            return section + 1 < Document.Sections.Count ? FirstPageOfSection(section + 1) : -1;
+        }
+
+        public int getPrevDifferentHeaderFooterPage(int page, bool header)
+        {
+            int section = SectionOfPage(page);
+            return section > 0 ? FirstPageOfSection(section - 1) : -1;
+        }
+
+        /// <summary>
+        /// The note whose reference mark is at a position of the main text.
+        /// </summary>
+        public SubDocumentInfo getSubdocumentInfoForNoteAtPosition(int position)
+        {
+            NoteRecord note = Document.Notes.FirstOrDefault(n => n.Start <= position && position <= n.End);
+            if (note == null)
+            {
+                return new SubDocumentInfo();
+            }
+            return new SubDocumentInfo(note.Endnote ? DocumentEditorTextId.endnote : DocumentEditorTextId.footnote, note.Id, (uint)Document.PageOf(note.Start))
+            {
+                TextOffset = note.Start
+            };
+        }
+
+        /// <summary>
+        /// The full info of a sub-document (its page) from its kind and index.
+        /// </summary>
+        public SubDocumentInfo getSubDocumentInfoFromBaseInfo(SubDocumentBaseInfo baseInfo)
+        {
+            if (baseInfo == null)
+            {
+                return new SubDocumentInfo();
+            }
+            switch (baseInfo.getSubDocumentType())
+            {
+                case DocumentEditorTextId.header:
+                case DocumentEditorTextId.footer:
+                    return HeaderFooterInfo(Math.Max(0, FirstPageOfSection(baseInfo.getSubDocumentIndex())), baseInfo.getSubDocumentType() == DocumentEditorTextId.header);
+                case DocumentEditorTextId.footnote:
+                case DocumentEditorTextId.endnote:
+                    NoteRecord note = Document.Notes.FirstOrDefault(n => n.Id == baseInfo.getSubDocumentIndex());
+                    return note == null ? new SubDocumentInfo() : getSubdocumentInfoForNoteAtPosition(note.Start);
+                default:
+                    GraphicRecord graphic = Document.Graphics.FirstOrDefault(g => g.Id == baseInfo.getSubDocumentIndex());
+                    return graphic == null ? new SubDocumentInfo(baseInfo.getSubDocumentType(), baseInfo.getSubDocumentIndex(), 0) : TextBoxInfo(graphic);
+            }
+        }
+
+        /// <summary>
+        /// Starts editing a header, footer or note in one rectangle.
+        /// </summary>
+        public WBESubDocPresentation startEditTextOfSubdocument(SubDocumentInfo info, WBEWebPresentationDelegate presentationDelegate)
+        {
+            Story story = StoryOf(info, true);
+            if (story == null)
+            {
+                return null;
+            }
+            return StartSubDocument(info, story, presentationDelegate);
+        }
+
+        /// <summary>
+        /// Starts editing linked text boxes in their rectangles.
+        /// </summary>
+        public WBESubDocPresentation startEditTextOfSubdocument(SubDocumentInfo info, WBEMultiRectSubDocPresentationDelegate presentationDelegate)
+        {
+            GraphicRecord graphic = Document.Graphics.FirstOrDefault(g => g.Id == info?.getSubDocumentIndex());
+            return graphic == null ? null : StartLinkedBoxes(info, graphic, presentationDelegate);
+        }
+
+        /// <summary>
+        /// The story of a sub-document (a header or footer is made when asked to create).
+        /// </summary>
+        internal Story StoryOf(SubDocumentBaseInfo info, bool create)
+        {
+            if (info == null)
+            {
+                return null;
+            }
+            switch (info.getSubDocumentType())
+            {
+                case DocumentEditorTextId.header:
+                case DocumentEditorTextId.footer:
+                    int si = info.getSubDocumentIndex();
+                    if (si < 0 || si >= Document.Sections.Count)
+                    {
+                        return null;
+                    }
+                    Section section = Document.Sections[si];
+                    bool header = info.getSubDocumentType() == DocumentEditorTextId.header;
+                    if (create && (header ? section.Header : section.Footer) == null)
+                    {
+                        if (header)
+                        {
+                            section.Header = new Story();
+                        }
+                        else
+                        {
+                            section.Footer = new Story();
+                        }
+                    }
+                    return header ? section.Header : section.Footer;
+                case DocumentEditorTextId.footnote:
+                case DocumentEditorTextId.endnote:
+                    return Document.Notes.FirstOrDefault(n => n.Id == info.getSubDocumentIndex())?.Text;
+                case DocumentEditorTextId.comment:
+                    return null;
+                default:
+                    return TextStoryOf(Document.Graphics.FirstOrDefault(g => g.Id == info.getSubDocumentIndex()), create);
+            }
+        }
+    }
+}
