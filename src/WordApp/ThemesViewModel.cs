@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using QuareFen.Logging;
 using MiraLor.Controls.SideBars;
+using ThemesSideBar = MiraLor.Controls.SideBars.ThemesSideBar;
 using MiraLor.ViewModels;
 using quarefen.wordbe;
 
