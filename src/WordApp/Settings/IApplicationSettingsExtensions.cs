@@ -21,6 +21,22 @@ namespace WordApp.Settings
         }
 
         /// <summary>
+        /// Changes the settings through the action and writes them.
+        /// </summary>
+        public static void Write(this ISettingsRepository repository, Action<IApplicationSettings> update)
+        {
+            repository.Write<IApplicationSettings>(update);
+        }
+
+        /// <summary>
+        /// Reads the settings, lets the action change them and writes them back as one step.
+        /// </summary>
+        public static void ReadWriteAtomic(this ISettingsRepository repository, Action<IApplicationSettings> action)
+        {
+            repository.ReadWriteAtomic<IApplicationSettings>(action);
+        }
+
+        /// <summary>
         /// Calls the callback with the names of the changed values each time a write changes the
         /// settings' section; the call is posted to the given context, or made on the writing
         /// thread when there is none. Disposing the result ends the subscription.
