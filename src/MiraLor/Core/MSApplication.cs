@@ -14,7 +14,7 @@ namespace MiraLor
     /// An application of the suite: its name, icon and identity, its premium features and tips,
     /// its main window and the window's view model.
     /// </summary>
-    public abstract class MSApplication : Application
+    public abstract class MSApplication : MSAppBase
     {
         private ILockedFeaturesDialogService lockedFeaturesDialogService;
 
