@@ -16,6 +16,19 @@ namespace quarefen.wordbe
 
         internal int HeightTwips { get; }
 
+        /// <summary>
+        /// The envelope's width in twips.
+        /// </summary>
+        public int getWidth()
+        {
+            return WidthTwips;
+        }
+
+        public int getHeight()
+        {
+            return HeightTwips;
+        }
+
         public override string ToString()
         {
             return Name;

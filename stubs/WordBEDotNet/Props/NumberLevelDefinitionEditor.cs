@@ -44,6 +44,16 @@ namespace quarefen.wordbe
         public IntOptionalProperty numberSequenceStyle => IntProperty("numberSequenceStyle");
 
         /// <summary>
+        /// The level's text: "%1." shows the level's number (%n that of level n) with a full stop.
+        /// </summary>
+        public StringOptionalProperty levelText => StringProperty("levelText");
+
+        /// <summary>
+        /// What follows the number: a <see cref="ListSuffixProperty"/> value (tab, space, nothing).
+        /// </summary>
+        public IntOptionalProperty suffix => IntProperty("suffix");
+
+        /// <summary>
         /// The span properties of the level's number or bullet; setting it takes over the values
         /// of the given editor.
         /// </summary>

@@ -64,6 +64,48 @@ namespace quarefen.wordbe
                 (Near(e.WidthTwips, width) && Near(e.HeightTwips, height)) || (Near(e.WidthTwips, height) && Near(e.HeightTwips, width))));
         }
 
+        /// <summary>
+        /// Lays the document out as an envelope: the first section's page gets the envelope's
+        /// size (its long side across), the text starts at the delivery address, and the return
+        /// address (the text of a file) goes first, at its place. One undo step; answers whether
+        /// it was done.
+        /// </summary>
+        public bool createEnvelope(Envelope envelope, int deliveryLeft, int deliveryTop, int returnLeft, int returnTop, string returnAddressFile)
+        {
+            if (envelope == null)
+            {
+                return false;
+            }
+            string returnAddress = null;
+            if (!string.IsNullOrEmpty(returnAddressFile))
+            {
+                try
+                {
+                    returnAddress = System.IO.File.ReadAllText(returnAddressFile).TrimEnd();
+                }
+                catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
+                {
+                    WordBEDotNet.Log("return address not read: " + exception.Message);
+                }
+            }
+            TextDocument document = _view.Document;
+            _view.Change("Envelope", () =>
+            {
+                Section section = document.Sections[0];
+                section.Props.Set("pageWidth", (float)Math.Max(envelope.WidthTwips, envelope.HeightTwips));
+                section.Props.Set("pageHeight", (float)Math.Min(envelope.WidthTwips, envelope.HeightTwips));
+                section.Props.Set("leftMargin", (float)Math.Max(0, deliveryLeft));
+                section.Props.Set("topMargin", (float)Math.Max(0, deliveryTop));
+                if (!string.IsNullOrEmpty(returnAddress))
+                {
+                    int end = document.InsertText(document.Main, 0, returnAddress + "\r");
+                    document.ApplyParagraph(document.Main, 0, end - 1, "leftIndent", (float)Math.Max(0, returnLeft - deliveryLeft));
+                    document.Main.Paragraphs[document.Main.ParagraphIndexAt(end)].Props.Set("spaceBefore", (float)Math.Max(0, deliveryTop - returnTop));
+                }
+            });
+            return true;
+        }
+
         private static bool Near(int a, int b)
         {
             return Math.Abs(a - b) <= 20;

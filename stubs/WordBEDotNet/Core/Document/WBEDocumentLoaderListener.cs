@@ -1,30 +1,17 @@
 // Stands in for the native document engine: the callbacks of a document load.
 namespace quarefen.wordbe
 {
-    public partial class WBEDocumentLoaderListener : EngineObject
+    /// <summary>
+    /// A load's callbacks: those of any document operation, and the password questions.
+    /// </summary>
+    public partial class WBEDocumentLoaderListener : WBEDocumentOperationListener
     {
         public virtual string onProvidePassword()
         {
             return null;
         }
 
-        public virtual void onCanceled()
-        {
-        }
-
-        public virtual void onError(WBEDocumentError error)
-        {
-        }
-
         public virtual void onPasswordInvalid()
-        {
-        }
-
-        public virtual void onProgress(int promils)
-        {
-        }
-
-        public virtual void onSuccess()
         {
         }
     }

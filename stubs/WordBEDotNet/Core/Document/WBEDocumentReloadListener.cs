@@ -1,24 +1,12 @@
 // Stands in for the native document engine: the callbacks of a reload.
 namespace quarefen.wordbe
 {
-    public partial class WBEDocumentReloadListener : EngineObject
+    /// <summary>
+    /// A reload's callbacks: those of any document operation, and the moment the document's
+    /// content is about to be replaced.
+    /// </summary>
+    public partial class WBEDocumentReloadListener : WBEDocumentOperationListener
     {
-        public virtual void onCanceled()
-        {
-        }
-
-        public virtual void onError(WBEDocumentError error)
-        {
-        }
-
-        public virtual void onProgress(int promils)
-        {
-        }
-
-        public virtual void onSuccess()
-        {
-        }
-
         public virtual void willChangeDocument()
         {
         }

@@ -12,6 +12,7 @@ namespace quarefen.wordbe
         internal int TextPos = -1;
         internal int PageIdx;
         internal int X;
+        internal int Y;
         internal int GraphicId = WordBEDotNet.INVALID_OBJECT_ID;
         internal int GraphicTextPos;
         internal HitGraphicArea Area = HitGraphicArea.MAIN_TEXT_AREA;
@@ -54,6 +55,14 @@ namespace quarefen.wordbe
         public int getPageIdx()
         {
             return PageIdx;
+        }
+
+        /// <summary>
+        /// How far down its page the hit was, in twips.
+        /// </summary>
+        public quarefen.MeasureTypes.Twips getY()
+        {
+            return new quarefen.MeasureTypes.Twips(Y);
         }
 
         public int getX()

@@ -19,7 +19,7 @@ namespace quarefen.wordbe
         internal const char NoteReferenceChar = '\uE004';
 
         private int _nextOperationSleep;
-        private bool _canEditLinkedTextBoxes;
+        private static bool _canEditLinkedTextBoxes;
 
         // The page colour: a document property.
 
@@ -277,10 +277,16 @@ namespace quarefen.wordbe
             }
         }
 
-        public void setCanEditLinkedTextBoxes(bool canEdit)
+        /// <summary>
+        /// Whether the text of linked text boxes can be edited (the program turns it on once at
+        /// start).
+        /// </summary>
+        public static void setCanEditLinkedTextBoxes(bool canEdit)
         {
             _canEditLinkedTextBoxes = canEdit;
         }
+
+        internal static bool CanEditLinkedTextBoxes => _canEditLinkedTextBoxes;
 
         // Undo and redo keep the selection with the document's state; the view state needs no
         // more here.

@@ -27,6 +27,30 @@ namespace quarefen.wordbe
             }
         }
 
+        /// <summary>
+        /// Puts the cursor (an empty selection) where a cursor is.
+        /// </summary>
+        public void setSelection(Cursor cursor)
+        {
+            if (cursor != null)
+            {
+                goTo(cursor.getTextPos(), cursor.getTextPos());
+            }
+        }
+
+        /// <summary>
+        /// Selects from one cursor to another (the second is where the cursor moves).
+        /// </summary>
+        public void setSelection(Cursor from, Cursor to, bool makeVisible)
+        {
+            if (from != null && to != null)
+            {
+                Select(from.getTextPos(), to.getTextPos());
+                SelectedGraphics.Clear();
+                Presentation?.OnSelectionChanged();
+            }
+        }
+
         public Selection getSelectionFromTextPositions(int start, int end)
         {
             return new Selection(Cursor.At(this, Math.Min(start, end)), Cursor.At(this, Math.Max(start, end)));
@@ -110,6 +134,14 @@ namespace quarefen.wordbe
             int last = Story.ParagraphIndexAt(Math.Max(a, b));
             Select(Story.ParagraphStart(first), Math.Min(Story.ParagraphEnd(last) + 1, Story.Length - 1));
             Presentation?.OnSelectionChanged();
+        }
+
+        public void moveCursorAndExtendSelection(Cursor cursor, bool extend, bool byWords)
+        {
+            if (cursor != null)
+            {
+                moveCursorAndExtendSelection(cursor.getTextPos(), extend, byWords);
+            }
         }
 
         public void moveCursorAndExtendSelection(int pos, bool extend, bool byWords)

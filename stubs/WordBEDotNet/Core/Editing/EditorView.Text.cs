@@ -32,7 +32,16 @@ namespace quarefen.wordbe
         /// </summary>
         internal void InsertText(string text, string name = "Typing")
         {
-            Change(name, () => ReplaceRange(SelectionStart, SelectionEnd, text));
+            bool corrected = false;
+            Change(name, () =>
+            {
+                ReplaceRange(SelectionStart, SelectionEnd, text);
+                corrected = name == "Typing" && AutoCorrectAfterTyping(text);
+            });
+            if (corrected)
+            {
+                Presentation?.OnCorrectionsChanged();
+            }
         }
 
         private void ReplaceRange(int start, int end, string text)
@@ -232,7 +241,17 @@ namespace quarefen.wordbe
         public TDTextRange getWordAtCursor(Cursor cursor, GetWordAtCursorParams parameters)
         {
             int pos = cursor?.getTextPos() ?? Active;
-            return WordAt(pos);
+            if (parameters != null && parameters.returnEmptyRangeForParagraphBreak && pos < Story.Length && Story.Text[pos] == Story.ParagraphMark
+                && (pos == 0 || !char.IsLetterOrDigit(Story.Text[pos - 1]) || !parameters.getPreviousWordAtWordEnd))
+            {
+                return new TDTextRange(pos, pos);
+            }
+            TDTextRange word = WordAt(pos);
+            if (parameters != null && !parameters.getPreviousWordAtWordEnd && word.getEndPosition() == pos && word.getStartPosition() < pos)
+            {
+                return new TDTextRange(pos, pos);
+            }
+            return word;
         }
 
         internal TDTextRange WordAt(int pos)

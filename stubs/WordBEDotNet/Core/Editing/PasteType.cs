@@ -15,6 +15,11 @@ namespace quarefen.wordbe
             MimeType = mimeType;
         }
 
+        public PasteType(PasteFormatType formatType, PasteListType listType, PasteTableType tableType)
+            : this(formatType, listType, tableType, string.Empty)
+        {
+        }
+
         public PasteType(PasteFormatType formatType, PasteListType listType)
             : this(formatType, listType, PasteTableType.DefaultPasteTableType, string.Empty)
         {

@@ -9,5 +9,25 @@ namespace quarefen.MeasureTypes
         }
 
         public int Value { get; set; }
+
+        public static Twips operator +(Twips a, Twips b)
+        {
+            return new Twips((a?.Value ?? 0) + (b?.Value ?? 0));
+        }
+
+        public static Twips operator -(Twips a, Twips b)
+        {
+            return new Twips((a?.Value ?? 0) - (b?.Value ?? 0));
+        }
+
+        public static bool operator <(Twips a, Twips b)
+        {
+            return (a?.Value ?? 0) < (b?.Value ?? 0);
+        }
+
+        public static bool operator >(Twips a, Twips b)
+        {
+            return (a?.Value ?? 0) > (b?.Value ?? 0);
+        }
     }
 }

@@ -79,6 +79,13 @@ namespace quarefen.wordbe
         {
         }
 
+        /// <summary>
+        /// Called after the editor made an auto-correction: the delegate shows its button.
+        /// </summary>
+        internal virtual void OnCorrectionsChanged()
+        {
+        }
+
         internal virtual void Redraw()
         {
         }
@@ -145,6 +152,11 @@ namespace quarefen.wordbe
                 Editor.InsertText(text);
                 Owner.RecordRepeat("Typing", text);
             }
+        }
+
+        public void handleText(String text, int languageCode)
+        {
+            handleText(text?.toString(), languageCode);
         }
 
         public void replaceText(int start, int end, string text, int languageCode)
@@ -238,6 +250,7 @@ namespace quarefen.wordbe
             int pos = PositionAtTw(xTw, yTw);
             Cursor cursor = Cursor.At(Editor, pos);
             cursor.X = (int)xTw;
+            cursor.Y = (int)(yTw - PageRectTw(cursor.PageIdx).Y);
             GraphicRecord graphic = Editor.IsMain ? Document.Graphics.FirstOrDefault(g => g.PageIndex == cursor.PageIdx &&
                 new Rect(PageRectTw(g.PageIndex).X + g.X, PageRectTw(g.PageIndex).Y + g.Y, g.Width, g.Height).Contains(xTw, yTw)) : null;
             if (graphic != null)

@@ -39,6 +39,12 @@ namespace quarefen.wordbe
             _delegate?.selectionChanged();
         }
 
+        internal override void OnCorrectionsChanged()
+        {
+            _delegate?.didApplyAutocorrect();
+            _delegate?.updateAppliedCorrections();
+        }
+
         public void updateTextBoxesRects()
         {
             Redraw();

@@ -52,7 +52,7 @@ namespace quarefen.wordbe
             _cancel = true;
         }
 
-        public void doExport(string path, WBEDocumentOperationListener listener, RangesVector ranges)
+        public void doExport(string path, WBEDocumentOperationListener listener, RangesVector ranges = null)
         {
             _cancel = false;
             _document.exportAsync(path, _type, listener);

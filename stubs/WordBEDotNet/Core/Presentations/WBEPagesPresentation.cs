@@ -35,6 +35,12 @@ namespace quarefen.wordbe
             _delegate?.selectionChanged();
         }
 
+        internal override void OnCorrectionsChanged()
+        {
+            _delegate?.didApplyAutocorrect();
+            _delegate?.updateAppliedCorrections();
+        }
+
         internal override int[] PageStarts()
         {
             return Document.PageStarts();

@@ -40,6 +40,12 @@ namespace quarefen.wordbe
             _delegate?.selectionChanged();
         }
 
+        internal override void OnCorrectionsChanged()
+        {
+            _delegate?.didApplyAutocorrect();
+            _delegate?.updateAppliedCorrections();
+        }
+
         public int getRectsCount()
         {
             return PageStarts().Length;

@@ -54,6 +54,12 @@ namespace quarefen.wordbe
             _delegate?.selectionChanged();
         }
 
+        internal override void OnCorrectionsChanged()
+        {
+            _delegate?.didApplyAutocorrect();
+            _delegate?.updateAppliedCorrections();
+        }
+
         public Rect getCursorBoxInViewPort(Cursor cursor)
         {
             return CursorBoxInViewport(cursor);

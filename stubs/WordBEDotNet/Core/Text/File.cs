@@ -24,5 +24,24 @@ namespace quarefen.wordbe
         {
             return _path ?? "";
         }
+
+        /// <summary>
+        /// Deletes the file (a temporary file the engine handed out); a file that cannot be
+        /// deleted stays.
+        /// </summary>
+        public void deleteFile()
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(_path) && System.IO.File.Exists(_path))
+                {
+                    System.IO.File.Delete(_path);
+                }
+            }
+            catch (Exception exception) when (exception is System.IO.IOException || exception is UnauthorizedAccessException)
+            {
+                WordBEDotNet.Log("file not deleted: " + exception.Message);
+            }
+        }
     }
 }
