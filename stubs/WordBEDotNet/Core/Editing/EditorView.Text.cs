@@ -238,6 +238,14 @@ namespace quarefen.wordbe
         /// <summary>
         /// The word at a cursor (letters and digits around it).
         /// </summary>
+        /// <summary>
+        /// The word at the cursor of the selection.
+        /// </summary>
+        public TDTextRange getWordAtCursor(GetWordAtCursorParams parameters)
+        {
+            return getWordAtCursor(getMovingCursor(), parameters);
+        }
+
         public TDTextRange getWordAtCursor(Cursor cursor, GetWordAtCursorParams parameters)
         {
             int pos = cursor?.getTextPos() ?? Active;
