@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using quarefen.MeasureTypes;
-using QuareFen.Wpf.Enums;
 using MiraLor;
 using MiraLor.Controls;
 using OfficeSuite.Localization;
@@ -1675,7 +1674,7 @@ namespace WordApp
             StopEditSubDocument(true);
         }
 
-        public virtual void StopEditSubDocument(bool focusCursor)
+        public virtual void StopEditSubDocument(bool focusCursor = true)
         {
             // The graphic edit is closed before the sub-document text, matching the order in which
             // they were nested.

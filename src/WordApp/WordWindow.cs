@@ -1,18 +1,17 @@
 using MiraLor;
+using MiraLor.ResourceManagement;
+using MiraLor.Utils;
+using MiraLor.Utils.Analytics;
+using MSConnect = MiraLor.MSConnect;
 using QuareFen;
 using QuareFen.AppMode;
-using QuareFen.Commands;
-using QuareFen.Controls.FileMenuWindow;
-using QuareFen.OfficeSuite;
 using QuareFen.Utils;
-using QuareFen.Utils.Analytics;
-using QuareFen.Wpf.Commands;
-using QuareFen.Wpf.Enums;
 using quarefen.wordbe;
+using Path = System.IO.Path;
+using OfficeSuite.InAppProducts;
 using OfficeSuite.Settings;
 using OfficeSuite.Wpf.Controls;
 using OfficeSuite.Wpf.Controls.Comments;
-using OfficeSuite.Wpf.Markup;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -120,6 +119,23 @@ namespace WordApp
                     fileMenuWindow.SelectFileMenu(selectedMenu, disableBackCommand, parameters);
                 });
             }
+        }
+
+        /// <summary>
+        /// Creates the file menu view on first use, in the window's file menu host. A close request
+        /// from the menu hides it, and the host shows it only while the file menu is visible.
+        /// </summary>
+        private void CreateFileMenu()
+        {
+            if (fileMenuWindow != null)
+            {
+                return;
+            }
+
+            fileMenuWindow = new FileMenuView();
+            fileMenuWindow.FileMenuCloseRequested += (sender, e) => HideFileMenu();
+            xFileMenuHost.Content = fileMenuWindow;
+            ShowHideFileMenu += (sender, visible) => xFileMenuHost.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         protected override string[] AppleiWorkFileExtensions

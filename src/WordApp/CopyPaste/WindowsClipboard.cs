@@ -1,6 +1,7 @@
 using System;
 using quarefen.wordbe;
 using File = quarefen.wordbe.File;
+using Path = System.IO.Path;
 using ClipboardWord = System.Windows.Clipboard;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -15,6 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using QuareFen.Logging;
 using QuareFen.Telemetry;
+using SeverityLevel = QuareFen.Telemetry.SeverityLevel;
 
 namespace WordApp.CopyPaste
 {
@@ -358,7 +360,7 @@ namespace WordApp.CopyPaste
                     else
                         result = HtmlToRtfConvertTask.Value == null ? ISystemClipboard.AvailableType.NotAvailable :
                             HtmlToRtfConvertTask.Value.IsCompleted && string.IsNullOrEmpty(HtmlToRtfConvertTask.Value.Result) ? ISystemClipboard.AvailableType.NotAvailable :
-                            ISystemClipboard.AvailableType.AvaialbleConverted;
+                            ISystemClipboard.AvailableType.AvailableConverted;
                 }
                 else if (mimeType == DocxMimeType)
                     result = ClipboardWord.ContainsData(DocxMimeType) ? ISystemClipboard.AvailableType.AvaialbleOriginal : ISystemClipboard.AvailableType.NotAvailable;
@@ -378,7 +380,7 @@ namespace WordApp.CopyPaste
                     if (ContainsMimeTypeInClipboard(mimeType))
                         result = ISystemClipboard.AvailableType.AvaialbleOriginal;
                     else if (mimeType == PngMimeType && (ClipboardWord.ContainsImage() || ClipboardWord.ContainsData(DataFormats.EnhancedMetafile)))
-                         result = ISystemClipboard.AvailableType.AvaialbleConverted;
+                         result = ISystemClipboard.AvailableType.AvailableConverted;
                 }
 
                 return result;

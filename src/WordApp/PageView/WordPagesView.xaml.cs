@@ -5,14 +5,13 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using quarefen.wordbe;
+using String = System.String;
 using MiraLor;
 using MiraLor.ViewModels;
 using MiraLor.Input;
 using System.Windows.Threading;
-using WordApp.Animations;
 using WordApp.BaseWordView;
 using WordApp.DocProperties;
-using WordApp.TouchEdit;
 using WordApp.Utils;
 
 namespace WordApp.PageView
@@ -25,6 +24,7 @@ namespace WordApp.PageView
         public WordPagesView()
         {
             InitializeComponent();
+            xScrollViewer.ScrollChanged += (sender, e) => { if (_myViewModel != null) _myViewModel.Viewport = new Rect(e.HorizontalOffset, e.VerticalOffset, e.ViewportWidth, e.ViewportHeight); };
         }
 
         private void ZoomableCanvas_Loaded(object sender, RoutedEventArgs e)

@@ -6,14 +6,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using MiraLor;
-using MiraLor.Logging;
-using MiraLor.RibbonFCSLogic.MainFuncs;
 using MiraLor.Input;
 using MiraLor.Utils;
-using MiraLor.Util;
-using MiraLor.Rendering;
 
-using MiraLor.Apps.Word;
 
 using Application = System.Windows.Application;
 using Point = System.Windows.Point;
@@ -43,6 +38,7 @@ namespace WordApp.WebView
         public WordWebView()
         {
             InitializeComponent();
+            xScrollViewer.ScrollChanged += (sender, e) => { if (_myViewModel != null) _myViewModel.Viewport = new Rect(e.HorizontalOffset, e.VerticalOffset, e.ViewportWidth, e.ViewportHeight); };
             IsVisibleChanged += WordWebView_IsVisibleChanged;
         }
 

@@ -9,21 +9,22 @@ namespace quarefen.wordbe
     public partial class EditorView
     {
         /// <summary>
-        /// The engine's break characters: a line break and a page break (as typed by the program).
+        /// The engine's break characters as the program types them: a page break, a column break
+        /// and a text wrapping (line) break.
         /// </summary>
-        internal const char LineBreakChar = '\uE000';
-        internal const char PageBreakChar = '\uE001';
-        internal const char ColumnBreakChar = '\uE002';
+        internal const char PageBreakChar = '\uE000';
+        internal const char ColumnBreakChar = '\uE001';
+        internal const char LineBreakChar = '\uE002';
 
         /// <summary>
-        /// Runs a change as one undo step and tells the presentation and the listeners.
+        /// Runs a change as one undo step; the end of the change tells the presentations.
         /// </summary>
         internal void Change(string name, Action change)
         {
+            SleepIfAsked();
             Document.BeginChange(name);
             change();
             Document.EndChange();
-            Presentation?.OnDocumentChanged();
         }
 
         /// <summary>
@@ -43,6 +44,7 @@ namespace quarefen.wordbe
                 Presentation?.NotifyTextDeleted(start, removed.Length);
             }
             int after = Document.InsertText(Story, start, text);
+            ApplyPendingSpan(start, after);
             if (after > start)
             {
                 Presentation?.NotifyTextInserted(start, after - start);
@@ -126,8 +128,9 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Inserts a break character: the line break (U+E000) or page break (U+E001) the program
-        /// types; a page break starts a new paragraph that begins a page.
+        /// Inserts a break character: the page break (U+E000), column break (U+E001) or text
+        /// wrapping break (U+E002) the program types; a page break starts a new paragraph that
+        /// begins a page, the others stay in the text.
         /// </summary>
         public void insertTextBreak(String breakText)
         {
@@ -168,15 +171,18 @@ namespace quarefen.wordbe
         /// <summary>
         /// Inserts a symbol in a font (the font applies to the symbol only).
         /// </summary>
-        public void insertSymbol(int symbol, string font)
+        public void insertSymbol(int symbol, EditFont font)
         {
             Change("Symbol", () =>
             {
                 int start = SelectionStart;
                 ReplaceRange(SelectionStart, SelectionEnd, char.ConvertFromUtf32(symbol));
-                if (!string.IsNullOrEmpty(font))
+                if (font != null)
                 {
-                    Document.ApplySpan(Story, start, Active, "fontName", font);
+                    int end = Active;
+                    Select(start, end);
+                    SetSpan("editFont", font);
+                    Select(end, end);
                 }
             });
         }
@@ -250,7 +256,7 @@ namespace quarefen.wordbe
         /// The range of the paragraph at a position (without its mark); an empty range at the
         /// end of the text when asked for.
         /// </summary>
-        public TDTextRange getParagraphAtPosition(int pos, bool outputEmptyRangeIfAtTheEnd)
+        public TDTextRange getParagraphAtPosition(int pos, bool outputEmptyRangeIfAtTheEnd = false)
         {
             if (outputEmptyRangeIfAtTheEnd && pos >= Story.Length - 1)
             {

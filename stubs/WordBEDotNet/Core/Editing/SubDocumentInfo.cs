@@ -9,19 +9,6 @@ namespace quarefen.wordbe
     /// </summary>
     public partial class SubDocumentInfo : SubDocumentBaseInfo, IDisposable
     {
-        public enum WBESubDocType
-        {
-            SubDocument_MainText,
-            SubDocument_Header,
-            SubDocument_Footer,
-            SubDocument_Comment,
-            SubDocument_TextBox,
-            SubDocument_HeaderTextBox,
-            SubDocument_FooterTextBox,
-            SubDocument_Footnote,
-            SubDocument_Endnote
-        }
-
         internal uint PageIndex;
         internal int TextOffset;
         internal bool Exists = true;
@@ -32,6 +19,7 @@ namespace quarefen.wordbe
         internal bool CanLinkToPrevious;
         internal bool LinkedTextBox;
         internal int LeftPadding;
+        internal int SizeTo;
 
         public SubDocumentInfo()
         {
@@ -56,9 +44,10 @@ namespace quarefen.wordbe
             CanLinkToPrevious = other.CanLinkToPrevious;
             LinkedTextBox = other.LinkedTextBox;
             LeftPadding = other.LeftPadding;
+            SizeTo = other.SizeTo;
         }
 
-        internal SubDocumentInfo(WBESubDocType type, int index, uint pageIndex) : base(type, index)
+        internal SubDocumentInfo(DocumentEditorTextId type, int index, uint pageIndex) : base(type, index)
         {
             PageIndex = pageIndex;
         }
@@ -107,6 +96,15 @@ namespace quarefen.wordbe
             return CanLinkToPrevious;
         }
 
+        /// <summary>
+        /// For a header, its distance from the top of the page; for a footer, from the bottom
+        /// (twips).
+        /// </summary>
+        public int getSizeTo()
+        {
+            return SizeTo;
+        }
+
         public int getLeftPadding()
         {
             return LeftPadding;
@@ -114,12 +112,12 @@ namespace quarefen.wordbe
 
         public bool isHeaderTextBoxSubDocInfo()
         {
-            return Type == WBESubDocType.SubDocument_HeaderTextBox;
+            return Type == DocumentEditorTextId.headerTextbox;
         }
 
         public bool isFooterTextBoxSubDocInfo()
         {
-            return Type == WBESubDocType.SubDocument_FooterTextBox;
+            return Type == DocumentEditorTextId.footerTextbox;
         }
 
         public bool isLinkedTextBox()

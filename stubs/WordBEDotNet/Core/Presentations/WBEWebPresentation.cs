@@ -1,5 +1,6 @@
 // Stands in for the native document engine: the web view presentation.
 using System;
+using System.Linq;
 using System.Windows;
 using quarefen.wordbe.Model;
 
@@ -58,9 +59,59 @@ namespace quarefen.wordbe
             return CursorBoxInViewport(cursor);
         }
 
-        public Rect getAutoCorrectBoxInViewPort(Cursor cursor, int autoCorrectRuleId)
+        public Rect getAutoCorrectBoxInViewPort(Cursor cursor, AutoCorrectRulesID autoCorrectRuleId)
         {
             return getSymbolRectInViewportAtCursor(cursor);
+        }
+
+        /// <summary>
+        /// The selection's boxes on a tile (the web view has one tile: the whole story), in
+        /// twips of the tile.
+        /// </summary>
+        public RectFVector getSelectionRectsForTile(int tileId)
+        {
+            return SelectionRectsOnPage(0);
+        }
+
+        /// <summary>
+        /// The tables of the story, with their areas in twips from the viewport's corner.
+        /// </summary>
+        public TableSelectionInfos getTableSelectionInfos()
+        {
+            return TableInfos(0, new Point(Viewport.X / Scale, Viewport.Y / Scale));
+        }
+
+        /// <summary>
+        /// Where the table border under a cursor is, in pixels of the whole view.
+        /// </summary>
+        public WBEPoint getSelectedTableBorderPositonInViewPort(Cursor cursor)
+        {
+            return TableBorderPosition(cursor, new Point(0, 0));
+        }
+
+        public float getTableBorderMinMove(Cursor cursor)
+        {
+            return TableBorderMinMove(cursor);
+        }
+
+        public float getTableBorderMaxMove(Cursor cursor)
+        {
+            return TableBorderMaxMove(cursor);
+        }
+
+        /// <summary>
+        /// Puts a page number at the cursor of the header or footer this presentation edits.
+        /// </summary>
+        public void insertPageNumber(int startingPageNumber, NumberFormatProperty numberFormat, bool continueFromPrevious)
+        {
+            Editor.Change("PageNumber", () =>
+            {
+                int at = Editor.SelectionStart;
+                Document.InsertText(Story, at, EditorView.PageNumberChar.ToString());
+                Editor.Select(at + 1, at + 1);
+                Section section = Document.Sections.FirstOrDefault(s => s.Header == Story || s.Footer == Story) ?? Document.Sections[0];
+                WBEPagesPresentation.SetNumbering(section, startingPageNumber, numberFormat, continueFromPrevious);
+            });
         }
     }
 }

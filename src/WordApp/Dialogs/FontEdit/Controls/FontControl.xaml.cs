@@ -6,12 +6,10 @@ namespace WordApp.Dialogs.FontEdit.Controls
 	using System.Windows.Controls;
 	using System.Windows.Media;
 	using DocProperties;
-	using Microsoft.Practices.ServiceLocation;
-	using quarefen.office.OfficeSettings;
+	using CommonServiceLocator;
 	using MiraLor;
 	using MiraLor.Utils;
 	using OfficeSuite.Localization;
-	using OfficeSuite.Utils;
 	using Fonts = System.Windows.Media.Fonts;
 
 	/// <summary>
