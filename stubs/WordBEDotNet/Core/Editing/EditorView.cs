@@ -1,4 +1,5 @@
 // Stands in for the native document engine: the editing interface of a document view.
+using System;
 using System.Collections.Generic;
 using quarefen.wordbe.Model;
 
@@ -11,7 +12,19 @@ namespace quarefen.wordbe
     public partial class EditorView : EngineObject
     {
         internal readonly TextDocument Document;
-        internal readonly Story Story;
+        private readonly Story _story;
+        private readonly bool _main;
+
+        /// <summary>
+        /// Finds the edited story again (an undo puts back copies of the stories): set for a
+        /// sub-document's editor; the main text's editor always edits the document's main story.
+        /// </summary>
+        internal Func<Story> StoryResolver;
+
+        /// <summary>
+        /// The story this editor edits.
+        /// </summary>
+        internal Story Story => _main ? Document.Main : (StoryResolver?.Invoke() ?? _story);
 
         /// <summary>
         /// The graphics selected in this view (none while editing text).
@@ -29,11 +42,12 @@ namespace quarefen.wordbe
         internal EditorView(TextDocument document, Story story = null, WBEDocPresentation presentation = null)
         {
             Document = document;
-            Story = story ?? document.Main;
+            _story = story ?? document.Main;
+            _main = _story == document.Main;
             Presentation = presentation;
         }
 
-        internal bool IsMain => Story == Document.Main;
+        internal bool IsMain => _main;
 
         /// <summary>
         /// Where the selection started (the end that stays when it is extended).

@@ -24,6 +24,9 @@ namespace quarefen.wordbe
         {
             WBEWebPresentation presentation = new WBEWebPresentation(Owner, presentationDelegate, 0, Dpi, story);
             presentation.Editor.SubDocument = new SubDocumentInfo(info);
+            SubDocumentInfo owned = new SubDocumentInfo(info);
+            WBEPagesPresentation pages = this as WBEPagesPresentation ?? Owner.Pages;
+            presentation.Editor.StoryResolver = () => pages?.StoryOf(owned, false);
             ActiveSubPresentation = presentation;
             return new WBESubDocPresentation(presentation);
         }
@@ -33,6 +36,8 @@ namespace quarefen.wordbe
             TextStoryOf(graphic, true);
             WBEMultiRectSubDocPresentation presentation = new WBEMultiRectSubDocPresentation(Owner, graphic, presentationDelegate, Dpi);
             presentation.Editor.SubDocument = new SubDocumentInfo(info);
+            int graphicId = graphic.Id;
+            presentation.Editor.StoryResolver = () => Document.Graphics.FirstOrDefault(g => g.Id == graphicId)?.TextStory;
             ActiveSubPresentation = presentation;
             return new WBESubDocPresentation(presentation);
         }
