@@ -4,8 +4,8 @@ using quarefen.MeasureTypes;
 namespace MiraLor.MeasurementUnits
 {
     /// <summary>
-    /// A length in WPF's device-independent pixels, 96 to the inch, convertible to the engine's
-    /// twips.
+    /// A length in WPF's device-independent pixels, 96 to the inch, convertible to and from the
+    /// engine's inches, and to its twips.
     /// </summary>
     public struct DeviceIndependentPixels
     {
@@ -17,11 +17,21 @@ namespace MiraLor.MeasurementUnits
             Value = value;
         }
 
+        public DeviceIndependentPixels(Inches inches)
+        {
+            Value = inches.Value * PerInch;
+        }
+
         public double Value { get; }
 
         public static explicit operator double(DeviceIndependentPixels pixels)
         {
             return pixels.Value;
+        }
+
+        public static explicit operator Inches(DeviceIndependentPixels pixels)
+        {
+            return new Inches(pixels.Value / PerInch);
         }
 
         /// <summary>
