@@ -1,7 +1,8 @@
 using System;
 using System.ComponentModel;
+using MiraLor.ResourceManagement;
 
-namespace MiraLor.ResourceManagement
+namespace MiraLor
 {
     /// <summary>
     /// Holds whether the shared Redo/Repeat command redoes or repeats, so that its button can show
