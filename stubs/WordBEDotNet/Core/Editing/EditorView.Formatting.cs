@@ -234,6 +234,7 @@ namespace quarefen.wordbe
                 }
             }
             Document.ApplySpan(Story, start, end, name, value);
+            Presentation?.NotifyTextStyleChanged(start, end - start, TextChangesFlags.TEXT_CHANGED);
         }
 
         /// <summary>

@@ -106,6 +106,14 @@ namespace quarefen.wordbe
             }
         }
 
+        internal void NotifyTextStyleChanged(int pos, int length, int flags)
+        {
+            foreach (ITextDocumentListener listener in _textListeners.ToArray())
+            {
+                listener.notifyTextStyleChanged(pos, length, flags, new InvalidateInfo());
+            }
+        }
+
         public void registerTextChangeListener(ITextDocumentListener listener)
         {
             if (listener != null && !_textListeners.Contains(listener))
@@ -238,9 +246,30 @@ namespace quarefen.wordbe
             return CursorAtViewPoint(point.x(), point.y());
         }
 
+        /// <summary>
+        /// The cursor under a point of the viewport; within the hit tolerance of a border of a
+        /// table cell it is on that border (a column border, or the bottom of a row).
+        /// </summary>
         public Cursor getCursorFromViewPoint(WBEPoint point, CursorHitParams parameters)
         {
-            return CursorAtViewPoint(point.x(), point.y());
+            Cursor cursor = CursorAtViewPoint(point.x(), point.y());
+            int tolerance = parameters?.TableBorderHitTolerance ?? 0;
+            Rect cell = CellRectTw(cursor.getTextPos());
+            if (tolerance > 0 && !cell.IsEmpty)
+            {
+                double xTw = (point.x() + Viewport.X) / Scale;
+                double yTw = (point.y() + Viewport.Y) / Scale;
+                if (Math.Abs(xTw - cell.Right) <= tolerance || Math.Abs(xTw - cell.Left) <= tolerance)
+                {
+                    cursor.TableBorderHit = true;
+                }
+                else if (Math.Abs(yTw - cell.Bottom) <= tolerance)
+                {
+                    cursor.TableBorderHit = true;
+                    cursor.TableBorderHorizontal = true;
+                }
+            }
+            return cursor;
         }
 
         internal Cursor CursorAtViewPoint(double x, double y)
