@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows;
 using quarefen.wordbe;
 using File = quarefen.wordbe.File;
+using Path = System.IO.Path;
 
 namespace WordApp.CopyPaste
 {

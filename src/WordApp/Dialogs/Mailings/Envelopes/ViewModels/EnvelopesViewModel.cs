@@ -8,6 +8,7 @@ using MiraLor.Printing;
 using quarefen.MeasureTypes;
 using quarefen.wordbe;
 using WordApp.Dialogs.Mailings.Labels.ViewModels;
+using Path = System.IO.Path;
 
 namespace WordApp.Dialogs.Mailings.Envelopes.ViewModels
 {
