@@ -9,6 +9,7 @@ using QuareFen.Office.Controls.FileMenuWindow.Account.ViewModels;
 using QuareFen.Office.Controls.FileMenuWindow.FileNew;
 using QuareFen.Office.Controls.FileMenuWindow.FileOpen;
 using QuareFen.Office.Controls.FileMenuWindow.Info;
+using QuareFen.Office.Controls.FileMenuWindow.Print;
 using QuareFen.Office.OfficeSuiteUrl;
 using QuareFen.Office.Services;
 
@@ -68,6 +69,17 @@ namespace QuareFen.Office.Controls.FileMenuWindow
             yield return new WindowCommandFileMenuItemViewModel("Save", "miFileMenuSave", ApplicationCommands.Save);
             yield return new WindowCommandFileMenuItemViewModel("SaveAs", "miFileMenuSaveAs", ApplicationCommands.SaveAs);
 
+            MSFactoryCreater factory = FindFactoryCreater();
+            if (factory != null)
+            {
+                yield return new FileMenuPageViewModel("Print", "miFileMenuPrint",
+                    () => new FileMenuPrintPageViewModel(fileMenuWindow, factory, false),
+                    HasDocument);
+                yield return new FileMenuPageViewModel("ExportToPDF", "miFileMenuExportToPDF",
+                    () => new FileMenuPrintPageViewModel(fileMenuWindow, factory, true),
+                    HasDocument);
+            }
+
             if (application != null)
             {
                 yield return new FileMenuPageViewModel("Settings", "miFileMenuSettings",
@@ -78,6 +90,16 @@ namespace QuareFen.Office.Controls.FileMenuWindow
             {
                 yield return new FileMenuPageViewModel("About", "miFileMenuAbout", () => _aboutViewModel);
             }
+        }
+
+        /// <summary>
+        /// The application's maker of the print panels, given by its window view model or by the
+        /// application itself; null when neither gives one.
+        /// </summary>
+        private static MSFactoryCreater FindFactoryCreater()
+        {
+            return ((MSApplication.Current?.WindowViewModel as IMSFactoryCreaterProvider)
+                ?? (MSApplication.Current as IMSFactoryCreaterProvider))?.FactoryCreater;
         }
 
         private static bool HasDocument()
