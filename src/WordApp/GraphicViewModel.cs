@@ -383,7 +383,7 @@ namespace WordApp
                 {
                     // The wrapper is built over the same native handle without taking ownership,
                     // and a new wrapper is made on each read.
-                    return new ShapesSheetEditor(WordShapesEditor.getCPtr(shapeEditor).Handle, false);
+                    return new ShapesSheetEditor(quarefen.wordbe.WordShapesEditor.getCPtr(shapeEditor).Handle, false);
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace WordApp
             }
         }
 
-        public WordShapesEditor WordShapesEditor => Model.Model.getShapesEditor(IsHeaderFooter);
+        public quarefen.wordbe.WordShapesEditor WordShapesEditor => Model.Model.getShapesEditor(IsHeaderFooter);
 
         public MiraLor.Controls.ThemeColorsViewModel ThemeColorsViewModel { get => throw new NotSupportedException(); }
 

@@ -15,7 +15,6 @@ using WordApp.ViewModels;
 using MiraLor;
 using MiraLor.Controls;
 using MiraLor.Utils;
-using MathUtils = Shared.Geometry.MathUtils;
 using System;
 using quarefen.MeasureTypes;
 using System.Windows.Input;

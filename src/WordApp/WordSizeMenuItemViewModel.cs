@@ -310,7 +310,7 @@ namespace WordApp
             itemModel.SetAutomationId(page);
 
             // Width and height are cast to twips, then truncated to int for SizeTwips.
-            MeasureTypes.Twips w = (MeasureTypes.Twips)page.Width, h = (MeasureTypes.Twips)page.Height;
+            quarefen.MeasureTypes.Twips w = (quarefen.MeasureTypes.Twips)page.Width, h = (quarefen.MeasureTypes.Twips)page.Height;
             itemModel.SizeTwips = new System.Windows.Size((int)w, (int)h);
             itemModel.PageSize = page;
 
@@ -350,7 +350,7 @@ namespace WordApp
             itemModel.SetAutomationId(paperSize);
             MenuItems.Add(itemModel);
 
-            MeasureTypes.Twips w = (MeasureTypes.Twips)paperSize.Width, h = (MeasureTypes.Twips)paperSize.Height;
+            quarefen.MeasureTypes.Twips w = (quarefen.MeasureTypes.Twips)paperSize.Width, h = (quarefen.MeasureTypes.Twips)paperSize.Height;
             itemModel.SizeTwips = new System.Windows.Size((int)w, (int)h);
             itemModel.PageSize = paperSize;
         }

@@ -97,7 +97,7 @@ namespace WordApp.CopyPaste
             string tempPath;
             if (data is Stream stream)
             {
-                tempPath = Path.GetTempFileName();
+                tempPath = System.IO.Path.GetTempFileName();
                 using (FileStream file = System.IO.File.Open(tempPath, FileMode.Create))
                 {
                     stream.Seek(0, SeekOrigin.Begin);
@@ -106,7 +106,7 @@ namespace WordApp.CopyPaste
             }
             else if (data is string text)
             {
-                tempPath = Path.GetTempFileName();
+                tempPath = System.IO.Path.GetTempFileName();
                 System.IO.File.WriteAllText(tempPath, text);
             }
             else

@@ -5,9 +5,9 @@ namespace quarefen.wordbe
     {
         private readonly int _value;
 
-        public ShapeIdType(int value)
+        public ShapeIdType(uint value)
         {
-            _value = value;
+            _value = (int)value;
         }
 
         public int getValue()

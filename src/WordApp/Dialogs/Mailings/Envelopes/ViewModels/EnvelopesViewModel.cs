@@ -54,7 +54,7 @@ namespace WordApp.Dialogs.Mailings.Envelopes.ViewModels
 		/// The file of envelope sizes kept with the application; without it the engine offers the
 		/// usual sizes.
 		/// </summary>
-		public static string PathToEnvelopesFile { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Envelopes.xml");
+		public static string PathToEnvelopesFile { get; } = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Envelopes.xml");
 
 		/// <summary>Raised by Create with whether the envelope was made.</summary>
 		public event Action<bool> Created;
