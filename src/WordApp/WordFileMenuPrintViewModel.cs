@@ -10,6 +10,7 @@ using System.Windows.Media;
 using QuareFen.Logging;
 using MiraLor;
 using MiraLor.Controls.FileMenuWindow.ViewModels;
+using MiraLor.MeasurementUnits;
 using OfficeSuite.Localization;
 using WordApp.DocProperties;
 using WordApp.Dialogs.Mailings.Envelopes.ViewModels;

@@ -694,14 +694,6 @@ namespace WordApp.BaseWordView
             SetTableOrParagraphBorders(quarefen.wordbe.BorderStyle.SINGLE, TableBorderType.BorderAll, ParagraphBorderType.All);
         }
 
-        /// <summary>
-        /// Whether the view's document has a table selected; the table commands can run only then.
-        /// </summary>
-        public bool IsTableSelected()
-        {
-            return _myViewModel?.IsTableSelected() == true;
-        }
-
         public void ShowTableBordersDialog()
         {
             if (_myViewModel != null)

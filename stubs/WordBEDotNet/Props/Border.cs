@@ -75,6 +75,14 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Sets the colour from an ARGB value; isAuto keeps the automatic colour instead.
+        /// </summary>
+        public void setColor(int argb, bool isAuto)
+        {
+            setColor(isAuto ? new EditColor() : new EditColor(argb));
+        }
+
+        /// <summary>
         /// The space between the border and the text (or the page edge), in points.
         /// </summary>
         public Points getSpace()

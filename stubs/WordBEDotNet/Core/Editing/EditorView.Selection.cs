@@ -64,6 +64,15 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Selects from start to end; the side codes say which edge of the start and end cells the
+        /// selection takes, which a plain text selection does not need.
+        /// </summary>
+        public void goTo(int start, int end, int startSide, int endSide)
+        {
+            goTo(start, end);
+        }
+
+        /// <summary>
         /// The end of the selection that stays (where it started).
         /// </summary>
         public Cursor getStaticCursor()

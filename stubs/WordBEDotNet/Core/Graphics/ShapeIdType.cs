@@ -10,9 +10,9 @@ namespace quarefen.wordbe
             _value = (int)value;
         }
 
-        public int getValue()
+        public uint getValue()
         {
-            return _value;
+            return (uint)_value;
         }
     }
 }

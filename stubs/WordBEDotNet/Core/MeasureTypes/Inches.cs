@@ -17,5 +17,21 @@ namespace quarefen.MeasureTypes
         {
             return twips == null ? null : new Inches(twips.Value / 1440.0);
         }
+
+        /// <summary>
+        /// The length as a number of inches.
+        /// </summary>
+        public static implicit operator double(Inches inches)
+        {
+            return inches.Value;
+        }
+
+        /// <summary>
+        /// Inches as whole twips, rounded.
+        /// </summary>
+        public static explicit operator Twips(Inches inches)
+        {
+            return inches == null ? null : new Twips((int)System.Math.Round(inches.Value * 1440.0));
+        }
     }
 }

@@ -354,6 +354,11 @@ namespace quarefen.wordbe
             Redraw();
         }
 
+        public void setZoom(float zoom)
+        {
+            setZoom(zoom, null);
+        }
+
         public void setZoom(float zoom, WBEPoint center, WBEPoint start)
         {
             setZoom(zoom, center);

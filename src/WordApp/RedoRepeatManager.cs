@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using MiraLor.ResourceManagement;
 
-namespace MiraLor
+namespace WordApp
 {
     /// <summary>
     /// Holds whether the shared Redo/Repeat command redoes or repeats, so that its button can show
