@@ -3,14 +3,14 @@ namespace quarefen.wordbe
 {
     public class Range
     {
-        public Range(int start, int end)
+        public Range(uint start, uint end)
         {
             this.start = start;
             this.end = end;
         }
 
-        public int start { get; set; }
+        public uint start { get; set; }
 
-        public int end { get; set; }
+        public uint end { get; set; }
     }
 }

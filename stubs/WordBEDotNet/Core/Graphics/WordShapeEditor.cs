@@ -39,7 +39,7 @@ namespace quarefen.wordbe
 
         private GraphicRecord Graphic => Editor.SelectedGraphics.FirstOrDefault();
 
-        public void dragHandleStarted(int handleIndex)
+        public void dragHandleStarted(uint handleIndex)
         {
             _dragged = Graphic;
             if (_dragged != null)
@@ -55,9 +55,9 @@ namespace quarefen.wordbe
         /// Moves a handle by an offset from where it was when the drag started: the graphic's
         /// sides under the handle follow, its other sides stay.
         /// </summary>
-        public void updateHandlePositionWithOffsetFromOriginalHandlePosition(int handleIndex, Twips dx, Twips dy)
+        public void updateHandlePositionWithOffsetFromOriginalHandlePosition(uint handleIndex, Twips dx, Twips dy)
         {
-            if (_dragged == null || handleIndex < 0 || handleIndex >= HandlePositions.GetLength(0))
+            if (_dragged == null || handleIndex >= HandlePositions.GetLength(0))
             {
                 return;
             }
@@ -91,10 +91,10 @@ namespace quarefen.wordbe
         /// Where a handle is, relative to the graphic's size as it was when the drag started
         /// (0,0 its top-left corner, 1,1 its bottom-right one).
         /// </summary>
-        public PointF getSelectedGraphicHandlerPosition(int handleIndex)
+        public PointF getSelectedGraphicHandlerPosition(uint handleIndex)
         {
             GraphicRecord graphic = _dragged ?? Graphic;
-            if (graphic == null || handleIndex < 0 || handleIndex >= HandlePositions.GetLength(0))
+            if (graphic == null || handleIndex >= HandlePositions.GetLength(0))
             {
                 return new PointF(0, 0);
             }

@@ -17,5 +17,18 @@ namespace quarefen.MeasureTypes
         {
             return twips == null ? null : new Inches(twips.Value / 1440.0);
         }
+
+        public static implicit operator double(Inches inches)
+        {
+            return inches?.Value ?? 0;
+        }
+
+        /// <summary>
+        /// Inches as whole twips, rounded.
+        /// </summary>
+        public static explicit operator Twips(Inches inches)
+        {
+            return inches == null ? null : new Twips((int)System.Math.Round(inches.Value * 1440.0));
+        }
     }
 }

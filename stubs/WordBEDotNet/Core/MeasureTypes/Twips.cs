@@ -29,5 +29,20 @@ namespace quarefen.MeasureTypes
         {
             return (a?.Value ?? 0) > (b?.Value ?? 0);
         }
+
+        public static bool operator <=(Twips a, Twips b)
+        {
+            return (a?.Value ?? 0) <= (b?.Value ?? 0);
+        }
+
+        public static bool operator >=(Twips a, Twips b)
+        {
+            return (a?.Value ?? 0) >= (b?.Value ?? 0);
+        }
+
+        public static explicit operator int(Twips twips)
+        {
+            return twips?.Value ?? 0;
+        }
     }
 }
