@@ -18,12 +18,9 @@ namespace quarefen.MeasureTypes
             return twips == null ? null : new Inches(twips.Value / 1440.0);
         }
 
-        /// <summary>
-        /// The length as a number of inches.
-        /// </summary>
         public static implicit operator double(Inches inches)
         {
-            return inches.Value;
+            return inches?.Value ?? 0;
         }
 
         /// <summary>

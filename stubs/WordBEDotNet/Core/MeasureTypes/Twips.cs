@@ -42,7 +42,7 @@ namespace quarefen.MeasureTypes
 
         public static explicit operator int(Twips twips)
         {
-            return twips.Value;
+            return twips?.Value ?? 0;
         }
     }
 }
