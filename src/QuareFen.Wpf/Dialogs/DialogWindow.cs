@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 
@@ -7,11 +9,25 @@ namespace QuareFen.Wpf.Dialogs
 {
     /// <summary>
     /// Base of the application's modal dialogs. A new dialog is owned by the application's active
-    /// window and centred on it, stays out of the task bar, and Esc closes it with a false result
-    /// even when its markup declares no cancel button.
+    /// window and centred on it, and stays out of the task bar. It ends the way its markup and its
+    /// view model say: Esc (and an IsCancel button) closes it with a false result even when its
+    /// markup declares no cancel button; a button bound to <see cref="OkCommand"/> closes it with a
+    /// true result; a view model that publishes a DialogResult (set by its OK and Cancel commands)
+    /// closes it with that result.
     /// </summary>
     public class DialogWindow : Window
     {
+        private const string DialogResultPropertyName = "DialogResult";
+
+        /// <summary>
+        /// Closes the dialog that holds the button with a true result, for markup whose OK button
+        /// has no code of its own: <c>Command="{x:Static dialogs:DialogWindow.OkCommand}"</c>.
+        /// </summary>
+        public static readonly RoutedCommand OkCommand = new RoutedCommand(nameof(OkCommand), typeof(DialogWindow));
+
+        private INotifyPropertyChanged _observedViewModel;
+        private bool _closed;
+
         public DialogWindow()
         {
             ShowInTaskbar = false;
@@ -26,6 +42,9 @@ namespace QuareFen.Wpf.Dialogs
             {
                 WindowStartupLocation = WindowStartupLocation.CenterScreen;
             }
+
+            CommandBindings.Add(new CommandBinding(OkCommand, (sender, e) => Accept()));
+            DataContextChanged += OnDataContextChanged;
         }
 
         /// <summary>
@@ -65,18 +84,97 @@ namespace QuareFen.Wpf.Dialogs
             }
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            _closed = true;
+            ObserveViewModel(null);
+            base.OnClosed(e);
+        }
+
+        /// <summary>
+        /// Follows the DialogResult of the view model the dialog shows (its OK and Cancel commands
+        /// set it): when it gets a value, the dialog closes with it.
+        /// </summary>
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            ObserveViewModel(_closed ? null : e.NewValue as INotifyPropertyChanged);
+        }
+
+        private void ObserveViewModel(INotifyPropertyChanged viewModel)
+        {
+            if (_observedViewModel != null)
+            {
+                _observedViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+            }
+
+            _observedViewModel = GetDialogResultProperty(viewModel) != null ? viewModel : null;
+
+            if (_observedViewModel != null)
+            {
+                _observedViewModel.PropertyChanged += OnViewModelPropertyChanged;
+            }
+        }
+
+        private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (_closed || e.PropertyName != DialogResultPropertyName)
+            {
+                return;
+            }
+
+            if (!(GetDialogResultProperty(sender)?.GetValue(sender) is bool result))
+            {
+                return;
+            }
+
+            End(result);
+        }
+
+        /// <summary>
+        /// The view model's readable bool? DialogResult property; null when it has none.
+        /// </summary>
+        private static PropertyInfo GetDialogResultProperty(object viewModel)
+        {
+            return viewModel?.GetType()
+                .GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(property => property.Name == DialogResultPropertyName
+                    && property.PropertyType == typeof(bool?)
+                    && property.GetMethod?.IsPublic == true);
+        }
+
+        /// <summary>
+        /// Closes the dialog with a true result.
+        /// </summary>
+        private void Accept()
+        {
+            End(true);
+        }
+
         /// <summary>
         /// Closes the dialog with a false result.
         /// </summary>
         private void Cancel()
         {
+            End(false);
+        }
+
+        /// <summary>
+        /// Closes the dialog with the result; a dialog shown without ShowDialog has no result and
+        /// just closes.
+        /// </summary>
+        private void End(bool result)
+        {
+            if (_closed)
+            {
+                return;
+            }
+
             try
             {
-                DialogResult = false;
+                DialogResult = result;
             }
             catch (InvalidOperationException)
             {
-                // Shown without ShowDialog: there is no result to set.
                 Close();
             }
         }

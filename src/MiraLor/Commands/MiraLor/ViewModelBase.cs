@@ -41,10 +41,10 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Stores the value; when it differs from the stored one, runs onChanged and then raises
+        /// Stores the value; when it differs from the stored one, runs action and then raises
         /// PropertyChanged. Returns whether the value changed.
         /// </summary>
-        protected bool SetProperty<T>(ref T storage, T value, Action onChanged, [CallerMemberName] string propertyName = null)
+        protected bool SetProperty<T>(ref T storage, T value, Action action, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<T>.Default.Equals(storage, value))
             {
@@ -52,7 +52,7 @@ namespace MiraLor
             }
 
             storage = value;
-            onChanged?.Invoke();
+            action?.Invoke();
             NotifyPropertyChanged(propertyName);
             return true;
         }

@@ -5,14 +5,14 @@ namespace DocumentLibrary
     /// </summary>
     public class ShapeIdType
     {
-        private readonly uint _value;
+        private readonly int _value;
 
-        public ShapeIdType(uint value)
+        public ShapeIdType(int value)
         {
             _value = value;
         }
 
-        public uint getValue()
+        public int getValue()
         {
             return _value;
         }

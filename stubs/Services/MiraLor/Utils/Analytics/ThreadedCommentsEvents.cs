@@ -1,0 +1,8 @@
+// Stand-in for the analytics service: the events the threaded comments report.
+namespace MiraLor.Utils.Analytics
+{
+    public enum ThreadedCommentsEvents
+    {
+        Open
+    }
+}
