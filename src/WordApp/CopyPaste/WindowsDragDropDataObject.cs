@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows;
 using quarefen.wordbe;
 using File = quarefen.wordbe.File;
+using Path = System.IO.Path;
 
 namespace WordApp.CopyPaste
 {
@@ -96,7 +97,7 @@ namespace WordApp.CopyPaste
             string tempPath;
             if (data is Stream stream)
             {
-                tempPath = Path.GetTempFileName();
+                tempPath = System.IO.Path.GetTempFileName();
                 using (FileStream file = System.IO.File.Open(tempPath, FileMode.Create))
                 {
                     stream.Seek(0, SeekOrigin.Begin);
@@ -105,7 +106,7 @@ namespace WordApp.CopyPaste
             }
             else if (data is string text)
             {
-                tempPath = Path.GetTempFileName();
+                tempPath = System.IO.Path.GetTempFileName();
                 System.IO.File.WriteAllText(tempPath, text);
             }
             else
