@@ -5,14 +5,14 @@ namespace quarefen.wordbe
     {
         private readonly int _value;
 
-        public ShapeIdType(uint value)
+        public ShapeIdType(int value)
         {
-            _value = (int)value;
+            _value = value;
         }
 
-        public uint getValue()
+        public int getValue()
         {
-            return (uint)_value;
+            return _value;
         }
     }
 }
