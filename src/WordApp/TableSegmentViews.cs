@@ -25,6 +25,9 @@ namespace WordApp
     /// </summary>
     public class TableSelectionSegmentViewModel : BaseTableSelectionSegmentViewModel
     {
+        private static readonly SolidColorBrush TableBrush = new SolidColorBrush(Color.FromRgb(128, 128, 128));
+        private static readonly Cursor SelectTableCursor = CursorUtils.EnsureCursor(ref SelectTableCursor, "SelectTable.cur");
+
         public Rect TableLayoutRectangle { get; private set; }
 
         public TableSelectionSegmentViewModel(

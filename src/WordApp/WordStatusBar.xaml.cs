@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MSTranslation = global::QuareFen.Translation;
 
 namespace WordApp
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using MiraLor.Drawing;
 
 namespace WordApp.ValueConverters
 {
