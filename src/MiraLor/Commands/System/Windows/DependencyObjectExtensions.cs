@@ -9,7 +9,7 @@ namespace System.Windows
     /// <summary>
     /// Searches up and down the element tree. The class lives in System.Windows, the namespace of
     /// the DependencyObject it extends, because its users (the document views, the main window,
-    /// the table border list, the ribbon behaviours, the bookmarks sidebar) share no other one.
+    /// the table border list, the ribbon behaviours) share no other one.
     /// </summary>
     public static class DependencyObjectExtensions
     {
@@ -75,14 +75,6 @@ namespace System.Windows
             return Descendants(element, false)
                 .OfType<FrameworkElement>()
                 .FirstOrDefault(child => !(child is ContentPresenter) && Equals(child.DataContext, dataContext));
-        }
-
-        /// <summary>
-        /// Every descendant of type T in the visual tree, in tree order (depth first).
-        /// </summary>
-        public static IEnumerable<T> ChildrenOfType<T>(this DependencyObject element) where T : DependencyObject
-        {
-            return Descendants(element, false).OfType<T>();
         }
 
         private static DependencyObject GetParent(DependencyObject element)
