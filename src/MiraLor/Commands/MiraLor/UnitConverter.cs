@@ -40,8 +40,9 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// The number read in the display unit, back in the value's unit; nothing (no change) for a
-        /// text that is not a number.
+        /// The number read in the display unit, back in the value's unit (as the target's type, or
+        /// its underlying type when nullable); nothing (no change) for a text that is not a
+        /// number.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -51,7 +52,14 @@ namespace MiraLor
             }
 
             float length = MeasureUnitsManager.Convert(DisplayValueType, ValueType, shown);
-            return targetType == null || targetType == typeof(object) ? length : System.Convert.ChangeType(length, targetType, CultureInfo.InvariantCulture);
+            if (targetType == null || targetType == typeof(object))
+            {
+                return length;
+            }
+
+            // A nullable target (int? for a property that may be unset) takes its underlying type.
+            Type valueType = Nullable.GetUnderlyingType(targetType) ?? targetType;
+            return System.Convert.ChangeType(length, valueType, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -5,14 +5,14 @@ namespace DocumentLibrary
     /// </summary>
     public class ShapeIdType
     {
-        private readonly int _value;
+        private readonly uint _value;
 
-        public ShapeIdType(int value)
+        public ShapeIdType(uint value)
         {
             _value = value;
         }
 
-        public int getValue()
+        public uint getValue()
         {
             return _value;
         }

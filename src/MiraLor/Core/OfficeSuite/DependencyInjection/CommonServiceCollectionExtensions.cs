@@ -11,9 +11,6 @@ using QuareFen.Core.Contracts.Interfaces;
 using QuareFen.Logging;
 using QuareFen.Office.AppMode;
 using QuareFen.Office.AutoUpdate;
-using QuareFen.Office.Controls.FileMenuWindow.FileNew;
-using QuareFen.Office.OfficeSuiteUrl;
-using QuareFen.Office.Services;
 using QuareFen.Wpf.AccentMarks;
 
 namespace OfficeSuite.DependencyInjection
@@ -26,7 +23,8 @@ namespace OfficeSuite.DependencyInjection
         /// <summary>
         /// Registers the suite's common services for one of its products: the message bus, the
         /// shared settings, the account and application mode, analytics, dialogs, the log, the
-        /// application's identity, its web addresses, document recovery and templates.
+        /// application's identity and the file menu's services (web addresses, document recovery,
+        /// templates, profile pictures).
         /// </summary>
         public static void RegisterCommonDependencies(this IServiceCollection services, ProductType product)
         {
@@ -41,9 +39,7 @@ namespace OfficeSuite.DependencyInjection
                 ?? (Log.FileManager = new LoggerWriterFileManager(Path.Combine(PathConstants.ApplicationDataDirectory, "Logs"), "OfficeSuite.log")));
             services.AddSingleton<ILogger, Logger>();
             services.AddSingleton<IAppInfo>(_ => new ApplicationInfo(product));
-            services.AddSingleton<IOfficeSuiteUrlBuilder, OfficeSuiteUrlBuilder>();
-            services.AddSingleton<IRecoveryFilesManager, RecoveryFilesManager>();
-            services.AddSingleton<IPaidTemplates, PaidTemplates>();
+            services.RegisterFileMenuDependencies();
         }
 
         /// <summary>
