@@ -5,13 +5,12 @@ using System.Windows.Forms;
 namespace OfficeSuite.Localization
 {
     /// <summary>
-    /// The languages of the keyboard layouts installed on the system.
+    /// The languages the user can type in.
     /// </summary>
     public static class LanguageCodes
     {
         /// <summary>
-        /// The installed input languages; each one's Culture names its keyboard layout
-        /// (KeyboardLayoutId).
+        /// The input languages (keyboard layouts) installed on the system, each with its culture.
         /// </summary>
         public static IEnumerable<InputLanguage> GetCurrentKeyboardLanguages()
         {
