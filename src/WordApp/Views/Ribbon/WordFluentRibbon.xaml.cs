@@ -42,7 +42,7 @@ namespace WordApp.Views.Ribbon
             if (e.StylusDevice != null)
             {
                 // promote the select gallery item
-                QuareFen.Office.UIStyles.StyleListItem item = (sender as FrameworkElement).DataContext as QuareFen.Office.UIStyles.StyleListItem;
+                StyleListItem item = (sender as FrameworkElement).DataContext as StyleListItem;
                 // Assigns only on change so that setting the same item again raises no selection
                 // change.
                 if (this.xOfficeRibbonGallery.SelectedItem != item)
