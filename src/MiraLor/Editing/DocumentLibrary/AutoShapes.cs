@@ -3,30 +3,13 @@ using System;
 namespace DocumentLibrary
 {
     /// <summary>
-    /// The preset shapes of a document, reached through the native handle the document hands out.
-    /// A wrapper made with cMemoryOwn false only borrows the handle and leaves it to the document.
+    /// The preset shapes of a document.
     /// </summary>
-    public class AutoShapes : IDisposable
+    public class AutoShapes : NativeHandle
     {
-        private readonly bool _ownsHandle;
-
         public AutoShapes(IntPtr cPtr, bool cMemoryOwn)
+            : base(cPtr, cMemoryOwn)
         {
-            Handle = cPtr;
-            _ownsHandle = cMemoryOwn;
-        }
-
-        /// <summary>
-        /// The native handle; zero once an owning wrapper has been disposed.
-        /// </summary>
-        public IntPtr Handle { get; private set; }
-
-        public void Dispose()
-        {
-            if (_ownsHandle)
-            {
-                Handle = IntPtr.Zero;
-            }
         }
     }
 }

@@ -3,30 +3,13 @@ using System;
 namespace DocumentLibrary
 {
     /// <summary>
-    /// The document's ink layer, reached through the native handle the document hands out. A wrapper
-    /// made with cMemoryOwn false only borrows the handle and leaves it to the document.
+    /// The document's ink layer.
     /// </summary>
-    public class InkEditor : IDisposable
+    public class InkEditor : NativeHandle
     {
-        private readonly bool _ownsHandle;
-
         public InkEditor(IntPtr cPtr, bool cMemoryOwn)
+            : base(cPtr, cMemoryOwn)
         {
-            Handle = cPtr;
-            _ownsHandle = cMemoryOwn;
-        }
-
-        /// <summary>
-        /// The native handle; zero once an owning wrapper has been disposed.
-        /// </summary>
-        public IntPtr Handle { get; private set; }
-
-        public void Dispose()
-        {
-            if (_ownsHandle)
-            {
-                Handle = IntPtr.Zero;
-            }
         }
     }
 }
