@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
+using MiraLor.WpfUtils.Extensions;
 
 namespace System.Windows
 {
@@ -48,7 +49,7 @@ namespace System.Windows
         /// </summary>
         public static DependencyObject FindChildByType(this DependencyObject element, Type type)
         {
-            return Descendants(element, false).FirstOrDefault(child => type.IsInstanceOfType(child));
+            return element.ChildrenOfType<DependencyObject>().FirstOrDefault(type.IsInstanceOfType);
         }
 
         /// <summary>
@@ -57,7 +58,7 @@ namespace System.Windows
         /// </summary>
         public static DependencyObject FindAnyChildByType(this DependencyObject element, Type type)
         {
-            return Descendants(element, true).FirstOrDefault(child => type.IsInstanceOfType(child));
+            return VisualAndLogicalDescendants(element).FirstOrDefault(type.IsInstanceOfType);
         }
 
         /// <summary>
@@ -72,8 +73,7 @@ namespace System.Windows
                 return null;
             }
 
-            return Descendants(element, false)
-                .OfType<FrameworkElement>()
+            return element.ChildrenOfType<FrameworkElement>()
                 .FirstOrDefault(child => !(child is ContentPresenter) && Equals(child.DataContext, dataContext));
         }
 
@@ -89,10 +89,10 @@ namespace System.Windows
         }
 
         /// <summary>
-        /// The descendants of the element, depth first, each once; with logical, the logical
-        /// children after the visual ones.
+        /// The descendants of the element in the visual and the logical tree, depth first, each
+        /// once; an element's logical children come after its visual ones.
         /// </summary>
-        private static IEnumerable<DependencyObject> Descendants(DependencyObject element, bool logical)
+        private static IEnumerable<DependencyObject> VisualAndLogicalDescendants(DependencyObject element)
         {
             if (element == null)
             {
@@ -101,7 +101,7 @@ namespace System.Windows
 
             var visited = new HashSet<DependencyObject> { element };
             var stack = new Stack<DependencyObject>();
-            PushChildren(stack, element, logical);
+            PushChildren(stack, element);
             while (stack.Count > 0)
             {
                 DependencyObject current = stack.Pop();
@@ -111,11 +111,11 @@ namespace System.Windows
                 }
 
                 yield return current;
-                PushChildren(stack, current, logical);
+                PushChildren(stack, current);
             }
         }
 
-        private static void PushChildren(Stack<DependencyObject> stack, DependencyObject element, bool logical)
+        private static void PushChildren(Stack<DependencyObject> stack, DependencyObject element)
         {
             var children = new List<DependencyObject>();
             if (element is Visual || element is Visual3D)
@@ -127,10 +127,7 @@ namespace System.Windows
                 }
             }
 
-            if (logical)
-            {
-                children.AddRange(LogicalTreeHelper.GetChildren(element).OfType<DependencyObject>());
-            }
+            children.AddRange(LogicalTreeHelper.GetChildren(element).OfType<DependencyObject>());
 
             // Pushed last to first, so the first child is searched first.
             for (int i = children.Count - 1; i >= 0; i--)
