@@ -297,7 +297,7 @@ namespace WordApp.DocProperties
             {
                 // Indexes out of range are ignored, so an empty list or -1 from the view does
                 // nothing.
-                if(value.IsBetween(0, PaperSizes.Count))
+                if(value.IsBetween(0, PaperSizes.Count - 1))
                 {
                     SelectPaperSize(PaperSizes[value]);
 
@@ -312,7 +312,7 @@ namespace WordApp.DocProperties
             {
                 var existingIndex = FindPaperSize();
 
-                if(existingIndex.IsBetween(0, PaperSizes.Count))
+                if(existingIndex.IsBetween(0, PaperSizes.Count - 1))
                 {
                     return PaperSizes[existingIndex];
                 }

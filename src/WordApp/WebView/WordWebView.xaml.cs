@@ -8,6 +8,7 @@ using System.Windows.Media;
 using MiraLor;
 using MiraLor.Input;
 using MiraLor.Utils;
+using MiraLor.WpfUtils.Extensions;
 
 
 using Application = System.Windows.Application;
