@@ -25,7 +25,7 @@ namespace WordApp
     /// </summary>
     public class TableSelectionSegmentViewModel : BaseTableSelectionSegmentViewModel
     {
-        private static readonly SolidColorBrush TableBrush = new SolidColorBrush(Color.FromRgb(128, 128, 128));
+        private static readonly System.Windows.Media.SolidColorBrush TableBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(128, 128, 128));
         private static readonly Cursor SelectTableCursor = CursorUtils.EnsureCursor(ref SelectTableCursor, "SelectTable.cur");
 
         public Rect TableLayoutRectangle { get; private set; }

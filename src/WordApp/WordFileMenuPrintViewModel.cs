@@ -274,11 +274,11 @@ namespace WordApp
                 (quarefen.wordbe.TrackingVisualMode TrackChangesVisualizationMode, bool IsShowingTrackChangesSimpleMarkup) = _initialTrackingMode;
                 if (value)
                 {
-                    _ = WordDocument?.PagesViewModel?.DocumentEditorCommands?.SetVisualizationMode(quarefen.wordbe.TrackingVisualMode.entire_text, true);
+                    WordDocument?.PagesViewModel?.DocumentEditorCommands?.SetVisualizationMode(quarefen.wordbe.TrackingVisualMode.entire_text, true);
                 }
                 else
                 {
-                    _ = WordDocument?.PagesViewModel?.DocumentEditorCommands?.SetVisualizationMode(TrackChangesVisualizationMode, IsShowingTrackChangesSimpleMarkup);
+                    WordDocument?.PagesViewModel?.DocumentEditorCommands?.SetVisualizationMode(TrackChangesVisualizationMode, IsShowingTrackChangesSimpleMarkup);
                 }
 
                 WordDocument?.PagesViewModel?.showOnlyRevisionComments(!value);

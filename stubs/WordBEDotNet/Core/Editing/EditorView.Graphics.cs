@@ -270,7 +270,7 @@ namespace quarefen.wordbe
         public ShapeIds getSelectedShapeIds()
         {
             ShapeIds ids = new ShapeIds();
-            ids.AddRange(SelectedGraphics.Select(g => new ShapeIdType(g.Id)));
+            ids.AddRange(SelectedGraphics.Select(g => new ShapeIdType((uint)g.Id)));
             return ids;
         }
 

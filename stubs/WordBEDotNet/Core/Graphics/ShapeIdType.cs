@@ -5,14 +5,14 @@ namespace quarefen.wordbe
     {
         private readonly int _value;
 
-        public ShapeIdType(int value)
+        public ShapeIdType(uint value)
         {
-            _value = value;
+            _value = (int)value;
         }
 
-        public int getValue()
+        public uint getValue()
         {
-            return _value;
+            return (uint)_value;
         }
     }
 }

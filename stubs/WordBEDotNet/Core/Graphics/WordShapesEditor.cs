@@ -45,7 +45,7 @@ namespace quarefen.wordbe
         /// </summary>
         public void selectGraphicForShapeIdAndPageIdx(ShapeIdType shapeId, uint pageIndex)
         {
-            GraphicRecord graphic = _presentation.Document.Graphics.FirstOrDefault(g => g.Id == shapeId?.getValue());
+            GraphicRecord graphic = _presentation.Document.Graphics.FirstOrDefault(g => (uint)g.Id == shapeId?.getValue());
             if (graphic == null)
             {
                 return;

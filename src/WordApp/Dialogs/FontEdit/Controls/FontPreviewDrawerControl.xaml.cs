@@ -55,7 +55,7 @@ namespace WordApp.Dialogs.FontEdit.Controls
 		/// </summary>
 		private void InvalidatePreview(object a, PropertyChangedEventArgs args)
 		{
-			if (args.PropertyName.Equals(nameof(BooleanAndBooleanExpandedPropertyViewModel.Value)))
+			if (args.PropertyName.Equals(nameof(DocProperties.TogglePropertyViewModel.Value)))
 			{
 				this.GeneratePreview(this.DataContext);
 			}
