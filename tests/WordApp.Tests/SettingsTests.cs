@@ -1,8 +1,4 @@
-using System.IO;
-using CommonServiceLocator;
-using OfficeSuite;
 using OfficeSuite.Settings;
-using WordApp.DIConfig;
 using WordApp.Settings;
 using Xunit;
 
@@ -17,15 +13,7 @@ namespace WordApp.Tests
         [Fact]
         public void StartMigratesOldSettingsAndKeepsChanges()
         {
-            Assert.NotNull(TestData.Directory);
-            Directory.CreateDirectory(Path.GetDirectoryName(PathConstants.DocumentsSettingDataFile));
-            File.WriteAllText(PathConstants.SharedSettingDataFile,
-                "{\"Documents\":{\"Ruler\":{\"ShowRuler\":false},\"ShowTableGridLines\":true," +
-                "\"AppSettings\":{\"LastCustomPageSize\":\"10x20\"}}}");
-            File.WriteAllText(PathConstants.DocumentsSettingDataFile, "{}");
-
-            DependencyConfig.Setup();
-            var repository = ServiceLocator.Current.GetInstance<IApplicationSettingsRepository>();
+            var repository = TestApp.Services.GetInstance<IApplicationSettingsRepository>();
 
             IApplicationSettings settings = IApplicationSettingsExtensions.Read<IApplicationSettings>(repository);
             Assert.False(settings.ShowRuler);
