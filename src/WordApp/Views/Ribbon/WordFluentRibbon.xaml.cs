@@ -35,6 +35,14 @@ namespace WordApp.Views.Ribbon
             (this.DataContext as WordDocumentViewModel)?.ActiveViewModel?.NotifyPasteTypes();
         }
 
+        /// <summary>
+        /// A list gallery loads its entries when it opens, through the load command its Tag holds.
+        /// </summary>
+        private void ListGallery_DropDownOpened(object sender, System.EventArgs e)
+        {
+            ((sender as FrameworkElement)?.Tag as ICommand)?.Execute(null);
+        }
+
         private void GalleryItem_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Only stylus input promotes the touched item; mouse clicks are left to the gallery's
