@@ -14,6 +14,16 @@ namespace MiraLor
     /// </summary>
     public class SideBarBase : HeaderedContentControl
     {
+        /// <summary>
+        /// A sidebar is a focus scope: a routed command of one of its controls (new style, apply a
+        /// table style ...) that nothing in the sidebar handles goes on to the element that has the
+        /// window's focus, the document view that binds it.
+        /// </summary>
+        static SideBarBase()
+        {
+            FocusManager.IsFocusScopeProperty.OverrideMetadata(typeof(SideBarBase), new FrameworkPropertyMetadata(true));
+        }
+
         public SideBarBase()
         {
             // A close button in the sidebar's header sends ApplicationCommands.Close.
