@@ -122,8 +122,9 @@ namespace WordApp
         }
 
         /// <summary>
-        /// Creates the file menu view on first use, in the window's file menu host. A close request
-        /// from the menu hides it, and the host shows it only while the file menu is visible.
+        /// Creates the file menu view on first use, in the file menu host of the window's template
+        /// (outside the content, which the print preview borrows). A close request from the menu
+        /// hides it, and the host shows it only while the file menu is visible.
         /// </summary>
         private void CreateFileMenu()
         {
@@ -132,10 +133,11 @@ namespace WordApp
                 return;
             }
 
+            var fileMenuHost = (ContentControl)Template.FindName("xFileMenuHost", this);
             fileMenuWindow = new FileMenuView();
             fileMenuWindow.FileMenuCloseRequested += (sender, e) => HideFileMenu();
-            xFileMenuHost.Content = fileMenuWindow;
-            ShowHideFileMenu += (sender, visible) => xFileMenuHost.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+            fileMenuHost.Content = fileMenuWindow;
+            ShowHideFileMenu += (sender, visible) => fileMenuHost.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         protected override string[] AppleiWorkFileExtensions

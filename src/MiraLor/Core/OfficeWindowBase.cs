@@ -6,8 +6,8 @@ namespace MiraLor
 {
     /// <summary>
     /// A window of the suite with sidebars beside its content. SideBars holds the sidebars shown,
-    /// for the window's markup to lay them out; the element named "SideBarHost" in the markup (or
-    /// the window itself) is where they live.
+    /// for the window's markup to lay them out; the element named "SideBarHost" in the markup or
+    /// the template (or the window itself) is where they live.
     /// </summary>
     public class OfficeWindowBase : Window
     {
@@ -19,9 +19,9 @@ namespace MiraLor
         public ObservableCollection<SideBarBase> SideBars { get; } = new ObservableCollection<SideBarBase>();
 
         /// <summary>
-        /// The part of the window that shows the sidebars.
+        /// The part of the window that shows the sidebars, in its markup or in its template.
         /// </summary>
-        public FrameworkElement SideBarHost => FindName(SideBarHostName) as FrameworkElement ?? this;
+        public FrameworkElement SideBarHost => (FindName(SideBarHostName) ?? Template?.FindName(SideBarHostName, this)) as FrameworkElement ?? this;
 
         /// <summary>
         /// Shows the sidebar in front of the others.
