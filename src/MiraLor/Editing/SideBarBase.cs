@@ -26,7 +26,7 @@ namespace MiraLor
 
         public static readonly DependencyProperty IsExpandedProperty =
             DependencyProperty.Register("IsExpanded", typeof(bool), typeof(SideBarBase),
-            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsExpandedChanged));
 
         public static readonly DependencyProperty IsSelectedProperty =
             DependencyProperty.Register("IsSelected", typeof(bool), typeof(SideBarBase),
@@ -58,6 +58,19 @@ namespace MiraLor
         {
             get { return (bool)GetValue(IsSelectedProperty); }
             set { SetValue(IsSelectedProperty, value); }
+        }
+
+        /// <summary>
+        /// A sidebar expanded through its binding (the comments sidebar follows its document) is
+        /// shown by the main window, as one opened by name is.
+        /// </summary>
+        private static void OnIsExpandedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var sideBar = (SideBarBase)d;
+            if ((bool)e.NewValue && Application.Current?.MainWindow is OfficeWindowBase window && !window.SideBars.Contains(sideBar))
+            {
+                window.ShowSideBar(sideBar);
+            }
         }
 
         /// <summary>
