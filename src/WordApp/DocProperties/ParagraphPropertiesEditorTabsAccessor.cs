@@ -4,9 +4,10 @@ using OfficeSuite.Wpf.Controls.Rulers;
 namespace WordApp.DocProperties
 {
     /// <summary>
-    /// Connects the tab stops dialog to the paragraph properties being edited: the tabs are read
-    /// from and written to the view model's paragraph properties editor, so they reach the
-    /// document when the paragraph properties are applied.
+    /// Connects the tab stops dialog and the ruler to the paragraph properties being edited: the
+    /// tabs are read from the view model's paragraph properties editor and written through its
+    /// Tabs, which applies them to the document at once unless the view model keeps them pending
+    /// (ShouldApplyTabsOnSet false, as the style editor's copy does) until its properties apply.
     /// </summary>
     public class ParagraphPropertiesEditorTabsAccessor : TabsAccessorBase, ITabsAccessor
     {
@@ -24,7 +25,7 @@ namespace WordApp.DocProperties
 
         public void SetTabs(IList<TabStop> tabs)
         {
-            _paragraphPropertiesViewModel.ParagraphPropertiesEditor.applyTabChanges(ToLibraryList(tabs));
+            _paragraphPropertiesViewModel.Tabs = ToLibraryList(tabs);
         }
     }
 }

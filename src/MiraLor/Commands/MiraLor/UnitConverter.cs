@@ -8,6 +8,7 @@ namespace MiraLor
     /// <summary>
     /// Shows a length given in one unit (ValueType, twips by default) as a number in another
     /// (DisplayValueType, the user's unit by default), rounded to two decimals, and reads it back.
+    /// A number box (a double or double? target) gets the number, a text box its text.
     /// </summary>
     public class UnitConverter : IValueConverter
     {
@@ -36,7 +37,7 @@ namespace MiraLor
 
             float length = System.Convert.ToSingle(value, CultureInfo.InvariantCulture);
             double shown = Math.Round(MeasureUnitsManager.Convert(ValueType, DisplayValueType, length), 2);
-            return targetType == typeof(double) ? (object)shown : shown.ToString(culture ?? CultureInfo.CurrentCulture);
+            return targetType == typeof(double) || targetType == typeof(double?) ? (object)shown : shown.ToString(culture ?? CultureInfo.CurrentCulture);
         }
 
         /// <summary>

@@ -43,6 +43,26 @@ namespace WordApp.Views.Ribbon
             ((sender as FrameworkElement)?.Tag as ICommand)?.Execute(null);
         }
 
+        /// <summary>
+        /// A font picked from the list applies to the selection, as one typed does with Enter.
+        /// </summary>
+        private void FontNameBox_DropDownClosed(object sender, System.EventArgs e)
+        {
+            var box = (System.Windows.Controls.ComboBox)sender;
+            if (box.SelectedItem is string fontName && box.DataContext is DocProperties.FontPropertiesViewModel font && fontName != font.FontName.Value)
+            {
+                font.FontName.Execute(fontName);
+            }
+        }
+
+        /// <summary>
+        /// The size box has set the size's value; the size command applies it when it changed.
+        /// </summary>
+        private void FontSizeBox_SizeChosen(object sender)
+        {
+            ((sender as FrameworkElement)?.DataContext as DocProperties.FontPropertiesViewModel)?.FontSize.Execute(null);
+        }
+
         private void GalleryItem_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Only stylus input promotes the touched item; mouse clicks are left to the gallery's
