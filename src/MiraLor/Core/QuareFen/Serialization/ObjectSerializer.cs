@@ -22,14 +22,20 @@ namespace QuareFen.Serialization
             return JsonSerializer.Serialize(value, typeInfo);
         }
 
+        /// <summary>
+        /// The settings kept as binary blobs hold their values in public fields as well as in
+        /// properties (DialogProofOptionsSettings), so fields are written and read too.
+        /// </summary>
+        private static readonly JsonSerializerOptions BinaryOptions = new JsonSerializerOptions { IncludeFields = true };
+
         public static byte[] SerializeToBinary<T>(T value)
         {
-            return JsonSerializer.SerializeToUtf8Bytes(value);
+            return JsonSerializer.SerializeToUtf8Bytes(value, BinaryOptions);
         }
 
         public static T DeserializeFromBinary<T>(byte[] data)
         {
-            return JsonSerializer.Deserialize<T>(data);
+            return JsonSerializer.Deserialize<T>(data, BinaryOptions);
         }
     }
 }
