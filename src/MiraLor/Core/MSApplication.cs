@@ -1,10 +1,13 @@
 using System;
+using System.Linq;
 using System.Windows;
 using CommonServiceLocator;
 using MiraLor.Controls.Dialogs.TipOfTheDay;
+using MiraLor.Controls.Dialogs.WelcomeOnboarding;
 using MiraLor.LockedFeatures;
 using MiraLor.Preferences;
 using MiraLor.Settings;
+using OfficeSuite.Localization;
 using OfficeSuite.Settings;
 using Prism.Events;
 
@@ -124,8 +127,9 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Raises LoadingCompleted, then shows the tip of the day unless the user turned the tips
-        /// off or automated tests drive the application.
+        /// Raises LoadingCompleted, then shows the welcome screen on the first start and the tip
+        /// of the day on the others, unless the user turned the tips off or automated tests drive
+        /// the application.
         /// </summary>
         protected virtual void OnLoadingCompleted()
         {
@@ -133,10 +137,31 @@ namespace MiraLor
 
             if (!AppConfiguration.AutomationTestModeEnabled
                 && ServiceLocator.IsLocationProviderSet
+                && !ShowWelcomeOnFirstStart()
                 && ServiceLocator.Current.GetInstance<IApplicationSettingsRepository>().Read<ITipsOfTheDaySettings>().ShowTipsAtStartup)
             {
                 ShowNextTipOfTheDay();
             }
+        }
+
+        /// <summary>
+        /// Shows the application's welcome screen (its IWelcomeDialogData: the title and the paid
+        /// features) unless it was shown before, and remembers it; answers whether it showed.
+        /// </summary>
+        private bool ShowWelcomeOnFirstStart()
+        {
+            var repository = ServiceLocator.Current.GetInstance<IApplicationSettingsRepository>();
+            if (repository.Read<IWelcomeDialogSettings>().WelcomeDialogShown)
+            {
+                return false;
+            }
+
+            WelcomeDialogInfo info = ServiceLocator.Current.GetInstance<IWelcomeDialogData>().DialogInfo;
+            repository.Write<IWelcomeDialogSettings>(settings => settings.WelcomeDialogShown = true);
+            string text = string.Join(Environment.NewLine, info.PaidFeatures.Select(feature =>
+                LocalizersRegistry.Localize(feature.NameKey) + ": " + LocalizersRegistry.Localize(feature.DescriptionKey)));
+            MSMessageBox.Show(MainWindow, text, LocalizersRegistry.Localize(info.TitleKey) ?? ApplicationName, MSMessageBoxButton.OK, MSMessageBoxImage.Information);
+            return true;
         }
     }
 }
