@@ -12,7 +12,8 @@ namespace OfficeSuite.Wpf.Controls.Rulers
     /// The tab stops of the paragraph being edited, read through an <see cref="ITabsAccessor"/>
     /// when created. The ruler and the tabs dialog change them here. The ruler's changes are
     /// written back to the paragraph when it asks (setToModel), a removed stop always; the dialog's
-    /// commands write back at once.
+    /// commands write back at once. The paragraph takes the stops written back as changes, so a
+    /// stop removed or moved away stays in the list as a cleared stop at its old position.
     /// </summary>
     public class TabStopsViewModel : BindableBase
     {
@@ -118,7 +119,10 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         /// </summary>
         public ICommand ClearAllTabsCommand => _clearAllTabsCommand ?? (_clearAllTabsCommand = new DelegateCommand(() =>
         {
-            Tabs.Clear();
+            foreach (TabStop tab in Tabs.Where(t => !t.Cleared).ToList())
+            {
+                ClearTab(tab);
+            }
             SelectedTab = null;
             WriteTabs();
         }));
@@ -134,7 +138,17 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             }
 
             TabStop tab = Tabs[index];
-            tab.PositionTw = Math.Max(0, tab.PositionTw + delta);
+            int oldPosition = tab.PositionTw;
+            tab.PositionTw = Math.Max(0, oldPosition + delta);
+            if (tab.PositionTw != oldPosition)
+            {
+                // A cleared stop where the tab lands gives way to it; one is left where it was.
+                foreach (TabStop cleared in Tabs.Where(t => t.Cleared && t.PositionTw == tab.PositionTw).ToList())
+                {
+                    Tabs.Remove(cleared);
+                }
+                Tabs.Add(new TabStop { PositionTw = oldPosition, Alignment = TabAlignment.Left, Cleared = true });
+            }
             SortTabs();
 
             if (setToModel)
@@ -155,7 +169,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
                 return;
             }
 
-            Tabs.Remove(tab);
+            ClearTab(tab);
             WriteTabs();
         }
 
@@ -183,6 +197,15 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             {
                 WriteTabs();
             }
+        }
+
+        /// <summary>
+        /// Puts a cleared stop in the place of a shown one (a new item, so that the list's views
+        /// follow).
+        /// </summary>
+        private void ClearTab(TabStop tab)
+        {
+            Tabs[Tabs.IndexOf(tab)] = new TabStop { PositionTw = tab.PositionTw, Alignment = TabAlignment.Left, TabLeader = tab.TabLeader, Cleared = true };
         }
 
         private void WriteTabs()
