@@ -201,6 +201,7 @@ namespace WordApp.Dialogs.FormatShape
 
             // For example, 1.2 is recorded directly as the extra combo entry.
             additionalValueCombo = (float)Value;
+            additionalValueNmrc = (float)Value;
         }
 
     }
