@@ -115,7 +115,7 @@ namespace WordApp
                     applicationSettingsRepository.ReadWriteAtomic(settings =>
                     {
                         if (settings.LastCustomMarginInvariant != LastCustomMargin.UniqueIdentifier)
-                            settings.LastCustomMargin = LastCustomMargin.UniqueIdentifier;
+                            settings.LastCustomMarginInvariant = LastCustomMargin.UniqueIdentifier;
                     });
                 }
                 catch

@@ -1071,7 +1071,7 @@ namespace WordApp.DocProperties
                     RemoveCustomSizes();
                 }
 
-                if (propertiesChanged.Any(p => p == nameof(Settings.IApplicationSettings.LastCustomMargin)) &&
+                if (propertiesChanged.Any(p => p == nameof(Settings.IApplicationSettings.LastCustomMarginInvariant)) &&
                         WordMarginMenuItemViewModel.TheOneInstance.InitLastCustomMargin())
                 {
                     RefreshMarginItems();
