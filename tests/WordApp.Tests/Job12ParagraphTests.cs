@@ -35,5 +35,30 @@ namespace WordApp.Tests
             again.ClearAllTabsCommand.Execute(null);
             Assert.DoesNotContain(new TabStopsViewModel(TabsAccessorFactory.GetTabsAccessor(editor)).Tabs, tab => !tab.Cleared);
         }
+
+        /// <summary>
+        /// Job 12: the paragraph dialog's special indent (the paragraph properties' FirstLineIndent):
+        /// a hanging indent moves the stored left indent out by its amount while the left indent
+        /// shown stays where the user put it, and turning it into a first-line indent moves it back;
+        /// the paragraph takes what the editor holds.
+        /// </summary>
+        [Fact]
+        public void HangingIndentKeepsTheShownLeftIndent()
+        {
+            EditorView editor = Job13ListsTests.NewDocumentEditor();
+            ParagraphPropertiesEditor paragraph = editor.createParagraphPropertiesEditor(false);
+            paragraph.leftIndent.setValue(720f);
+            paragraph.firstLineIndent.setValue(0f);
+            var special = new FirstLineIndentPropertyViewModel("FirstLineIndent", null, paragraph.firstLineIndent, paragraph.leftIndent, null);
+
+            special.SelectedListItem = (int)FirstLineIndentPropertyViewModel.FirstLineIndent.Hanging;
+            special.FirstLineIndentValue = 360f;
+            Assert.Equal((720f, 1080f, -360f), (special.LeftIndentValue.Value, paragraph.leftIndent.value(), paragraph.firstLineIndent.value()));
+
+            special.SelectedListItem = (int)FirstLineIndentPropertyViewModel.FirstLineIndent.FirstLine;
+            editor.applyParagraphProperties(paragraph);
+            ParagraphPropertiesEditor applied = editor.createParagraphPropertiesEditor(false);
+            Assert.Equal((720f, 360f), (applied.leftIndent.value(), applied.firstLineIndent.value()));
+        }
     }
 }
