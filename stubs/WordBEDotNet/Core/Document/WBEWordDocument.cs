@@ -153,24 +153,25 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Saves the main text as plain text; the listener hears the end.
+        /// Saves the main text as plain text (as RTF for an RTF file); the listener hears the end.
         /// </summary>
         public void saveAsync(string path, WBEFileType fileType, WBEDocumentOperationListener listener)
         {
-            Task.Run(() => Save(path, listener, true));
+            Task.Run(() => Save(path, listener, true, fileType == WBEFileType.Rtf));
         }
 
         /// <summary>
-        /// Writes a copy (PDF, XPS ...) as plain text, leaving the document's own file alone.
+        /// Writes a copy (PDF, XPS ...) as plain text (as RTF for an RTF copy), leaving the
+        /// document's own file alone.
         /// </summary>
         public void exportAsync(string path, WBEFileType fileType, WBEDocumentOperationListener listener)
         {
-            Task.Run(() => Save(path, listener, false));
+            Task.Run(() => Save(path, listener, false, fileType == WBEFileType.Rtf));
         }
 
         private volatile bool _cancelSaving;
 
-        private void Save(string path, WBEDocumentOperationListener listener, bool becomesFile)
+        private void Save(string path, WBEDocumentOperationListener listener, bool becomesFile, bool asRtf)
         {
             try
             {
@@ -183,7 +184,7 @@ namespace quarefen.wordbe
                 }
                 string filePath = Model.FilePath;
                 bool modified = Model.Modified;
-                Model.Save(path);
+                Model.Save(path, null, asRtf);
                 if (!becomesFile)
                 {
                     Model.FilePath = filePath;

@@ -427,7 +427,7 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Loads a plain text file, one paragraph per line, with the encoding given or the one its
-        /// byte order mark names (UTF-8 otherwise).
+        /// byte order mark names (UTF-8 otherwise); of an RTF file, its text.
         /// </summary>
         public void Load(string path, Encoding encoding = null)
         {
@@ -436,6 +436,10 @@ namespace quarefen.wordbe.Model
             {
                 text = reader.ReadToEnd();
                 FileEncoding = encoding ?? reader.CurrentEncoding;
+            }
+            if (text.StartsWith(@"{\rtf", StringComparison.Ordinal))
+            {
+                text = FromRtf(text);
             }
             if (text.EndsWith("\r\n"))
             {
@@ -460,12 +464,13 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// Saves the main text as a plain text file, one line per paragraph.
+        /// Saves the main text as a plain text file, one line per paragraph, or as an RTF document
+        /// holding that text.
         /// </summary>
-        public void Save(string path, Encoding encoding = null)
+        public void Save(string path, Encoding encoding = null, bool asRtf = false)
         {
-            string text = string.Join(Environment.NewLine, Main.Paragraphs.Select(p => p.Text));
-            System.IO.File.WriteAllText(path, text, encoding ?? FileEncoding ?? new UTF8Encoding(false));
+            string text = asRtf ? ToRtf(Main.Paragraphs.Select(p => p.Text)) : string.Join(Environment.NewLine, Main.Paragraphs.Select(p => p.Text));
+            System.IO.File.WriteAllText(path, text, asRtf ? Encoding.ASCII : encoding ?? FileEncoding ?? new UTF8Encoding(false));
             FilePath = path;
             Modified = false;
         }

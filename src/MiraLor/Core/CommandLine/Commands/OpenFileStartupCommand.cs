@@ -3,7 +3,9 @@ using System.Threading.Tasks;
 namespace MiraLor.CommandLine.Commands
 {
     /// <summary>
-    /// Opens a file in the window.
+    /// Opens a file in the window the way the window opens a file picked or dropped
+    /// (MSWindow.OpenDocumentFile): a template as a new document, a PDF through its conversion,
+    /// Apple iWork files not at all; a failure is shown there.
     /// </summary>
     public class OpenFileStartupCommand : IStartupCommand
     {
@@ -18,7 +20,8 @@ namespace MiraLor.CommandLine.Commands
 
         public Task Execute()
         {
-            return window.ViewModel.OpenFile(filePath);
+            window.OpenDocumentFile(filePath);
+            return Task.CompletedTask;
         }
     }
 }
