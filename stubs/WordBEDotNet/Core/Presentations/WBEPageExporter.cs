@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// Writes pages of a document to a file. The stand-in renders nothing: it writes the text of
-    /// the document (the ranges asked for are pages, which all hold their text).
+    /// Writes pages of a document to a file. The stand-in lays nothing out: a PDF or XPS file holds
+    /// the text of the pages asked for and the watermark, another file the text of the document.
     /// </summary>
     public partial class WBEPageExporter : EngineObject
     {
@@ -55,7 +55,7 @@ namespace quarefen.wordbe
         public void doExport(string path, WBEDocumentOperationListener listener, RangesVector ranges = null)
         {
             _cancel = false;
-            _document.exportAsync(path, _type, listener);
+            ExportPages(path, listener, ranges);
         }
     }
 }
