@@ -2285,8 +2285,9 @@ namespace WordApp
         /// Handler for Find/Replace command. 
         /// </summary>
         /// <param name="parameter">null - Open Find/Replace dialog with current tab,
-        /// 1 - Open Find/Replace dialog with Find tab,
-        /// 2 - Open Find/Replace dialog with Replace tab. </param>
+        /// 0 - Open Find/Replace dialog with Find tab,
+        /// 1 - Open Find/Replace dialog with Replace tab (the dialog's tab index, as the repeat
+        /// of a replace passes it). </param>
         public void OpenFindReplace(object parameter)
         {
             if (parameter != null)
