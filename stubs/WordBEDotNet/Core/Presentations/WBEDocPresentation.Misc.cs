@@ -279,6 +279,10 @@ namespace quarefen.wordbe
             return IndentStateAt(x, y, out _);
         }
 
+        // The document's version just after the last click-and-type insert, while no other
+        // change has followed it; -1 when there is none to take back.
+        private int _clickAndTypeVersion = -1;
+
         /// <summary>
         /// Adds empty paragraphs down to the clicked line and aligns or indents the new one as
         /// the click said; one undo step.
@@ -308,14 +312,19 @@ namespace quarefen.wordbe
                         break;
                 }
             });
+            _clickAndTypeVersion = Document.Version;
         }
 
+        /// <summary>
+        /// Takes back the click-and-type insert just made, unless another change followed it.
+        /// </summary>
         public void undoLastInsertParBreaksAndIndentation()
         {
-            if (Document.DoUndo())
+            if (_clickAndTypeVersion == Document.Version && Document.DoUndo())
             {
                 Editor.Select(Editor.Active, Editor.Active);
             }
+            _clickAndTypeVersion = -1;
         }
 
         /// <summary>
