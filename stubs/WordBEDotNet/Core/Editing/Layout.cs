@@ -11,5 +11,11 @@ namespace quarefen.wordbe
         public const int LineHeight = 276;
         public const int Margin = 1440;
         public const int PageGap = 360;
+
+        /// <summary>
+        /// The size of the one monospaced font the tiles are drawn in (10 pt): its characters,
+        /// 0.6 em wide, are CharWidth wide.
+        /// </summary>
+        public const int FontSize = 200;
     }
 }

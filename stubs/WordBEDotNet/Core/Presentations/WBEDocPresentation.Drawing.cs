@@ -3,16 +3,47 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Media.Imaging;
 using quarefen.wordbe.Model;
 
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// The drawing side of a presentation in the plain layout: empty tiles, the selection and the
-    /// boxes of text ranges as rectangles in twips.
+    /// The drawing side of a presentation in the plain layout: tiles that show the text of the
+    /// lines, the selection and the boxes of text ranges as rectangles in twips.
     /// </summary>
     public partial class WBEDocPresentation
     {
+        /// <summary>
+        /// The picture of a tile of a page: the page's lines that reach into the tile (a
+        /// rectangle of the whole view, in pixels), each where the layout puts it.
+        /// </summary>
+        internal BitmapSource TileBitmapOf(int page, Rect tile)
+        {
+            return TileBitmap.Create((int)tile.Width, (int)tile.Height, LinesInTile(page, tile), Scale);
+        }
+
+        /// <summary>
+        /// The text of each line of a page that reaches into a tile, with where the line starts
+        /// in pixels of the tile.
+        /// </summary>
+        internal List<KeyValuePair<Point, string>> LinesInTile(int page, Rect tile)
+        {
+            List<KeyValuePair<Point, string>> lines = new List<KeyValuePair<Point, string>>();
+            int[] starts = PageStarts();
+            int end = page + 1 < starts.Length ? starts[page + 1] : Story.Paragraphs.Count;
+            for (int pi = starts[page]; pi < end; pi++)
+            {
+                Point at = PositionTw(Story.ParagraphStart(pi));
+                Point start = new Point(at.X * Scale - tile.X, at.Y * Scale - tile.Y);
+                if (start.Y + Layout.LineHeight * Scale > 0 && start.Y < tile.Height)
+                {
+                    lines.Add(new KeyValuePair<Point, string>(start, Story.Paragraphs[pi].Text));
+                }
+            }
+            return lines;
+        }
+
         /// <summary>
         /// The boxes of a text range, one per line, in twips of the whole view.
         /// </summary>

@@ -14,6 +14,9 @@ namespace quarefen.wordbe
     {
         private readonly WBETextInRectsPresentationDelegate _delegate;
 
+        // The height of a tile in pixels: a page at a high zoom is drawn in several tiles.
+        private const int TileHeight = 1024;
+
         internal WBETextInRectsPresentation(WBEWordDocument owner, Story story, WBETextInRectsPresentationDelegate presentationDelegate, int dpi) : base(owner, story, dpi)
         {
             _delegate = presentationDelegate;
@@ -89,7 +92,7 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The tiles of a page: one tile, the page, in pixels of the page (an empty picture).
+        /// The tiles of a page, in pixels of the page: bands of the page's width, TileHeight high.
         /// </summary>
         public TilesVector getTilesForPage(int rect)
         {
@@ -97,7 +100,10 @@ namespace quarefen.wordbe
             if (rect >= 0 && rect < getRectsCount())
             {
                 Rect whole = getRectInWholeView(rect);
-                tiles.Add(new WBETileInfo(new Rect(0, 0, whole.Width, whole.Height)));
+                for (double y = 0; y < whole.Height; y += TileHeight)
+                {
+                    tiles.Add(new WBETileInfo(new Rect(0, y, whole.Width, Math.Min(TileHeight, whole.Height - y)), this, rect));
+                }
             }
             return tiles;
         }

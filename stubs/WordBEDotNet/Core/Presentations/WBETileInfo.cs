@@ -5,16 +5,20 @@ using System.Windows.Media.Imaging;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// A tile of a page or rectangle: its place in pixels and its picture (an empty bitmap: the
-    /// stand-in does not render text).
+    /// A tile of a page or rectangle: its place in pixels of the page and its picture (the
+    /// page's text in it).
     /// </summary>
     public partial class WBETileInfo
     {
         private readonly Rect _rect;
+        private readonly WBEDocPresentation _presentation;
+        private readonly int _page;
 
-        internal WBETileInfo(Rect rect)
+        internal WBETileInfo(Rect rect, WBEDocPresentation presentation, int page)
         {
             _rect = rect;
+            _presentation = presentation;
+            _page = page;
         }
 
         public Rect getRect()
@@ -24,7 +28,8 @@ namespace quarefen.wordbe
 
         public BitmapSource getBitmap()
         {
-            return EmptyBitmap.Create((int)_rect.Width, (int)_rect.Height);
+            Rect page = _presentation.ToPixels(_presentation.PageRectTw(_page));
+            return _presentation.TileBitmapOf(_page, new Rect(page.X + _rect.X, page.Y + _rect.Y, _rect.Width, _rect.Height));
         }
     }
 }

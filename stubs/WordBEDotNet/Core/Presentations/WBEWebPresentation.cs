@@ -43,9 +43,23 @@ namespace quarefen.wordbe
             return (float)(PageRectTw(0).Height * Scale);
         }
 
+        /// <summary>
+        /// Sends the one row, the whole story, and its one sub-tile: the part of it in the
+        /// viewport, which the view shows.
+        /// </summary>
         internal override void Redraw()
         {
-            _delegate?.updateTile(new WBEWebTileInfo(0, ToPixels(PageRectTw(0))));
+            WBEWebTileInfo row = new WBEWebTileInfo(0, ToPixels(PageRectTw(0)), this);
+            Rect visible = Rect.Intersect(row.getRect(), Viewport);
+            if (!visible.IsEmpty && visible.Width >= 1 && visible.Height >= 1)
+            {
+                row.SubTiles.Add(new WBEWebTileInfo(0, visible, this, 0));
+            }
+            _delegate?.updateTile(row);
+            foreach (WBEWebTileInfo tile in row.SubTiles)
+            {
+                _delegate?.updateTile(tile);
+            }
             _delegate?.updateScroll(0);
         }
 

@@ -6,19 +6,22 @@ using System.Windows.Media.Imaging;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// A tile of the web view: its id, its rectangle in pixels and its picture (an empty bitmap:
-    /// the stand-in does not render text).
+    /// A tile of the web view: its id, its rectangle in pixels of the whole view, its sub-tiles
+    /// and its picture (the story's text in it).
     /// </summary>
     public partial class WBEWebTileInfo
     {
         private readonly int _id;
         private readonly Rect _rect;
         private readonly int _parentId;
+        private readonly WBEDocPresentation _presentation;
+        internal readonly WebTilesVector SubTiles = new WebTilesVector();
 
-        internal WBEWebTileInfo(int id, Rect rect, int parentId = -1)
+        internal WBEWebTileInfo(int id, Rect rect, WBEDocPresentation presentation, int parentId = -1)
         {
             _id = id;
             _rect = rect;
+            _presentation = presentation;
             _parentId = parentId;
         }
 
@@ -44,12 +47,12 @@ namespace quarefen.wordbe
 
         public WebTilesVector getSubTiles()
         {
-            return new WebTilesVector();
+            return SubTiles;
         }
 
         public BitmapSource getBitmap()
         {
-            return EmptyBitmap.Create((int)_rect.Width, (int)_rect.Height);
+            return _presentation.TileBitmapOf(0, _rect);
         }
     }
 }
