@@ -395,6 +395,7 @@ namespace WordApp.BaseWordView
             if (_myViewModel != null)
             {
                 _myViewModel.CommandsPolicy.ClearBindings();
+                _myViewModel.PropertyChanged -= ViewModel_PropertyChanged;
                 _myViewModel.DocumentViewModel.PropertyChanged -= DocumentViewModel_PropertyChanged;
                 _myViewModel.DocumentViewModel.TasksChanged -= DocumentViewModel_TasksChanged;
                 if (_myViewModel.CursorViewModel != null)
@@ -408,6 +409,7 @@ namespace WordApp.BaseWordView
             if (_myViewModel != null)
             {
                 _myViewModel.ActiveView = this;
+                _myViewModel.PropertyChanged += ViewModel_PropertyChanged;
                 _myViewModel.DocumentViewModel.PropertyChanged += DocumentViewModel_PropertyChanged;
                 _myViewModel.DocumentViewModel.TasksChanged += DocumentViewModel_TasksChanged;
                 if (_myViewModel.CursorViewModel != null)
@@ -429,6 +431,27 @@ namespace WordApp.BaseWordView
             // This runs even when the new data context is not a WordBasePresenterViewModel, so the
             // switcher is cleared to null in that case.
             TextDirectionSwitcher.WordDocumentViewModel = _myViewModel?.DocumentViewModel;
+        }
+
+        /// <summary>
+        /// The scroll viewer that shows the view model's viewport: it follows the view model's
+        /// Scroll. Null in a view that does not scroll.
+        /// </summary>
+        protected ScrollViewer ViewportScrollViewer { get; set; }
+
+        private void ViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // Page navigation and the caret kept in sight move Scroll (and the engine's viewport);
+            // the screen follows on the UI thread, as the engine may report from a task. The
+            // Scroll read then is the latest, so a scroll by the user in between is not undone.
+            if (e.PropertyName == "Scroll" && ViewportScrollViewer != null && sender is WordBasePresenterViewModel viewModel)
+            {
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    ViewportScrollViewer.ScrollToHorizontalOffset(viewModel.Scroll.X);
+                    ViewportScrollViewer.ScrollToVerticalOffset(viewModel.Scroll.Y);
+                }));
+            }
         }
 
         private void DocumentViewModel_TasksChanged()

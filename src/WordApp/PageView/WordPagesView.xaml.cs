@@ -25,6 +25,7 @@ namespace WordApp.PageView
         {
             InitializeComponent();
             xScrollViewer.ScrollChanged += (sender, e) => { if (_myViewModel != null) _myViewModel.Viewport = new Rect(e.HorizontalOffset, e.VerticalOffset, e.ViewportWidth, e.ViewportHeight); };
+            ViewportScrollViewer = xScrollViewer;
         }
 
         private void ZoomableCanvas_Loaded(object sender, RoutedEventArgs e)

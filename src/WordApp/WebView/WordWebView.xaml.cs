@@ -40,6 +40,7 @@ namespace WordApp.WebView
         {
             InitializeComponent();
             xScrollViewer.ScrollChanged += (sender, e) => { if (_myViewModel != null) _myViewModel.Viewport = new Rect(e.HorizontalOffset, e.VerticalOffset, e.ViewportWidth, e.ViewportHeight); };
+            ViewportScrollViewer = xScrollViewer;
             IsVisibleChanged += WordWebView_IsVisibleChanged;
         }
 
