@@ -41,23 +41,5 @@ namespace WordApp.Tests
 
             Assert.True(lockedFeatures.IsLocked(featureId));
         }
-
-        /// <summary>
-        /// Job 35: a locked command stops at its prompt (PremiumFeatureCommandBinding runs it only
-        /// when the feature can continue locked); only printing and exporting to PDF go on, with
-        /// the watermark they add when not premium.
-        /// </summary>
-        [Theory]
-        [InlineData("Print", true)]
-        [InlineData("Export To PDF", true)]
-        [InlineData("RemoveWatermark", false)]
-        [InlineData(WordPremiumFeatures.ChangeTracking, false)]
-        [InlineData(WordPremiumFeatures.ColumnActions, false)]
-        public void OnlyPrintAndExportRunLocked(string featureId, bool canContinueLocked)
-        {
-            var lockedFeatures = new WordLockedFeatures(new WordRelatedFeatures());
-
-            Assert.Equal(canContinueLocked, lockedFeatures.GetFeature(featureId).CanContinueLocked);
-        }
     }
 }

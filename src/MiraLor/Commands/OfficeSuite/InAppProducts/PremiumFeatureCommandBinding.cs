@@ -7,8 +7,10 @@ namespace OfficeSuite.InAppProducts
 {
     /// <summary>
     /// A command binding for a premium feature. Before the command runs, a locked feature shows
-    /// its dialog instead, and the command runs only when the feature can continue locked. The handlers added to the binding
-    /// after it was created run only when the command may run.
+    /// its dialog instead, and the command runs only when the feature can continue locked; with
+    /// no locked features to ask, it does not run. Built with a handler, the binding runs it as
+    /// its Executed handler; built without one, the PreviewExecuted handlers added to the binding
+    /// after it was created run only when the command may run (they check Handled).
     /// </summary>
     public class PremiumFeatureCommandBinding : CommandBinding
     {
@@ -21,10 +23,19 @@ namespace OfficeSuite.InAppProducts
 
         public PremiumFeatureCommandBinding(ICommand command, string premiumFeatureId,
             ExecutedRoutedEventHandler executed, CanExecuteRoutedEventHandler canExecute)
-            : base(command, executed, canExecute)
+            : base(command)
         {
+            // A PreviewExecuted handler would leave the event handled, and Executed would never
+            // be raised: the check runs in Executed itself.
             PremiumFeatureId = premiumFeatureId;
-            PreviewExecuted += OnPreviewExecuted;
+            CanExecute += canExecute;
+            Executed += (sender, e) =>
+            {
+                if (CanContinue())
+                {
+                    executed(sender, e);
+                }
+            };
         }
 
         /// <summary>
@@ -39,19 +50,21 @@ namespace OfficeSuite.InAppProducts
                 return;
             }
 
-            ILockedFeatures lockedFeatures = MSApplication.Current?.LockedFeatures;
-            if (lockedFeatures == null)
+            if (!CanContinue())
             {
-                return;
-            }
-
-            var result = new LockedFeaturesDialogService(lockedFeatures)
-                .ShowLockedFeatureDialogIfNeeded(PremiumFeatureId, null, TriggeredBySource.RibbonButton);
-            if (!result.CanContinue)
-            {
-                // Handled stops the command: the later handlers and Executed do not run.
+                // Handled stops the command: the later handlers, which check Handled, do not run.
                 e.Handled = true;
             }
+        }
+
+        /// <summary>
+        /// Shows the dialog of a locked feature; true when the command may run.
+        /// </summary>
+        private bool CanContinue()
+        {
+            ILockedFeatures lockedFeatures = MSApplication.Current?.LockedFeatures;
+            return lockedFeatures != null && new LockedFeaturesDialogService(lockedFeatures)
+                .ShowLockedFeatureDialogIfNeeded(PremiumFeatureId, null, TriggeredBySource.RibbonButton).CanContinue;
         }
     }
 }
