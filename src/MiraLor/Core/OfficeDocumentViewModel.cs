@@ -200,11 +200,12 @@ namespace MiraLor
 
         /// <summary>
         /// Opens a template as a new document: its content is loaded, and saving asks for a name.
+        /// The new document's file is known while the template loads.
         /// </summary>
         public async Task OpenTemplateFile(string templatePath)
         {
-            await OpenTemplateAsync(templatePath, TempFolder);
             CurrentFile = new DocumentFile(null, string.Format(NewFileFormat, ++newDocumentCount));
+            await OpenTemplateAsync(templatePath, TempFolder);
             RealContentType = CurrentFile.Extension;
             IsModified = false;
         }
