@@ -17,7 +17,8 @@ namespace WordApp.Dialogs
             InitializeComponent();
 
             // The dialog is its own data context, so the XAML binds straight to these properties.
-            DataContext = this;
+            // It becomes so when it shows, after the caller set them: they raise no change.
+            SourceInitialized += (sender, e) => DataContext = this;
         }
 
         public int PageCount
