@@ -50,5 +50,10 @@ namespace MiraLor
         /// The address of the AI assistant's service; empty, as the assistant is a stand-in here.
         /// </summary>
         public static string MSAIProxyApiUrl { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The address of the co-editing service's proxy; empty, as the service is a stand-in here.
+        /// </summary>
+        public static string CollaborationProxyUrl { get; set; } = string.Empty;
     }
 }

@@ -121,10 +121,9 @@ namespace MiraLor
         public DocumentCollaboration Collaboration { get; } = new DocumentCollaboration();
 
         /// <summary>
-        /// Whether a cloud drive is synchronising the document's file; files are local here, so
-        /// never.
+        /// Whether the document is exchanging changes with its co-editing session.
         /// </summary>
-        public bool Syncing => false;
+        public bool Syncing => collaborationManager?.Syncing ?? false;
 
         /// <summary>
         /// The authors of the document's comments and changes.
@@ -180,6 +179,7 @@ namespace MiraLor
         /// <summary>
         /// Opens a file from disk. The file is known as the current one while it loads; when the
         /// load fails or is cancelled the document has no file again and the error is passed on.
+        /// Once loaded, the document joins the co-editing session that runs for the file, if any.
         /// </summary>
         public async Task OpenMultisessionLocalFile(string filePath)
         {
@@ -190,6 +190,7 @@ namespace MiraLor
                 IsModified = false;
                 Authors.RefreshDocumentAuthors();
                 Log.WriteRelease(nameof(OfficeDocumentViewModel), "Opened {0}", filePath);
+                await (collaborationManager?.JoinActiveSession(this, Collaboration, filePath) ?? Task.CompletedTask);
             }
             catch
             {
@@ -299,10 +300,12 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Closes the document model and deletes the document's temporary folder.
+        /// Leaves the document's co-editing session, closes the document model and deletes the
+        /// document's temporary folder.
         /// </summary>
         public void CloseDocumentFile()
         {
+            collaborationManager?.Leave(this);
             Close();
             DeleteTempFolder();
         }

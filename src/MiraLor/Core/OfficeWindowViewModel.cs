@@ -281,7 +281,7 @@ namespace MiraLor
         {
             var dependencies = new DocumentViewModelDependencies(
                 Params?.DialogService ?? new DocumentDialogService(),
-                new CollaborationManager(collaborationDelegateCreator));
+                new CollaborationManager(collaborationDelegateCreator, collaborationUI));
             return CreateDocumentViewModel(dependencies);
         }
 

@@ -25,6 +25,10 @@ namespace MiraLor.ViewModels.Collaboration
         /// </summary>
         public bool IsSyncBlocked => syncBlockCount > 0;
 
+        /// <summary>
+        /// Records the shared file and the session the document joins; an empty session id when
+        /// none runs for the file.
+        /// </summary>
         public void JoinSession(string fileKey, string sessionId)
         {
             FileKey = fileKey ?? string.Empty;
