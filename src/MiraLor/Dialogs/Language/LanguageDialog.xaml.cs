@@ -8,50 +8,21 @@ namespace MiraLor
     /// Lets the user pick the language text is marked with (its DataContext is a
     /// <see cref="LanguageDialogViewModel"/>). DialogResult is true when a language was chosen.
     /// </summary>
-    public class LanguageDialog : Window
+    public partial class LanguageDialog : Window
     {
-        private readonly ListBox _languages;
-
         /// <summary>
         /// For the document (isWord) the dialog marks the selected text; otherwise it sets the
         /// language of a style.
         /// </summary>
         public LanguageDialog(bool isWord)
         {
-            Title = LocalizersRegistry.Localize("LanguageDialog_Title") ?? string.Empty;
-            Width = 360;
-            Height = 460;
-            ResizeMode = ResizeMode.NoResize;
-            ShowInTaskbar = false;
-            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            InitializeComponent();
+            xLabel.Text = LocalizersRegistry.Localize(isWord ? "LanguageDialog_MarkSelectedTextAs" : "LanguageDialog_StyleLanguage");
             if (Application.Current?.MainWindow != null && Application.Current.MainWindow != this && Application.Current.MainWindow.IsVisible)
             {
                 Owner = Application.Current.MainWindow;
             }
 
-            var panel = new DockPanel { Margin = new Thickness(12) };
-
-            var label = new TextBlock
-            {
-                Text = LocalizersRegistry.Localize(isWord ? "LanguageDialog_MarkSelectedTextAs" : "LanguageDialog_StyleLanguage"),
-                Margin = new Thickness(0, 0, 0, 8),
-            };
-            DockPanel.SetDock(label, Dock.Top);
-            panel.Children.Add(label);
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 12, 0, 0) };
-            var ok = new Button { Content = LocalizersRegistry.Localize("GeneralDialog_OK"), IsDefault = true, MinWidth = 80 };
-            ok.Click += (sender, e) => Confirm();
-            buttons.Children.Add(ok);
-            buttons.Children.Add(new Button { Content = LocalizersRegistry.Localize("GeneralDialog_Cancel"), IsCancel = true, MinWidth = 80, Margin = new Thickness(8, 0, 0, 0) });
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            panel.Children.Add(buttons);
-
-            _languages = new ListBox();
-            _languages.MouseDoubleClick += (sender, e) => Confirm();
-            panel.Children.Add(_languages);
-
-            Content = panel;
             DataContextChanged += (sender, e) => Fill();
         }
 
@@ -63,7 +34,7 @@ namespace MiraLor
         /// </summary>
         private void Fill()
         {
-            _languages.Items.Clear();
+            xLanguages.Items.Clear();
             if (ViewModel == null)
             {
                 return;
@@ -71,22 +42,22 @@ namespace MiraLor
 
             foreach (var language in ViewModel.RecentLanguages)
             {
-                _languages.Items.Add(CreateItem(language));
+                xLanguages.Items.Add(CreateItem(language));
             }
 
             if (ViewModel.RecentLanguages.Count > 0)
             {
-                _languages.Items.Add(new Separator());
+                xLanguages.Items.Add(new Separator());
             }
 
             foreach (var language in ViewModel.Languages)
             {
                 ListBoxItem item = CreateItem(language);
-                _languages.Items.Add(item);
+                xLanguages.Items.Add(item);
                 if (language == ViewModel.SelectedLanguage)
                 {
-                    _languages.SelectedItem = item;
-                    _languages.ScrollIntoView(item);
+                    xLanguages.SelectedItem = item;
+                    xLanguages.ScrollIntoView(item);
                 }
             }
         }
@@ -102,7 +73,7 @@ namespace MiraLor
 
         private void Confirm()
         {
-            if (!((_languages.SelectedItem as ListBoxItem)?.Tag is LanguageItemViewModel language) || ViewModel == null)
+            if (!((xLanguages.SelectedItem as ListBoxItem)?.Tag is LanguageItemViewModel language) || ViewModel == null)
             {
                 return;
             }
@@ -110,6 +81,16 @@ namespace MiraLor
             ViewModel.SelectedLanguage = language;
             ViewModel.Accept();
             DialogResult = true;
+        }
+
+        private void Ok_Click(object sender, RoutedEventArgs e)
+        {
+            Confirm();
+        }
+
+        private void Languages_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Confirm();
         }
     }
 }

@@ -1,0 +1,36 @@
+using System.Windows;
+using OfficeSuite.Localization;
+
+namespace MiraLor
+{
+    /// <summary>
+    /// Asks for the password of a protected document. After ShowDialog, DialogResult is true
+    /// when the user confirmed, and <see cref="UserPassword"/> holds what was typed.
+    /// </summary>
+    public partial class PasswordDialog : Window
+    {
+        /// <summary>
+        /// A null owner puts the dialog over the application's main window.
+        /// </summary>
+        public PasswordDialog(Window owner)
+        {
+            InitializeComponent();
+            Title = LocalizersRegistry.Localize("PasswordDialog_Title") ?? MSApplication.ApplicationName ?? string.Empty;
+
+            owner = owner ?? Application.Current?.MainWindow;
+            if (owner != null && owner.IsVisible)
+            {
+                Owner = owner;
+            }
+
+            Loaded += (sender, e) => xPasswordBox.Focus();
+        }
+
+        public string UserPassword => xPasswordBox.Password;
+
+        private void Ok_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+    }
+}
