@@ -269,16 +269,6 @@ namespace MiraLor
             return ExportToPdfAsync(filePath, parameter);
         }
 
-        public Task ExportToHtml(string filePath)
-        {
-            if (!SupportsExportToHtml)
-            {
-                throw new NotSupportedException("The document cannot be exported to HTML.");
-            }
-
-            return ExportToHtmlAsync(filePath);
-        }
-
         /// <summary>
         /// Recovers a document from the working files a crashed session left in recoveryFolder.
         /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows.Input;
 using System.Windows.Media;
 using MiraLor.Controls.SideBars.ThemesSideBar;
 
@@ -38,7 +37,6 @@ namespace MiraLor
         private IReadOnlyList<SymbolItem> _symbols = new SymbolItem[0];
         private int _selectedSymbol = NoSymbol;
         private int _selectedRecentSymbol = NoSymbol;
-        private DelegateCommand _insertCommand;
 
         /// <summary>
         /// Raised when a symbol is inserted from the palette.
@@ -182,12 +180,6 @@ namespace MiraLor
         /// The code that the dialog's pick stands for: the recent one if picked, else the font's one.
         /// </summary>
         public int PickedSymbol => _selectedRecentSymbol != NoSymbol ? _selectedRecentSymbol : _selectedSymbol;
-
-        /// <summary>
-        /// Inserts the picked symbol (palette) and remembers it among the recent ones.
-        /// </summary>
-        public ICommand InsertCommand =>
-            _insertCommand ?? (_insertCommand = new DelegateCommand(p => InsertPicked(), p => PickedSymbol != NoSymbol));
 
         /// <summary>
         /// Records the pick among the recent symbols and, for a palette, raises <see cref="SymbolInserted"/>.

@@ -1,4 +1,3 @@
-using QuareFen.Office.OptionsDialog;
 using Prism.Events;
 using System.Windows;
 using System.Windows.Controls;

@@ -62,10 +62,6 @@ namespace MiraLor.ResourceManagement
         /// </summary>
         public bool IsManual { get; internal set; }
 
-        public string ToolTipTitle => Localize(ToolTipTitleKey);
-
-        public string ToolTipDescription => Localize(ToolTipDescriptionKey);
-
         /// <summary>
         /// The button label; the menu label when the control has no button label.
         /// </summary>
@@ -75,11 +71,6 @@ namespace MiraLor.ResourceManagement
         /// The menu label; the button label when the control has no menu label.
         /// </summary>
         public string MenuTitle => Localize(MenuTitleKey) ?? Localize(ButtonTitleKey);
-
-        /// <summary>
-        /// The name UI automation reports; the button label when there is no automation key.
-        /// </summary>
-        public string AutomationName => Localize(AutomationNameKey) ?? ButtonTitle;
 
         private static string Localize(string key)
         {
