@@ -23,19 +23,19 @@ namespace MiraLor
             new PropertyMetadata(null));
 
         public static readonly DependencyProperty FlagCaseSensitiveProperty =
-            DependencyProperty.Register("FlagCaseSensitive", typeof(bool), typeof(FindReplaceInnerControl),
+            WordFindControl.FlagCaseSensitiveProperty.AddOwner(typeof(FindReplaceInnerControl),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty FlagMatchWholeWordsProperty =
-            DependencyProperty.Register("FlagMatchWholeWords", typeof(bool), typeof(FindReplaceInnerControl),
+            WordFindControl.FlagMatchWholeWordsProperty.AddOwner(typeof(FindReplaceInnerControl),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty FlagSearchInSelectionProperty =
-            DependencyProperty.Register("FlagSearchInSelection", typeof(bool), typeof(FindReplaceInnerControl),
+            WordFindControl.FlagSearchInSelectionProperty.AddOwner(typeof(FindReplaceInnerControl),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty IsSearchInSelectionEnabledProperty =
-            DependencyProperty.Register("IsSearchInSelectionEnabled", typeof(bool), typeof(FindReplaceInnerControl),
+            WordFindControl.IsSearchInSelectionEnabledProperty.AddOwner(typeof(FindReplaceInnerControl),
             new PropertyMetadata(true));
 
         public static readonly DependencyProperty IsSearchOptionsCollapsedProperty =
