@@ -236,9 +236,6 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The word at a cursor (letters and digits around it).
-        /// </summary>
-        /// <summary>
         /// The word at the cursor of the selection.
         /// </summary>
         public TDTextRange getWordAtCursor(GetWordAtCursorParams parameters)
@@ -246,6 +243,9 @@ namespace quarefen.wordbe
             return getWordAtCursor(getMovingCursor(), parameters);
         }
 
+        /// <summary>
+        /// The word at a cursor (letters and digits around it).
+        /// </summary>
         public TDTextRange getWordAtCursor(Cursor cursor, GetWordAtCursorParams parameters)
         {
             int pos = cursor?.getTextPos() ?? Active;
