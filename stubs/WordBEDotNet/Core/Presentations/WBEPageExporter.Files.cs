@@ -13,12 +13,16 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Xps.Packaging;
+using quarefen.wordbe.Model;
 
 namespace quarefen.wordbe
 {
     public partial class WBEPageExporter
     {
-        private const int LineLength = 90;
+        /// <summary>
+        /// The width (twips) of a character of 11-point Helvetica, about: 90 to a line of 6.5 inches.
+        /// </summary>
+        private const int CharWidth = 104;
 
         /// <summary>
         /// Writes the pages asked for (zero-based ranges; all pages without ranges) as a PDF or XPS
@@ -33,7 +37,7 @@ namespace quarefen.wordbe
                 return;
             }
 
-            List<List<string>> pages = PagesOf(ranges);
+            List<PageText> pages = PagesOf(ranges);
             Task.Run(() =>
             {
                 try
@@ -63,14 +67,23 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The lines of each page asked for: the page's paragraphs, broken every LineLength
-        /// characters.
+        /// A page to write: its section's page size and margins (twips) and its lines.
         /// </summary>
-        private List<List<string>> PagesOf(RangesVector ranges)
+        private sealed class PageText
+        {
+            public float Width, Height, Left, Top, Right, Bottom;
+            public List<string> Lines = new List<string>();
+        }
+
+        /// <summary>
+        /// Each page asked for: the size and margins of its section, and the page's paragraphs,
+        /// broken where they reach the right margin.
+        /// </summary>
+        private List<PageText> PagesOf(RangesVector ranges)
         {
             var paragraphs = _document.Model.Main.Paragraphs;
             int[] starts = _document.Model.PageStarts();
-            var pages = new List<List<string>>();
+            var pages = new List<PageText>();
             for (int page = 0; page < starts.Length; page++)
             {
                 if (ranges != null && ranges.Count > 0 && !ranges.Any(range => page >= range.start && page <= range.end))
@@ -79,26 +92,30 @@ namespace quarefen.wordbe
                 }
 
                 int end = page + 1 < starts.Length ? starts[page + 1] : paragraphs.Count;
-                var lines = new List<string>();
+                PropertyStore section = _document.Model.Sections[_document.Model.SectionIndexOf(starts[page])].Props;
+                Func<string, float> twips = name => Convert.ToSingle(section.Get<object>(name, 0f));
+                var pageText = new PageText { Width = twips("pageWidth"), Height = twips("pageHeight"), Left = twips("leftMargin"), Top = twips("topMargin"), Right = twips("rightMargin"), Bottom = twips("bottomMargin") };
+                int lineLength = Math.Max(1, (int)(pageText.Width - pageText.Left - pageText.Right) / CharWidth);
                 for (int i = starts[page]; i < end; i++)
                 {
                     string text = paragraphs[i].Text;
                     do
                     {
-                        lines.Add(text.Substring(0, Math.Min(LineLength, text.Length)));
-                        text = text.Length > LineLength ? text.Substring(LineLength) : string.Empty;
+                        pageText.Lines.Add(text.Substring(0, Math.Min(lineLength, text.Length)));
+                        text = text.Length > lineLength ? text.Substring(lineLength) : string.Empty;
                     }
                     while (text.Length > 0);
                 }
-                pages.Add(lines);
+                pages.Add(pageText);
             }
             return pages;
         }
 
         /// <summary>
-        /// A PDF of Letter pages in Helvetica, 11 points, the watermark at the foot of each page.
+        /// A PDF of the pages' sizes in Helvetica, 11 points, from the top and left margins, the
+        /// watermark in the bottom margin of each page.
         /// </summary>
-        private static void WritePdf(string path, List<List<string>> pages, string watermark)
+        private static void WritePdf(string path, List<PageText> pages, string watermark)
         {
             Encoding winAnsi = Encoding.GetEncoding(1252);
             var objects = new List<byte[]>();
@@ -107,22 +124,22 @@ namespace quarefen.wordbe
             objects.Add(null);
             objects.Add(null);
             objects.Add(winAnsi.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"));
-            foreach (List<string> lines in pages)
+            foreach (PageText page in pages)
             {
-                var content = new StringBuilder("BT /F1 11 Tf 14 TL 72 720 Td\n");
-                foreach (string line in lines)
+                var content = new StringBuilder(FormattableString.Invariant($"BT /F1 11 Tf 14 TL {page.Left / 20} {(page.Height - page.Top) / 20} Td\n"));
+                foreach (string line in page.Lines)
                 {
                     content.Append('(').Append(PdfText(line)).Append(") Tj T*\n");
                 }
                 content.Append("ET\n");
                 if (!string.IsNullOrEmpty(watermark))
                 {
-                    content.Append("BT /F1 9 Tf 72 36 Td (").Append(PdfText(watermark)).Append(") Tj ET\n");
+                    content.Append(FormattableString.Invariant($"BT /F1 9 Tf {page.Left / 20} {page.Bottom / 40} Td (")).Append(PdfText(watermark)).Append(") Tj ET\n");
                 }
                 byte[] stream = winAnsi.GetBytes(content.ToString());
                 objects.Add(Concat(winAnsi.GetBytes("<< /Length " + stream.Length + " >>\nstream\n"), stream, winAnsi.GetBytes("endstream")));
                 int contentId = objects.Count;
-                objects.Add(winAnsi.GetBytes($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Resources << /Font << /F1 {fontId} 0 R >> >> /Contents {contentId} 0 R >>"));
+                objects.Add(winAnsi.GetBytes(FormattableString.Invariant($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {page.Width / 20} {page.Height / 20}] /Resources << /Font << /F1 {fontId} 0 R >> >> /Contents {contentId} 0 R >>")));
                 pageIds.Add(objects.Count);
             }
             objects[0] = winAnsi.GetBytes("<< /Type /Catalog /Pages 2 0 R >>");
@@ -173,9 +190,10 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// An XPS document of Letter pages made of WPF text, written on an STA thread as WPF asks.
+        /// An XPS document of the pages' sizes made of WPF text (a twip is 1/15 of a WPF pixel),
+        /// written on an STA thread as WPF asks.
         /// </summary>
-        private static void WriteXps(string path, List<List<string>> pages, string watermark)
+        private static void WriteXps(string path, List<PageText> pages, string watermark)
         {
             Exception error = null;
             var thread = new Thread(() =>
@@ -183,18 +201,18 @@ namespace quarefen.wordbe
                 try
                 {
                     var document = new FixedDocument();
-                    foreach (List<string> lines in pages)
+                    foreach (PageText pageText in pages)
                     {
-                        var page = new FixedPage { Width = 816, Height = 1056 };
-                        var text = new TextBlock { Text = string.Join("\n", lines), FontSize = 14.67, Width = 624 };
-                        FixedPage.SetLeft(text, 96);
-                        FixedPage.SetTop(text, 96);
+                        var page = new FixedPage { Width = pageText.Width / 15, Height = pageText.Height / 15 };
+                        var text = new TextBlock { Text = string.Join("\n", pageText.Lines), FontSize = 14.67, Width = Math.Max(0, pageText.Width - pageText.Left - pageText.Right) / 15 };
+                        FixedPage.SetLeft(text, pageText.Left / 15);
+                        FixedPage.SetTop(text, pageText.Top / 15);
                         page.Children.Add(text);
                         if (!string.IsNullOrEmpty(watermark))
                         {
                             var mark = new TextBlock { Text = watermark, FontSize = 12 };
-                            FixedPage.SetLeft(mark, 96);
-                            FixedPage.SetTop(mark, 1000);
+                            FixedPage.SetLeft(mark, pageText.Left / 15);
+                            FixedPage.SetTop(mark, (pageText.Height - pageText.Bottom / 2) / 15 - 16);
                             page.Children.Add(mark);
                         }
                         var content = new PageContent();
