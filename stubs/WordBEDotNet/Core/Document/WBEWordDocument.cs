@@ -161,8 +161,9 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Writes a copy (PDF, XPS ...) as plain text (as RTF for an RTF copy), leaving the
-        /// document's own file alone.
+        /// Writes a copy of the text as plain text, whatever the type (as RTF for an RTF copy),
+        /// leaving the document's own file alone. PDF and XPS files of the pages come from the
+        /// page exporter (createPageExporter), which hands other types here.
         /// </summary>
         public void exportAsync(string path, WBEFileType fileType, WBEDocumentOperationListener listener)
         {
