@@ -219,8 +219,10 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Splits the cell at the cursor into rows and columns (the grid stays regular: the new
-        /// rows and columns go through the whole table).
+        /// Splits the cell at the cursor into rows and columns. A merged cell's merge is undone
+        /// over its block first and the block is shared out among the new cells (merged again
+        /// where one covers more than a grid cell); rows and columns are added only for what the
+        /// block does not cover (the grid stays regular: they go through the whole table).
         /// </summary>
         public void splitTableCell(int rows, int columns)
         {
@@ -229,15 +231,39 @@ namespace quarefen.wordbe
             {
                 return;
             }
+            int span = Story.Paragraphs[Story.ParagraphIndexAt(Active)].Props.Get("mergeSpan", 10001);
+            int spanRows = span / 10000, spanColumns = span % 10000;
             Change("SplitCell", () =>
             {
-                if (columns > 1)
+                foreach (int i in Document.TableParagraphs(Story, cell.TableId))
                 {
-                    Document.InsertTableColumns(Story, cell.TableId, cell.Column + 1, columns - 1);
+                    TableCellRef at = Story.Paragraphs[i].Cell;
+                    if (at.Row >= cell.Row && at.Row < cell.Row + spanRows && at.Column >= cell.Column && at.Column < cell.Column + spanColumns)
+                    {
+                        Story.Paragraphs[i].Props.Set("mergeSpan", null);
+                        Story.Paragraphs[i].Props.Set("mergedInto", null);
+                    }
                 }
-                if (rows > 1)
+                if (columns > spanColumns)
                 {
-                    Document.InsertTableRows(Story, cell.TableId, cell.Row + 1, rows - 1);
+                    Document.InsertTableColumns(Story, cell.TableId, cell.Column + spanColumns, columns - spanColumns);
+                }
+                if (rows > spanRows)
+                {
+                    Document.InsertTableRows(Story, cell.TableId, cell.Row + spanRows, rows - spanRows);
+                }
+                int height = Math.Max(rows, spanRows), width = Math.Max(columns, spanColumns);
+                for (int r = 0; r < rows; r++)
+                {
+                    for (int c = 0; c < columns; c++)
+                    {
+                        int top = cell.Row + r * height / rows, bottom = cell.Row + (r + 1) * height / rows - 1;
+                        int left = cell.Column + c * width / columns, right = cell.Column + (c + 1) * width / columns - 1;
+                        if (bottom > top || right > left)
+                        {
+                            Document.MergeTableCells(Story, cell.TableId, top, left, bottom, right);
+                        }
+                    }
                 }
                 GoToCell(cell.TableId, cell.Row, cell.Column);
             });
