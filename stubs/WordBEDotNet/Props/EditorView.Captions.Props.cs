@@ -22,7 +22,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Inserts a caption paragraph above or below the paragraph at the cursor.
+        /// Inserts a caption paragraph above or below the paragraph at the cursor, in that
+        /// paragraph's table cell (or outside tables with it).
         /// </summary>
         internal void InsertCaption(CaptionEditor editor)
         {
@@ -39,6 +40,7 @@ namespace quarefen.wordbe
             }
             Paragraph caption = Story.Paragraphs[Story.ParagraphIndexAt(pos)];
             caption.Props = new PropertyStore { { "captionLabel", editor.Label } };
+            caption.Cell = Story.Paragraphs[Story.ParagraphIndexAt(pos) + (editor.Above ? 1 : -1)].Cell;
             Renumber(editor);
             Select(Story.ParagraphEnd(Story.ParagraphIndexAt(pos)), Story.ParagraphEnd(Story.ParagraphIndexAt(pos)));
             Document.EndChange();
@@ -62,6 +64,10 @@ namespace quarefen.wordbe
             return Story.Paragraphs.Take(index).Count(p => Equals(p.Props.Get<string>("captionLabel"), label));
         }
 
+        /// <summary>
+        /// Writes each caption's label and number (kept as "captionText") again in place of the
+        /// ones it has, leaving the text after them.
+        /// </summary>
         private void Renumber(CaptionEditor editor)
         {
             int number = 0;
@@ -72,9 +78,11 @@ namespace quarefen.wordbe
                     continue;
                 }
                 number++;
+                string old = Story.Paragraphs[i].Props.Get("captionText", string.Empty);
                 int start = Story.ParagraphStart(i);
-                Document.DeleteText(Story, start, Story.ParagraphEnd(i));
+                Document.DeleteText(Story, start, start + (Story.Paragraphs[i].Text.StartsWith(old) ? old.Length : 0));
                 Document.InsertText(Story, start, editor.Text(number));
+                Story.Paragraphs[i].Props.Set("captionText", editor.Text(number));
             }
         }
     }
