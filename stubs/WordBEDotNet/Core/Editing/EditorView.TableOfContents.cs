@@ -120,13 +120,34 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Builds a table of contents again from the headings (the page numbers only, or all).
+        /// Builds a table of contents again from the headings; with <paramref name="pageNumbersOnly"/>
+        /// each entry keeps its text and takes the page of the heading of that text (the next in
+        /// order, an entry whose heading is gone keeps its number).
         /// </summary>
-        private void UpdateToc(int tocId)
+        private void UpdateToc(int tocId, bool pageNumbersOnly)
         {
             List<int> paragraphs = TocParagraphs(tocId);
             if (paragraphs.Count == 0)
             {
+                return;
+            }
+            if (pageNumbersOnly)
+            {
+                List<string> headings = TocLines().Select(line => line.Item1).ToList();
+                int next = 0;
+                foreach (int i in paragraphs)
+                {
+                    string entry = Story.Paragraphs[i].Text.Substring(0, Story.Paragraphs[i].Text.LastIndexOf('\t') + 1);
+                    Predicate<string> same = heading => entry.Length > 0 && heading.StartsWith(entry) && heading.LastIndexOf('\t') + 1 == entry.Length;
+                    int match = headings.FindIndex(next, same);
+                    match = match >= 0 ? match : headings.FindIndex(same);
+                    if (match >= 0)
+                    {
+                        next = match + 1;
+                        Document.DeleteText(Story, Story.ParagraphStart(i) + entry.Length, Story.ParagraphEnd(i));
+                        Document.InsertText(Story, Story.ParagraphStart(i) + entry.Length, headings[match].Substring(entry.Length));
+                    }
+                }
                 return;
             }
             int at = paragraphs.First();
@@ -139,7 +160,7 @@ namespace quarefen.wordbe
             List<int> ids = TocIds;
             if (ids.Count > 0)
             {
-                Change("UpdateTOC", () => ids.ForEach(UpdateToc));
+                Change("UpdateTOC", () => ids.ForEach(id => UpdateToc(id, pageNumbersOnly)));
             }
         }
 
@@ -148,7 +169,7 @@ namespace quarefen.wordbe
             List<int> ids = range == null ? new List<int>() : TocsIn(range.getStartPosition(), range.getEndPosition());
             if (ids.Count > 0)
             {
-                Change("UpdateTOC", () => ids.ForEach(UpdateToc));
+                Change("UpdateTOC", () => ids.ForEach(id => UpdateToc(id, pageNumbersOnly)));
             }
         }
 
