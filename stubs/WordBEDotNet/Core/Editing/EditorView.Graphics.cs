@@ -66,7 +66,7 @@ namespace quarefen.wordbe
             ReplaceRange(SelectionStart, SelectionEnd, "");
             int pos = Active;
             GraphicRecord graphic = new GraphicRecord { Id = Document.NextId(), Kind = kind, Width = width, Height = height, Start = pos, End = pos };
-            graphic.Props.Set("inline", inline ? (object)true : null);
+            graphic.Props.Set("wrapTypeProperty", new GraphicWrapType(NativeWrapType.Handle(inline ? NativeWrapType.InlineWithText : NativeWrapType.OnTop), false));
             setUp?.Invoke(graphic);
             if (inline)
             {
@@ -83,16 +83,33 @@ namespace quarefen.wordbe
             }
             else
             {
-                int pi = Story.ParagraphIndexAt(pos);
-                int line = pi - (Presentation?.PageStarts()[Presentation.PageOfParagraph(pi)] ?? 0);
-                graphic.X = Layout.Margin + (pos - Story.ParagraphStart(pi)) * Layout.CharWidth;
-                graphic.Y = Layout.Margin + line * Layout.LineHeight;
+                PlaceAtText(graphic, pos);
             }
             Document.Graphics.Add(graphic);
             Select(inline ? graphic.End : pos, inline ? graphic.End : pos);
             SelectedGraphics.Clear();
             SelectedGraphics.Add(graphic);
             return graphic;
+        }
+
+        /// <summary>
+        /// Puts a graphic on its page at a text position's line and column.
+        /// </summary>
+        internal void PlaceAtText(GraphicRecord graphic, int pos)
+        {
+            int pi = Story.ParagraphIndexAt(pos);
+            int line = pi - (Presentation?.PageStarts()[Presentation.PageOfParagraph(pi)] ?? 0);
+            graphic.X = Layout.Margin + (pos - Story.ParagraphStart(pi)) * Layout.CharWidth;
+            graphic.Y = Layout.Margin + line * Layout.LineHeight;
+        }
+
+        /// <summary>
+        /// Whether a graphic's wrap (the format dialog's and the wrap menu's wrapTypeProperty) is
+        /// in line with the text.
+        /// </summary>
+        internal static bool IsInline(GraphicRecord graphic)
+        {
+            return graphic?.Props.Get<GraphicWrapType>("wrapTypeProperty")?.Kind == NativeWrapType.InlineWithText;
         }
 
         /// <summary>
@@ -231,7 +248,7 @@ namespace quarefen.wordbe
 
         public bool isSelectedGraphicInline()
         {
-            return SelectedGraphic?.Props.Get("inline", false) == true;
+            return IsInline(SelectedGraphic);
         }
 
         public bool isSelectedGraphicInMainText()

@@ -107,12 +107,36 @@ namespace quarefen.wordbe
                     }
                     else
                     {
+                        bool wasInline = EditorView.IsInline(graphic);
                         graphic.Props.Set(pair.Key, pair.Value);
+                        if (EditorView.IsInline(graphic) != wasInline)
+                        {
+                            StandInText(graphic, !wasInline);
+                        }
                     }
                 }
             }
             ClearChanged();
             Document.EndChange();
+        }
+
+        /// <summary>
+        /// A graphic wrapped in line with the text stands in it as an object character; a
+        /// floating one only has its anchor there.
+        /// </summary>
+        private void StandInText(GraphicRecord graphic, bool inline)
+        {
+            int at = graphic.Start;
+            if (inline)
+            {
+                Document.InsertText(Document.Main, at, EditorView.ObjectChar.ToString());
+            }
+            else
+            {
+                Document.DeleteText(Document.Main, at, graphic.End);
+            }
+            graphic.Start = at;
+            graphic.End = inline ? at + 1 : at;
         }
     }
 }

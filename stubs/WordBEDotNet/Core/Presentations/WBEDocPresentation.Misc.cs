@@ -346,7 +346,7 @@ namespace quarefen.wordbe
         public void changeSelectedInlineGraphicTextPositionOnly(int textPosition, bool headerFooter)
         {
             GraphicRecord graphic = Editor.SelectedGraphics.FirstOrDefault();
-            if (graphic == null || !graphic.Props.Get("inline", false) || graphic.End <= graphic.Start)
+            if (graphic == null || !EditorView.IsInline(graphic) || graphic.End <= graphic.Start)
             {
                 return;
             }
@@ -366,6 +366,7 @@ namespace quarefen.wordbe
                 live.Start = at;
                 live.End = at + 1;
                 live.PageIndex = Document.PageOf(at);
+                Editor.PlaceAtText(live, at);
             });
         }
 
