@@ -110,6 +110,35 @@ namespace WordApp
                 NotifyPropertyChanged("IsEditingText");
                 NotifyPropertyChanged("IsEditingTextNoTable");
                 NotifyModelDependentProperties();
+                UpdateHandlers();
+            }
+        }
+
+        private IEnumerable<MiraLor.ViewModels.IPointViewModel> _handlers;
+        /// <summary>
+        /// The resize handles of the selected graphic, one for each handle of its shape editor,
+        /// placed over the graphic's size.
+        /// </summary>
+        public IEnumerable<MiraLor.ViewModels.IPointViewModel> Handlers
+        {
+            get => _handlers;
+            private set => SetProperty(ref _handlers, value, "Handlers");
+        }
+
+        /// <summary>
+        /// A selected graphic gets its shape editor from the engine and a handle for each of the
+        /// editor's eight handles (corners and sides, clockwise from the top-left).
+        /// </summary>
+        private void UpdateHandlers()
+        {
+            if (HasSelectedGraphic)
+            {
+                ShapeEditor = ShapeEditor ?? Model.Model.createShapeEditor(IsHeaderFooter);
+                Handlers = Enumerable.Range(0, 8).Select(i =>
+                {
+                    PointF position = ShapeEditor.getSelectedGraphicHandlerPosition((uint)i);
+                    return new ShapeHandlerViewModel((uint)i, GraphicSize, _shapeEditor) { Point = new Point(position.x * Width, position.y * Height) };
+                }).ToList();
             }
         }
 
@@ -455,6 +484,7 @@ namespace WordApp
         {
             ActiveEditor = null;
             ShapeEditor = null;
+            Handlers = null;
         }
 
         public void StartedTextBoxEdit()

@@ -63,8 +63,7 @@ namespace TextEditing
 
         /// <summary>
         /// The resize and adjust handles of the selected shapes, their points relative to the graphic's
-        /// top-left corner (control units); without them the frame shows its eight corner and side
-        /// handles, which are not dragged.
+        /// top-left corner (control units).
         /// </summary>
         public IEnumerable<IPointViewModel> Handlers
         {
@@ -609,8 +608,7 @@ namespace TextEditing
                 return;
             }
 
-            IEnumerable<Point> handles = Handlers?.Select(handler => rect.TopLeft + new Vector(handler.X, handler.Y)) ?? HandlePoints(rect);
-            foreach (Point handle in handles)
+            foreach (Point handle in Handlers?.Select(handler => rect.TopLeft + new Vector(handler.X, handler.Y)) ?? Enumerable.Empty<Point>())
             {
                 context.DrawRectangle(Brushes.White, SelectionPen,
                     new Rect(handle.X - HandleSize / 2, handle.Y - HandleSize / 2, HandleSize, HandleSize));
@@ -672,20 +670,6 @@ namespace TextEditing
             Point topLeft = GraphicRectInUI().TopLeft;
             return Handlers.FirstOrDefault(handler =>
                 Math.Abs(topLeft.X + handler.X - point.X) <= HandleSize && Math.Abs(topLeft.Y + handler.Y - point.Y) <= HandleSize);
-        }
-
-        private static IEnumerable<Point> HandlePoints(Rect rect)
-        {
-            double midX = rect.Left + rect.Width / 2;
-            double midY = rect.Top + rect.Height / 2;
-            yield return rect.TopLeft;
-            yield return new Point(midX, rect.Top);
-            yield return rect.TopRight;
-            yield return new Point(rect.Right, midY);
-            yield return rect.BottomRight;
-            yield return new Point(midX, rect.Bottom);
-            yield return rect.BottomLeft;
-            yield return new Point(rect.Left, midY);
         }
 
         private static Pen CreateFrozenPen(Brush brush, double thickness, DashStyle dashStyle)

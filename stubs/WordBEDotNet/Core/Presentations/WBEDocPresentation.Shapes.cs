@@ -1,4 +1,4 @@
-// Stands in for the native document engine: the shapes editor of a presentation.
+// Stands in for the native document engine: the shapes editor and the handles editor of a presentation.
 namespace quarefen.wordbe
 {
     public partial class WBEDocPresentation
@@ -12,6 +12,15 @@ namespace quarefen.wordbe
         public WordShapesEditor getShapesEditor(bool headerFooter)
         {
             return _shapesEditor ?? (_shapesEditor = new WordShapesEditor(this));
+        }
+
+        /// <summary>
+        /// A new editor of the selected graphic's resize handles (the header and footer's
+        /// graphics are edited through the main text's view here too).
+        /// </summary>
+        public WordShapeEditor createShapeEditor(bool headerFooter)
+        {
+            return new WordShapeEditor(Editor);
         }
     }
 }
