@@ -185,7 +185,7 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Changes the picture of the selected picture.
+        /// Changes the picture of the selected picture; its size follows the new file.
         /// </summary>
         public void updateSelectedGraphicImage(string fileName, string mimeType)
         {
@@ -194,7 +194,13 @@ namespace quarefen.wordbe
             {
                 return;
             }
-            Change("ChangePicture", () => graphic.ImagePath = fileName);
+            float[] size = PictureSize(fileName);
+            Change("ChangePicture", () =>
+            {
+                graphic.ImagePath = fileName;
+                graphic.Width = size[0];
+                graphic.Height = size[1];
+            });
         }
 
         public bool canChangePicture()
