@@ -1,4 +1,4 @@
-// Stands in for the native document engine: the sheet of the selected shapes (selection, crop mode, rotation).
+// Stands in for the native document engine: the sheet of the selected shapes (selection, moves, crop mode, rotation).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,12 +7,12 @@ using quarefen.wordbe.Model;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// Works on the shapes that a shapes editor has selected: their rotation, the crop mode and
-    /// an edit in progress. The wrapper is built over the shapes editor's native handle.
+    /// Works on the shapes that a shapes editor has selected: their rotation, moves, the crop
+    /// mode and an edit in progress. The wrapper is built over the shapes editor's native handle;
+    /// the crop mode is its view's, so every wrapper over it reads the same.
     /// </summary>
     public class ShapesSheetEditor : NativeWrapper
     {
-        private bool _cropMode;
         private bool _performingChanges;
 
         public ShapesSheetEditor(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
@@ -27,6 +27,8 @@ namespace quarefen.wordbe
             ?? (NativeObject as WordShapesEditor)?.SelectedGraphics ?? (NativeObject as WordShapeEditor)?.SelectedGraphics
             ?? new List<GraphicRecord>();
 
+        private EditorView Editor => (NativeObject as EditorView) ?? (NativeObject as WordShapesEditor)?.Editor ?? (NativeObject as WordShapeEditor)?.Editor;
+
         /// <summary>
         /// The rotation of the first selected shape, in degrees.
         /// </summary>
@@ -39,12 +41,36 @@ namespace quarefen.wordbe
 
         public bool isCropModeActive()
         {
-            return _cropMode;
+            return Editor?.CropMode == true;
+        }
+
+        /// <summary>
+        /// Starts cropping the selected picture (nothing else is cropped).
+        /// </summary>
+        public void cropModeStart()
+        {
+            if (Editor != null)
+            {
+                Editor.CroppedGraphicId = Selected.FirstOrDefault(g => g.Kind == GraphicKind.Picture)?.Id ?? WordBEDotNet.INVALID_OBJECT_ID;
+            }
         }
 
         public void cropModeEnd()
         {
-            _cropMode = false;
+            if (Editor != null)
+            {
+                Editor.CroppedGraphicId = WordBEDotNet.INVALID_OBJECT_ID;
+            }
+        }
+
+        /// <summary>
+        /// Commits a drag of the selected shapes by an offset in the shape editor's units: they
+        /// move by it, or while cropping the picture moves under its crop (one undo step).
+        /// </summary>
+        public void moveSelectedShapes(double dx, double dy)
+        {
+            float twips = 1440f / WordShapesEditor.UnitsPerInch;
+            Editor?.MoveSelectedGraphics((float)dx * twips, (float)dy * twips);
         }
 
         public bool isPerformingChanges()

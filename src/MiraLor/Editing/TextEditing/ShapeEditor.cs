@@ -603,11 +603,6 @@ namespace TextEditing
         {
             Rect rect = GraphicRectInUI();
             context.DrawRectangle(null, SelectionPen, rect);
-            if (EditorViewModel.IsCrop)
-            {
-                return;
-            }
-
             foreach (Point handle in Handlers?.Select(handler => rect.TopLeft + new Vector(handler.X, handler.Y)) ?? Enumerable.Empty<Point>())
             {
                 context.DrawRectangle(Brushes.White, SelectionPen,

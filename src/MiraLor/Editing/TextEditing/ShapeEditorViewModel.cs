@@ -265,11 +265,17 @@ namespace TextEditing
         public Vector PendingOffset => _pendingOffset;
 
         /// <summary>
-        /// Ends the change in progress and keeps it.
+        /// Ends the change in progress and keeps it: the document moves the selected shapes by its
+        /// offset, or while cropping moves the picture under its crop.
         /// </summary>
         public void CommitChanges()
         {
+            Vector offset = _isPerformingChanges ? _pendingOffset : new Vector();
             EndChanging();
+            if (offset != new Vector())
+            {
+                ShapesSheetEditor?.moveSelectedShapes(offset.X, offset.Y);
+            }
         }
 
         /// <summary>
@@ -304,6 +310,7 @@ namespace TextEditing
             }
             else if (CanCrop)
             {
+                ShapesSheetEditor?.cropModeStart();
                 OnCropStarted();
             }
         }

@@ -24,6 +24,13 @@ namespace quarefen.wordbe
 
         private GraphicRecord SelectedGraphic => SelectedGraphics.FirstOrDefault();
 
+        /// <summary>
+        /// The picture being cropped; its crop ends when it is no longer selected.
+        /// </summary>
+        internal int CroppedGraphicId = WordBEDotNet.INVALID_OBJECT_ID;
+
+        internal bool CropMode => SelectedGraphics.Any(g => g.Id == CroppedGraphicId);
+
         public GraphicPropertiesEditor createGraphicPropertiesEditor(int propertiesMask, bool readOnlyStartPosProperties)
         {
             return new GraphicPropertiesEditor(HandleTable.Add(CreateNativeGraphicEditor()), true);
@@ -110,6 +117,52 @@ namespace quarefen.wordbe
         internal static bool IsInline(GraphicRecord graphic)
         {
             return graphic?.Props.Get<GraphicWrapType>("wrapTypeProperty")?.Kind == NativeWrapType.InlineWithText;
+        }
+
+        /// <summary>
+        /// Takes the selected graphics again from the document (an undo puts back copies of them).
+        /// </summary>
+        internal void ResolveSelectedGraphics()
+        {
+            List<GraphicRecord> live = Document.Graphics.Where(g => SelectedGraphics.Any(s => s.Id == g.Id)).ToList();
+            SelectedGraphics.Clear();
+            SelectedGraphics.AddRange(live);
+        }
+
+        /// <summary>
+        /// What is cut off a picture on each side (left, top, right, bottom), in twips.
+        /// </summary>
+        internal static float[] Crop(GraphicRecord graphic)
+        {
+            return graphic.Props.Get("crop", new float[4]);
+        }
+
+        /// <summary>
+        /// Moves the selected graphics by an offset in twips (one undo step). While cropping, a
+        /// picture moves under its crop instead: its frame stays and what is cut off shifts, no
+        /// further than the picture reaches.
+        /// </summary>
+        internal void MoveSelectedGraphics(float dx, float dy)
+        {
+            List<int> ids = SelectedGraphics.Select(g => g.Id).ToList();
+            Change(CropMode ? "Crop" : "MoveGraphic", () =>
+            {
+                foreach (GraphicRecord graphic in Document.Graphics.Where(g => ids.Contains(g.Id)))
+                {
+                    if (CropMode && graphic.Kind == GraphicKind.Picture)
+                    {
+                        float[] crop = Crop(graphic);
+                        float x = Math.Max(-crop[2], Math.Min(crop[0], dx));
+                        float y = Math.Max(-crop[3], Math.Min(crop[1], dy));
+                        graphic.Props.Set("crop", new[] { crop[0] - x, crop[1] - y, crop[2] + x, crop[3] + y });
+                    }
+                    else
+                    {
+                        graphic.X += dx;
+                        graphic.Y += dy;
+                    }
+                }
+            });
         }
 
         /// <summary>
@@ -200,6 +253,7 @@ namespace quarefen.wordbe
                 graphic.ImagePath = fileName;
                 graphic.Width = size[0];
                 graphic.Height = size[1];
+                graphic.Props.Set("crop", null);
             });
         }
 

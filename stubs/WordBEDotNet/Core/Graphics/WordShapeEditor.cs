@@ -11,7 +11,9 @@ namespace quarefen.wordbe
     /// Drags the resize handles of the graphic selected in a presentation's editor. The handles
     /// are numbered clockwise from the top-left corner: 0 top-left, 1 top, 2 top-right, 3 right,
     /// 4 bottom-right, 5 bottom, 6 bottom-left, 7 left. A drag resizes the graphic from the size
-    /// it had when the drag started; commitHandlePosition makes the change one undo step.
+    /// it had when the drag started; commitHandlePosition makes the change one undo step. While
+    /// a picture is cropped, the handles crop it: what the frame leaves out is cut off, no further
+    /// out than the picture reaches.
     /// </summary>
     public partial class WordShapeEditor : EngineObject
     {
@@ -127,6 +129,19 @@ namespace quarefen.wordbe
             TextDocument document = Editor.Document;
             document.BeginChange("Resize");
             GraphicRecord graphic = document.Graphics.FirstOrDefault(g => g.Id == _dragged.Id) ?? _dragged;
+            if (Editor.CropMode && graphic.Kind == GraphicKind.Picture)
+            {
+                float[] crop = EditorView.Crop(graphic);
+                float left = Math.Max(-crop[0], x - _x);
+                float top = Math.Max(-crop[1], y - _y);
+                float right = Math.Max(-crop[2], _x + _width - x - width);
+                float bottom = Math.Max(-crop[3], _y + _height - y - height);
+                x = _x + left;
+                y = _y + top;
+                width = _width - left - right;
+                height = _height - top - bottom;
+                graphic.Props.Set("crop", new[] { crop[0] + left, crop[1] + top, crop[2] + right, crop[3] + bottom });
+            }
             graphic.X = x;
             graphic.Y = y;
             graphic.Width = width;

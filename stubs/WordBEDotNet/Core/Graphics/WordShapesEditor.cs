@@ -14,8 +14,8 @@ namespace quarefen.wordbe
     /// </summary>
     public partial class WordShapesEditor : EngineObject
     {
-        /// <summary>The shape editor's units: 128 a inch (100 of them are 75 WPF units).</summary>
-        private const float UnitsPerInch = 128f;
+        /// <summary>The shape editor's units: points, 72 a inch (the program's UIToModel takes 75 of them for 100 WPF units).</summary>
+        internal const float UnitsPerInch = 72f;
 
         private readonly WBEDocPresentation _presentation;
         private bool _forbidRotationOnTextEdit;

@@ -58,9 +58,9 @@ namespace quarefen.wordbe
                 case "graphicHeightProperty.absoluteSizeInInches":
                     return graphic.Height / 1440f;
                 case "graphicWidthProperty.originalSizeInInches":
-                    return graphic.Width / 1440f;
+                    return (graphic.Width + EditorView.Crop(graphic)[0] + EditorView.Crop(graphic)[2]) / 1440f;
                 case "graphicHeightProperty.originalSizeInInches":
-                    return graphic.Height / 1440f;
+                    return (graphic.Height + EditorView.Crop(graphic)[1] + EditorView.Crop(graphic)[3]) / 1440f;
                 case "hasFill":
                     return graphic.Kind != GraphicKind.Picture;
                 case "hasLine":

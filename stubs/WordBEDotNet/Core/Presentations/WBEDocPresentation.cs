@@ -41,6 +41,7 @@ namespace quarefen.wordbe
         {
             if (!_closed)
             {
+                Editor.ResolveSelectedGraphics();
                 OnDocumentChanged();
             }
         }
