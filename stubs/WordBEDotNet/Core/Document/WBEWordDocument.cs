@@ -448,8 +448,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Keeps the defaults of new documents: the changed values of an editor, as "name=value"
-        /// lines in the defaults file.
+        /// Keeps the defaults of new documents: the values of a span, paragraph or section editor
+        /// (the selection's, after the dialog applied them), written to the defaults file.
         /// </summary>
         public void saveDefaultDocumentProperties(string defaultsPath, PropertiesEditorBase properties)
         {
@@ -457,21 +457,10 @@ namespace quarefen.wordbe
             {
                 return;
             }
-            foreach (KeyValuePair<string, object> pair in properties.NativeEditor.ChangedValues)
-            {
-                if (pair.Value == null)
-                {
-                    Defaults.Span.Remove(pair.Key);
-                }
-                else
-                {
-                    Defaults.Span[pair.Key] = pair.Value;
-                }
-            }
+            string group = properties is SpanPropertiesEditor ? "span" : properties is SectionPropertiesEditor ? "section" : "paragraph";
             try
             {
-                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(defaultsPath)));
-                System.IO.File.WriteAllLines(defaultsPath, Defaults.Span.Select(p => p.Key + "=" + p.Value));
+                Defaults.Save(defaultsPath, group, name => properties.NativeEditor[name].Value);
             }
             catch (IOException exception)
             {

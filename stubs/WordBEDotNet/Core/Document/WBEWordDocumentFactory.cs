@@ -13,8 +13,12 @@ namespace quarefen.wordbe
     /// </summary>
     public static partial class WBEWordDocumentFactory
     {
+        /// <summary>
+        /// A new empty document, with the defaults saved in the defaults file over the built-in ones.
+        /// </summary>
         public static WBEWordDocument newDocument(string tempFolder, string defaultsPath, int languageCode)
         {
+            Defaults.Load(defaultsPath);
             WBEWordDocument document = new WBEWordDocument(new TextDocument());
             document.LanguageCode = languageCode;
             document.LoadedOk = true;

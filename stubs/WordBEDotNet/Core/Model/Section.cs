@@ -14,13 +14,10 @@ namespace quarefen.wordbe.Model
 
         public Section()
         {
-            Props["pageWidth"] = TextDocument.PageWidth;
-            Props["pageHeight"] = TextDocument.PageHeight;
-            Props["leftMargin"] = 1440f;
-            Props["rightMargin"] = 1440f;
-            Props["topMargin"] = 1440f;
-            Props["bottomMargin"] = 1440f;
-            Props["columnCount"] = 1;
+            foreach (System.Collections.Generic.KeyValuePair<string, object> pair in Defaults.Section)
+            {
+                Props[pair.Key] = pair.Value;
+            }
         }
 
         public Section Clone()
