@@ -11,8 +11,8 @@ namespace quarefen.wordbe
     {
         private SpellChecker Speller => Owner.SpellCheckerInUse;
 
-        // Proofing: the stand-in's spell checker knows no misspelled words, so there are no
-        // spelling errors to find; the user dictionary and the ignore list are kept.
+        // Proofing: the words the document's spell checker finds misspelled, each in the language
+        // of its text; the user dictionary and the ignore list are kept.
 
         private string TextOf(TDTextRange range)
         {
@@ -23,10 +23,14 @@ namespace quarefen.wordbe
             return Story.GetText(Story.Clamp(range.getStartPosition()), Story.Clamp(range.getEndPosition())).Trim();
         }
 
-        private bool IsMisspelled(string word)
+        private bool IsMisspelled(string word, int languageCode)
         {
-            SpellChecker speller = Speller;
-            return speller != null && word.Length > 0 && !speller.UserDictionary.Contains(word) && !speller.Ignored.Contains(word) && !speller.IsCorrect(word);
+            return Owner.SpellCheckEnabled && word.Length > 0 && !Speller.IsCorrect(word, languageCode);
+        }
+
+        private int LanguageOf(int start, int end)
+        {
+            return Story.SpanValue(start, end, "languageCode") is int code ? code : 0;
         }
 
         private List<TDTextRange> SpellErrors()
@@ -46,7 +50,7 @@ namespace quarefen.wordbe
                 {
                     pos++;
                 }
-                if (IsMisspelled(text.Substring(start, pos - start)))
+                if (IsMisspelled(text.Substring(start, pos - start), LanguageOf(start, pos)))
                 {
                     errors.Add(new TDTextRange(start, pos));
                 }
@@ -113,7 +117,8 @@ namespace quarefen.wordbe
 
         public StringVector getSpellSuggestionsForErrorRange(TDTextRange range)
         {
-            return new StringVector();
+            string word = TextOf(range);
+            return new StringVector(word.Length > 0 && Speller != null ? Speller.Suggestions(word, LanguageOf(range.getStartPosition(), range.getEndPosition())) : new string[0]);
         }
 
         public void addTextAtRangeToUserDictionary(TDTextRange range)

@@ -2,8 +2,8 @@
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// The system's spell checker. The stand-in starts, supports its default language and reports
-    /// no misspelling.
+    /// The system's spell checker. The stand-in starts and supports the languages whose Hunspell
+    /// dictionaries are present.
     /// </summary>
     public partial class WindowsSpellChecker : SpellChecker
     {
@@ -28,7 +28,7 @@ namespace quarefen.wordbe
 
         public String16Vector getSupportedLanguages()
         {
-            return new String16Vector(new[] { DefaultLanguage });
+            return new String16Vector(Languages);
         }
     }
 }
