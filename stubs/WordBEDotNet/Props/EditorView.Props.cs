@@ -127,6 +127,7 @@ namespace quarefen.wordbe
                 paragraph.Props.Set("leftIndent", Math.Max(0f, steps * IndentationStep));
             }
             Document.EndChange();
+            DocumentOwner?.RecordRepeat(editor => editor.Indent(step));
         }
 
         /// <summary>
@@ -142,7 +143,15 @@ namespace quarefen.wordbe
         /// </summary>
         internal void ApplyParagraphChanges(ModelPropertiesEditor editor, string changeName)
         {
-            List<KeyValuePair<string, object>> changes = editor.TakeChanges();
+            ApplyParagraphChanges(editor.TakeChanges(), changeName);
+        }
+
+        /// <summary>
+        /// Writes paragraph values into the selected paragraphs, as one undo step that Repeat does
+        /// again.
+        /// </summary>
+        private void ApplyParagraphChanges(List<KeyValuePair<string, object>> changes, string changeName)
+        {
             if (changes.Count == 0)
             {
                 return;
@@ -153,6 +162,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, change.Key, change.Value);
             }
             Document.EndChange();
+            DocumentOwner?.RecordRepeat(editor => editor.ApplyParagraphChanges(changes, changeName));
         }
 
         /// <summary>

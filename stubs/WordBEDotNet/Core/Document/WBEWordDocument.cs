@@ -32,8 +32,7 @@ namespace quarefen.wordbe
         private PropertyStore _textFormat;
         private PropertyStore _paragraphFormat;
         private PropertyStore _graphicFormat;
-        private string _lastRepeatName;
-        private string _lastRepeatText;
+        private Action<EditorView> _lastRepeat;
         private String16Vector _creators = new String16Vector();
 
         internal WBEWordDocument(TextDocument model)
@@ -252,22 +251,22 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Remembers the last typing so Repeat can type it again.
+        /// Remembers the last repeatable edit (typing, a deletion, span or paragraph properties
+        /// set) so Repeat can do it again at the selection.
         /// </summary>
-        internal void RecordRepeat(string name, string text)
+        internal void RecordRepeat(Action<EditorView> edit)
         {
-            _lastRepeatName = name;
-            _lastRepeatText = text;
+            _lastRepeat = edit;
         }
 
         public bool CanRepeat(RepeatCommandUIDelegate uiDelegate)
         {
-            return _lastRepeatText != null && ActiveEditor != null;
+            return _lastRepeat != null && ActiveEditor != null;
         }
 
         /// <summary>
         /// True when the last command to repeat is one the program carries out (paste, insert
-        /// picture ...) rather than typing.
+        /// picture ...) rather than an edit of the engine.
         /// </summary>
         public bool IsUIRepeat()
         {
@@ -276,9 +275,9 @@ namespace quarefen.wordbe
 
         public void Repeat(RepeatCommandUIDelegate uiDelegate)
         {
-            if (_lastRepeatText != null && ActiveEditor != null)
+            if (_lastRepeat != null && ActiveEditor != null)
             {
-                ActiveEditor.InsertText(_lastRepeatText, _lastRepeatName ?? "Repeat");
+                _lastRepeat(ActiveEditor);
             }
         }
 

@@ -63,13 +63,7 @@ namespace quarefen.wordbe
             }
             List<KeyValuePair<string, object>> changes = native.ChangedValues.ToList();
             native.ClearChanged();
-            Change("Font", () =>
-            {
-                foreach (KeyValuePair<string, object> change in changes)
-                {
-                    SetSpan(change.Key, change.Value);
-                }
-            });
+            SetSpans("Font", changes.ToArray());
             native.Refresh();
         }
 
@@ -147,6 +141,26 @@ namespace quarefen.wordbe
                 }
             }
             return common;
+        }
+
+        /// <summary>
+        /// Sets span properties on the selection as one undo step, which Repeat does again.
+        /// </summary>
+        private void SetSpans(string changeName, params KeyValuePair<string, object>[] spans)
+        {
+            Change(changeName, () =>
+            {
+                foreach (KeyValuePair<string, object> span in spans)
+                {
+                    SetSpan(span.Key, span.Value);
+                }
+            });
+            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans));
+        }
+
+        private static KeyValuePair<string, object> SpanChange(string name, object value)
+        {
+            return new KeyValuePair<string, object>(name, value);
         }
 
         /// <summary>
@@ -260,14 +274,7 @@ namespace quarefen.wordbe
         private void Toggle(string name, string changeName, string exclusive = null)
         {
             bool on = Equals(ReadSpanValue(name), true);
-            Change(changeName, () =>
-            {
-                SetSpan(name, !on);
-                if (!on && exclusive != null)
-                {
-                    SetSpan(exclusive, false);
-                }
-            });
+            SetSpans(changeName, on || exclusive == null ? new[] { SpanChange(name, !on) } : new[] { SpanChange(name, true), SpanChange(exclusive, false) });
         }
 
         public void toggleBold()
@@ -286,7 +293,7 @@ namespace quarefen.wordbe
         public void toggleUnderline()
         {
             bool on = ReadSpanValue("underline") is int underline && underline != 0;
-            Change("Underline", () => SetSpan("underline", on ? 0 : 1));
+            SetSpans("Underline", SpanChange("underline", on ? 0 : 1));
         }
 
         public void toggleSingleStrikethrough()
@@ -328,7 +335,7 @@ namespace quarefen.wordbe
         {
             if (size > 0)
             {
-                Change("FontSize", () => SetSpan("fontSize", size));
+                SetSpans("FontSize", SpanChange("fontSize", size));
             }
         }
 
@@ -336,7 +343,7 @@ namespace quarefen.wordbe
         {
             if (!string.IsNullOrEmpty(name))
             {
-                Change("Font", () => SetSpan("fontName", name));
+                SetSpans("Font", SpanChange("fontName", name));
             }
         }
 
@@ -344,18 +351,18 @@ namespace quarefen.wordbe
         {
             if (font != null)
             {
-                Change("Font", () => SetSpan("editFont", font));
+                SetSpans("Font", SpanChange("editFont", font));
             }
         }
 
         public void setTextEditColor(EditColor color)
         {
-            Change("FontColor", () => SetSpan("fontColor2", color ?? new EditColor()));
+            SetSpans("FontColor", SpanChange("fontColor2", color ?? new EditColor()));
         }
 
         public void setUnderlineEditColor(EditColor color)
         {
-            Change("UnderlineColor", () => SetSpan("underlineColor2", color ?? new EditColor()));
+            SetSpans("UnderlineColor", SpanChange("underlineColor2", color ?? new EditColor()));
         }
 
         /// <summary>
@@ -371,7 +378,7 @@ namespace quarefen.wordbe
             {
                 index = HighlightColors.ToIndex(rgb);
             }
-            Change("Highlight", () => SetSpan("fontHighlight", index));
+            SetSpans("Highlight", SpanChange("fontHighlight", index));
         }
 
         /// <summary>
@@ -401,7 +408,7 @@ namespace quarefen.wordbe
 
         public void setTextLanguage(int languageCode, bool eastAsian)
         {
-            Change("Language", () => SetSpan("languageCode", languageCode));
+            SetSpans("Language", SpanChange("languageCode", languageCode));
         }
 
         /// <summary>

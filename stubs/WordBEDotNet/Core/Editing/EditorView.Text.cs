@@ -66,7 +66,7 @@ namespace quarefen.wordbe
         {
             string value = text?.toString() ?? "";
             InsertText(value);
-            DocumentOwner?.RecordRepeat("Typing", value);
+            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value));
         }
 
         /// <summary>
@@ -98,6 +98,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
             }
+            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft());
         }
 
         /// <summary>
@@ -114,6 +115,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
+            DocumentOwner?.RecordRepeat(editor => editor.deleteRight());
         }
 
         public void insertTab(int languageCode)

@@ -158,7 +158,7 @@ namespace quarefen.wordbe
             if (!string.IsNullOrEmpty(text))
             {
                 Editor.InsertText(text);
-                Owner.RecordRepeat("Typing", text);
+                Owner.RecordRepeat(editor => editor.InsertText(text));
             }
         }
 
