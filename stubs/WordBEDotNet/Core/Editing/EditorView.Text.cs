@@ -331,6 +331,8 @@ namespace quarefen.wordbe
                 return;
             }
             kind = kind.ToLowerInvariant();
+            string sentences = SentenceCase(start, end).Replace(Story.ParagraphMark.ToString(), "");
+            int done = 0;
             Change("Change case", () =>
             {
                 foreach (Run run in Story.RunsIn(start, end, true))
@@ -349,15 +351,44 @@ namespace quarefen.wordbe
                     }
                     else if (kind.Contains("sentence"))
                     {
-                        run.Text = run.Text.Length > 0 ? char.ToUpper(run.Text[0]) + run.Text.Substring(1).ToLower() : run.Text;
+                        run.Text = sentences.Substring(done, run.Text.Length);
                     }
                     else
                     {
                         run.Text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(run.Text.ToLower());
                     }
+                    done += run.Text.Length;
                 }
                 Select(start, end);
             });
+        }
+
+        /// <summary>
+        /// The text of a range in lower case but for the first letter of each sentence: a
+        /// sentence starts a paragraph, or follows a full stop, question or exclamation mark and
+        /// a space.
+        /// </summary>
+        private string SentenceCase(int start, int end)
+        {
+            string text = Story.Text;
+            char[] result = text.Substring(start, end - start).ToLower().ToCharArray();
+            bool sentenceStart = true;
+            for (int i = Story.ParagraphStart(Story.ParagraphIndexAt(start)); i < end; i++)
+            {
+                if (char.IsLetterOrDigit(text[i]))
+                {
+                    if (sentenceStart && i >= start)
+                    {
+                        result[i - start] = char.ToUpper(text[i]);
+                    }
+                    sentenceStart = false;
+                }
+                else if (text[i] == Story.ParagraphMark || (i > 0 && char.IsWhiteSpace(text[i]) && ".!?".IndexOf(text[i - 1]) >= 0))
+                {
+                    sentenceStart = true;
+                }
+            }
+            return new string(result);
         }
     }
 }
