@@ -30,7 +30,8 @@
 //                         removes), Clone.
 //   Section, TableRecord, CommentRecord, BookmarkRecord, RevisionRecord, GraphicRecord: plain
 //                         records with a PropertyStore or fields.
-//   Defaults              default span and paragraph values (Defaults.Span, Defaults.Paragraph).
+//   Defaults              default span, paragraph and section values (Defaults.Span, .Paragraph,
+//                         .Section): the built-in ones overlaid with the defaults file (Load, Save).
 //
 // Editors: a properties editor's native side is a NativePropertiesEditor (Core/Native): one
 // OptionalValue per property name, loaded lazily from its Source (a Func<string, object> that
