@@ -32,8 +32,7 @@ namespace quarefen.wordbe
         private PropertyStore _textFormat;
         private PropertyStore _paragraphFormat;
         private PropertyStore _graphicFormat;
-        private string _lastRepeatName;
-        private string _lastRepeatText;
+        private Action<EditorView> _lastRepeat;
         private String16Vector _creators = new String16Vector();
 
         internal WBEWordDocument(TextDocument model)
@@ -253,22 +252,22 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Remembers the last typing so Repeat can type it again.
+        /// Remembers the last repeatable edit (typing, a deletion, span or paragraph properties
+        /// set) so Repeat can do it again at the selection.
         /// </summary>
-        internal void RecordRepeat(string name, string text)
+        internal void RecordRepeat(Action<EditorView> edit)
         {
-            _lastRepeatName = name;
-            _lastRepeatText = text;
+            _lastRepeat = edit;
         }
 
         public bool CanRepeat(RepeatCommandUIDelegate uiDelegate)
         {
-            return _lastRepeatText != null && ActiveEditor != null;
+            return _lastRepeat != null && ActiveEditor != null;
         }
 
         /// <summary>
         /// True when the last command to repeat is one the program carries out (paste, insert
-        /// picture ...) rather than typing.
+        /// picture ...) rather than an edit of the engine.
         /// </summary>
         public bool IsUIRepeat()
         {
@@ -277,9 +276,9 @@ namespace quarefen.wordbe
 
         public void Repeat(RepeatCommandUIDelegate uiDelegate)
         {
-            if (_lastRepeatText != null && ActiveEditor != null)
+            if (_lastRepeat != null && ActiveEditor != null)
             {
-                ActiveEditor.InsertText(_lastRepeatText, _lastRepeatName ?? "Repeat");
+                _lastRepeat(ActiveEditor);
             }
         }
 
@@ -449,8 +448,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Keeps the defaults of new documents: the changed values of an editor, as "name=value"
-        /// lines in the defaults file.
+        /// Keeps the defaults of new documents: the values of a span, paragraph or section editor
+        /// (the selection's, after the dialog applied them), written to the defaults file.
         /// </summary>
         public void saveDefaultDocumentProperties(string defaultsPath, PropertiesEditorBase properties)
         {
@@ -458,21 +457,10 @@ namespace quarefen.wordbe
             {
                 return;
             }
-            foreach (KeyValuePair<string, object> pair in properties.NativeEditor.ChangedValues)
-            {
-                if (pair.Value == null)
-                {
-                    Defaults.Span.Remove(pair.Key);
-                }
-                else
-                {
-                    Defaults.Span[pair.Key] = pair.Value;
-                }
-            }
+            string group = properties is SpanPropertiesEditor ? "span" : properties is SectionPropertiesEditor ? "section" : "paragraph";
             try
             {
-                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(defaultsPath)));
-                System.IO.File.WriteAllLines(defaultsPath, Defaults.Span.Select(p => p.Key + "=" + p.Value));
+                Defaults.Save(defaultsPath, group, name => properties.NativeEditor[name].Value);
             }
             catch (IOException exception)
             {
