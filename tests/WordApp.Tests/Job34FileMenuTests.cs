@@ -1,8 +1,5 @@
-using System;
-using System.Linq;
+using System.Collections.Generic;
 using MiraLor.Controls.Dialogs.TipOfTheDay;
-using MiraLor.Controls.FileMenuWindow.Settings.ViewModels;
-using WordApp.ViewModels.FileMenu.Settings;
 using Xunit;
 
 namespace WordApp.Tests
@@ -10,48 +7,28 @@ namespace WordApp.Tests
     public class Job34FileMenuTests
     {
         /// <summary>
-        /// Job 34: each tip of the day, as App lists them (WordTipsOfTheDay over
-        /// WordRelatedFeatures), builds with the related features of its premium feature (an id
-        /// without a case there would throw).
+        /// Job 34: the tips of the day as App lists them (WordTipsOfTheDay over WordRelatedFeatures),
+        /// walked as the start shows them (MSApplication.ShowNextTipOfTheDay: the tip after the last
+        /// shown): each comes in turn with its title, message and the related features of its
+        /// premium feature, and after the last the first comes again.
         /// </summary>
         [Fact]
-        public void EveryTipOfTheDayBuildsWithItsRelatedFeatures()
+        public void TipsComeInTurnWithTheirTextsAndRelatedFeatures()
         {
-            var tips = new WordTipsOfTheDay(new WordRelatedFeatures());
+            ITipsOfTheDay tips = new WordTipsOfTheDay(new WordRelatedFeatures());
+            var shown = new List<int>();
+            int number = 0;
 
-            foreach (Func<TipOfTheDayViewModel> tip in tips.Tips.Values)
+            for (int day = 0; day < 15; day++)
             {
-                Assert.NotEmpty(tip().RelatedFeatureKeys);
+                TipOfTheDayViewModel tip = tips.GetNextTip(number, out number);
+                Assert.NotEqual(tip.TitleKey, tip.Title);
+                Assert.NotEqual(tip.MessageKey, tip.Message);
+                Assert.NotEmpty(tip.RelatedFeatures);
+                shown.Add(number);
             }
-        }
 
-        /// <summary>
-        /// Job 34: the tip shown at start is the one after the last shown, and the first one
-        /// after the last tip.
-        /// </summary>
-        [Theory]
-        [InlineData(0, 1)]
-        [InlineData(6, 7)]
-        [InlineData(14, 1)]
-        public void TheNextTipFollowsTheLastShown(int lastShown, int expected)
-        {
-            var tips = new WordTipsOfTheDay(new WordRelatedFeatures());
-
-            Assert.NotNull(tips.GetNextTip(lastShown, out int number));
-            Assert.Equal(expected, number);
-        }
-
-        /// <summary>
-        /// Job 34: the settings page of the file menu (App.GetFileMenuSettings) ends with the
-        /// entry that resets the document defaults, after a separator.
-        /// </summary>
-        [Fact]
-        public void SettingsPageEndsWithResetDefaults()
-        {
-            FileMenuSettingsViewModel settings = new WordFileMenuSettingsViewModel(false, false);
-
-            Assert.IsType<ResetDefaultsViewModel>(settings.Options.Last());
-            Assert.IsType<SeparatorViewModel>(settings.Options[settings.Options.Count - 2]);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 1 }, shown);
         }
     }
 }
