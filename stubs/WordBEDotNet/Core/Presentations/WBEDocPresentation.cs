@@ -55,9 +55,9 @@ namespace quarefen.wordbe
         /// </summary>
         internal float Scale => Dpi / 1440f * Zoom;
 
-        internal float PageWidthTw => Document.Sections[0].Props.Get("pageWidth", TextDocument.PageWidth);
+        internal float PageWidthTw => Convert.ToSingle(Document.Sections[0].Props.Get<object>("pageWidth", TextDocument.PageWidth));
 
-        internal float PageHeightTw => Document.Sections[0].Props.Get("pageHeight", TextDocument.PageHeight);
+        internal float PageHeightTw => Convert.ToSingle(Document.Sections[0].Props.Get<object>("pageHeight", TextDocument.PageHeight));
 
         public EditorView getEditorView()
         {
