@@ -251,13 +251,14 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// Merges a block of cells into its first one: their text moves there (one paragraph
+        /// Merges a block of cells into its first one: their text moves there in order (one paragraph
         /// each) and the others are marked as covered by it.
         /// </summary>
         public void MergeTableCells(Story story, int tableId, int firstRow, int firstColumn, int lastRow, int lastColumn)
         {
             List<List<List<int>>> grid = TableGrid(story, tableId);
             List<int> target = grid[firstRow][firstColumn];
+            int targetLast = target.Last();
             for (int r = lastRow; r >= firstRow; r--)
             {
                 for (int c = lastColumn; c >= firstColumn; c--)
@@ -280,7 +281,7 @@ namespace quarefen.wordbe.Model
                     }
                     if (text.Length > 0)
                     {
-                        int after = story.ParagraphEnd(target.Last());
+                        int after = story.ParagraphEnd(targetLast);
                         InsertText(story, after, "\r" + text);
                         grid = TableGrid(story, tableId);
                         target = grid[firstRow][firstColumn];
