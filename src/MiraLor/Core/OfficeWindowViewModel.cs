@@ -226,7 +226,8 @@ namespace MiraLor
 
             string key = dialog.FilterIndex >= 1 && dialog.FilterIndex <= keys.Count ? keys[dialog.FilterIndex - 1] : null;
             string extension = Path.GetExtension(dialog.FileName).ToLowerInvariant();
-            await Document.SaveAs(dialog.FileName, extension, key);
+            // A PDF is exported (with its watermark while unpaid); the document keeps its own file.
+            await (extension == ".pdf" ? Document.ExportToPdf(dialog.FileName, null) : Document.SaveAs(dialog.FileName, extension, key));
             LastOpenedDocumentStore.LastLocation = Path.GetDirectoryName(dialog.FileName);
             return true;
         }
