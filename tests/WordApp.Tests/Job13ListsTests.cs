@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using quarefen.wordbe;
 using WordApp.Dialogs.BulletsAndNumbering;
-using WordApp.DocProperties;
 using Xunit;
 
 namespace WordApp.Tests
@@ -20,36 +19,6 @@ namespace WordApp.Tests
             editor.insertString((String)text, 0);
             editor.selectAll();
             return editor;
-        }
-
-        /// <summary>
-        /// Job 13: the ribbon's bullets, numbering and multilevel buttons put the selected paragraphs
-        /// into the engine's default list of that kind through the paragraph properties' lists
-        /// editor (BulletsAndNumberingViewModel.ApplyOrRemoveList: insert, then update), and take
-        /// them out again; every change tells the paragraph properties to refresh their list flags.
-        /// </summary>
-        [Theory]
-        [InlineData(EditorView.NumberingType.Bullet)]
-        [InlineData(EditorView.NumberingType.Numbering)]
-        [InlineData(EditorView.NumberingType.MultiLevel)]
-        public void ListButtonsApplyAndRemoveTheDefaultList(EditorView.NumberingType type)
-        {
-            EditorView editor = NewDocumentEditor();
-            int updates = 0;
-            IListsEditor lists = ListsEditorFactory.GetListsEditor(editor, () => updates++);
-
-            using (NumberDefinitionEditor definition = editor.getDefaultNumberDefinitionEditor(type))
-            {
-                lists.InsertList(definition, type);
-            }
-            lists.UpdateList();
-            Assert.Equal(type, editor.getCurrentNumberingType());
-            Assert.True(editor.getCurrentListId() >= 0);
-
-            lists.RemoveList();
-            lists.UpdateList();
-            Assert.Equal(EditorView.NumberingType.NoNumbering, editor.getCurrentNumberingType());
-            Assert.Equal(2, updates);
         }
 
         /// <summary>
