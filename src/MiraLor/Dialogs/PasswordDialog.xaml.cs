@@ -7,17 +7,16 @@ namespace MiraLor
     /// Asks for the password of a protected document. After ShowDialog, DialogResult is true
     /// when the user confirmed, and <see cref="UserPassword"/> holds what was typed.
     /// </summary>
-    public partial class PasswordDialog : Window
+    public partial class PasswordDialog : QuareFen.Wpf.Dialogs.DialogWindow
     {
         /// <summary>
-        /// A null owner puts the dialog over the application's main window.
+        /// A null owner leaves the dialog over the application's active window.
         /// </summary>
         public PasswordDialog(Window owner)
         {
             InitializeComponent();
             Title = LocalizersRegistry.Localize("PasswordDialog_Title") ?? MSApplication.ApplicationName ?? string.Empty;
 
-            owner = owner ?? Application.Current?.MainWindow;
             if (owner != null && owner.IsVisible)
             {
                 Owner = owner;

@@ -8,12 +8,11 @@ namespace MiraLor.Controls.Dialogs.AIAssistant
     /// Cancel. Insert closes the dialog with true, and is enabled only once there is a rewritten
     /// text.
     /// </summary>
-    public partial class AIAssistantDialog : Window
+    public partial class AIAssistantDialog : QuareFen.Wpf.Dialogs.DialogWindow
     {
         public AIAssistantDialog()
         {
             InitializeComponent();
-            Owner = Application.Current?.MainWindow;
         }
 
         private void Insert_Click(object sender, RoutedEventArgs e)
