@@ -59,11 +59,6 @@ namespace quarefen.wordbe
             return Property(name, typeof(Border), h => new BorderOptionalProperty(h, false));
         }
 
-        internal EditColorOptionalProperty ColorProperty(string name)
-        {
-            return Property(name, typeof(EditColor), h => new EditColorOptionalProperty(h, false));
-        }
-
         /// <summary>
         /// A property setter: takes over the value of the wrapper as changed.
         /// </summary>

@@ -25,8 +25,6 @@ namespace MiraLor.RecentFiles.ViewModels
             Filter = filter;
             _serviceFactory = serviceFactory ?? throw new ArgumentNullException(nameof(serviceFactory));
 
-            messenger?.GetEvent<RecentFileUsedEvent>().Subscribe(AddRecentFile);
-
             // The application's window is made after this list; its documents are followed once
             // it is there.
             MSApplication application = MSApplication.Current;

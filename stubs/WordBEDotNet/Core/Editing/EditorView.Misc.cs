@@ -286,8 +286,6 @@ namespace quarefen.wordbe
             _canEditLinkedTextBoxes = canEdit;
         }
 
-        internal static bool CanEditLinkedTextBoxes => _canEditLinkedTextBoxes;
-
         // Undo and redo keep the selection with the document's state; the view state needs no
         // more here.
 

@@ -64,8 +64,6 @@ namespace quarefen.wordbe
             _forbidRotationOnTextEdit = forbid;
         }
 
-        internal bool ForbidsRotationOnTextEdit => _forbidRotationOnTextEdit;
-
         /// <summary>
         /// Whether the page hides the selected shape while the editor draws it changing.
         /// </summary>
@@ -74,8 +72,6 @@ namespace quarefen.wordbe
             _hideWhenChanging = hide;
             _presentation.Redraw();
         }
-
-        internal bool HidesWhenChanging => _hideWhenChanging;
 
         public void forceUpdateSelectedShape()
         {

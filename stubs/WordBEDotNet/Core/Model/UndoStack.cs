@@ -17,9 +17,6 @@ namespace quarefen.wordbe.Model
         public bool CanUndo => _undo.Count > 0;
         public bool CanRedo => _redo.Count > 0;
 
-        public string UndoName => CanUndo ? _undo[_undo.Count - 1].Name : null;
-        public string RedoName => CanRedo ? _redo[_redo.Count - 1].Name : null;
-
         public void Push(DocumentState state)
         {
             _undo.Add(state);

@@ -38,15 +38,6 @@ namespace quarefen.wordbe
 
         private static readonly NativePropertiesEditor _disposed = new NativePropertiesEditor();
 
-        /// <summary>
-        /// The handle of a property's storage, to build the property's wrapper:
-        /// <c>new BoolOptionalProperty(PropertyHandle("bold"), false)</c>.
-        /// </summary>
-        internal IntPtr PropertyHandle(string name)
-        {
-            return NativeEditor.Handle(name);
-        }
-
         ~PropertiesEditorBase()
         {
             Dispose();

@@ -49,8 +49,6 @@ namespace quarefen.wordbe
             return _familyName;
         }
 
-        internal ThemeFontId ThemeFont => _themeFont;
-
         public bool isEastAsian()
         {
             return IsTheme && (_themeFont == ThemeFontId.first || _themeFont == ThemeFontId.minorEastAsia);

@@ -19,11 +19,9 @@ namespace QuareFen.Office.Controls.FileMenuWindow.About
     public class FileMenuAboutViewModel : ViewModelBase, IFileMenuPage
     {
         private readonly IUpdateChannelStore _updateChannelStore;
-        private readonly Func<IBetaChannelViewModel> _betaChannelViewModelFactory;
         private readonly WhatIsNewFeatures _whatIsNew;
         private readonly OfficeSuiteLibrariesUsedProvider _librariesUsedProvider;
         private readonly string _uiLanguage;
-        private IBetaChannelViewModel _betaChannel;
         private List<string> _librariesUsed;
         private WhatIsNewResult _whatIsNewResult = WhatIsNewResult.NotAvailable;
 
@@ -35,7 +33,6 @@ namespace QuareFen.Office.Controls.FileMenuWindow.About
             string uiLanguage)
         {
             _updateChannelStore = updateChannelStore;
-            _betaChannelViewModelFactory = betaChannelViewModelFactory;
             _whatIsNew = whatIsNew;
             _librariesUsedProvider = librariesUsedProvider;
             _uiLanguage = uiLanguage;
@@ -50,8 +47,6 @@ namespace QuareFen.Office.Controls.FileMenuWindow.About
         public string Version => (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version?.ToString();
 
         public bool IsBetaChannel => _updateChannelStore?.IsBetaChannel ?? false;
-
-        public IBetaChannelViewModel BetaChannel => _betaChannel ?? (_betaChannel = _betaChannelViewModelFactory?.Invoke());
 
         public List<string> LibrariesUsed => _librariesUsed ?? (_librariesUsed = _librariesUsedProvider?.GetLibrariesUsed().ToList() ?? new List<string>());
 
