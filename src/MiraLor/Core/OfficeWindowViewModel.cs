@@ -176,8 +176,8 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Saves the document to its file, asking for one when it has none; false when the user
-        /// cancelled.
+        /// Saves the document to its file, asking for one when it has none; false when it stays
+        /// unsaved.
         /// </summary>
         public async Task<bool> Save()
         {
@@ -197,7 +197,7 @@ namespace MiraLor
 
         /// <summary>
         /// Asks for a file and a format with the save dialog and saves the document there; false
-        /// when the user cancelled.
+        /// when the user cancelled, or exported a PDF, which leaves the document unsaved.
         /// </summary>
         public async Task<bool> SaveAs()
         {
@@ -229,7 +229,7 @@ namespace MiraLor
             // A PDF is exported (with its watermark while unpaid); the document keeps its own file.
             await (extension == ".pdf" ? Document.ExportToPdf(dialog.FileName, null) : Document.SaveAs(dialog.FileName, extension, key));
             LastOpenedDocumentStore.LastLocation = Path.GetDirectoryName(dialog.FileName);
-            return true;
+            return extension != ".pdf";
         }
 
         /// <summary>
