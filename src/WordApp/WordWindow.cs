@@ -481,7 +481,7 @@ namespace WordApp
             AddCommandBinding(WordCommands.ToggleCommentsSidebar, ToggleCommentsSidebarExecuted, CanExecuteToggleCommentsSidebar, CommandTypeFlags.ReadCommand);
             AddCommandBinding(WordCommands.WordInsertComment, WordInsertCommentExecuted, CanExecuteWordInsertComment, CommandTypeFlags.ChangeCommand, "Threaded Comment");
             AddCommandBinding(WordCommands.WebView, WebViewExecuted, CanExecuteWebView, CommandTypeFlags.ChangeCommand);
-            AddCommandBinding(WordCommands.ChangeThemeSideBar, ChangeThemeSideBar_Executed, null, CommandTypeFlags.LoadingCommand, "Themes");
+            AddCommandBinding(WordCommands.ChangeThemeSideBar, ChangeThemeSideBar_Executed, (s, e) => e.CanExecute = true, CommandTypeFlags.LoadingCommand, "Themes");
 
             AddCommandBinding(WordCommands.ReviewRevisionEntireText, ReviewRevisionEntireTextExecuted, CanExecuteVisualizationModeChange, CommandTypeFlags.ReadCommand);
             AddCommandBinding(WordCommands.ReviewRevisionOriginal, ReviewRevisionOriginalExecuted, CanExecuteVisualizationModeChange, CommandTypeFlags.ReadCommand);
