@@ -63,6 +63,7 @@ namespace WordApp.BaseWordView
             StylusSystemGesture += WordBaseView_StylusSystemGesture;
 
             _tooltip.Style = (Style)((MSAppBase)Application.Current).Resources["CommentsTooltip"];
+            InputBindings.AddRange((InputBindingCollection)((MSAppBase)Application.Current).Resources["WordViewInputBindings"]);
 
             IsVisibleChanged += (s, e) =>
             {
