@@ -111,6 +111,23 @@ namespace WordApp
         }
 
         /// <summary>
+        /// Switches off the rule's setting as the proofing options dialog stores it; the settings'
+        /// notice then reloads the rules. A rule with no setting is left on.
+        /// </summary>
+        public static void StopAutoCorrectRule(quarefen.wordbe.AutoCorrectRulesID rule)
+        {
+            var options = new ProofingOptionsDialogViewModel();
+            var setting = _autoCorrectRulesMap.TryGetValue(rule, out int settingType) ? options.AutoCorrectSettingsList.FirstOrDefault(s => s.SettingType == settingType)
+                : _autoFormatRulesMap.TryGetValue(rule, out settingType) ? options.AutoFormatSettingsList.FirstOrDefault(s => s.SettingType == settingType)
+                : null;
+            if (setting != null)
+            {
+                setting.Value = false;
+                options.StoreToSettings();
+            }
+        }
+
+        /// <summary>
         /// Builds one entry per enum value, defaulting to true. The title key is the prefix plus
         /// the numeric value, e.g. "ProofingDlgAutoFormatOptions" + "2".
         /// </summary>

@@ -2306,7 +2306,10 @@ namespace WordApp
 
         public void StopAutoCorrect(object parameter)
         {
-
+            if (parameter is AppliedCorrection correction)
+            {
+                AutoCorrectRulesManager.StopAutoCorrectRule(correction.getRuleId());
+            }
         }
 
 

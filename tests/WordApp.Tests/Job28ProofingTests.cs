@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using OfficeSuite.Settings;
@@ -37,6 +38,45 @@ namespace WordApp.Tests
 
             Assert.True(showAutoCorrectButtons);
             Assert.Equal(expected, editor.getEntireTextStringForIC(0, editor.getTextLength()).TrimEnd('\r'));
+        }
+
+        /// <summary>
+        /// Job 28: "Stop auto-correcting" in a correction's menu (WordDocumentEditorCommands.StopAutoCorrect)
+        /// switches off the setting of the rule that made the correction, as the proofing options
+        /// dialog stores it; the settings notice names those settings, and rules loaded from them
+        /// no longer make the correction.
+        /// </summary>
+        [Fact]
+        public void StopAutoCorrectingSwitchesOffTheRuleThatMadeTheCorrection()
+        {
+            var repository = TestApp.Services.GetInstance<IApplicationSettingsRepository>();
+            var options = new ProofingOptionsDialogViewModel();
+            Setting(options.AutoCorrectSettingsList, ProofingOptionsAutoCorrectSettingEnum.CapitalizeFirstLetterOfSentences).Value = true;
+            options.OkClicked.Execute(null);
+            EditorView editor = TypeWithStoredRules("hello ");
+            var noticed = new List<string>();
+
+            using (repository.SubscribeForNotifications<IApplicationSettings>(noticed.AddRange, null))
+            {
+                AutoCorrectRulesManager.StopAutoCorrectRule(editor.getAppliedCorrections().Single().getRuleId());
+            }
+
+            Assert.Contains(nameof(IApplicationSettings.DialogProofOptionsSettings), noticed);
+            editor = TypeWithStoredRules("hello ");
+            Assert.Equal("hello ", editor.getEntireTextStringForIC(0, editor.getTextLength()).TrimEnd('\r'));
+            Assert.Empty(editor.getAppliedCorrections());
+        }
+
+        private static EditorView TypeWithStoredRules(string text)
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(TestData.Directory, null, 1033);
+            EditorView editor = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96).getEditorView();
+            AutoCorrectRulesManager.LoadAutoCorrectRules(document, out bool _);
+            foreach (char typed in text)
+            {
+                editor.insertString(new MSString(typed.ToString()), 1033);
+            }
+            return editor;
         }
 
         /// <summary>
