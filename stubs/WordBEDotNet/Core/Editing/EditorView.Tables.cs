@@ -20,8 +20,8 @@ namespace quarefen.wordbe
         private TableCellRef CursorCell => Story.Paragraphs[Story.ParagraphIndexAt(Active)].Cell;
 
         /// <summary>
-        /// The table of the cursor and the block of its cells the selection covers (rows and
-        /// columns), or false outside tables.
+        /// The table of the cursor and the block of its cells between the cells at the selection's
+        /// two ends (rows and columns), or false outside tables.
         /// </summary>
         private bool SelectedBlock(out int tableId, out int firstRow, out int firstColumn, out int lastRow, out int lastColumn)
         {
@@ -32,7 +32,7 @@ namespace quarefen.wordbe
                 return false;
             }
             tableId = cursor.TableId;
-            List<TableCellRef> cells = Story.ParagraphsIn(SelectionStart, SelectionEnd).Select(i => Story.Paragraphs[i].Cell)
+            List<TableCellRef> cells = new[] { SelectionStart, SelectionEnd }.Select(pos => Story.Paragraphs[Story.ParagraphIndexAt(pos)].Cell)
                 .Where(c => c != null && c.TableId == cursor.TableId).ToList();
             firstRow = cells.Min(c => c.Row);
             lastRow = cells.Max(c => c.Row);

@@ -29,7 +29,8 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// The text range of a table: from its first cell to the end of its last cell's mark.
+        /// The text range of a table: from its first cell to the end of its last cell's text (a
+        /// selection of it ends in the table).
         /// </summary>
         public Tuple<int, int> TableRange(Story story, int tableId)
         {
@@ -38,7 +39,7 @@ namespace quarefen.wordbe.Model
             {
                 return Tuple.Create(-1, -1);
             }
-            return Tuple.Create(story.ParagraphStart(paragraphs[0]), story.ParagraphEnd(paragraphs[paragraphs.Count - 1]) + 1);
+            return Tuple.Create(story.ParagraphStart(paragraphs[0]), story.ParagraphEnd(paragraphs[paragraphs.Count - 1]));
         }
 
         /// <summary>
