@@ -27,12 +27,14 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// A paragraph's line in the whole view, in twips (the text width wide).
+        /// A table paragraph's line in the whole view, in twips (the text width wide), moved by
+        /// its table's offset.
         /// </summary>
         private Rect LineRectTw(int paragraph)
         {
             Point top = PositionTw(Story.ParagraphStart(paragraph));
-            return new Rect(top.X, top.Y, Math.Max(1, PageWidthTw - 2 * Layout.Margin), Layout.LineHeight);
+            PropertyStore table = Document.Tables[Story.Paragraphs[paragraph].Cell.TableId].Props;
+            return new Rect(top.X + table.Get("offsetX", 0f), top.Y + table.Get("offsetY", 0f), Math.Max(1, PageWidthTw - 2 * Layout.Margin), Layout.LineHeight);
         }
 
         /// <summary>
@@ -174,8 +176,8 @@ namespace quarefen.wordbe
             Editor.Change("MoveTable", () =>
             {
                 TableRecord live = Document.Tables[table.Id];
-                live.Props.Set("offsetX", live.Props.Get("offsetX", 0f) + delta.x() / Scale);
-                live.Props.Set("offsetY", live.Props.Get("offsetY", 0f) + delta.y() / Scale);
+                live.Props.Set("offsetX", live.Props.Get("offsetX", 0f) + (float)Math.Round(delta.x() / Scale));
+                live.Props.Set("offsetY", live.Props.Get("offsetY", 0f) + (float)Math.Round(delta.y() / Scale));
             });
         }
 
