@@ -17,12 +17,13 @@ namespace quarefen.wordbe
         private readonly EditorView _view;
         private readonly Dictionary<string, object> _initial = new Dictionary<string, object>
         {
-            { "label", string.Empty }, { "position", (int)Position.Below }, { "excludeLabel", false }, { "numberFormat", (int)NumberFormatProperty.DECIMAL }
+            { "position", (int)Position.Below }, { "excludeLabel", false }, { "numberFormat", (int)NumberFormatProperty.DECIMAL }
         };
 
         internal CaptionEditor(EditorView view) : base(null, view)
         {
             _view = view;
+            _initial["label"] = view.isSelectionInSingleTable() ? "Table" : "Figure";
             Source = name =>
             {
                 object value;

@@ -1,4 +1,5 @@
 // Stands in for the native document engine: the EditorView members that insert and number captions.
+using System.Collections.Generic;
 using System.Linq;
 using quarefen.wordbe.Model;
 
@@ -22,8 +23,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Inserts a caption paragraph above or below the paragraph at the cursor, in that
-        /// paragraph's table cell (or outside tables with it).
+        /// Inserts a caption paragraph above or below the paragraph at the cursor, or the table
+        /// at the cursor (outside it).
         /// </summary>
         internal void InsertCaption(CaptionEditor editor)
         {
@@ -40,20 +41,21 @@ namespace quarefen.wordbe
             }
             Paragraph caption = Story.Paragraphs[Story.ParagraphIndexAt(pos)];
             caption.Props = new PropertyStore { { "captionLabel", editor.Label } };
-            caption.Cell = Story.Paragraphs[Story.ParagraphIndexAt(pos) + (editor.Above ? 1 : -1)].Cell;
+            caption.Cell = null;
             Renumber(editor);
             Select(Story.ParagraphEnd(Story.ParagraphIndexAt(pos)), Story.ParagraphEnd(Story.ParagraphIndexAt(pos)));
             Document.EndChange();
         }
 
         /// <summary>
-        /// The index a new caption paragraph gets: that of the paragraph at the cursor (above) or
-        /// the one after it (below).
+        /// The index a new caption paragraph gets: that of the paragraph at the cursor, or the
+        /// first of the table at the cursor (above), or the one after it (below).
         /// </summary>
         internal int CaptionInsertIndex(bool above)
         {
             int index = Story.ParagraphIndexAt(Active);
-            return above ? index : index + 1;
+            List<int> captioned = CursorCell == null ? new List<int> { index } : Document.TableParagraphs(Story, CursorCell.TableId);
+            return above ? captioned.First() : captioned.Last() + 1;
         }
 
         /// <summary>
