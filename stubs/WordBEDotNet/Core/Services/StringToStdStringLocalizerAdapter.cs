@@ -4,14 +4,10 @@ namespace quarefen.wordbe
     public partial class StringToStdStringLocalizerAdapter : EngineObject
     {
         /// <summary>
-        /// The program's localizer: the engine's own strings (track changes balloons, field
-        /// texts) are localized through it.
+        /// The stand-in's own words are English; it keeps no localizer.
         /// </summary>
-        internal static StringToStdStringLocalizerAdapter Current { get; private set; }
-
         public static void setLocalizer(StringToStdStringLocalizerAdapter localizer)
         {
-            Current = localizer;
         }
 
         public virtual string getCurrentUILanguage()
