@@ -54,8 +54,9 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Moves a handle by an offset from where it was when the drag started: the graphic's
-        /// sides under the handle follow, its other sides stay.
+        /// Moves a handle by an offset from where it was when the drag started (twips at zoom 1,
+        /// so divided by the presentation's zoom): the graphic's sides under the handle follow,
+        /// its other sides stay.
         /// </summary>
         public void updateHandlePositionWithOffsetFromOriginalHandlePosition(uint handleIndex, Twips dx, Twips dy)
         {
@@ -65,8 +66,8 @@ namespace quarefen.wordbe
             }
             float hx = HandlePositions[handleIndex, 0];
             float hy = HandlePositions[handleIndex, 1];
-            float offsetX = dx?.Value ?? 0;
-            float offsetY = dy?.Value ?? 0;
+            float offsetX = (dx?.Value ?? 0) / Editor.Presentation.Zoom;
+            float offsetY = (dy?.Value ?? 0) / Editor.Presentation.Zoom;
             if (hx == 0f)
             {
                 float width = Math.Max(MinSize, _width - offsetX);
