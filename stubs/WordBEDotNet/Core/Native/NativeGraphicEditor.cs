@@ -1,4 +1,5 @@
 // Stands in for the native document engine: the native side of a graphic properties editor.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using quarefen.wordbe.Model;
@@ -115,9 +116,28 @@ namespace quarefen.wordbe
                         }
                     }
                 }
+                if (changed.Any(pair => pair.Key == "graphicHorizontalAlignmentProperty"))
+                {
+                    Align(graphic);
+                }
             }
             ClearChanged();
             Document.EndChange();
+        }
+
+        /// <summary>
+        /// Places a graphic aligned left, centred or right between its section's margins.
+        /// </summary>
+        private void Align(GraphicRecord graphic)
+        {
+            PropertyStore section = Document.SectionOf(graphic.Start).Props;
+            float left = Convert.ToSingle(section.Get<object>("leftMargin", 1440f));
+            float right = Convert.ToSingle(section.Get<object>("pageWidth", TextDocument.PageWidth)) - Convert.ToSingle(section.Get<object>("rightMargin", 1440f)) - graphic.Width;
+            GraphicHorizontalAlignment? alignment = graphic.Props.Get<object>("graphicHorizontalAlignmentProperty") as GraphicHorizontalAlignment?;
+            if (alignment < GraphicHorizontalAlignment.Absolute)
+            {
+                graphic.X = left + (right - left) * (int)alignment / 2;
+            }
         }
 
         /// <summary>
