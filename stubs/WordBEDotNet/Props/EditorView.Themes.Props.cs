@@ -6,15 +6,20 @@ namespace quarefen.wordbe
     public partial class EditorView
     {
         /// <summary>
-        /// Gives the document the theme of a theme file. The stand-in reads no theme files: the
-        /// theme takes the file's name and keeps its colours and fonts.
+        /// Gives the document the theme of a theme file: its name, colours and fonts. A file that
+        /// cannot be read changes nothing.
         /// </summary>
         public void applyCustomTheme(string path)
         {
+            ThemeRecord theme = ThemeRecord.FromFile(path);
+            if (theme == null)
+            {
+                return;
+            }
             Document.BeginChange("Theme");
-            Document.Theme = Document.Theme.Clone();
-            Document.Theme.Name = System.IO.Path.GetFileNameWithoutExtension(path ?? string.Empty);
+            Document.Theme = theme;
             Document.EndChange();
+            DocumentOwner?.NotifyChange(ChangeType.ThemeChanged);
         }
 
         public void applyDefaultTheme()

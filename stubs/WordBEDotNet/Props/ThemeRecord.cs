@@ -1,5 +1,10 @@
 // Stands in for the native document engine: a document's theme.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace quarefen.wordbe.Model
 {
@@ -30,6 +35,43 @@ namespace quarefen.wordbe.Model
                     0xA5A5A5, 0xFFC000, 0x5B9BD5, 0x70AD47, 0x0563C1, 0x954F72
                 }
             };
+        }
+
+        /// <summary>
+        /// The colour and font schemes of a theme file (theme/theme/theme1.xml in its package);
+        /// null when it cannot be read.
+        /// </summary>
+        public static ThemeRecord FromFile(string path)
+        {
+            try
+            {
+                using (ZipArchive package = ZipFile.OpenRead(path))
+                using (Stream stream = package.GetEntry("theme/theme/theme1.xml").Open())
+                {
+                    XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+                    XElement theme = XDocument.Load(stream).Root;
+                    XElement colors = theme.Element(a + "themeElements").Element(a + "clrScheme");
+                    XElement fonts = theme.Element(a + "themeElements").Element(a + "fontScheme");
+                    Func<string, string, string> font = (kind, script) => (string)fonts.Element(a + kind)?.Element(a + script)?.Attribute("typeface") ?? string.Empty;
+                    return new ThemeRecord
+                    {
+                        Name = (string)theme.Attribute("name") ?? System.IO.Path.GetFileNameWithoutExtension(path),
+                        ColorSchemeName = (string)colors.Attribute("name"),
+                        FontSchemeName = (string)fonts.Attribute("name"),
+                        Colors = colors.Elements().Select(color => color.Elements().First()).Select(color => Convert.ToUInt32((string)color.Attribute("lastClr") ?? (string)color.Attribute("val"), 16)).ToList(),
+                        MajorLatin = font("majorFont", "latin"),
+                        MinorLatin = font("minorFont", "latin"),
+                        MajorEastAsia = font("majorFont", "ea"),
+                        MinorEastAsia = font("minorFont", "ea"),
+                        MajorComplex = font("majorFont", "cs"),
+                        MinorComplex = font("minorFont", "cs"),
+                    };
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         public ThemeRecord Clone()

@@ -29,12 +29,11 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The theme of a theme file; the stand-in reads no theme files, so it answers an empty
-        /// theme.
+        /// The theme of a theme file; an empty theme when the file cannot be read.
         /// </summary>
         public ThemeInfo getThemeInfoFromFile(string path)
         {
-            return new ThemeInfo { _path = path ?? string.Empty };
+            return ThemeRecord.FromFile(path)?.ToInfo(path) ?? new ThemeInfo { _path = path ?? string.Empty };
         }
 
         public WBETableStyles getTableStyles()
