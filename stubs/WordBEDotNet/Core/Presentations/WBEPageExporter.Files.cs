@@ -50,11 +50,11 @@ namespace quarefen.wordbe
                     }
                     if (_type == WBEFileType.Pdf)
                     {
-                        WritePdf(path, pages, WatermarkText);
+                        WritePdf(path, pages, WatermarkText, _document.Model.Props.Get<WatermarkData>("watermark"));
                     }
                     else
                     {
-                        WriteXps(path, pages, WatermarkText);
+                        WriteXps(path, pages, WatermarkText, _document.Model.Props.Get<WatermarkData>("watermark"));
                     }
                     listener?.onProgress(1000);
                     listener?.onSuccess();
@@ -113,9 +113,9 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// A PDF of the pages' sizes in Helvetica, 11 points, from the top and left margins, the
-        /// watermark in the bottom margin of each page.
+        /// watermark in the bottom margin of each page, an inserted watermark in its middle.
         /// </summary>
-        private static void WritePdf(string path, List<PageText> pages, string watermark)
+        private static void WritePdf(string path, List<PageText> pages, string watermark, WatermarkData inserted)
         {
             Encoding winAnsi = Encoding.GetEncoding(1252);
             var objects = new List<byte[]>();
@@ -135,6 +135,10 @@ namespace quarefen.wordbe
                 if (!string.IsNullOrEmpty(watermark))
                 {
                     content.Append(FormattableString.Invariant($"BT /F1 9 Tf {page.Left / 20} {page.Bottom / 40} Td (")).Append(PdfText(watermark)).Append(") Tj ET\n");
+                }
+                if (inserted != null)
+                {
+                    content.Append(FormattableString.Invariant($"BT /F1 36 Tf {page.Left / 20} {page.Height / 40} Td (")).Append(PdfText(inserted._text)).Append(") Tj ET\n");
                 }
                 byte[] stream = winAnsi.GetBytes(content.ToString());
                 objects.Add(Concat(winAnsi.GetBytes("<< /Length " + stream.Length + " >>\nstream\n"), stream, winAnsi.GetBytes("endstream")));
@@ -193,7 +197,7 @@ namespace quarefen.wordbe
         /// An XPS document of the pages' sizes made of WPF text (a twip is 1/15 of a WPF pixel),
         /// written on an STA thread as WPF asks.
         /// </summary>
-        private static void WriteXps(string path, List<PageText> pages, string watermark)
+        private static void WriteXps(string path, List<PageText> pages, string watermark, WatermarkData inserted)
         {
             Exception error = null;
             var thread = new Thread(() =>
@@ -214,6 +218,13 @@ namespace quarefen.wordbe
                             FixedPage.SetLeft(mark, pageText.Left / 15);
                             FixedPage.SetTop(mark, (pageText.Height - pageText.Bottom / 2) / 15 - 16);
                             page.Children.Add(mark);
+                        }
+                        if (inserted != null)
+                        {
+                            var insertedMark = new TextBlock { Text = inserted._text, FontSize = 48 };
+                            FixedPage.SetLeft(insertedMark, pageText.Left / 15);
+                            FixedPage.SetTop(insertedMark, pageText.Height / 30);
+                            page.Children.Add(insertedMark);
                         }
                         var content = new PageContent();
                         ((IAddChild)content).AddChild(page);

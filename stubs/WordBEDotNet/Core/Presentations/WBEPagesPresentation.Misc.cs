@@ -123,7 +123,7 @@ namespace quarefen.wordbe
             }
         }
 
-        // Watermark: a document property drawn on every page.
+        // Watermark: a document property, exported in the middle of every page (the tiles do not draw it).
 
         public WBEInsertWatermarkPreviewProvider getInsertWatermarkPreviewProvider(double width, double height, int textColor, int backgroundColor)
         {
