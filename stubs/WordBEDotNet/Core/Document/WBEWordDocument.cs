@@ -293,6 +293,7 @@ namespace quarefen.wordbe
             Run run = editor.Story.RunsIn(editor.SelectionStart, editor.SelectionStart).First();
             _textFormat = run.Props.Clone();
             _paragraphFormat = editor.Story.Paragraphs[editor.Story.ParagraphIndexAt(editor.SelectionStart)].Props.Clone();
+            _graphicFormat = null;
         }
 
         public bool HasTextFormatPainterProperties()
@@ -302,7 +303,7 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Applies the copied span properties (and, for a whole paragraph, its paragraph
-        /// properties) to the selection, and forgets them.
+        /// properties) to the selection; they are kept for the next paste.
         /// </summary>
         public void TextFormatPainter_PasteFormat(WBEDocPresentation presentation)
         {
@@ -323,8 +324,6 @@ namespace quarefen.wordbe
                     editor.Story.Paragraphs[pi].Props = _paragraphFormat.Clone();
                 }
             }
-            _textFormat = null;
-            _paragraphFormat = null;
             Model.EndChange();
         }
 
@@ -332,6 +331,7 @@ namespace quarefen.wordbe
         {
             GraphicRecord graphic = presentation.getEditorView().SelectedGraphics.FirstOrDefault();
             _graphicFormat = graphic?.Props.Clone();
+            _textFormat = null;
         }
 
         public bool HasGraphicFormatPainterProperties()
@@ -348,7 +348,6 @@ namespace quarefen.wordbe
             }
             Model.BeginChange("Format painter");
             graphic.Props = _graphicFormat.Clone();
-            _graphicFormat = null;
             Model.EndChange();
         }
 
