@@ -8,7 +8,7 @@ namespace MiraLor
     /// <summary>
     /// Starts new instances of the running application, each with the document it should show.
     /// The arguments are the ones CommandLineArguments reads: the file, "-template" with
-    /// "-temporary", or "-new".
+    /// "-temporary", "-recover" with the file, or "-new".
     /// </summary>
     public class InstanceRunner
     {
@@ -26,6 +26,14 @@ namespace MiraLor
         public void OpenTemplateFile(string templatePath, bool isTemporary)
         {
             Start("-template " + Quote(templatePath) + (isTemporary ? " -temporary" : string.Empty));
+        }
+
+        /// <summary>
+        /// Recovers a document from the working copy in recoveryFolder in a new instance.
+        /// </summary>
+        public void RecoverFile(string filePath, string recoveryFolder)
+        {
+            Start("-recover " + Quote(recoveryFolder) + (filePath != null ? " " + Quote(filePath) : string.Empty));
         }
 
         public void NewDocument()

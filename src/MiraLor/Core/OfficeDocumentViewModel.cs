@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using MiraLor.ViewModels;
@@ -147,8 +148,14 @@ namespace MiraLor
         protected virtual int MaxCollabModelVersion => 0;
 
         /// <summary>
-        /// The document's folder for the model's working files; made on first use and deleted when
-        /// the document closes.
+        /// The folder of the documents' temporary folders, where RecoveryFilesManager looks for
+        /// the ones a stopped session left.
+        /// </summary>
+        public static string TempRoot => Path.Combine(Path.GetTempPath(), "OfficeSuite", MSApplication.ModuleName ?? "Common");
+
+        /// <summary>
+        /// The document's folder for the model's working files, named by the process id and a
+        /// unique part; made on first use and deleted when the document closes.
         /// </summary>
         protected string TempFolder
         {
@@ -156,7 +163,7 @@ namespace MiraLor
             {
                 if (tempFolder == null)
                 {
-                    tempFolder = Path.Combine(Path.GetTempPath(), "OfficeSuite", MSApplication.ModuleName ?? "Common", Guid.NewGuid().ToString("N"));
+                    tempFolder = Path.Combine(TempRoot, Process.GetCurrentProcess().Id + "-" + Guid.NewGuid().ToString("N"));
                     Directory.CreateDirectory(tempFolder);
                 }
 
@@ -272,12 +279,20 @@ namespace MiraLor
         }
 
         /// <summary>
-        /// Recovers a document from the working files a crashed session left in recoveryFolder.
+        /// Recovers a document from the working files a crashed session left in recoveryFolder:
+        /// they are copied to the document's own folder, loaded from there, and recoveryFolder is
+        /// deleted. The document keeps the file (a new name when it had none) and is modified.
         /// </summary>
         public async Task Recover(string filePath, string recoveryFolder)
         {
-            CurrentFile = DocumentFile.FromPath(filePath);
-            await RecoverAsync(filePath, recoveryFolder);
+            CurrentFile = filePath != null ? DocumentFile.FromPath(filePath) : new DocumentFile(null, string.Format(NewFileFormat, ++newDocumentCount));
+            foreach (string file in Directory.GetFiles(recoveryFolder))
+            {
+                File.Copy(file, Path.Combine(TempFolder, Path.GetFileName(file)));
+            }
+
+            await RecoverAsync(filePath, TempFolder);
+            Directory.Delete(recoveryFolder, true);
             IsModified = true;
         }
 

@@ -160,6 +160,32 @@ namespace MiraLor
         }
 
         /// <summary>
+        /// Recovers the document whose working copy a stopped session left in recoveryFolder, as
+        /// the document of filePath (null for a new document).
+        /// </summary>
+        public async Task RecoverFile(string filePath, string recoveryFolder)
+        {
+            if (!CanReplaceDocument())
+            {
+                InstanceRunner.Runner.RecoverFile(filePath, recoveryFolder);
+                return;
+            }
+
+            OfficeDocumentViewModel newDocument = CreateDocumentViewModel();
+            try
+            {
+                await newDocument.Recover(filePath, recoveryFolder);
+            }
+            catch
+            {
+                newDocument.CloseDocumentFile();
+                throw;
+            }
+
+            ReplaceDocument(newDocument);
+        }
+
+        /// <summary>
         /// Opens a template as a new document.
         /// </summary>
         public async Task OpenTemplate(string templatePath)

@@ -6,7 +6,8 @@ namespace WordApp.CommandLine
 {
     /// <summary>
     /// Picks what the word processor does at start from its command line: the suite's choice
-    /// (open the file, open the template, or start a new document), see StartupCommandFactory.
+    /// (recover a document, open the file, open the template, or start a new document), see
+    /// StartupCommandFactory.
     /// </summary>
     public class DocumentsStartupCommandFactory : StartupCommandFactory
     {

@@ -15,12 +15,13 @@ namespace MiraLor.CommandLine
         public const string Template = "template";
         public const string Temporary = "temporary";
         public const string New = "new";
+        public const string Recover = "recover";
         public const string Action = "action";
 
         /// <summary>
         /// The names whose value follows as the next argument.
         /// </summary>
-        private static readonly HashSet<string> NamesWithValue = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { Template };
+        private static readonly HashSet<string> NamesWithValue = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { Template, Recover };
 
         public static Dictionary<string, string> Parse(IEnumerable<string> arguments, string protocolName)
         {

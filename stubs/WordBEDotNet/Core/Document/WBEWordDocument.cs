@@ -47,7 +47,7 @@ namespace quarefen.wordbe
         /// </summary>
         internal WBEPagesPresentation Pages => _pages;
 
-        internal void Load(string path, Encoding encoding, WBEDocumentLoaderListener listener)
+        internal void Load(string path, Encoding encoding, WBEDocumentLoaderListener listener, Action loaded = null)
         {
             try
             {
@@ -58,6 +58,7 @@ namespace quarefen.wordbe
                     return;
                 }
                 Model.Load(path, encoding);
+                loaded?.Invoke();
                 LoadedOk = true;
                 listener?.onProgress(1000);
                 listener?.onSuccess();
@@ -149,6 +150,7 @@ namespace quarefen.wordbe
             _pages = null;
             _web = null;
             _changeListeners.Clear();
+            _workingCopyFolder = null;
         }
 
         /// <summary>
@@ -189,6 +191,10 @@ namespace quarefen.wordbe
                 {
                     Model.FilePath = filePath;
                     Model.Modified = modified;
+                }
+                else
+                {
+                    WriteWorkingCopy();
                 }
                 listener?.onProgress(1000);
                 listener?.onSuccess();

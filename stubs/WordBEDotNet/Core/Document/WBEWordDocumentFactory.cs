@@ -22,6 +22,7 @@ namespace quarefen.wordbe
             WBEWordDocument document = new WBEWordDocument(new TextDocument());
             document.LanguageCode = languageCode;
             document.LoadedOk = true;
+            document.KeepWorkingCopy(tempFolder);
             return document;
         }
 
@@ -102,17 +103,25 @@ namespace quarefen.wordbe
             CollabModelVersions collabModelVersion, string defaultsPath, ISystemCharsetConverter charsetConverter)
         {
             WBEWordDocument document = new WBEWordDocument(new TextDocument());
+            document.KeepWorkingCopy(tempDir);
             document.Loading = Task.Run(() => document.Load(path, EncodingOf(encoding), listener));
             return document;
         }
 
         /// <summary>
-        /// Recovers a document from a file kept by an earlier session: loads it as it is.
+        /// Recovers a document from the working copy an earlier session kept in tempDir: its text
+        /// becomes the modified document of the file at path (null for a new document), whose
+        /// working copy is kept there from then on.
         /// </summary>
         public static WBEWordDocument recoverDocumentAsync(string path, string tempDir, WBEDocumentLoaderListener listener)
         {
             WBEWordDocument document = new WBEWordDocument(new TextDocument());
-            document.Loading = Task.Run(() => document.Load(path, null, listener));
+            document.Loading = Task.Run(() => document.Load(System.IO.Path.Combine(tempDir, WBEWordDocument.WorkingCopyFileName), null, listener, () =>
+            {
+                document.Model.FilePath = path;
+                document.Model.Modified = true;
+                document.KeepWorkingCopy(tempDir);
+            }));
             return document;
         }
 

@@ -5,7 +5,7 @@ namespace MiraLor.CommandLine.Commands
 {
     /// <summary>
     /// Picks what the application does at start from its command line (see CommandLineArguments):
-    /// open the file, open the template, or start a new document.
+    /// recover a document, open the file, open the template, or start a new document.
     /// </summary>
     public class StartupCommandFactory
     {
@@ -21,6 +21,12 @@ namespace MiraLor.CommandLine.Commands
 
         public virtual IStartupCommand Create(Dictionary<string, string> arguments)
         {
+            if (arguments.TryGetValue(CommandLineArguments.Recover, out string recoveryFolder) && !string.IsNullOrEmpty(recoveryFolder))
+            {
+                arguments.TryGetValue(CommandLineArguments.File, out string recoveredFilePath);
+                return new RecoverFileStartupCommand(Window, recoveredFilePath, recoveryFolder);
+            }
+
             if (arguments.TryGetValue(CommandLineArguments.File, out string filePath) && !string.IsNullOrEmpty(filePath))
             {
                 return new OpenFileStartupCommand(Window, filePath);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace QuareFen.Office.Services
 {
     /// <summary>
@@ -6,5 +8,10 @@ namespace QuareFen.Office.Services
     /// </summary>
     public interface IRecoveryFilesManager
     {
+        /// <summary>
+        /// The documents whose working copy a stopped session left in a folder under tempRoot
+        /// (OfficeDocumentViewModel.TempRoot).
+        /// </summary>
+        IList<RecoveryFile> FindRecoveryFiles(string tempRoot);
     }
 }

@@ -65,7 +65,7 @@ namespace QuareFen.Office.Controls.FileMenuWindow
             yield return new FileMenuPageViewModel("New", "miFileMenuNew",
                 () => new FileMenuNewViewModel(fileMenuWindow, _paidTemplates));
             yield return new FileMenuPageViewModel("Open", "miFileMenuOpen",
-                () => new FileMenuOpenViewModel(fileMenuWindow, MSApplication.Current?.WindowViewModel?.RecentFiles));
+                () => new FileMenuOpenViewModel(fileMenuWindow, MSApplication.Current?.WindowViewModel?.RecentFiles, RecoveryFilesManager));
             yield return new WindowCommandFileMenuItemViewModel("Save", "miFileMenuSave", ApplicationCommands.Save);
             yield return new WindowCommandFileMenuItemViewModel("SaveAs", "miFileMenuSaveAs", ApplicationCommands.SaveAs);
 

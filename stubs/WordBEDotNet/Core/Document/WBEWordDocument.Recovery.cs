@@ -1,0 +1,54 @@
+// Stands in for the native document engine: the working copy of an open document, kept in the
+// temporary folder the document was made with, from which a later session recovers it.
+using System;
+using System.IO;
+using System.Linq;
+
+namespace quarefen.wordbe
+{
+    public partial class WBEWordDocument
+    {
+        /// <summary>
+        /// The working copy's files in the folder: the text, one line per paragraph, and the path
+        /// of the document's file (none for a new document). RecoveryFilesManager reads them.
+        /// </summary>
+        internal const string WorkingCopyFileName = "document.txt";
+        internal const string FilePathFileName = "document.path";
+
+        private string _workingCopyFolder;
+
+        /// <summary>
+        /// Rewrites the working copy in the folder (when there is one) after every change of the
+        /// document, until the document closes.
+        /// </summary>
+        internal void KeepWorkingCopy(string folder)
+        {
+            if (Directory.Exists(folder))
+            {
+                _workingCopyFolder = folder;
+                Model.Changed += (sender, args) => WriteWorkingCopy();
+            }
+        }
+
+        private void WriteWorkingCopy()
+        {
+            string folder = _workingCopyFolder;
+            if (folder == null)
+            {
+                return;
+            }
+            try
+            {
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, WorkingCopyFileName), string.Join(Environment.NewLine, Model.Main.Paragraphs.Select(p => p.Text)));
+                if (Model.FilePath != null)
+                {
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(folder, FilePathFileName), Model.FilePath);
+                }
+            }
+            catch (IOException exception)
+            {
+                WordBEDotNet.Log("working copy not written: " + exception.Message);
+            }
+        }
+    }
+}
