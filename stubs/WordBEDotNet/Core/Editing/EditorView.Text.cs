@@ -200,7 +200,7 @@ namespace quarefen.wordbe
 
         public int getTextLength()
         {
-            return Story.Length - 1;
+            return Story.Length;
         }
 
         /// <summary>
