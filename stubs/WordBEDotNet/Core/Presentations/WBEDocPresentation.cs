@@ -91,6 +91,21 @@ namespace quarefen.wordbe
         {
         }
 
+        private (Rect, float, float, float) _reportedScroll;
+
+        /// <summary>
+        /// What changed since the last report, as the delegates' updateScroll reads it: 1 the
+        /// viewport, 2 the whole width, 4 the whole height, 8 the zoom.
+        /// </summary>
+        internal uint ScrollChanges()
+        {
+            (Rect, float, float, float) now = (Viewport, wholeWidth(), wholeHeight(), Zoom);
+            uint flags = (now.Item1 != _reportedScroll.Item1 ? 1u : 0u) | (now.Item2 != _reportedScroll.Item2 ? 2u : 0u)
+                | (now.Item3 != _reportedScroll.Item3 ? 4u : 0u) | (now.Item4 != _reportedScroll.Item4 ? 8u : 0u);
+            _reportedScroll = now;
+            return flags;
+        }
+
         internal void NotifyTextInserted(int pos, int length)
         {
             foreach (ITextDocumentListener listener in _textListeners.ToArray())

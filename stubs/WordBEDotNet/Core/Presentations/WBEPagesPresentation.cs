@@ -27,7 +27,7 @@ namespace quarefen.wordbe
         {
             int pages = getPageCount();
             _delegate?.redrawPages(0, (uint)Math.Max(0, pages - 1), false);
-            _delegate?.updateScroll(0);
+            _delegate?.updateScroll(ScrollChanges());
         }
 
         internal override void OnSelectionChanged()

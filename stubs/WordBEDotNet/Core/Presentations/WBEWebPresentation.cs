@@ -60,7 +60,7 @@ namespace quarefen.wordbe
             {
                 _delegate?.updateTile(tile);
             }
-            _delegate?.updateScroll(0);
+            _delegate?.updateScroll(ScrollChanges());
         }
 
         internal override void OnSelectionChanged()
