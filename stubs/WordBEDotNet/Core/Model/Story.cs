@@ -157,9 +157,10 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// Splits a paragraph at an offset; the second half keeps the paragraph properties and
-        /// the section and cell marks move to it. A caption stays the half that starts with its
-        /// label and number (the other half is no caption). Answers the new paragraph.
+        /// Splits a paragraph at an offset; the second half keeps the paragraph properties (a page
+        /// break before stays with the first half) and the section and cell marks move to it. A
+        /// caption stays the half that starts with its label and number (the other half is no
+        /// caption). Answers the new paragraph.
         /// </summary>
         public Paragraph SplitParagraph(int paragraph, int offset)
         {
@@ -178,6 +179,7 @@ namespace quarefen.wordbe.Model
                 tail.Runs.Add(new Run("", para.Runs[para.Runs.Count - 1].Props.Clone()));
             }
             tail.Props = para.Props.Clone();
+            tail.Props.Remove("pageBreakBefore");
             PropertyStore plain = para.Text.StartsWith(para.Props.Get("captionText", string.Empty)) ? tail.Props : para.Props;
             plain.Remove("captionLabel");
             plain.Remove("captionText");
