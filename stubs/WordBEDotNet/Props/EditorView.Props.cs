@@ -127,7 +127,7 @@ namespace quarefen.wordbe
                 paragraph.Props.Set("leftIndent", Math.Max(0f, steps * IndentationStep));
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(editor => editor.Indent(step));
+            DocumentOwner?.RecordRepeat(editor => editor.Indent(step), this);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, change.Key, change.Value);
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(editor => editor.ApplyParagraphChanges(changes, changeName));
+            DocumentOwner?.RecordRepeat(editor => editor.ApplyParagraphChanges(changes, changeName), this);
         }
 
         /// <summary>

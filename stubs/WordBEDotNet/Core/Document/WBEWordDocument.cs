@@ -33,6 +33,7 @@ namespace quarefen.wordbe
         private PropertyStore _paragraphFormat;
         private PropertyStore _graphicFormat;
         private Action<EditorView> _lastRepeat;
+        private EditorView _repeatEditor;
         private String16Vector _creators = new String16Vector();
 
         internal WBEWordDocument(TextDocument model)
@@ -253,11 +254,12 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Remembers the last repeatable edit (typing, a deletion, span or paragraph properties
-        /// set) so Repeat can do it again at the selection.
+        /// set) and the editor that made it, so Repeat can do it again at that editor's selection.
         /// </summary>
-        internal void RecordRepeat(Action<EditorView> edit)
+        internal void RecordRepeat(Action<EditorView> edit, EditorView editor)
         {
             _lastRepeat = edit;
+            _repeatEditor = editor;
         }
 
         public bool CanRepeat(RepeatCommandUIDelegate uiDelegate)
@@ -278,7 +280,7 @@ namespace quarefen.wordbe
         {
             if (_lastRepeat != null && ActiveEditor != null)
             {
-                _lastRepeat(ActiveEditor);
+                _lastRepeat(_repeatEditor);
             }
         }
 

@@ -155,7 +155,7 @@ namespace quarefen.wordbe
                     SetSpan(span.Key, span.Value);
                 }
             });
-            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans));
+            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans), this);
         }
 
         private static KeyValuePair<string, object> SpanChange(string name, object value)

@@ -66,7 +66,7 @@ namespace quarefen.wordbe
         {
             string value = text?.toString() ?? "";
             InsertText(value);
-            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value));
+            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value), this);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft());
+            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft(), this);
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteRight());
+            DocumentOwner?.RecordRepeat(editor => editor.deleteRight(), this);
         }
 
         public void insertTab(int languageCode)
