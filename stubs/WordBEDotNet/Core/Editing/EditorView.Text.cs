@@ -54,6 +54,13 @@ namespace quarefen.wordbe
             }
             int after = Document.InsertText(Story, start, text);
             ApplyPendingSpan(start, after);
+            // A paragraph begun at the end of another (Enter there) takes its style's next style.
+            Paragraph next = Story.Paragraphs[Story.ParagraphIndexAt(after)];
+            StyleRecord style = Document.StyleById(next.Props.Get("styleId", 0));
+            if (next.Length == 0 && Story.ParagraphIndexAt(after) != Story.ParagraphIndexAt(start) && style?.NextId >= 0)
+            {
+                next.Props["styleId"] = style.NextId;
+            }
             if (after > start)
             {
                 Presentation?.NotifyTextInserted(start, after - start);
