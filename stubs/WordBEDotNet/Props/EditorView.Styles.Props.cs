@@ -113,7 +113,7 @@ namespace quarefen.wordbe
             Document.BeginChange("Style");
             foreach (string name in Defaults.Span.Keys.Where(n => n != "styleId"))
             {
-                object value = Story.SpanValue(SelectionStart, SelectionEnd, name, Defaults.SpanValue(name));
+                object value = SpanValue(name);
                 if (value != null)
                 {
                     record.SpanProps.Set(name, value);

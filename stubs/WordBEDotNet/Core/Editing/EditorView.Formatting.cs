@@ -117,7 +117,8 @@ namespace quarefen.wordbe
         private object SpanValue(string name)
         {
             object defaultValue = name == "languageCode" ? DefaultLanguageCode : Defaults.SpanValue(name);
-            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue);
+            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue,
+                paragraph => Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? defaultValue);
         }
 
         /// <summary>

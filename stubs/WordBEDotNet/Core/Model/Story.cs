@@ -238,10 +238,10 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// The common value of a span property over a range (the run before the position for an
-        /// empty range; a run that does not set it has <paramref name="defaultValue"/>), or null
-        /// when the runs differ.
+        /// empty range; a run that does not set it has <paramref name="defaultValue"/>, or what
+        /// <paramref name="styleValue"/> answers for its paragraph), or null when the runs differ.
         /// </summary>
-        public object SpanValue(int start, int end, string name, object defaultValue = null)
+        public object SpanValue(int start, int end, string name, object defaultValue = null, Func<Paragraph, object> styleValue = null)
         {
             bool first = true;
             object common = null;
@@ -250,7 +250,7 @@ namespace quarefen.wordbe.Model
                 object value;
                 if (!run.Props.TryGetValue(name, out value))
                 {
-                    value = defaultValue;
+                    value = styleValue == null ? defaultValue : styleValue(Paragraphs.First(p => p.Runs.Contains(run)));
                 }
                 if (first)
                 {
