@@ -339,6 +339,7 @@ namespace quarefen.wordbe
             }
             kind = kind.ToLowerInvariant();
             string sentences = SentenceCase(start, end).Replace(Story.ParagraphMark.ToString(), "");
+            string titles = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Story.GetText(start, end).ToLower()).Replace(Story.ParagraphMark.ToString(), "");
             int done = 0;
             Change("Change case", () =>
             {
@@ -362,7 +363,7 @@ namespace quarefen.wordbe
                     }
                     else
                     {
-                        run.Text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(run.Text.ToLower());
+                        run.Text = titles.Substring(done, run.Text.Length);
                     }
                     done += run.Text.Length;
                 }
