@@ -117,7 +117,8 @@ namespace quarefen.wordbe
         private object SpanValue(string name)
         {
             object defaultValue = name == "languageCode" ? DefaultLanguageCode : Defaults.SpanValue(name);
-            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue);
+            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue,
+                paragraph => Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? defaultValue);
         }
 
         /// <summary>
@@ -155,7 +156,7 @@ namespace quarefen.wordbe
                     SetSpan(span.Key, span.Value);
                 }
             });
-            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans));
+            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans), this);
         }
 
         private static KeyValuePair<string, object> SpanChange(string name, object value)

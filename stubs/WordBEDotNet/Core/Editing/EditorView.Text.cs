@@ -54,6 +54,13 @@ namespace quarefen.wordbe
             }
             int after = Document.InsertText(Story, start, text);
             ApplyPendingSpan(start, after);
+            // A paragraph begun at the end of another (Enter there) takes its style's next style.
+            Paragraph next = Story.Paragraphs[Story.ParagraphIndexAt(after)];
+            StyleRecord style = Document.StyleById(next.Props.Get("styleId", 0));
+            if (next.Length == 0 && Story.ParagraphIndexAt(after) != Story.ParagraphIndexAt(start) && style?.NextId >= 0)
+            {
+                next.Props["styleId"] = style.NextId;
+            }
             if (after > start)
             {
                 Presentation?.NotifyTextInserted(start, after - start);
@@ -66,7 +73,7 @@ namespace quarefen.wordbe
         {
             string value = text?.toString() ?? "";
             InsertText(value);
-            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value));
+            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value), this);
         }
 
         /// <summary>
@@ -98,7 +105,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft());
+            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft(), this);
         }
 
         /// <summary>
@@ -115,7 +122,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteRight());
+            DocumentOwner?.RecordRepeat(editor => editor.deleteRight(), this);
         }
 
         public void insertTab(int languageCode)
@@ -200,7 +207,7 @@ namespace quarefen.wordbe
 
         public int getTextLength()
         {
-            return Story.Length - 1;
+            return Story.Length;
         }
 
         /// <summary>
@@ -332,6 +339,7 @@ namespace quarefen.wordbe
             }
             kind = kind.ToLowerInvariant();
             string sentences = SentenceCase(start, end).Replace(Story.ParagraphMark.ToString(), "");
+            string titles = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Story.GetText(start, end).ToLower()).Replace(Story.ParagraphMark.ToString(), "");
             int done = 0;
             Change("Change case", () =>
             {
@@ -355,7 +363,7 @@ namespace quarefen.wordbe
                     }
                     else
                     {
-                        run.Text = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(run.Text.ToLower());
+                        run.Text = titles.Substring(done, run.Text.Length);
                     }
                     done += run.Text.Length;
                 }

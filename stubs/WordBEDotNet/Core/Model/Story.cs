@@ -157,9 +157,10 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// Splits a paragraph at an offset; the second half keeps the paragraph properties and
-        /// the section and cell marks move to it. A caption stays the half that starts with its
-        /// label and number (the other half is no caption). Answers the new paragraph.
+        /// Splits a paragraph at an offset; the second half keeps the paragraph properties (a page
+        /// break before stays with the first half) and the section and cell marks move to it. A
+        /// caption stays the half that starts with its label and number (the other half is no
+        /// caption). Answers the new paragraph.
         /// </summary>
         public Paragraph SplitParagraph(int paragraph, int offset)
         {
@@ -178,6 +179,7 @@ namespace quarefen.wordbe.Model
                 tail.Runs.Add(new Run("", para.Runs[para.Runs.Count - 1].Props.Clone()));
             }
             tail.Props = para.Props.Clone();
+            tail.Props.Remove("pageBreakBefore");
             PropertyStore plain = para.Text.StartsWith(para.Props.Get("captionText", string.Empty)) ? tail.Props : para.Props;
             plain.Remove("captionLabel");
             plain.Remove("captionText");
@@ -236,10 +238,10 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// The common value of a span property over a range (the run before the position for an
-        /// empty range; a run that does not set it has <paramref name="defaultValue"/>), or null
-        /// when the runs differ.
+        /// empty range; a run that does not set it has <paramref name="defaultValue"/>, or what
+        /// <paramref name="styleValue"/> answers for its paragraph), or null when the runs differ.
         /// </summary>
-        public object SpanValue(int start, int end, string name, object defaultValue = null)
+        public object SpanValue(int start, int end, string name, object defaultValue = null, Func<Paragraph, object> styleValue = null)
         {
             bool first = true;
             object common = null;
@@ -248,7 +250,7 @@ namespace quarefen.wordbe.Model
                 object value;
                 if (!run.Props.TryGetValue(name, out value))
                 {
-                    value = defaultValue;
+                    value = styleValue == null ? defaultValue : styleValue(Paragraphs.First(p => p.Runs.Contains(run)));
                 }
                 if (first)
                 {
