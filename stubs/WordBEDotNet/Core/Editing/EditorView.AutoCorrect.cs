@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using quarefen.wordbe.Model;
 
 namespace quarefen.wordbe
@@ -9,12 +10,15 @@ namespace quarefen.wordbe
     /// <summary>
     /// When a word ends (a space, punctuation or a new paragraph is typed) the rules the program
     /// turned on correct it: the first letter of a sentence is capitalized, TWo INitial CApitals
-    /// are corrected; a straight quote typed becomes a typographic one. Each correction is kept
-    /// (for its button) until the cursor leaves it.
+    /// are corrected; a straight quote typed becomes a typographic one; a web address becomes a
+    /// hyperlink; "1.", "*" or "-" and a space at a paragraph's start become a numbered or bulleted
+    /// list. Each correction is kept (for its button) until the cursor leaves it.
     /// </summary>
     public partial class EditorView
     {
         private readonly List<AppliedCorrection> _corrections = new List<AppliedCorrection>();
+
+        private static readonly Regex WebAddress = new Regex(@"^((https?|ftp)://|www\.)\S+?(?=[.,;:!?)]*$)", RegexOptions.IgnoreCase);
 
         public List<AppliedCorrection> getAppliedCorrections()
         {
@@ -52,6 +56,22 @@ namespace quarefen.wordbe
             int end = Active - 1;
             int start = end;
             string text = Story.Text;
+            int paragraphStart = Story.ParagraphStart(Story.ParagraphIndexAt(end));
+            string marker = text.Substring(paragraphStart, end - paragraphStart);
+            if (c == ' ' && (marker == "1." ? RuleOn(AutoCorrectRulesID.automaticNumbering) : (marker == "*" || marker == "-") && RuleOn(AutoCorrectRulesID.automaticBullets)))
+            {
+                return Correct(marker == "1." ? AutoCorrectRulesID.automaticNumbering : AutoCorrectRulesID.automaticBullets, paragraphStart, marker + c, "");
+            }
+            int linkStart = end;
+            while (linkStart > 0 && !char.IsWhiteSpace(text[linkStart - 1]))
+            {
+                linkStart--;
+            }
+            Match link = WebAddress.Match(text.Substring(linkStart, end - linkStart));
+            if (char.IsWhiteSpace(c) && link.Success && LinkAt(linkStart) == null && RuleOn(AutoCorrectRulesID.recognizeHyperlink))
+            {
+                return Correct(AutoCorrectRulesID.recognizeHyperlink, linkStart, link.Value, link.Value);
+            }
             while (start > 0 && char.IsLetter(text[start - 1]))
             {
                 start--;
@@ -96,7 +116,37 @@ namespace quarefen.wordbe
             Select(active + corrected.Length - original.Length, active + corrected.Length - original.Length);
             _corrections.RemoveAll(c => c.Start == start);
             _corrections.Add(new AppliedCorrection(this, rule, start, original, corrected));
+            FormatCorrection(_corrections.Last(), true);
             return true;
+        }
+
+        /// <summary>
+        /// Puts on (or takes off) what a correction formats: the hyperlink over its address, the
+        /// list of its paragraph.
+        /// </summary>
+        private void FormatCorrection(AppliedCorrection correction, bool on)
+        {
+            int start = correction.Start;
+            int end = start + correction.Corrected.Length;
+            if (correction.Rule == AutoCorrectRulesID.recognizeHyperlink)
+            {
+                string address = (correction.Corrected.StartsWith("www.", StringComparison.OrdinalIgnoreCase) ? "http://" : "") + correction.Corrected;
+                Document.ApplySpan(Story, start, end, HyperlinkProperty, on ? address : null);
+                Document.ApplySpan(Story, start, end, "underline", on ? (object)1 : null);
+                Document.ApplySpan(Story, start, end, "fontColor2", on ? new EditColor("hlink", EditColor.NOT_SET_TINT_SHADE, EditColor.NOT_SET_TINT_SHADE) : null);
+            }
+            else if (correction.Rule == AutoCorrectRulesID.automaticNumbering || correction.Rule == AutoCorrectRulesID.automaticBullets)
+            {
+                if (on)
+                {
+                    SetList(AddListDefinition(correction.Rule == AutoCorrectRulesID.automaticNumbering ? getDefaultSingleLevelListEditor() : getDefaultBulletListEditor()), 0);
+                    return;
+                }
+                foreach (string name in new[] { "listId", "listLevel", "bulletsAndNumbering" })
+                {
+                    Document.ApplyParagraph(Story, start, start, name, null);
+                }
+            }
         }
     }
 }

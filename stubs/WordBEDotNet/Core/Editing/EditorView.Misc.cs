@@ -207,6 +207,7 @@ namespace quarefen.wordbe
             Change(undo ? "UndoCorrection" : "RedoCorrection", () =>
             {
                 ReplaceRange(correction.Start, correction.Start + now.Length, then);
+                FormatCorrection(correction, !undo);
                 correction.Undone = undo;
             });
         }
