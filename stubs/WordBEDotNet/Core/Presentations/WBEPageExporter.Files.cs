@@ -73,6 +73,11 @@ namespace quarefen.wordbe
         {
             public float Width, Height, Left, Top, Right, Bottom;
             public List<string> Lines = new List<string>();
+
+            /// <summary>
+            /// Points from line to line: 14, less where the lines would not fit the text height.
+            /// </summary>
+            public float Leading => Math.Min(14, (Height - Top - Bottom) / 20 / Math.Max(1, Lines.Count));
         }
 
         /// <summary>
@@ -112,8 +117,9 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// A PDF of the pages' sizes in Helvetica, 11 points, from the top and left margins, the
-        /// watermark in the bottom margin of each page.
+        /// A PDF of the pages' sizes in Helvetica, 11 points (smaller where the lines of a page do
+        /// not fit its text height), from the top and left margins, the watermark in the bottom
+        /// margin of each page.
         /// </summary>
         private static void WritePdf(string path, List<PageText> pages, string watermark)
         {
@@ -126,7 +132,7 @@ namespace quarefen.wordbe
             objects.Add(winAnsi.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"));
             foreach (PageText page in pages)
             {
-                var content = new StringBuilder(FormattableString.Invariant($"BT /F1 11 Tf 14 TL {page.Left / 20} {(page.Height - page.Top) / 20} Td\n"));
+                var content = new StringBuilder(FormattableString.Invariant($"BT /F1 {page.Leading * 11 / 14} Tf {page.Leading} TL {page.Left / 20} {(page.Height - page.Top) / 20} Td\n"));
                 foreach (string line in page.Lines)
                 {
                     content.Append('(').Append(PdfText(line)).Append(") Tj T*\n");
@@ -204,7 +210,7 @@ namespace quarefen.wordbe
                     foreach (PageText pageText in pages)
                     {
                         var page = new FixedPage { Width = pageText.Width / 15, Height = pageText.Height / 15 };
-                        var text = new TextBlock { Text = string.Join("\n", pageText.Lines), FontSize = 14.67, Width = Math.Max(0, pageText.Width - pageText.Left - pageText.Right) / 15 };
+                        var text = new TextBlock { Text = string.Join("\n", pageText.Lines), FontSize = pageText.Leading * 4 / 3 * 11 / 14, LineHeight = pageText.Leading * 4 / 3, LineStackingStrategy = LineStackingStrategy.BlockLineHeight, Width = Math.Max(0, pageText.Width - pageText.Left - pageText.Right) / 15 };
                         FixedPage.SetLeft(text, pageText.Left / 15);
                         FixedPage.SetTop(text, pageText.Top / 15);
                         page.Children.Add(text);
