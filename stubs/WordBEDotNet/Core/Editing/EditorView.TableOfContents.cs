@@ -87,7 +87,7 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Inserts a table of contents before the paragraph at the cursor.
+        /// Inserts a table of contents before the paragraph at the cursor; the cursor goes after it.
         /// </summary>
         public void insertTOCAtSelection()
         {
@@ -103,8 +103,9 @@ namespace quarefen.wordbe
                     Document.InsertText(Story, Active, "\r");
                     at++;
                 }
-                WriteToc(at, Document.NextId());
-                int end = Story.ParagraphStart(at);
+                int tocId = Document.NextId();
+                WriteToc(at, tocId);
+                int end = TocRange(tocId).Item2;
                 Select(end, end);
             });
         }
