@@ -427,7 +427,7 @@ namespace quarefen.wordbe
 
         public SubDocumentInfo getCurrentEditingSubDocumentInfo()
         {
-            return Editor.SubDocument ?? new SubDocumentInfo();
+            return (ActiveSubPresentation?.Editor ?? Editor).SubDocument ?? new SubDocumentInfo();
         }
 
         public void closeDocument()

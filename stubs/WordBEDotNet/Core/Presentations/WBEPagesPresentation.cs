@@ -132,7 +132,7 @@ namespace quarefen.wordbe
 
         public int getStartPageNumber(int textOffset)
         {
-            return Document.SectionOf(textOffset).Props.Get("startPageNumber", 1);
+            return Document.SectionOf(textOffset).Props.Get("startPageNumber", -1);
         }
 
         public PageOrientationProperty getPageOrientation(int page)
