@@ -101,6 +101,7 @@ namespace quarefen.wordbe
         public static WBEWordDocument loadDocumentAsync(string path, Format format, string encoding, string tempDir, WBEDocumentLoaderListener listener,
             CollabModelVersions collabModelVersion, string defaultsPath, ISystemCharsetConverter charsetConverter)
         {
+            Defaults.Load(defaultsPath);
             WBEWordDocument document = new WBEWordDocument(new TextDocument());
             document.Loading = Task.Run(() => document.Load(path, EncodingOf(encoding), listener));
             return document;
