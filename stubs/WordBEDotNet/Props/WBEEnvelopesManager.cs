@@ -14,6 +14,9 @@ namespace quarefen.wordbe
     /// </summary>
     public class WBEEnvelopesManager
     {
+        /// <summary>The return address's automatic offset from the envelope's top and left edges.</summary>
+        private const int ReturnAddressMargin = 720;
+
         private readonly EditorView _view;
 
         public WBEEnvelopesManager(EditorView editorView)
@@ -66,9 +69,10 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Lays the document out as an envelope: the first section's page gets the envelope's
-        /// size (its long side across), the text starts at the delivery address, and the return
-        /// address (the text of a file) goes first, at its place. One undo step; answers whether
-        /// it was done.
+        /// size (its long side across), the return address (the text of a file) goes first and
+        /// the document's text after it, each at its place (an offset of -1 places an address
+        /// itself: the return address at the top left inside the margin, the delivery address
+        /// two fifths across and down). One undo step; answers whether it was done.
         /// </summary>
         public bool createEnvelope(Envelope envelope, int deliveryLeft, int deliveryTop, int returnLeft, int returnTop, string returnAddressFile)
         {
@@ -88,19 +92,29 @@ namespace quarefen.wordbe
                     WordBEDotNet.Log("return address not read: " + exception.Message);
                 }
             }
+            int width = Math.Max(envelope.WidthTwips, envelope.HeightTwips);
+            int height = Math.Min(envelope.WidthTwips, envelope.HeightTwips);
+            returnLeft = returnLeft < 0 ? ReturnAddressMargin : returnLeft;
+            returnTop = returnTop < 0 ? ReturnAddressMargin : returnTop;
+            deliveryLeft = deliveryLeft < 0 ? width * 2 / 5 : deliveryLeft;
+            deliveryTop = deliveryTop < 0 ? height * 2 / 5 : deliveryTop;
+            bool hasReturnAddress = !string.IsNullOrEmpty(returnAddress);
+            int left = hasReturnAddress ? Math.Min(returnLeft, deliveryLeft) : deliveryLeft;
             TextDocument document = _view.Document;
             _view.Change("Envelope", () =>
             {
                 Section section = document.Sections[0];
-                section.Props.Set("pageWidth", (float)Math.Max(envelope.WidthTwips, envelope.HeightTwips));
-                section.Props.Set("pageHeight", (float)Math.Min(envelope.WidthTwips, envelope.HeightTwips));
-                section.Props.Set("leftMargin", (float)Math.Max(0, deliveryLeft));
-                section.Props.Set("topMargin", (float)Math.Max(0, deliveryTop));
-                if (!string.IsNullOrEmpty(returnAddress))
+                section.Props.Set("pageWidth", (float)width);
+                section.Props.Set("pageHeight", (float)height);
+                section.Props.Set("leftMargin", (float)left);
+                section.Props.Set("topMargin", (float)(hasReturnAddress ? returnTop : deliveryTop));
+                if (hasReturnAddress)
                 {
                     int end = document.InsertText(document.Main, 0, returnAddress + "\r");
-                    document.ApplyParagraph(document.Main, 0, end - 1, "leftIndent", (float)Math.Max(0, returnLeft - deliveryLeft));
-                    document.Main.Paragraphs[document.Main.ParagraphIndexAt(end)].Props.Set("spaceBefore", (float)Math.Max(0, deliveryTop - returnTop));
+                    int delivery = document.Main.ParagraphIndexAt(end);
+                    document.ApplyParagraph(document.Main, 0, end - 1, "leftIndent", (float)(returnLeft - left));
+                    document.ApplyParagraph(document.Main, end, document.Main.Length - 1, "leftIndent", (float)(deliveryLeft - left));
+                    document.Main.Paragraphs[delivery].Props.Set("spaceBefore", (float)Math.Max(0, deliveryTop - returnTop - delivery * Layout.LineHeight));
                 }
             });
             return true;
