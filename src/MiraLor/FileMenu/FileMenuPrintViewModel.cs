@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Printing;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -748,10 +747,23 @@ namespace MiraLor
         {
             if (Math.Abs(width - height) < 0.5)
             {
-                return GetPageOrientation(pageIdx);
+                return GetPageOrientation(GetDocumentPageIndex(pageIdx));
             }
 
             return width > height ? PageOrientation.Landscape : PageOrientation.Portrait;
+        }
+
+        /// <summary>
+        /// The document's zero-based page index of the job's page of the given zero-based index:
+        /// the job holds the chosen pages in document order.
+        /// </summary>
+        protected int GetDocumentPageIndex(int pageIdx)
+        {
+            List<PageRange> ranges = GetPrintWhatPages();
+            List<int> pages = Enumerable.Range(0, GetTotalPagesCount)
+                .Where(page => ranges.Any(range => page + 1 >= range.PageFrom && page + 1 <= range.PageTo))
+                .ToList();
+            return pageIdx < pages.Count ? pages[pageIdx] : pageIdx;
         }
 
         /// <summary>
@@ -759,7 +771,7 @@ namespace MiraLor
         /// </summary>
         protected void ApplyPaperSource(ref PrintTicket ticket, int pageIdx)
         {
-            PaperSourceViewModel source = GetPaperSource(pageIdx);
+            PaperSourceViewModel source = GetPaperSource(GetDocumentPageIndex(pageIdx));
             if (source != null && !string.IsNullOrEmpty(source.InputBinXmlName))
             {
                 ticket = XpsPrinterUtils.SetInputBin(ticket, source.InputBinXmlName);
@@ -782,42 +794,37 @@ namespace MiraLor
             jobTicket.CopyCount = Copies;
             string description = Path.GetFileName(documentName ?? xpsFilePath);
 
-            // XPS pages are visuals, which must be loaded and written on one STA thread.
+            // The queue belongs to the thread that opened it, the UI thread that calls this, so the
+            // pages are loaded and written here rather than on a thread of their own.
             var completion = new TaskCompletionSource<bool>();
-            var thread = new Thread(() =>
+            try
             {
-                try
+                using (var xps = new XpsDocument(xpsFilePath, FileAccess.Read))
                 {
-                    using (var xps = new XpsDocument(xpsFilePath, FileAccess.Read))
+                    List<FixedPage> pages = xps.GetFixedDocumentSequence().References
+                        .SelectMany(reference => reference.GetDocument(false).Pages)
+                        .Select(content => content.GetPageRoot(false))
+                        .ToList();
+
+                    queue.CurrentJobSettings.Description = description;
+                    XpsDocumentWriter writer = PrintQueue.CreateXpsDocumentWriter(queue);
+                    SerializerWriterCollator collator = writer.CreateVisualsCollator(jobTicket, jobTicket);
+                    collator.BeginBatchWrite();
+                    for (int i = 0; i < pages.Count; i++)
                     {
-                        List<FixedPage> pages = xps.GetFixedDocumentSequence().References
-                            .SelectMany(reference => reference.GetDocument(false).Pages)
-                            .Select(content => content.GetPageRoot(false))
-                            .ToList();
-
-                        queue.CurrentJobSettings.Description = description;
-                        XpsDocumentWriter writer = PrintQueue.CreateXpsDocumentWriter(queue);
-                        SerializerWriterCollator collator = writer.CreateVisualsCollator(jobTicket, jobTicket);
-                        collator.BeginBatchWrite();
-                        for (int i = 0; i < pages.Count; i++)
-                        {
-                            collator.Write(pages[i], CreatePrintTicketForPage(pages[i], i));
-                            progress?.Report((float)(i + 1) / pages.Count);
-                        }
-
-                        collator.EndBatchWrite();
+                        collator.Write(pages[i], CreatePrintTicketForPage(pages[i], i));
+                        progress?.Report((float)(i + 1) / pages.Count);
                     }
 
-                    completion.SetResult(true);
+                    collator.EndBatchWrite();
                 }
-                catch (Exception ex)
-                {
-                    completion.SetException(ex);
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
+
+                completion.SetResult(true);
+            }
+            catch (Exception ex)
+            {
+                completion.SetException(ex);
+            }
 
             return completion.Task;
         }
