@@ -1,4 +1,4 @@
-// Stands in for the native document engine: the sheet of the selected shapes (selection, moves, crop mode, rotation).
+// Stands in for the native document engine: the sheet of the selected shapes (selection, moves, crop mode, crop to fill or fit, rotation).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +61,42 @@ namespace quarefen.wordbe
             {
                 Editor.CroppedGraphicId = WordBEDotNet.INVALID_OBJECT_ID;
             }
+        }
+
+        /// <summary>
+        /// Crops the selected picture to its frame, its proportions kept (one undo step): the
+        /// picture covers the frame and what lies beyond it is cut off evenly on both sides.
+        /// </summary>
+        public void cropToFill()
+        {
+            CropToFrame(Math.Max);
+        }
+
+        /// <summary>
+        /// Crops the selected picture so that it lies whole in its frame, centred, its proportions
+        /// kept; the rest of the frame stays empty (a negative crop). One undo step.
+        /// </summary>
+        public void cropToFit()
+        {
+            CropToFrame(Math.Min);
+        }
+
+        private void CropToFrame(Func<float, float, float> scaleOf)
+        {
+            List<int> ids = Selected.Where(g => g.Kind == GraphicKind.Picture).Select(g => g.Id).ToList();
+            Editor?.Change("Crop", () =>
+            {
+                foreach (GraphicRecord graphic in Editor.Document.Graphics.Where(g => ids.Contains(g.Id)))
+                {
+                    float[] crop = EditorView.Crop(graphic);
+                    float width = graphic.Width + crop[0] + crop[2];
+                    float height = graphic.Height + crop[1] + crop[3];
+                    float scale = scaleOf(graphic.Width / width, graphic.Height / height);
+                    float x = (width * scale - graphic.Width) / 2;
+                    float y = (height * scale - graphic.Height) / 2;
+                    graphic.Props.Set("crop", new[] { x, y, x, y });
+                }
+            });
         }
 
         /// <summary>

@@ -239,30 +239,34 @@ namespace TextEditing
             e.Handled = true;
         }
 
-        /// <summary>
-        /// Fill, fit, crop to shape and aspect ratio reshape the crop inside the picture, which the
-        /// engine's stand-in does not support; they stay disabled.
-        /// </summary>
         public void CropToFill_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            Unavailable(e);
+            e.CanExecute = EditorViewModel?.CanCrop == true;
+            e.Handled = true;
         }
 
         public void CropToFill_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            EditorViewModel?.ShapesSheetEditor?.cropToFill();
             e.Handled = true;
         }
 
         public void CropToFit_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            Unavailable(e);
+            e.CanExecute = EditorViewModel?.CanCrop == true;
+            e.Handled = true;
         }
 
         public void CropToFit_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            EditorViewModel?.ShapesSheetEditor?.cropToFit();
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Crop to shape and aspect ratio reshape the crop inside the picture, which the engine's
+        /// stand-in does not support; they stay disabled.
+        /// </summary>
         public void CropToShape_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             Unavailable(e);
