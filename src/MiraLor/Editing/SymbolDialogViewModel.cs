@@ -92,7 +92,7 @@ namespace MiraLor
                 {
                     SelectedFont = string.IsNullOrEmpty(value)
                         ? null
-                        : new FontListItemViewModel(value, FontListItemViewModel.EFontListItemType.SYSTEM,
+                        : new FontListItemViewModel(value, FontListItemViewModel.EFontListItemType.Normal,
                             FontScriptType.Undefined, FontListItemViewModel.EFontListItemCollection.Symbols);
                 }
             }
