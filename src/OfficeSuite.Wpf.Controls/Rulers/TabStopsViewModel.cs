@@ -188,8 +188,8 @@ namespace OfficeSuite.Wpf.Controls.Rulers
             }
             else
             {
-                tab.Alignment = alignment;
-                tab.Cleared = false;
+                // A new item, so that the list's views follow.
+                Tabs[Tabs.IndexOf(tab)] = new TabStop { PositionTw = position, Alignment = alignment, TabLeader = tab.TabLeader };
                 RaisePropertyChanged(nameof(Tabs));
             }
 
