@@ -879,6 +879,7 @@ namespace WordApp
                 this._viewportWidthPx = pixelsAndIPs.ipToPixels(value.Width);
                 this._viewportHeightPx = pixelsAndIPs.ipToPixels(value.Height);
                 UpdateViewport();
+                NotifyPropertyChanged(ViewportProperty);
             }
         }
 

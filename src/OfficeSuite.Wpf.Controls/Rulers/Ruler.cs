@@ -18,7 +18,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
     /// tab stop, a table border or a column edge runs its command, a click on the text area adds a
     /// tab stop and dragging a tab stop off the ruler removes it. Lengths are in twips; Zoom gives
     /// the size on screen (at 1, one inch of page is one inch of ruler) and PageOffset where the
-    /// page starts, in device-independent units.
+    /// page starts, less ScrollOffset, in device-independent units.
     /// </summary>
     public class Ruler : FrameworkElement
     {
@@ -37,6 +37,10 @@ namespace OfficeSuite.Wpf.Controls.Rulers
 
         public static readonly DependencyProperty PageOffsetProperty =
             DependencyProperty.Register(nameof(PageOffset), typeof(double), typeof(Ruler),
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public static readonly DependencyProperty ScrollOffsetProperty =
+            DependencyProperty.Register(nameof(ScrollOffset), typeof(double), typeof(Ruler),
                 new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
 
         public static readonly DependencyProperty PageLengthProperty =
@@ -147,6 +151,16 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         {
             get { return (double)GetValue(PageOffsetProperty); }
             set { SetValue(PageOffsetProperty, value); }
+        }
+
+        /// <summary>
+        /// How far the view is scrolled along the ruler, in device-independent units; the page
+        /// starts that much before PageOffset.
+        /// </summary>
+        public double ScrollOffset
+        {
+            get { return (double)GetValue(ScrollOffsetProperty); }
+            set { SetValue(ScrollOffsetProperty, value); }
         }
 
         /// <summary>
@@ -832,12 +846,12 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         /// </summary>
         private double ToView(double twips)
         {
-            return PageOffset + twips * Scale;
+            return PageOffset - ScrollOffset + twips * Scale;
         }
 
         private double FromView(double along)
         {
-            return (along - PageOffset) / Scale;
+            return (along - PageOffset + ScrollOffset) / Scale;
         }
 
         private double Along(Point point)
