@@ -15,7 +15,7 @@ namespace MiraLor
 {
     /// <summary>
     /// The main window of an application of the suite. It binds the file commands (new, open,
-    /// save, save as, print, close) to its view model, opens files dropped on it, shows and hides
+    /// save, save as, print, close, the file menu's pages) to its view model, opens files dropped on it, shows and hides
     /// the file menu, and asks to save a changed document before it closes.
     /// </summary>
     public class MSWindow : OfficeWindowBase
@@ -28,6 +28,11 @@ namespace MiraLor
         private bool closeConfirmed;
         private bool isClosed;
         private bool fileAssociationsVerified;
+
+        /// <summary>
+        /// Shows the file menu at the page its parameter names ("New", "Open", "Settings" ...).
+        /// </summary>
+        public static readonly RoutedCommand ShowFileMenuCommand = new RoutedCommand(nameof(ShowFileMenuCommand), typeof(MSWindow));
 
         public MSWindow()
         {
@@ -42,6 +47,7 @@ namespace MiraLor
                 (s, e) => e.CanExecute = CanSaveAsExecute()));
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Print, (s, e) => ShowFileMenu(false, "Print"),
                 (s, e) => e.CanExecute = ViewModel?.HasDocument == true && !HasRunningTask));
+            CommandBindings.Add(new CommandBinding(ShowFileMenuCommand, (s, e) => ShowFileMenu(false, e.Parameter as string)));
             CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, (s, e) => Close()));
         }
 
