@@ -27,6 +27,7 @@ namespace quarefen.wordbe
             Document.BeginChange("Theme");
             Document.Theme = ThemeRecord.Office();
             Document.EndChange();
+            DocumentOwner?.NotifyChange(ChangeType.ThemeChanged);
         }
 
         /// <summary>

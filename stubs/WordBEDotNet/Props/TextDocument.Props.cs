@@ -79,9 +79,9 @@ namespace quarefen.wordbe.Model
             {
                 new StyleRecord { Id = 0, Name = "Normal", QFormat = true },
                 new StyleRecord { Id = 1, Name = "Default Paragraph Font", Type = StyleType.SpanStyle, Hidden = true },
-                Heading(2, "Heading 1", 32f, 480),
-                Heading(3, "Heading 2", 26f, 200),
-                Heading(4, "Heading 3", 24f, 200),
+                Heading(2, "Heading 1", 16f, 480),
+                Heading(3, "Heading 2", 13f, 200),
+                Heading(4, "Heading 3", 12f, 200),
                 new StyleRecord { Id = 5, Name = "Title", QFormat = true, Linked = true, BaseId = 0, NextId = 0, SpanProps = { { "fontSize", 28f } } },
                 new StyleRecord { Id = 6, Name = "Subtitle", QFormat = true, Linked = true, BaseId = 0, NextId = 0, SpanProps = { { "italic", true } } },
                 new StyleRecord { Id = 7, Name = "Quote", QFormat = true, Linked = true, BaseId = 0, NextId = 0, SpanProps = { { "italic", true } }, ParagraphProps = { { "alignment", 1 } } },
