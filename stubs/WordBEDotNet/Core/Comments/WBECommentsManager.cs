@@ -32,11 +32,12 @@ namespace quarefen.wordbe
         private readonly WBEPagesPresentation _presentation;
         private CommentsManagerListener _listener;
         private List<ThreadState> _known = new List<ThreadState>();
+        private bool _syncPosted;
 
         internal WBECommentsManager(WBEPagesPresentation presentation)
         {
             _presentation = presentation;
-            Document.Changed += (sender, args) => Sync();
+            Document.Changed += (sender, args) => { if (!_syncPosted) Sync(); };
         }
 
         private TextDocument Document => _presentation.Document;
@@ -59,7 +60,8 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Adds a comment on the selection of the main text (on the word at the cursor when
-        /// nothing is selected); answers its id.
+        /// nothing is selected); answers its id. The listener hears of it afterwards, on the UI
+        /// thread, so that the caller knows the id by then.
         /// </summary>
         public int addComment(string text, int languageCode)
         {
@@ -73,11 +75,14 @@ namespace quarefen.wordbe
                 end = word.getEndPosition();
             }
             int id = 0;
+            _syncPosted = true;
             Change("Comment", () =>
             {
                 id = Document.NextId();
                 Document.Comments.Add(new CommentRecord { Id = id, Start = start, End = end, Author = Document.Author, Text = text ?? string.Empty });
             });
+            _syncPosted = false;
+            _presentation.PostOnUiThread(Sync);
             return id;
         }
 

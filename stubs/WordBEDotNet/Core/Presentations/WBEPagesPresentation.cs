@@ -30,6 +30,14 @@ namespace quarefen.wordbe
             _delegate?.updateScroll(ScrollChanges());
         }
 
+        /// <summary>
+        /// Hands work to the program to run on its UI thread, after the current call returns.
+        /// </summary>
+        internal void PostOnUiThread(Action work)
+        {
+            _delegate?.postOnUiThread(new WBERunnable(work));
+        }
+
         internal override void OnSelectionChanged()
         {
             _delegate?.selectionChanged();
