@@ -307,7 +307,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Pages: one text line per paragraph, <see cref="LinesPerPage"/> lines a page; a page
-        /// break (paragraph property "pageBreakBefore") or a section break starts a new page.
+        /// break (paragraph property "pageBreakBefore") or a section break other than a continuous
+        /// one starts a new page.
         /// </summary>
         public int[] PageStarts()
         {
@@ -316,7 +317,8 @@ namespace quarefen.wordbe.Model
             for (int i = 0; i < Main.Paragraphs.Count; i++)
             {
                 Paragraph p = Main.Paragraphs[i];
-                bool breakBefore = i > 0 && (p.Props.Get("pageBreakBefore", false) || Main.Paragraphs[i - 1].EndsSection);
+                bool breakBefore = i > 0 && (p.Props.Get("pageBreakBefore", false) || (Main.Paragraphs[i - 1].EndsSection
+                    && Sections[SectionIndexOf(i)].Props.Get("sectionType", 0) != (int)SectionBreakProperty.CONTINUOUS));
                 if (lines >= LinesPerPage || (breakBefore && lines > 0))
                 {
                     starts.Add(i);
