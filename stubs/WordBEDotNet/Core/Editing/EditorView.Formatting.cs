@@ -122,7 +122,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The font of a range: the theme font a run names, or its family.
+        /// The font of a range: the theme font a run names, or its family; a run that sets neither
+        /// has its paragraph style's.
         /// </summary>
         private EditFont EditFontIn(int start, int end)
         {
@@ -130,7 +131,9 @@ namespace quarefen.wordbe
             bool first = true;
             foreach (Run run in Story.RunsIn(start, end))
             {
-                EditFont font = run.Props.Get<EditFont>("editFont") ?? EditFont.createFamilyName(run.Props.Get("fontName", (string)Defaults.SpanValue("fontName")));
+                StyleRecord style = run.Props.ContainsKey("fontName") ? null : Document.StyleById(Story.Paragraphs.First(p => p.Runs.Contains(run)).Props.Get("styleId", 0));
+                EditFont font = run.Props.Get<EditFont>("editFont") ?? style?.Value(Document, "editFont", true) as EditFont
+                    ?? EditFont.createFamilyName(run.Props.Get("fontName", (string)(style?.Value(Document, "fontName", true) ?? Defaults.SpanValue("fontName"))));
                 if (first)
                 {
                     common = font;
