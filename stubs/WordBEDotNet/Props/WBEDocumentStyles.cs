@@ -105,7 +105,7 @@ namespace quarefen.wordbe
         private static DocumentStyleInfo Info(TextDocument document, StyleRecord style)
         {
             object fontSize = style.Value(document, "fontSize", true);
-            object color = style.Value(document, "fontColorArgb", true);
+            EditColor color = style.Value(document, "fontColor2", true) as EditColor;
             return new DocumentStyleInfo(style.Id)
             {
                 name = style.Name,
@@ -113,7 +113,7 @@ namespace quarefen.wordbe
                 fontSize = fontSize is IConvertible ? (int)Math.Round(Convert.ToDouble(fontSize) * 2) : 22,
                 bold = style.Value(document, "bold", true) is bool b && b,
                 italic = style.Value(document, "italic", true) is bool i && i,
-                color = color is int ? (int)color : -1,
+                color = color?.Argb ?? -1,
                 paragraphStyle = style.Type == StyleType.ParagraphStyle,
                 spanStyle = style.Type == StyleType.SpanStyle,
                 linkedStyle = style.Linked,
