@@ -107,11 +107,13 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// A colour over the selection; text that sets none has no colour (automatic).
+        /// A colour over the selection; text that sets none has its paragraph style's, or no
+        /// colour (automatic).
         /// </summary>
         private object ColorValue(string name)
         {
-            return Story.SpanValue(SelectionStart, SelectionEnd, name, new EditColor());
+            return Story.SpanValue(SelectionStart, SelectionEnd, name, new EditColor(),
+                paragraph => Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? new EditColor());
         }
 
         private object SpanValue(string name)
