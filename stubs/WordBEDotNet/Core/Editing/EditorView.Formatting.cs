@@ -107,25 +107,39 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// A colour over the selection; text that sets none has its paragraph style's, or no
-        /// colour (automatic).
+        /// A colour over the selection; text that sets none has its style's, or no colour
+        /// (automatic).
         /// </summary>
         private object ColorValue(string name)
         {
-            return Story.SpanValue(SelectionStart, SelectionEnd, name, new EditColor(),
-                paragraph => Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? new EditColor());
+            return Story.SpanValue(SelectionStart, SelectionEnd, name, new EditColor(), (paragraph, run) => StyleValue(paragraph, run, name, new EditColor()));
         }
 
         private object SpanValue(string name)
         {
             object defaultValue = name == "languageCode" ? DefaultLanguageCode : Defaults.SpanValue(name);
-            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue,
-                paragraph => Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? defaultValue);
+            return Story.SpanValue(SelectionStart, SelectionEnd, name, defaultValue, (paragraph, run) => StyleValue(paragraph, run, name, defaultValue));
+        }
+
+        /// <summary>
+        /// A span property of a run that does not set it: its span style's (or that style's
+        /// bases'), else its paragraph style's.
+        /// </summary>
+        private object StyleValue(Paragraph paragraph, Run run, string name, object defaultValue)
+        {
+            for (StyleRecord style = Document.StyleById(run.Props.Get("styleId", -1)); style != null; style = Document.StyleById(style.BaseId))
+            {
+                if (style.SpanProps.TryGetValue(name, out object value))
+                {
+                    return value;
+                }
+            }
+            return Document.StyleById(paragraph.Props.Get("styleId", 0))?.Value(Document, name, true) ?? defaultValue;
         }
 
         /// <summary>
         /// The font of a range: the theme font a run names, or its family; a run that sets neither
-        /// has its paragraph style's.
+        /// has its style's.
         /// </summary>
         private EditFont EditFontIn(int start, int end)
         {
@@ -133,9 +147,9 @@ namespace quarefen.wordbe
             bool first = true;
             foreach (Run run in Story.RunsIn(start, end))
             {
-                StyleRecord style = run.Props.ContainsKey("fontName") ? null : Document.StyleById(Story.Paragraphs.First(p => p.Runs.Contains(run)).Props.Get("styleId", 0));
-                EditFont font = run.Props.Get<EditFont>("editFont") ?? style?.Value(Document, "editFont", true) as EditFont
-                    ?? EditFont.createFamilyName(run.Props.Get("fontName", (string)(style?.Value(Document, "fontName", true) ?? Defaults.SpanValue("fontName"))));
+                Paragraph paragraph = Story.Paragraphs.First(p => p.Runs.Contains(run));
+                EditFont font = run.Props.Get<EditFont>("editFont") ?? (run.Props.ContainsKey("fontName") ? null : StyleValue(paragraph, run, "editFont", null) as EditFont)
+                    ?? EditFont.createFamilyName(run.Props.Get("fontName", (string)StyleValue(paragraph, run, "fontName", Defaults.SpanValue("fontName"))));
                 if (first)
                 {
                     common = font;

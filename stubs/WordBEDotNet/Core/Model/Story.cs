@@ -239,9 +239,9 @@ namespace quarefen.wordbe.Model
         /// <summary>
         /// The common value of a span property over a range (the run before the position for an
         /// empty range; a run that does not set it has <paramref name="defaultValue"/>, or what
-        /// <paramref name="styleValue"/> answers for its paragraph), or null when the runs differ.
+        /// <paramref name="styleValue"/> answers for it and its paragraph), or null when the runs differ.
         /// </summary>
-        public object SpanValue(int start, int end, string name, object defaultValue = null, Func<Paragraph, object> styleValue = null)
+        public object SpanValue(int start, int end, string name, object defaultValue = null, Func<Paragraph, Run, object> styleValue = null)
         {
             bool first = true;
             object common = null;
@@ -250,7 +250,7 @@ namespace quarefen.wordbe.Model
                 object value;
                 if (!run.Props.TryGetValue(name, out value))
                 {
-                    value = styleValue == null ? defaultValue : styleValue(Paragraphs.First(p => p.Runs.Contains(run)));
+                    value = styleValue == null ? defaultValue : styleValue(Paragraphs.First(p => p.Runs.Contains(run)), run);
                 }
                 if (first)
                 {
