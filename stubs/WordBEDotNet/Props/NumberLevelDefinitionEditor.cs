@@ -8,7 +8,8 @@ namespace quarefen.wordbe
 {
     /// <summary>
     /// One level of a list definition: alignment (0 left, 1 centre, 2 right) and start value as
-    /// optional properties, the bullet symbol or picture, and the span properties of its number.
+    /// optional properties, the bullet symbol or picture, and the span properties of its number
+    /// (whose font is the bullet's symbol font where they set none).
     /// </summary>
     public class NumberLevelDefinitionEditor : ModelPropertiesEditor
     {
@@ -21,7 +22,7 @@ namespace quarefen.wordbe
             _owner = owner;
             _level = level;
             Source = name => Store.Get<object>(name);
-            _spanEditor = new SpanPropertiesEditor(HandleTable.Add(new NativePropertiesEditor(name => SpanStore.Get<object>(name) ?? Defaults.SpanValue(name), owner)), true);
+            _spanEditor = new SpanPropertiesEditor(HandleTable.Add(new NativePropertiesEditor(name => SpanStore.Get<object>(name) ?? (name == "fontName" ? Store.Get<object>("symbolFont") : null) ?? Defaults.SpanValue(name), owner)), true);
         }
 
         private PropertyStore Store => _owner.Record.Levels[_level];
