@@ -308,12 +308,13 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Moves the cursor to a point of the viewport (pixels); answers the new cursor.
+        /// Moves the cursor to a point of the viewport (pixels), extending the selection when
+        /// select is set (a mouse drag); answers the new cursor.
         /// </summary>
         public Cursor moveCursorToViewPoint(double x, double y, bool select)
         {
             Cursor cursor = CursorAtViewPoint(x, y);
-            Editor.moveCursorAndExtendSelection(cursor.getTextPos(), false, false);
+            Editor.moveCursorAndExtendSelection(cursor.getTextPos(), select, false);
             return cursor;
         }
 
