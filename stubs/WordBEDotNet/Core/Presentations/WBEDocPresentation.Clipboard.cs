@@ -126,7 +126,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The clipboard formats that can be pasted (paste special).
+        /// The clipboard formats that can be pasted (paste special): plain text when the clipboard
+        /// has text, the others as the clipboard answers for them.
         /// </summary>
         public StringVector getAvailableClipboardMimeTypes(ISystemClipboard clipboard)
         {
@@ -136,16 +137,13 @@ namespace quarefen.wordbe
             {
                 return types;
             }
-            foreach (string type in new[] { NativeClipboardTypes.PlainText, NativeClipboardTypes.Rtf, NativeClipboardTypes.Html })
+            foreach (string type in new[] { NativeClipboardTypes.PlainText, NativeClipboardTypes.Rtf, NativeClipboardTypes.Html,
+                NativeClipboardTypes.Png, NativeClipboardTypes.Bmp, NativeClipboardTypes.Emf, NativeClipboardTypes.Jpeg, NativeClipboardTypes.Gif })
             {
-                if (native.CallHasType(type))
+                if (type == NativeClipboardTypes.PlainText ? native.CallHasPlainText() : native.CallHasType(type))
                 {
                     types.Add(type);
                 }
-            }
-            if (types.Count == 0 && !string.IsNullOrEmpty(native.TakeText()))
-            {
-                types.Add(NativeClipboardTypes.PlainText);
             }
             return types;
         }
