@@ -250,12 +250,30 @@ namespace quarefen.wordbe
 
         public void Undo()
         {
-            Model.DoUndo();
+            if (Model.DoUndo())
+            {
+                NotifyTextRestored();
+            }
         }
 
         public void Redo()
         {
-            Model.DoRedo();
+            if (Model.DoRedo())
+            {
+                NotifyTextRestored();
+            }
+        }
+
+        /// <summary>
+        /// Undo and redo put back whole stories: each presentation tells its text listeners that
+        /// its text changed.
+        /// </summary>
+        private void NotifyTextRestored()
+        {
+            foreach (WBEDocPresentation presentation in Presentations)
+            {
+                presentation.NotifyTextStyleChanged(0, presentation.getEditorView().getTextLength(), TextChangesFlags.TEXT_CHANGED);
+            }
         }
 
         /// <summary>

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using quarefen.wordbe;
+using WordApp.Utils;
+using WordApp.ViewModels;
+using Xunit;
+
+namespace WordApp.Tests
+{
+    public class Job36AccessibilityTests
+    {
+        /// <summary>
+        /// Runs each posted action at once.
+        /// </summary>
+        private class ImmediateDispatcher : IDispatcher
+        {
+            public void Invoke(Action action) => action();
+            public TResult Invoke<TResult>(Func<TResult> callback, DispatcherPriority priority) => callback();
+            public IDispatcherOperation BeginInvoke(Action action) { action(); return null; }
+            public IDispatcherOperation BeginInvoke(DispatcherPriority priority, Action action) => BeginInvoke(action);
+            public IDispatcherOperation BeginInvoke(Action action, DispatcherPriority priority) => BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Job 36: the text change events the view model registers with its presentation (which
+        /// the automation peer raises as text changed and the text ranges follow) come for typing,
+        /// deleting and undoing.
+        /// </summary>
+        [Fact]
+        public void TypingDeletingAndUndoRaiseTextEvents()
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            WBEPagesPresentation presentation = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96);
+            EditorView editor = presentation.getEditorView();
+            var events = new TextDocumentChangeEvents(new ImmediateDispatcher());
+            var seen = new List<string>();
+            events.TextInserted += (at, length) => seen.Add($"inserted {at} {length}");
+            events.TextDeleted += (at, length) => seen.Add($"deleted {at} {length}");
+            events.TextChanged += () => seen.Add("changed");
+            presentation.registerTextChangeListener(events);
+
+            editor.insertString((quarefen.wordbe.String)"Hello world", 0);
+            editor.goTo(0, 6);
+            editor.deleteRight();
+            document.Undo();
+
+            Assert.Equal(new[] { "changed", "inserted 0 11", "changed", "deleted 0 6", "changed" }, seen);
+        }
+    }
+}
