@@ -181,9 +181,9 @@ namespace WordApp
             }
 
             var endpointValue = GetEndpoint(endpoint);
-            // A positive result means this endpoint is before the target, matching the sign
+            // A negative result means this endpoint is before the target, matching the sign
             // convention of the automation interface.
-            var result = otherRange.GetEndpoint(targetEndpoint) - endpointValue;
+            var result = endpointValue - otherRange.GetEndpoint(targetEndpoint);
             LogMethod(result: result, args: new object[] { $"({endpoint}={GetEndpoint(endpoint)})", otherRange, $"({targetEndpoint}={otherRange.GetEndpoint(targetEndpoint)})" });
             return result;
         }
