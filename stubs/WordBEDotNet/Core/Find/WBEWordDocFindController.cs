@@ -176,23 +176,28 @@ namespace quarefen.wordbe
         private TDTextRange Find(bool forward, bool forReplace)
         {
             List<int> hits = Hits();
-            int? hit = forward ? hits.Where(h => h >= _position).Cast<int?>().FirstOrDefault()
-                : hits.Where(h => h + _pattern.Length <= _position).Cast<int?>().LastOrDefault();
+            // After a match the search goes on from its end (forwards) or its start (backwards).
+            int from = _lastFound.isInvalid() ? _position : forward ? _lastFound.getEndPosition() : _lastFound.getStartPosition();
+            int? hit = forward ? hits.Where(h => h >= from).Cast<int?>().FirstOrDefault()
+                : hits.Where(h => h + _pattern.Length <= from).Cast<int?>().LastOrDefault();
             if (hit == null && hits.Count > 0)
             {
                 if (InRange)
                 {
                     _listener?.endOfSelectionReached();
-                    return null;
                 }
-                if (_restart)
+                else if (_restart)
                 {
                     hit = forward ? hits.First() : hits.Last();
                 }
             }
             if (hit == null)
             {
-                if (forReplace)
+                if (forReplace && InRange)
+                {
+                    _listener?.notFoundForReplaceInSelection(_lastFound);
+                }
+                else if (forReplace)
                 {
                     _listener?.notFoundForReplace(ResultId, SubDocument, _lastFound);
                 }
