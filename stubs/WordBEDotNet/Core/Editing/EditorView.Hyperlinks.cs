@@ -114,9 +114,15 @@ namespace quarefen.wordbe
             return Story.GetText(SelectionStart, SelectionEnd).Split(Story.ParagraphMark)[0];
         }
 
+        /// <summary>
+        /// The end of the selection without its last paragraph mark, which a hyperlink leaves out.
+        /// </summary>
+        private int LinkEnd => SelectionEnd > SelectionStart && Story.GetText(SelectionEnd - 1, SelectionEnd) == Story.ParagraphMark.ToString()
+            ? SelectionEnd - 1 : SelectionEnd;
+
         public bool canInsertHyperlink()
         {
-            return !Story.GetText(SelectionStart, SelectionEnd).Contains(Story.ParagraphMark);
+            return !Story.GetText(SelectionStart, LinkEnd).Contains(Story.ParagraphMark);
         }
 
         public bool canEditHyperlink()
@@ -145,7 +151,7 @@ namespace quarefen.wordbe
             Change("Hyperlink", () =>
             {
                 int start = SelectionStart;
-                int end = SelectionEnd;
+                int end = LinkEnd;
                 TDTextRange existing = start == end ? rangeOfTextLinkAtPosition(start) : new TDTextRange(-1, -1);
                 if (existing.getStartPosition() >= 0)
                 {
