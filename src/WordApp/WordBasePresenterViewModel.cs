@@ -5078,7 +5078,7 @@ namespace WordApp
             {
                 if (url.StartsWith("#"))
                 {
-                    GotoBookmark(url);
+                    GotoBookmark(url.Remove(0, 1));
                     return;
                 }
 
