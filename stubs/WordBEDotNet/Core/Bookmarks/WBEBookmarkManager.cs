@@ -18,6 +18,8 @@ namespace quarefen.wordbe
         {
             _document = document;
             _listener = listener;
+            // The listener hears of the bookmarks the document starts with, as of each change.
+            _listener?.onBookmarksChanged();
         }
 
         private TextDocument Model => _document.Model;
