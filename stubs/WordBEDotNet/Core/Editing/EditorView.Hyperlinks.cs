@@ -140,7 +140,8 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Makes a hyperlink: the display text replaces the selection (or the hyperlink at the
-        /// cursor, or stays the selected text when empty) and links to the address.
+        /// cursor, or stays the selected text when empty; with no text, the address or the bookmark's
+        /// name) and links to the address.
         /// </summary>
         public void insertHyperlink(string address, string displayText, int languageCode)
         {
@@ -158,7 +159,7 @@ namespace quarefen.wordbe
                     start = existing.getStartPosition();
                     end = existing.getEndPosition();
                 }
-                string text = string.IsNullOrEmpty(displayText) ? (end > start ? null : address) : displayText;
+                string text = string.IsNullOrEmpty(displayText) ? (end > start ? null : address.TrimStart('#')) : displayText;
                 if (text != null && text != Story.GetText(start, end))
                 {
                     ReplaceRange(start, end, text);
