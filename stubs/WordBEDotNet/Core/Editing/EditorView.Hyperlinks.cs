@@ -169,6 +169,9 @@ namespace quarefen.wordbe
                 Document.ApplySpan(Story, start, end, "underline", 1);
                 Document.ApplySpan(Story, start, end, "fontColor2", new EditColor("hlink", EditColor.NOT_SET_TINT_SHADE, EditColor.NOT_SET_TINT_SHADE));
                 Select(end, end);
+                // Text typed right after the hyperlink is not part of it.
+                _pendingSpan = new PropertyStore { [HyperlinkProperty] = null, ["underline"] = null, ["fontColor2"] = null };
+                _pendingSpanAt = end;
             });
         }
 
