@@ -18,8 +18,22 @@ namespace quarefen.wordbe
         {
             _document = document;
             _listener = listener;
-            // The listener hears of the bookmarks the document starts with, as of each change.
-            _listener?.onBookmarksChanged();
+            // The listener hears of the bookmarks the document starts with, and of each change of
+            // them (an undo or redo too).
+            Model.Changed += (sender, e) => ReportIfChanged();
+            ReportIfChanged();
+        }
+
+        private string _reportedNames;
+
+        private void ReportIfChanged()
+        {
+            string names = string.Join("\n", Model.Bookmarks.Select(b => b.Name));
+            if (names != _reportedNames)
+            {
+                _reportedNames = names;
+                _listener?.onBookmarksChanged();
+            }
         }
 
         private TextDocument Model => _document.Model;
@@ -89,7 +103,6 @@ namespace quarefen.wordbe
 
         private void Changed()
         {
-            _listener?.onBookmarksChanged();
             _document.NotifyChange(ChangeType.BookmarksChanged);
         }
 
