@@ -114,9 +114,15 @@ namespace quarefen.wordbe
             return Story.GetText(SelectionStart, SelectionEnd).Split(Story.ParagraphMark)[0];
         }
 
+        /// <summary>
+        /// The end of the selection without its last paragraph mark, which a hyperlink leaves out.
+        /// </summary>
+        private int LinkEnd => SelectionEnd > SelectionStart && Story.GetText(SelectionEnd - 1, SelectionEnd) == Story.ParagraphMark.ToString()
+            ? SelectionEnd - 1 : SelectionEnd;
+
         public bool canInsertHyperlink()
         {
-            return !Story.GetText(SelectionStart, SelectionEnd).Contains(Story.ParagraphMark);
+            return !Story.GetText(SelectionStart, LinkEnd).Contains(Story.ParagraphMark);
         }
 
         public bool canEditHyperlink()
@@ -134,7 +140,8 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Makes a hyperlink: the display text replaces the selection (or the hyperlink at the
-        /// cursor, or stays the selected text when empty) and links to the address.
+        /// cursor, or stays the selected text when empty; with no text, the address or the bookmark's
+        /// name) and links to the address.
         /// </summary>
         public void insertHyperlink(string address, string displayText, int languageCode)
         {
@@ -145,14 +152,14 @@ namespace quarefen.wordbe
             Change("Hyperlink", () =>
             {
                 int start = SelectionStart;
-                int end = SelectionEnd;
+                int end = LinkEnd;
                 TDTextRange existing = start == end ? rangeOfTextLinkAtPosition(start) : new TDTextRange(-1, -1);
                 if (existing.getStartPosition() >= 0)
                 {
                     start = existing.getStartPosition();
                     end = existing.getEndPosition();
                 }
-                string text = string.IsNullOrEmpty(displayText) ? (end > start ? null : address) : displayText;
+                string text = string.IsNullOrEmpty(displayText) ? (end > start ? null : address.TrimStart('#')) : displayText;
                 if (text != null && text != Story.GetText(start, end))
                 {
                     ReplaceRange(start, end, text);
@@ -162,6 +169,9 @@ namespace quarefen.wordbe
                 Document.ApplySpan(Story, start, end, "underline", 1);
                 Document.ApplySpan(Story, start, end, "fontColor2", new EditColor("hlink", EditColor.NOT_SET_TINT_SHADE, EditColor.NOT_SET_TINT_SHADE));
                 Select(end, end);
+                // Text typed right after the hyperlink is not part of it.
+                _pendingSpan = new PropertyStore { [HyperlinkProperty] = null, ["underline"] = null, ["fontColor2"] = null };
+                _pendingSpanAt = end;
             });
         }
 
