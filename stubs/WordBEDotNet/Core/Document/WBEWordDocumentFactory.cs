@@ -63,6 +63,7 @@ namespace quarefen.wordbe
                 case ".rtf":
                     return Format.RTF;
                 case ".odt":
+                case ".ott":
                     return Format.ODT;
                 default:
                     return Format.PLAIN_TEXT;
