@@ -12,6 +12,12 @@ namespace MiraLor.Settings.Migrations
     /// </summary>
     public sealed class DynamicSettingsNode : DynamicObject
     {
+        /// <summary>
+        /// Old settings keep some values in public fields (DialogProofOptionsSettings), so fields
+        /// are read too.
+        /// </summary>
+        private static readonly JsonSerializerOptions ConvertOptions = new JsonSerializerOptions { IncludeFields = true };
+
         private readonly JsonElement element;
 
         private DynamicSettingsNode(JsonElement element)
@@ -63,7 +69,7 @@ namespace MiraLor.Settings.Migrations
 
         public override bool TryConvert(ConvertBinder binder, out object result)
         {
-            result = element.Deserialize(binder.Type);
+            result = element.Deserialize(binder.Type, ConvertOptions);
             return true;
         }
 
