@@ -10,12 +10,15 @@ namespace quarefen.wordbe
     {
         /// <summary>
         /// The working copy's files in the folder: the text, one line per paragraph, and the path
-        /// of the document's file (none for a new document). RecoveryFilesManager reads them.
+        /// of the document's file (none for a new document, or one opened from a template).
+        /// RecoveryFilesManager reads them.
         /// </summary>
         internal const string WorkingCopyFileName = "document.txt";
         internal const string FilePathFileName = "document.path";
 
         private string _workingCopyFolder;
+
+        private static readonly string[] TemplateExtensions = { ".dotx", ".dotm", ".dot", ".ott" };
 
         /// <summary>
         /// Rewrites the working copy in the folder (when there is one) after every change of the
@@ -40,7 +43,8 @@ namespace quarefen.wordbe
             try
             {
                 System.IO.File.WriteAllText(System.IO.Path.Combine(folder, WorkingCopyFileName), string.Join(Environment.NewLine, Model.Main.Paragraphs.Select(p => p.Text)));
-                if (Model.FilePath != null)
+                // A document opened from a template is a new document until it is saved.
+                if (Model.FilePath != null && !TemplateExtensions.Contains(System.IO.Path.GetExtension(Model.FilePath).ToLowerInvariant()))
                 {
                     System.IO.File.WriteAllText(System.IO.Path.Combine(folder, FilePathFileName), Model.FilePath);
                 }
