@@ -117,7 +117,7 @@ namespace quarefen.wordbe
 
         public bool canDeleteTOC()
         {
-            return TocAt(Active) != 0 || TocsIn(SelectionStart, SelectionEnd).Count > 0;
+            return TocAt(Active) != 0 || Story.Paragraphs.Skip(Story.ParagraphIndexAt(SelectionStart)).Any(p => p.Props.Get("tocId", 0) != 0);
         }
 
         /// <summary>
@@ -191,14 +191,14 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Deletes the table of contents at or after the cursor.
+        /// Deletes the table of contents at the cursor, or the first at or after the selection's start.
         /// </summary>
         public void deleteNextTOCInCurrentTextDocument()
         {
             int id = TocAt(Active);
             if (id == 0)
             {
-                id = Enumerable.Range(Story.ParagraphIndexAt(Active), Story.Paragraphs.Count - Story.ParagraphIndexAt(Active))
+                id = Enumerable.Range(Story.ParagraphIndexAt(SelectionStart), Story.Paragraphs.Count - Story.ParagraphIndexAt(SelectionStart))
                     .Select(i => Story.Paragraphs[i].Props.Get("tocId", 0)).FirstOrDefault(t => t != 0);
             }
             if (id != 0)
