@@ -8,7 +8,8 @@ namespace quarefen.wordbe
 {
     /// <summary>
     /// A caption such as "Figure 3": its label, the format of its number, whether it goes above or
-    /// below the selected paragraph, and whether the label is left out. Captions are paragraphs
+    /// below the selected paragraph, and whether the label is left out (a new editor has no number
+    /// format, which the program fills in with the last one used; unset, it numbers in decimal). Captions are paragraphs
     /// that carry their label (paragraph property "captionLabel") and are numbered in document
     /// order per label.
     /// </summary>
@@ -17,7 +18,7 @@ namespace quarefen.wordbe
         private readonly EditorView _view;
         private readonly Dictionary<string, object> _initial = new Dictionary<string, object>
         {
-            { "position", (int)Position.Below }, { "excludeLabel", false }, { "numberFormat", (int)NumberFormatProperty.DECIMAL }
+            { "position", (int)Position.Below }, { "excludeLabel", false }
         };
 
         internal CaptionEditor(EditorView view) : base(null, view)
