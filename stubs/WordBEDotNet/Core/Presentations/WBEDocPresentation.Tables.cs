@@ -232,7 +232,7 @@ namespace quarefen.wordbe
             float columnWidth = TableWidthTw(table) / Math.Max(1, table.Columns);
             for (int c = 0; c <= table.Columns; c++)
             {
-                float x = Layout.Margin + c * columnWidth;
+                float x = Layout.Margin + table.Props.Get("offsetX", 0f) + c * columnWidth;
                 result.Add(new TableBorderInfo(new Border(), x, 0, c == 0 ? x : columnWidth, c == table.Columns ? PageWidthTw - x : columnWidth));
             }
             return result;
