@@ -311,7 +311,16 @@ namespace quarefen.wordbe
             TableRecord table = CursorTable;
             if (table != null)
             {
-                Change("TableWrap", () => Document.Tables[table.Id].Props.Set("floating", floating ? (object)true : null));
+                Change("TableWrap", () =>
+                {
+                    Document.Tables[table.Id].Props.Set("floating", floating ? (object)true : null);
+                    // An inline table goes back into the text, where no move offset applies.
+                    if (!floating)
+                    {
+                        Document.Tables[table.Id].Props.Set("offsetX", null);
+                        Document.Tables[table.Id].Props.Set("offsetY", null);
+                    }
+                });
             }
         }
 
