@@ -100,7 +100,7 @@ namespace quarefen.wordbe
             {
                 InsertText("", "Delete");
             }
-            else if (Active > 0)
+            else if (Active > 0 && !IsCellBoundary(Active - 1))
             {
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
@@ -117,12 +117,27 @@ namespace quarefen.wordbe
             {
                 InsertText("", "Delete");
             }
-            else if (Active < Story.Length - 1)
+            else if (Active < Story.Length - 1 && !IsCellBoundary(Active))
             {
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
             DocumentOwner?.RecordRepeat(editor => editor.deleteRight(), this);
+        }
+
+        /// <summary>
+        /// True when the character at a position is a paragraph mark that ends a table cell or
+        /// the text just before a table, which Backspace and Delete leave in place.
+        /// </summary>
+        private bool IsCellBoundary(int pos)
+        {
+            int pi = Story.ParagraphIndexAt(pos);
+            if (pos != Story.ParagraphEnd(pi) || pi + 1 >= Story.Paragraphs.Count)
+            {
+                return false;
+            }
+            TableCellRef cell = Story.Paragraphs[pi].Cell, next = Story.Paragraphs[pi + 1].Cell;
+            return (cell != null || next != null) && !(cell != null && next != null && cell.TableId == next.TableId && cell.Row == next.Row && cell.Column == next.Column);
         }
 
         public void insertTab(int languageCode)
