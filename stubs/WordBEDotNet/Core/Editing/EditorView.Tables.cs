@@ -62,6 +62,26 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Empties the cells of the selected block; the cursor goes to its first cell.
+        /// </summary>
+        private void ClearSelectedCells()
+        {
+            SelectedBlock(out int id, out int firstRow, out int firstColumn, out int lastRow, out int lastColumn);
+            Change("Delete", () =>
+            {
+                foreach (int pi in Enumerable.Reverse(Document.TableParagraphs(Story, id)))
+                {
+                    TableCellRef cell = Story.Paragraphs[pi].Cell;
+                    if (cell.Row >= firstRow && cell.Row <= lastRow && cell.Column >= firstColumn && cell.Column <= lastColumn && Story.Paragraphs[pi].Length > 0)
+                    {
+                        ReplaceRange(Story.ParagraphStart(pi), Story.ParagraphEnd(pi), "");
+                    }
+                }
+                GoToCell(id, firstRow, firstColumn);
+            });
+        }
+
+        /// <summary>
         /// Inserts a table of empty cells at the cursor (a paragraph of text is split there) and
         /// puts the cursor in its first cell.
         /// </summary>

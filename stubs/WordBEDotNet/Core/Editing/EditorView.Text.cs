@@ -92,11 +92,16 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Backspace: deletes the selection, or the character before the cursor.
+        /// Backspace: deletes the selection (clears the cells of a selection of table cells), or the
+        /// character before the cursor.
         /// </summary>
         public void deleteLeft()
         {
-            if (SelectionEnd > SelectionStart)
+            if (isCellSelection())
+            {
+                ClearSelectedCells();
+            }
+            else if (SelectionEnd > SelectionStart)
             {
                 InsertText("", "Delete");
             }
@@ -109,11 +114,16 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Delete: deletes the selection, or the character after the cursor.
+        /// Delete: deletes the selection (clears the cells of a selection of table cells), or the
+        /// character after the cursor.
         /// </summary>
         public void deleteRight()
         {
-            if (SelectionEnd > SelectionStart)
+            if (isCellSelection())
+            {
+                ClearSelectedCells();
+            }
+            else if (SelectionEnd > SelectionStart)
             {
                 InsertText("", "Delete");
             }
