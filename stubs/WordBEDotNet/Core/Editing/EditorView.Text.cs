@@ -92,15 +92,20 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Backspace: deletes the selection, or the character before the cursor.
+        /// Backspace: deletes the selection (clears the cells of a selection of table cells), or the
+        /// character before the cursor.
         /// </summary>
         public void deleteLeft()
         {
-            if (SelectionEnd > SelectionStart)
+            if (isCellSelection())
+            {
+                ClearSelectedCells();
+            }
+            else if (SelectionEnd > SelectionStart)
             {
                 InsertText("", "Delete");
             }
-            else if (Active > 0)
+            else if (Active > 0 && !IsCellBoundary(Active - 1))
             {
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
@@ -109,20 +114,40 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Delete: deletes the selection, or the character after the cursor.
+        /// Delete: deletes the selection (clears the cells of a selection of table cells), or the
+        /// character after the cursor.
         /// </summary>
         public void deleteRight()
         {
-            if (SelectionEnd > SelectionStart)
+            if (isCellSelection())
+            {
+                ClearSelectedCells();
+            }
+            else if (SelectionEnd > SelectionStart)
             {
                 InsertText("", "Delete");
             }
-            else if (Active < Story.Length - 1)
+            else if (Active < Story.Length - 1 && !IsCellBoundary(Active))
             {
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
             DocumentOwner?.RecordRepeat(editor => editor.deleteRight(), this);
+        }
+
+        /// <summary>
+        /// True when the character at a position is a paragraph mark that ends a table cell or
+        /// the text just before a table, which Backspace and Delete leave in place.
+        /// </summary>
+        private bool IsCellBoundary(int pos)
+        {
+            int pi = Story.ParagraphIndexAt(pos);
+            if (pos != Story.ParagraphEnd(pi) || pi + 1 >= Story.Paragraphs.Count)
+            {
+                return false;
+            }
+            TableCellRef cell = Story.Paragraphs[pi].Cell, next = Story.Paragraphs[pi + 1].Cell;
+            return (cell != null || next != null) && !(cell != null && next != null && cell.TableId == next.TableId && cell.Row == next.Row && cell.Column == next.Column);
         }
 
         public void insertTab(int languageCode)
