@@ -9,12 +9,13 @@ namespace quarefen.wordbe
 {
     /// <summary>
     /// Checks words with the Hunspell dictionary of their language (WeCantSpell.Hunspell), read
-    /// from <see cref="DictionaryFolder"/>. Words in the user dictionary or ignored are correct;
-    /// a language without a dictionary has no misspelled words.
+    /// from <see cref="DictionaryFolder"/>. Words in the user dictionary (one for all documents)
+    /// or ignored are correct; a language without a dictionary has no misspelled words.
     /// </summary>
     public partial class SpellChecker : IDisposable
     {
-        internal readonly HashSet<string> UserDictionary = new HashSet<string>(StringComparer.CurrentCultureIgnoreCase);
+        private static readonly HashSet<string> SharedUserDictionary = new HashSet<string>(StringComparer.CurrentCultureIgnoreCase);
+        internal HashSet<string> UserDictionary => SharedUserDictionary;
         internal readonly HashSet<string> Ignored = new HashSet<string>(StringComparer.CurrentCultureIgnoreCase);
         internal string DefaultLanguage = "en-US";
 
