@@ -88,7 +88,9 @@ namespace quarefen.wordbe
 
         public Rect getAutoCorrectBoxInRect(Cursor cursor, AutoCorrectRulesID autoCorrectRuleId)
         {
-            return getCursorBoxInRect(cursor);
+            Rect box = getCursorBoxInRect(cursor);
+            box.Width = Layout.CharWidth * Scale;
+            return box;
         }
 
         /// <summary>
