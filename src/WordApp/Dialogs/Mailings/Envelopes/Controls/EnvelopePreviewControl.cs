@@ -11,7 +11,7 @@ namespace WordApp.Dialogs.Mailings.Envelopes.Controls
     /// scaled into the control, with a block of lines where the return address (top left) and
     /// the delivery address (middle) go. An address at an automatic place is drawn where the
     /// engine puts it by default: the return address half an inch from the corner, the delivery
-    /// address from the middle of the envelope.
+    /// address two fifths across and down.
     /// </summary>
     public class EnvelopePreviewControl : FrameworkElement
     {
@@ -82,8 +82,8 @@ namespace WordApp.Dialogs.Mailings.Envelopes.Controls
                 DrawAddress(drawingContext, envelopeRect, scale, returnLeft, returnTop);
             }
 
-            double deliveryLeft = _viewModel.DeliveryAddressLeft.IsAuto ? longSide * 0.45 : _viewModel.DeliveryAddressLeft.Value;
-            double deliveryTop = _viewModel.DeliveryAddressTop.IsAuto ? shortSide * 0.5 : _viewModel.DeliveryAddressTop.Value;
+            double deliveryLeft = _viewModel.DeliveryAddressLeft.IsAuto ? longSide * 0.4 : _viewModel.DeliveryAddressLeft.Value;
+            double deliveryTop = _viewModel.DeliveryAddressTop.IsAuto ? shortSide * 0.4 : _viewModel.DeliveryAddressTop.Value;
             DrawAddress(drawingContext, envelopeRect, scale, deliveryLeft, deliveryTop);
         }
 
