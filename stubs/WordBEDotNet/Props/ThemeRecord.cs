@@ -74,6 +74,12 @@ namespace quarefen.wordbe.Model
             }
         }
 
+        /// <summary>
+        /// The names, colours and fonts in one string: two themes with the same key are the same.
+        /// </summary>
+        public string Key => string.Join("|", Name, ColorSchemeName, FontSchemeName, string.Join(",", Colors),
+            MajorLatin, MinorLatin, MajorEastAsia, MinorEastAsia, MajorComplex, MinorComplex);
+
         public ThemeRecord Clone()
         {
             ThemeRecord copy = (ThemeRecord)MemberwiseClone();

@@ -250,29 +250,35 @@ namespace quarefen.wordbe
 
         public void Undo()
         {
+            string theme = Model.Theme.Key;
             if (Model.DoUndo())
             {
-                NotifyTextRestored();
+                NotifyTextRestored(theme);
             }
         }
 
         public void Redo()
         {
+            string theme = Model.Theme.Key;
             if (Model.DoRedo())
             {
-                NotifyTextRestored();
+                NotifyTextRestored(theme);
             }
         }
 
         /// <summary>
         /// Undo and redo put back whole stories: each presentation tells its text listeners that
-        /// its text changed.
+        /// its text changed, and the change listeners hear of a theme put back.
         /// </summary>
-        private void NotifyTextRestored()
+        private void NotifyTextRestored(string theme)
         {
             foreach (WBEDocPresentation presentation in Presentations)
             {
                 presentation.NotifyTextStyleChanged(0, presentation.getEditorView().getTextLength(), TextChangesFlags.TEXT_CHANGED);
+            }
+            if (Model.Theme.Key != theme)
+            {
+                NotifyChange(ChangeType.ThemeChanged);
             }
         }
 
