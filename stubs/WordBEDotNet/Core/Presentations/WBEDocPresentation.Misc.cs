@@ -302,6 +302,7 @@ namespace quarefen.wordbe
             Editor.Change("ClickAndType", () =>
             {
                 int end = Document.InsertText(Story, Story.Length - 1, new string(Story.ParagraphMark, lines));
+                NotifyTextInserted(end - lines, lines);
                 Editor.Select(end, end);
                 Paragraph paragraph = Story.Paragraphs[Story.Paragraphs.Count - 1];
                 switch (state)
@@ -325,8 +326,10 @@ namespace quarefen.wordbe
         /// </summary>
         public void undoLastInsertParBreaksAndIndentation()
         {
+            int length = Story.Length;
             if (_clickAndTypeVersion == Document.Version && Document.DoUndo())
             {
+                NotifyTextDeleted(Story.Length - 1, length - Story.Length);
                 Editor.Select(Editor.Active, Editor.Active);
             }
             _clickAndTypeVersion = -1;
