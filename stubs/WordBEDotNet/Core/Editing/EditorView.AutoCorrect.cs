@@ -111,8 +111,7 @@ namespace quarefen.wordbe
         private bool Correct(AutoCorrectRulesID rule, int start, string original, string corrected)
         {
             int active = Active;
-            Document.DeleteText(Story, start, start + original.Length);
-            Document.InsertText(Story, start, corrected);
+            ReplaceRange(start, start + original.Length, corrected);
             Select(active + corrected.Length - original.Length, active + corrected.Length - original.Length);
             _corrections.RemoveAll(c => c.Start == start);
             _corrections.Add(new AppliedCorrection(this, rule, start, original, corrected));
