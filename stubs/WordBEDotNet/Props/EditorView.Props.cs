@@ -159,6 +159,17 @@ namespace quarefen.wordbe
             Document.BeginChange(changeName);
             foreach (KeyValuePair<string, object> change in changes)
             {
+                if (change.Key == "tabs" && change.Value is TabElementVector tabs)
+                {
+                    // Tab stops change one by one: each paragraph keeps its other stops.
+                    foreach (int pi in Story.ParagraphsIn(SelectionStart, SelectionEnd))
+                    {
+                        int at = Story.ParagraphStart(pi);
+                        TabElementVector stops = Story.ParagraphValue(at, at, "tabs", Defaults.ParagraphValue("tabs")) as TabElementVector;
+                        Story.Paragraphs[pi].Props.Set("tabs", ParagraphPropertiesEditor.WithChanges(stops ?? new TabElementVector(), tabs, false));
+                    }
+                    continue;
+                }
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, change.Key, change.Value);
             }
             Document.EndChange();

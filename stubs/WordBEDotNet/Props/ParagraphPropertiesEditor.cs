@@ -80,7 +80,8 @@ namespace quarefen.wordbe
         public BorderOptionalProperty barBorder => BorderProperty("barBorder");
 
         /// <summary>
-        /// The tab stops of the paragraphs (of the first one where they differ).
+        /// The tab stops of the paragraphs (none where they differ); a clear tab stands for a stop
+        /// removed here but not yet from the paragraphs.
         /// </summary>
         public TabElementVector getTabs()
         {
@@ -88,21 +89,31 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Sets the tab stops; a clear tab removes the stop at its position.
+        /// Sets the tab stops; a clear tab removes the stop at its position. Applied, the changes
+        /// reach each paragraph's own stops (EditorView.ApplyParagraphChanges).
         /// </summary>
         public void applyTabChanges(TabElementVector tabs)
         {
-            TabElementVector result = getTabs();
+            SetValue("tabs", WithChanges(getTabs(), tabs, true));
+        }
+
+        /// <summary>
+        /// The stops with the changes made: a stop takes the place of the one at its position, and a
+        /// clear tab removes it (or is kept, with keepClears, to remove it where the changes go).
+        /// </summary>
+        internal static TabElementVector WithChanges(TabElementVector stops, TabElementVector tabs, bool keepClears)
+        {
+            TabElementVector result = new TabElementVector(stops);
             foreach (TabElement tab in tabs)
             {
                 result.RemoveAll(t => t.getPosition() == tab.getPosition());
-                if (tab.getAlignment() != TabElementAlignment.JC_CLEAR)
+                if (keepClears || tab.getAlignment() != TabElementAlignment.JC_CLEAR)
                 {
                     result.Add(tab);
                 }
             }
             result.Sort((a, b) => a.getPosition().CompareTo(b.getPosition()));
-            SetValue("tabs", result);
+            return result;
         }
 
         public void addSpaceBefore(EditorView editorView)
