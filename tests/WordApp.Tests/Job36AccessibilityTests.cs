@@ -14,7 +14,7 @@ namespace WordApp.Tests
         /// <summary>
         /// Runs each posted action at once.
         /// </summary>
-        private class ImmediateDispatcher : IDispatcher
+        internal class ImmediateDispatcher : IDispatcher
         {
             public void Invoke(Action action) => action();
             public TResult Invoke<TResult>(Func<TResult> callback, DispatcherPriority priority) => callback();

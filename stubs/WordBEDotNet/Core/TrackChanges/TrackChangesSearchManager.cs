@@ -135,6 +135,18 @@ namespace quarefen.wordbe
                     if (live != null)
                     {
                         Document.Resolve(live, accept);
+                        if (!accept && live.Kind == RevisionKind.Insertion)
+                        {
+                            _editor.Presentation?.NotifyTextDeleted(live.Start, live.End - live.Start);
+                        }
+                        else if (!accept && live.Kind == RevisionKind.Deletion)
+                        {
+                            _editor.Presentation?.NotifyTextInserted(live.Start, live.Text.Length);
+                        }
+                        else
+                        {
+                            _editor.Presentation?.NotifyTextStyleChanged(live.Start, live.End - live.Start, TextChangesFlags.TEXT_CHANGED);
+                        }
                     }
                 }
             });
