@@ -73,7 +73,7 @@ namespace quarefen.wordbe
 
         public void toggleFirstPageHeaderFooter(int pageTextPosition, bool differentFirstPage)
         {
-            Change("HeaderFooter", () => Document.SectionOf(Story.Clamp(pageTextPosition)).Props.Set("titlePage", differentFirstPage ? (object)true : null));
+            Change("HeaderFooter", () => Document.SectionOf(Story.Clamp(pageTextPosition)).Props.Set("titlePage", differentFirstPage ? null : (object)true));
         }
 
         public void toggleDifferentEvenOddPagesInDocument()
