@@ -101,18 +101,18 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// The first page after a page whose header (or footer) is another one: the first page of
-        /// the next section; -1 when there is none.
+        /// the next section; the page itself when there is none.
         /// </summary>
         public int getNextDifferentHeaderFooterPage(int page, bool header)
         {
             int section = SectionOfPage(page);
-            return section + 1 < Document.Sections.Count ? FirstPageOfSection(section + 1) : -1;
+            return section + 1 < Document.Sections.Count ? FirstPageOfSection(section + 1) : page;
         }
 
         public int getPrevDifferentHeaderFooterPage(int page, bool header)
         {
             int section = SectionOfPage(page);
-            return section > 0 ? FirstPageOfSection(section - 1) : -1;
+            return section > 0 ? FirstPageOfSection(section - 1) : page;
         }
 
         /// <summary>
