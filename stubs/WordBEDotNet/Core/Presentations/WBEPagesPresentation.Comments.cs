@@ -36,14 +36,14 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The balloons of a page: its threads' first comments and, unless only comments show,
-        /// its tracked changes.
+        /// The balloons of a page: its threads' first comments, unless only tracked changes show,
+        /// and its tracked changes in the balloons pane.
         /// </summary>
         private IEnumerable<CommentInfo> Balloons(int page)
         {
-            IEnumerable<CommentInfo> comments = Document.Comments.Where(c => c.ParentId < 0 && Document.PageOf(c.Start) == page)
+            IEnumerable<CommentInfo> comments = Document.Comments.Where(c => !_onlyRevisionComments && c.ParentId < 0 && Document.PageOf(c.Start) == page)
                 .Select(c => new CommentInfo(c, UserId(c.Author)));
-            IEnumerable<CommentInfo> revisions = _showBalloons && !_onlyRevisionComments
+            IEnumerable<CommentInfo> revisions = _showBalloons
                 ? Document.Revisions.Where(r => Document.PageOf(r.Start) == page).Select(r => new CommentInfo(r, UserId(r.Author)))
                 : Enumerable.Empty<CommentInfo>();
             return comments.Concat(revisions).OrderBy(c => c.Start).ThenBy(c => c.getCommentId());
