@@ -210,7 +210,7 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The bars in the margin beside changed lines (simple markup), in twips of the page.
+        /// The bars in the margin beside changed lines (simple markup), in pixels of the page.
         /// </summary>
         public RectFVector getTrackChangesSimpleMarkupRectsForPage(int page)
         {
@@ -220,7 +220,7 @@ namespace quarefen.wordbe
                 Point top = PositionTw(revision.Start);
                 Rect pageRect = PageRectTw(page);
                 float y = (float)(top.Y - pageRect.Y);
-                rects.Add(new RectF(Layout.Margin / 2f, y, Layout.Margin / 2f + 15, y + Layout.LineHeight));
+                rects.Add(new RectF(Layout.Margin / 2f * Scale, y * Scale, (Layout.Margin / 2f + 15) * Scale, (y + Layout.LineHeight) * Scale));
             }
             return rects;
         }
