@@ -8,7 +8,8 @@ namespace WordApp.Tests
     public class Job30TrackChangesTests
     {
         /// <summary>
-        /// Job 30: a word typed over another while changes are tracked; rejecting all changes
+        /// Job 30: a word typed over another while changes are tracked (a slip in it taken back with
+        /// Backspace, which records no deletion); rejecting all changes
         /// through the manager the document's track changes view model makes (as DoRejectAllChanges
         /// calls it) gives back the old word, and accepting all keeps the new one; the view's text
         /// change events follow (the new word deleted and the old one inserted, or the text changed).
@@ -24,7 +25,8 @@ namespace WordApp.Tests
             editor.insertString((String)"The cat sat.", 0);
             editor.toggleTracking();
             editor.goTo(4, 7);
-            editor.insertString((String)"dog", 0);
+            editor.insertString((String)"dogs", 0);
+            editor.deleteLeft();
 
             var trackChanges = new WordTrackChangesViewModel(editor, null);
             var events = new TextDocumentChangeEvents(new Job36AccessibilityTests.ImmediateDispatcher());

@@ -201,7 +201,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Deletes [start, end); in the main story the records follow and, with track changes on,
-        /// the deletion is recorded with its text. Answers the deleted text.
+        /// the deletion is recorded with its text (unless it lies within a tracked insertion).
+        /// Answers the deleted text.
         /// </summary>
         public string DeleteText(Story story, int start, int end)
         {
@@ -214,12 +215,13 @@ namespace quarefen.wordbe.Model
             string removed = story.Delete(start, end);
             if (story == Main && removed.Length > 0)
             {
+                bool ownInsertion = Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
                 }
                 Revisions.RemoveAll(r => r.Kind == RevisionKind.Insertion && r.End <= r.Start);
-                if (TrackChanges)
+                if (TrackChanges && !ownInsertion)
                 {
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = removed });
                 }
