@@ -166,6 +166,27 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Deletes the selected graphics, an inline one with its place in the text (one undo step).
+        /// </summary>
+        private void DeleteSelectedGraphics()
+        {
+            List<int> ids = SelectedGraphics.Select(g => g.Id).ToList();
+            Change("Delete", () =>
+            {
+                foreach (GraphicRecord graphic in Document.Graphics.Where(g => ids.Contains(g.Id)).ToList())
+                {
+                    Document.Graphics.Remove(graphic);
+                    if (IsInline(graphic) && Story.GetText(graphic.Start, graphic.End) == ObjectChar.ToString())
+                    {
+                        ReplaceRange(graphic.Start, graphic.End, "");
+                    }
+                }
+                SelectedGraphics.Clear();
+            });
+            Presentation?.OnSelectionChanged();
+        }
+
+        /// <summary>
         /// The size of a picture in twips (from its pixels and resolution), no wider or higher
         /// than the page's text; 2 inches square when it cannot be read.
         /// </summary>

@@ -51,6 +51,8 @@ namespace quarefen.wordbe
             {
                 string removed = Document.DeleteText(Story, start, end);
                 Presentation?.NotifyTextDeleted(start, removed.Length);
+                // An inline graphic goes with its place in the text.
+                Document.Graphics.RemoveAll(g => IsInline(g) && g.End <= g.Start);
             }
             int after = Document.InsertText(Story, start, text);
             ApplyPendingSpan(start, after);
@@ -122,6 +124,10 @@ namespace quarefen.wordbe
             if (isCellSelection())
             {
                 ClearSelectedCells();
+            }
+            else if (SelectedGraphics.Count > 0)
+            {
+                DeleteSelectedGraphics();
             }
             else if (SelectionEnd > SelectionStart)
             {
