@@ -66,6 +66,8 @@ namespace quarefen.wordbe
                     return graphic.Kind != GraphicKind.Picture;
                 case "hasLine":
                     return graphic.Kind != GraphicKind.Picture;
+                case "lineDashingProperty":
+                    return graphic.Kind != GraphicKind.Picture ? LineDashType.LD_SOLID : (object)null;
                 case "rotationInRadiansProperty":
                     return 0f;
                 case "flipXProperty":
