@@ -296,7 +296,7 @@ namespace quarefen.wordbe
             Cursor cursor = Cursor.At(Editor, pos);
             cursor.X = (int)xTw;
             cursor.Y = (int)(yTw - PageRectTw(cursor.PageIdx).Y);
-            GraphicRecord graphic = Editor.IsMain ? Document.Graphics.FirstOrDefault(g => g.PageIndex == cursor.PageIdx &&
+            GraphicRecord graphic = Editor.IsMain ? Document.Graphics.OrderBy(g => g.Props.Get("zOrder", 0)).ThenBy(g => g.Id).LastOrDefault(g => g.PageIndex == cursor.PageIdx &&
                 new Rect(PageRectTw(g.PageIndex).X + g.X, PageRectTw(g.PageIndex).Y + g.Y, g.Width, g.Height).Contains(xTw, yTw)) : null;
             if (graphic != null)
             {
