@@ -282,7 +282,7 @@ namespace quarefen.wordbe
         internal static void GraphicPropertiesEditor_finishUpdate(HandleRef self, HandleRef editorView) => GraphicEditor(self)?.Apply();
         internal static bool GraphicPropertiesEditor_isSelectedShapeLine(HandleRef self) => GraphicEditor(self)?.IsLine ?? false;
         internal static bool GraphicPropertiesEditor_isSelectedGraphicSimpleShape(HandleRef self) => GraphicEditor(self)?.Graphics.All(g => g.Kind == GraphicKind.Shape) ?? false;
-        internal static bool GraphicPropertiesEditor_isSelectedGraphicSingleShape(HandleRef self) => GraphicEditor(self)?.Graphics.Count == 1;
+        internal static bool GraphicPropertiesEditor_isSelectedGraphicSingleShape(HandleRef self) => GraphicEditor(self)?.Graphics.Count == 1 && GraphicEditor(self).Graphics[0].Kind != GraphicKind.Picture;
         internal static bool GraphicPropertiesEditor_isSelectedGraphicGroup(HandleRef self) => false;
         internal static bool GraphicPropertiesEditor_isSelectedGraphicInMainText(HandleRef self) => GraphicEditor(self)?.InMainText ?? true;
         internal static bool GraphicPropertiesEditor_selectedGraphicHasImage(HandleRef self) => GraphicEditor(self)?.Graphics.Any(g => g.Kind == GraphicKind.Picture) ?? false;
@@ -295,7 +295,7 @@ namespace quarefen.wordbe
         internal static void GraphicAutoEditProperties_finishUpdate(HandleRef self, HandleRef editorView) => GraphicEditor(self)?.Apply();
         internal static bool GraphicAutoEditProperties_isSelectedShapeLine(HandleRef self) => GraphicEditor(self)?.IsLine ?? false;
         internal static bool GraphicAutoEditProperties_isSelectedGraphicSimpleShape(HandleRef self) => GraphicEditor(self)?.Graphics.All(g => g.Kind == GraphicKind.Shape) ?? false;
-        internal static bool GraphicAutoEditProperties_isSelectedGraphicSingleShape(HandleRef self) => GraphicEditor(self)?.Graphics.Count == 1;
+        internal static bool GraphicAutoEditProperties_isSelectedGraphicSingleShape(HandleRef self) => GraphicEditor(self)?.Graphics.Count == 1 && GraphicEditor(self).Graphics[0].Kind != GraphicKind.Picture;
         internal static bool GraphicAutoEditProperties_isSelectedGraphicGroup(HandleRef self) => false;
         internal static bool GraphicAutoEditProperties_isSelectedGraphicInMainText(HandleRef self) => GraphicEditor(self)?.InMainText ?? true;
         internal static bool GraphicAutoEditProperties_selectedGraphicHasImage(HandleRef self) => GraphicEditor(self)?.Graphics.Any(g => g.Kind == GraphicKind.Picture) ?? false;
