@@ -43,6 +43,19 @@ namespace quarefen.wordbe
             _delegate?.selectionChanged();
         }
 
+        /// <summary>
+        /// An inline graphic of the main text stands where its place in the text is laid out now.
+        /// </summary>
+        internal override void OnDocumentChanged()
+        {
+            foreach (GraphicRecord graphic in Document.Graphics.Where(g => EditorView.IsInline(g) && g.End > g.Start && g.Props.Get("area", 0) == (int)HitGraphicArea.MAIN_TEXT_AREA))
+            {
+                graphic.PageIndex = Document.PageOf(graphic.Start);
+                Editor.PlaceAtText(graphic, graphic.Start);
+            }
+            base.OnDocumentChanged();
+        }
+
         internal override void OnCorrectionsChanged()
         {
             _delegate?.didApplyAutocorrect();
