@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Threading;
 using quarefen.wordbe;
 using WordApp.Utils;
 using Xunit;
@@ -8,18 +6,6 @@ namespace WordApp.Tests
 {
     public class Job16DesignTests
     {
-        /// <summary>
-        /// Runs each posted action at once.
-        /// </summary>
-        private class ImmediateDispatcher : IDispatcher
-        {
-            public void Invoke(Action action) => action();
-            public TResult Invoke<TResult>(Func<TResult> callback, DispatcherPriority priority) => callback();
-            public IDispatcherOperation BeginInvoke(Action action) { action(); return null; }
-            public IDispatcherOperation BeginInvoke(DispatcherPriority priority, Action action) => BeginInvoke(action);
-            public IDispatcherOperation BeginInvoke(Action action, DispatcherPriority priority) => BeginInvoke(action);
-        }
-
         /// <summary>
         /// Job 16: a colour set applied from the themes sidebar (through the presentation, as
         /// ApplyColorSet does), its undo and its redo each reach the document's change events as a
@@ -31,7 +17,7 @@ namespace WordApp.Tests
         {
             WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
             WBEPagesPresentation presentation = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96);
-            var events = new WordDocumentChangeEvents(new ImmediateDispatcher());
+            var events = new WordDocumentChangeEvents(new Job36AccessibilityTests.ImmediateDispatcher());
             document.registerChangeListener(events);
             int themeChanges = 0;
             events.ThemeChanged += () => themeChanges++;
