@@ -92,12 +92,14 @@ namespace quarefen.wordbe
                 if (move)
                 {
                     Document.DeleteText(Story, start, end);
+                    NotifyTextDeleted(start, end - start);
                     if (at > end)
                     {
                         at -= end - start;
                     }
                 }
                 int after = Document.InsertText(Story, at, text);
+                NotifyTextInserted(at, after - at);
                 Editor.Select(at, after);
             });
         }
