@@ -212,6 +212,7 @@ namespace quarefen.wordbe
                 ReplaceRange(SelectionStart, SelectionEnd, "");
                 int pos = Active;
                 Document.InsertSectionBreak(pos);
+                Presentation?.NotifyTextInserted(pos, 1);
                 Document.Sections[Document.SectionIndexOf(Story.ParagraphIndexAt(pos + 1))].Props["sectionType"] = sectionBreakType;
                 Select(pos + 1, pos + 1);
             });
