@@ -260,7 +260,9 @@ namespace quarefen.wordbe
                         TDTextRange range = new TDTextRange(at, at + _pattern.Length);
                         _listener?.willReplace(ResultId, SubDocument, range, with, true);
                         Document.DeleteText(Story, at, at + _pattern.Length);
+                        _presentation.NotifyTextDeleted(at, _pattern.Length);
                         Document.InsertText(Story, at, with);
+                        _presentation.NotifyTextInserted(at, with.Length);
                         _listener?.didReplace(ResultId, SubDocument, new TDTextRange(at, at + with.Length), with, true);
                         shift += with.Length - _pattern.Length;
                     }
@@ -283,7 +285,9 @@ namespace quarefen.wordbe
             _presentation.Editor.Change("Replace", () =>
             {
                 Document.DeleteText(Story, pos, pos + _pattern.Length);
+                _presentation.NotifyTextDeleted(pos, _pattern.Length);
                 int end = Document.InsertText(Story, pos, with);
+                _presentation.NotifyTextInserted(pos, end - pos);
                 _presentation.Editor.Select(pos, end);
                 if (InRange)
                 {
