@@ -72,7 +72,8 @@ namespace quarefen.wordbe
         {
             List<Tuple<string, int>> lines = TocLines();
             int pos = Story.ParagraphStart(at);
-            Document.InsertText(Story, pos, string.Join("\r", lines.Select(l => l.Item1)) + "\r");
+            int end = Document.InsertText(Story, pos, string.Join("\r", lines.Select(l => l.Item1)) + "\r");
+            Presentation?.NotifyTextInserted(pos, end - pos);
             for (int k = 0; k < lines.Count; k++)
             {
                 Paragraph paragraph = Story.Paragraphs[at + k];
@@ -101,6 +102,7 @@ namespace quarefen.wordbe
                 if (Active > Story.ParagraphStart(at))
                 {
                     Document.InsertText(Story, Active, "\r");
+                    Presentation?.NotifyTextInserted(Active, 1);
                     at++;
                 }
                 int tocId = Document.NextId();
@@ -145,14 +147,19 @@ namespace quarefen.wordbe
                     if (match >= 0)
                     {
                         next = match + 1;
-                        Document.DeleteText(Story, Story.ParagraphStart(i) + entry.Length, Story.ParagraphEnd(i));
-                        Document.InsertText(Story, Story.ParagraphStart(i) + entry.Length, headings[match].Substring(entry.Length));
+                        int from = Story.ParagraphStart(i) + entry.Length;
+                        string removed = Document.DeleteText(Story, from, Story.ParagraphEnd(i));
+                        Presentation?.NotifyTextDeleted(from, removed.Length);
+                        int end = Document.InsertText(Story, from, headings[match].Substring(entry.Length));
+                        Presentation?.NotifyTextInserted(from, end - from);
                     }
                 }
                 return;
             }
             int at = paragraphs.First();
+            int length = Story.Length;
             Document.RemoveParagraphs(Story, paragraphs.First(), paragraphs.Last());
+            Presentation?.NotifyTextDeleted(Story.ParagraphStart(at), length - Story.Length);
             WriteToc(at, tocId);
         }
 
@@ -221,6 +228,7 @@ namespace quarefen.wordbe
                     if (paragraphs.Count > 0)
                     {
                         int start = Story.ParagraphStart(paragraphs.First());
+                        int length = Story.Length;
                         if (paragraphs.Last() + 1 < Story.Paragraphs.Count)
                         {
                             Document.RemoveParagraphs(Story, paragraphs.First(), paragraphs.Last());
@@ -230,6 +238,7 @@ namespace quarefen.wordbe
                             Document.DeleteText(Story, start, Story.ParagraphEnd(paragraphs.Last()));
                             Story.Paragraphs[Story.ParagraphIndexAt(start)].Props = new PropertyStore();
                         }
+                        Presentation?.NotifyTextDeleted(start, length - Story.Length);
                         Select(start, start);
                     }
                 }
