@@ -34,10 +34,12 @@ namespace quarefen.wordbe
             if (index < Story.Paragraphs.Count)
             {
                 Document.InsertText(Story, pos, "\r");
+                Presentation?.NotifyTextInserted(pos, 1);
             }
             else
             {
                 pos = Document.InsertText(Story, pos, "\r");
+                Presentation?.NotifyTextInserted(pos - 1, 1);
             }
             Paragraph caption = Story.Paragraphs[Story.ParagraphIndexAt(pos)];
             caption.Props = new PropertyStore { { "captionLabel", editor.Label } };
@@ -82,8 +84,10 @@ namespace quarefen.wordbe
                 number++;
                 string old = Story.Paragraphs[i].Props.Get("captionText", string.Empty);
                 int start = Story.ParagraphStart(i);
-                Document.DeleteText(Story, start, start + (Story.Paragraphs[i].Text.StartsWith(old) ? old.Length : 0));
-                Document.InsertText(Story, start, editor.Text(number));
+                string removed = Document.DeleteText(Story, start, start + (Story.Paragraphs[i].Text.StartsWith(old) ? old.Length : 0));
+                Presentation?.NotifyTextDeleted(start, removed.Length);
+                int end = Document.InsertText(Story, start, editor.Text(number));
+                Presentation?.NotifyTextInserted(start, end - start);
                 Story.Paragraphs[i].Props.Set("captionText", editor.Text(number));
             }
         }
