@@ -149,6 +149,7 @@ namespace quarefen.wordbe
             {
                 Select(position, position);
                 Document.InsertText(Story, position, NoteReferenceChar.ToString());
+                Presentation?.NotifyTextInserted(position, 1);
                 Document.ApplySpan(Story, position, position + 1, "superscript", true);
                 Document.Notes.Add(new NoteRecord { Id = Document.NextId(), Endnote = endnote, Start = position, End = position + 1 });
                 Select(position + 1, position + 1);
@@ -175,6 +176,7 @@ namespace quarefen.wordbe
                 Change("RemovePageNumber", () =>
                 {
                     Document.DeleteText(Story, at, at + 1);
+                    Presentation?.NotifyTextDeleted(at, 1);
                     Select(at, at);
                 });
             }
