@@ -128,6 +128,7 @@ namespace quarefen.wordbe
             {
                 int at = Editor.SelectionStart;
                 Document.InsertText(Story, at, EditorView.PageNumberChar.ToString());
+                NotifyTextInserted(at, 1);
                 Editor.Select(at + 1, at + 1);
                 Section section = Document.Sections.FirstOrDefault(s => s.Header == Story || s.Footer == Story) ?? Document.Sections[0];
                 WBEPagesPresentation.SetNumbering(section, startingPageNumber, numberFormat, continueFromPrevious);
