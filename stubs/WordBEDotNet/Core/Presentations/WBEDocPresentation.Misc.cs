@@ -378,8 +378,10 @@ namespace quarefen.wordbe
                 GraphicRecord live = Document.Graphics.First(g => g.Id == id);
                 int from = live.Start;
                 Document.DeleteText(Story, from, from + 1);
+                NotifyTextDeleted(from, 1);
                 int at = target > from ? target - 1 : target;
                 Document.InsertText(Story, at, EditorView.ObjectChar.ToString());
+                NotifyTextInserted(at, 1);
                 live.Start = at;
                 live.End = at + 1;
                 live.PageIndex = Document.PageOf(at);
