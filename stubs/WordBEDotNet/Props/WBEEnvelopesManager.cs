@@ -111,6 +111,7 @@ namespace quarefen.wordbe
                 if (hasReturnAddress)
                 {
                     int end = document.InsertText(document.Main, 0, returnAddress + "\r");
+                    _view.Presentation?.NotifyTextInserted(0, end);
                     int delivery = document.Main.ParagraphIndexAt(end);
                     document.ApplyParagraph(document.Main, 0, end - 1, "leftIndent", (float)(returnLeft - left));
                     document.ApplyParagraph(document.Main, end, document.Main.Length - 1, "leftIndent", (float)(deliveryLeft - left));
