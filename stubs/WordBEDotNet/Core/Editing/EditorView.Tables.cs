@@ -99,9 +99,11 @@ namespace quarefen.wordbe
                 if (offset > 0)
                 {
                     Document.InsertText(Story, Active, Story.ParagraphMark.ToString());
+                    Presentation?.NotifyTextInserted(Active, 1);
                     pi++;
                 }
                 int id = Document.CreateTable(Story, pi, rows, columns);
+                Presentation?.NotifyTextInserted(Story.ParagraphStart(pi), Document.TableParagraphs(Story, id).Count);
                 GoToCell(id, 0, 0);
             });
         }
