@@ -78,6 +78,7 @@ namespace quarefen.wordbe
             if (inline)
             {
                 Document.InsertText(Story, pos, ObjectChar.ToString());
+                Presentation?.NotifyTextInserted(pos, 1);
                 graphic.End = pos + 1;
             }
             graphic.PageIndex = IsMain ? Document.PageOf(pos) : 0;
