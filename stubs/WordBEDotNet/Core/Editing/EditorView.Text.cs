@@ -94,14 +94,18 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Backspace: deletes the selection (clears the cells of a selection of table cells), or the
-        /// character before the cursor.
+        /// Backspace: deletes the selected graphics or the selection (clears the cells of a selection
+        /// of table cells), or the character before the cursor.
         /// </summary>
         public void deleteLeft()
         {
             if (isCellSelection())
             {
                 ClearSelectedCells();
+            }
+            else if (SelectedGraphics.Count > 0)
+            {
+                DeleteSelectedGraphics();
             }
             else if (SelectionEnd > SelectionStart)
             {
@@ -116,8 +120,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Delete: deletes the selection (clears the cells of a selection of table cells), or the
-        /// character after the cursor.
+        /// Delete: deletes the selected graphics or the selection (clears the cells of a selection of
+        /// table cells), or the character after the cursor.
         /// </summary>
         public void deleteRight()
         {
