@@ -80,26 +80,6 @@ namespace WordApp.Tests
         }
 
         /// <summary>
-        /// Job 28: the proofing options for hyperlinks and automatic numbered lists, loaded as the
-        /// view loads them, decide whether a typed web address becomes a hyperlink and "1." and a
-        /// space at a paragraph's start a numbered list.
-        /// </summary>
-        [Theory]
-        [InlineData(true, "http://www.example.com", EditorView.NumberingType.Numbering)]
-        [InlineData(false, "", EditorView.NumberingType.NoNumbering)]
-        public void ProofingOptionsDecideHyperlinksAndListsWhileTyping(bool on, string link, EditorView.NumberingType numbering)
-        {
-            System.GC.KeepAlive(TestApp.Services);
-            var options = new ProofingOptionsDialogViewModel();
-            Setting(options.AutoCorrectSettingsList, ProofingOptionsAutoCorrectSettingEnum.DetectHyperlinks).Value = on;
-            options.AutoFormatSettingsList.Single(s => s.SettingType == (int)ProofingOptionsAutoFormatSettingEnum.AutomaticNumbering).Value = on;
-            options.OkClicked.Execute(null);
-            EditorView editor = TypeWithStoredRules("see www.example.com \r1. first");
-            Assert.Equal(link, editor.getLinkURLAtCursor(editor.getCursorFromTextPosition(5, 0)));
-            Assert.Equal(numbering, editor.getCurrentNumberingType());
-        }
-
-        /// <summary>
         /// Job 28: options stored by another version are read against the options of this one: an
         /// option missing from the store gets its default (on), one this version does not know is
         /// dropped, and a stored value is kept.

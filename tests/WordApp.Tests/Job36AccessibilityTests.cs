@@ -26,7 +26,7 @@ namespace WordApp.Tests
         /// <summary>
         /// Job 36: the text change events the view model registers with its presentation (which
         /// the automation peer raises as text changed and the text ranges follow) come for typing,
-        /// deleting and undoing.
+        /// deleting and undoing, and for click and type's new paragraphs and their undo (job 7).
         /// </summary>
         [Fact]
         public void TypingDeletingAndUndoRaiseTextEvents()
@@ -45,8 +45,11 @@ namespace WordApp.Tests
             editor.goTo(0, 6);
             editor.deleteRight();
             document.Undo();
+            presentation.insertParBreaksAndIndentationOnViewPointAndHitCursor(300, 200, null, null);
+            presentation.undoLastInsertParBreaksAndIndentation();
 
-            Assert.Equal(new[] { "changed", "inserted 0 11", "changed", "deleted 0 6", "changed" }, seen);
+            Assert.Equal(new[] { "changed", "inserted 0 11", "changed", "deleted 0 6", "changed",
+                "changed", "inserted 11 5", "changed", "deleted 11 5" }, seen);
         }
     }
 }
