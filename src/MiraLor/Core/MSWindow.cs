@@ -15,8 +15,9 @@ namespace MiraLor
 {
     /// <summary>
     /// The main window of an application of the suite. It binds the file commands (new, open,
-    /// save, save as, print, close, the file menu's pages) to its view model, opens files dropped on it, shows and hides
-    /// the file menu, and asks to save a changed document before it closes.
+    /// save, save as, print, close) to its view model, opens files dropped on it, shows and hides
+    /// the file menu (at a page of it, ShowFileMenuCommand), and asks to save a changed document
+    /// before it closes.
     /// </summary>
     public class MSWindow : OfficeWindowBase
     {

@@ -9,9 +9,9 @@ namespace quarefen.wordbe
     /// <summary>
     /// A caption such as "Figure 3": its label, the format of its number, whether it goes above or
     /// below the selected paragraph, and whether the label is left out (a new editor has no number
-    /// format, which the program fills in with the last one used; unset, it numbers in decimal). Captions are paragraphs
-    /// that carry their label (paragraph property "captionLabel") and are numbered in document
-    /// order per label.
+    /// format, which the program fills in with the last one used; unset, it numbers in decimal).
+    /// Captions are paragraphs that carry their label (paragraph property "captionLabel") and are
+    /// numbered in document order per label.
     /// </summary>
     public class CaptionEditor : ModelPropertiesEditor
     {
