@@ -98,8 +98,10 @@ namespace quarefen.wordbe
         public void insertList(NumberDefinitionEditor editor, int level)
         {
             Document.BeginChange("List");
-            SetList(AddListDefinition(editor), level);
+            int listId = AddListDefinition(editor);
+            SetList(listId, level);
             Document.EndChange();
+            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level), this);
         }
 
         /// <summary>
@@ -123,6 +125,7 @@ namespace quarefen.wordbe
             Document.BeginChange("List");
             SetList(listId, level);
             Document.EndChange();
+            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level), this);
         }
 
         /// <summary>
@@ -136,6 +139,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, name, null);
             }
             Document.EndChange();
+            DocumentOwner?.RecordRepeat(view => view.removeList(), this);
         }
 
         /// <summary>
