@@ -66,7 +66,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Writes a table of contents before paragraph <paramref name="at"/>.
+        /// Writes a table of contents before paragraph <paramref name="at"/>, with the pages its
+        /// headings have once it stands there.
         /// </summary>
         private void WriteToc(int at, int tocId)
         {
@@ -80,6 +81,7 @@ namespace quarefen.wordbe
                 paragraph.Cell = null;
                 paragraph.Props = new PropertyStore { { "tocId", tocId }, { "tocLevel", lines[k].Item2 }, { "leftIndent", lines[k].Item2 * 220f } };
             }
+            UpdateToc(tocId, true);
         }
 
         public bool canInsertTOCAtSelection()
