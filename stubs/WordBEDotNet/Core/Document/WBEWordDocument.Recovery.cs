@@ -17,6 +17,7 @@ namespace quarefen.wordbe
         internal const string FilePathFileName = "document.path";
 
         private string _workingCopyFolder;
+        private bool _savedToFile;
 
         private static readonly string[] TemplateExtensions = { ".dotx", ".dotm", ".dot", ".ott" };
 
@@ -44,7 +45,7 @@ namespace quarefen.wordbe
             {
                 System.IO.File.WriteAllText(System.IO.Path.Combine(folder, WorkingCopyFileName), string.Join(Environment.NewLine, Model.Main.Paragraphs.Select(p => p.Text)));
                 // A document opened from a template is a new document until it is saved.
-                if (Model.FilePath != null && !TemplateExtensions.Contains(System.IO.Path.GetExtension(Model.FilePath).ToLowerInvariant()))
+                if (Model.FilePath != null && (_savedToFile || !TemplateExtensions.Contains(System.IO.Path.GetExtension(Model.FilePath).ToLowerInvariant())))
                 {
                     System.IO.File.WriteAllText(System.IO.Path.Combine(folder, FilePathFileName), Model.FilePath);
                 }

@@ -195,6 +195,7 @@ namespace quarefen.wordbe
                 }
                 else
                 {
+                    _savedToFile = true;
                     WriteWorkingCopy();
                 }
                 listener?.onProgress(1000);
