@@ -197,7 +197,16 @@ namespace MiraLor
             }
 
             OfficeDocumentViewModel newDocument = CreateDocumentViewModel();
-            await newDocument.OpenTemplateFile(templatePath);
+            try
+            {
+                await newDocument.OpenTemplateFile(templatePath);
+            }
+            catch
+            {
+                newDocument.CloseDocumentFile();
+                throw;
+            }
+
             ReplaceDocument(newDocument);
         }
 
