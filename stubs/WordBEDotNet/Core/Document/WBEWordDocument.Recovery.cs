@@ -23,7 +23,7 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Rewrites the working copy in the folder (when there is one) after every change of the
-        /// document, until the document closes.
+        /// document while it has unsaved changes, until the document closes.
         /// </summary>
         internal void KeepWorkingCopy(string folder)
         {
@@ -43,7 +43,16 @@ namespace quarefen.wordbe
             }
             try
             {
-                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, WorkingCopyFileName), string.Join(Environment.NewLine, Model.Main.Paragraphs.Select(p => p.Text)));
+                // A document with no unsaved changes has nothing to recover.
+                string copy = System.IO.Path.Combine(folder, WorkingCopyFileName);
+                if (Model.Modified)
+                {
+                    System.IO.File.WriteAllText(copy, string.Join(Environment.NewLine, Model.Main.Paragraphs.Select(p => p.Text)));
+                }
+                else
+                {
+                    System.IO.File.Delete(copy);
+                }
                 // A document opened from a template is a new document until it is saved.
                 if (Model.FilePath != null && (_savedToFile || !TemplateExtensions.Contains(System.IO.Path.GetExtension(Model.FilePath).ToLowerInvariant())))
                 {
