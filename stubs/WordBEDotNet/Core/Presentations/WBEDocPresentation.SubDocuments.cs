@@ -180,12 +180,12 @@ namespace quarefen.wordbe
                         if (hf != null)
                         {
                             WBERect band = info.getSubDocumentType() == DocumentEditorTextId.header ? hf.headerRect : hf.footerRect;
-                            tw = new Rect(pageRect.X + Layout.Margin, pageRect.Y + band.y(), PageWidthTw - 2 * Layout.Margin, band.h());
+                            tw = new Rect(pageRect.X + Layout.Margin, pageRect.Y + band.y(), pageRect.Width - 2 * Layout.Margin, band.h());
                         }
                         break;
                     case DocumentEditorTextId.footnote:
                     case DocumentEditorTextId.endnote:
-                        tw = new Rect(pageRect.X + Layout.Margin, pageRect.Bottom - Layout.Margin - 2 * Layout.LineHeight, PageWidthTw - 2 * Layout.Margin, 2 * Layout.LineHeight);
+                        tw = new Rect(pageRect.X + Layout.Margin, pageRect.Bottom - Layout.Margin - 2 * Layout.LineHeight, pageRect.Width - 2 * Layout.Margin, 2 * Layout.LineHeight);
                         break;
                     default:
                         GraphicRecord graphic = GraphicById(info.getSubDocumentIndex());

@@ -9,7 +9,7 @@ namespace quarefen.wordbe
 {
     /// <summary>
     /// Shows a story of a document and edits it through its EditorView. Layout is plain: pages
-    /// of the section's fixed size one under the other, one text line per paragraph, a fixed
+    /// of their sections' sizes one under the other, one text line per paragraph, a fixed
     /// width per character; positions in the view are pixels (twips × dpi / 1440 × zoom).
     /// </summary>
     public partial class WBEDocPresentation : EngineObject
@@ -214,7 +214,26 @@ namespace quarefen.wordbe
         /// </summary>
         internal virtual Rect PageRectTw(int page)
         {
-            return new Rect(0, page * (PageHeightTw + Layout.PageGap), PageWidthTw, PageHeightTw);
+            Rect[] rects = PageRectsTw();
+            return rects[Math.Max(0, Math.Min(page, rects.Length - 1))];
+        }
+
+        /// <summary>
+        /// The pages one under the other, each of its section's size (the section its first
+        /// paragraph is in; the first section outside the main text), in twips.
+        /// </summary>
+        internal Rect[] PageRectsTw()
+        {
+            int[] starts = PageStarts();
+            Rect[] rects = new Rect[starts.Length];
+            double y = 0;
+            for (int page = 0; page < starts.Length; page++)
+            {
+                PropertyStore section = Document.Sections[Editor.IsMain ? Document.SectionIndexOf(starts[page]) : 0].Props;
+                rects[page] = new Rect(0, y, Convert.ToSingle(section.Get<object>("pageWidth", TextDocument.PageWidth)), Convert.ToSingle(section.Get<object>("pageHeight", TextDocument.PageHeight)));
+                y = rects[page].Bottom + Layout.PageGap;
+            }
+            return rects;
         }
 
         /// <summary>
@@ -397,13 +416,12 @@ namespace quarefen.wordbe
 
         public virtual float wholeWidth()
         {
-            return PageWidthTw * Scale;
+            return (float)PageRectsTw().Max(rect => rect.Width) * Scale;
         }
 
         public virtual float wholeHeight()
         {
-            int pages = PageStarts().Length;
-            return (pages * PageHeightTw + (pages - 1) * Layout.PageGap) * Scale;
+            return (float)PageRectsTw().Last().Bottom * Scale;
         }
 
         /// <summary>

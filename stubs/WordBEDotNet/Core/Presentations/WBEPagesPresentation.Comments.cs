@@ -122,7 +122,7 @@ namespace quarefen.wordbe
         {
             int page = Document.PageOf(info.getRefTextPos());
             double top = PositionTw(info.getRefTextPos()).Y - PageRectTw(page).Y;
-            return new Rect(PageWidthTw - BalloonWidth - Layout.CharWidth, top, BalloonWidth, BalloonHeight);
+            return new Rect(PageRectTw(page).Width - BalloonWidth - Layout.CharWidth, top, BalloonWidth, BalloonHeight);
         }
 
         /// <summary>

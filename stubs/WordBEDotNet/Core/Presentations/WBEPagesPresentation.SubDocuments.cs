@@ -62,9 +62,10 @@ namespace quarefen.wordbe
             SubDocumentInfo footer = HeaderFooterInfo(page, false);
             float headerHeight = Math.Max(Layout.LineHeight, top - header.SizeTo);
             float footerHeight = Math.Max(Layout.LineHeight, bottom - footer.SizeTo);
+            Rect pageRect = PageRectTw(page);
             return new WBEPageHeaderFooterInfo(header, footer,
-                new WBERect(0, header.SizeTo, PageWidthTw, headerHeight),
-                new WBERect(0, PageHeightTw - footer.SizeTo - footerHeight, PageWidthTw, footerHeight));
+                new WBERect(0, header.SizeTo, (float)pageRect.Width, headerHeight),
+                new WBERect(0, (float)pageRect.Height - footer.SizeTo - footerHeight, (float)pageRect.Width, footerHeight));
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using quarefen.wordbe.Model;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// The main text laid out on pages of the section's fixed size, one under the other; tells
+    /// The main text laid out on pages of their sections' sizes, one under the other; tells
     /// its delegate which pages to redraw and when the selection moves.
     /// </summary>
     public partial class WBEPagesPresentation : WBETextInRectsPresentation
@@ -122,8 +122,13 @@ namespace quarefen.wordbe
 
         private int PageAtPixelY(double y)
         {
-            int page = (int)Math.Floor(y / Scale / (PageHeightTw + Layout.PageGap));
-            return Math.Max(0, Math.Min(getPageCount() - 1, page));
+            Rect[] rects = PageRectsTw();
+            int page = 0;
+            while (page + 1 < rects.Length && rects[page + 1].Y <= y / Scale)
+            {
+                page++;
+            }
+            return page;
         }
 
         /// <summary>
@@ -158,7 +163,7 @@ namespace quarefen.wordbe
 
         public PageOrientationProperty getPageOrientation(int page)
         {
-            return PageWidthTw > PageHeightTw ? PageOrientationProperty.LANDSCAPE : PageOrientationProperty.PORTRAIT;
+            return PageRectTw(page).Width > PageRectTw(page).Height ? PageOrientationProperty.LANDSCAPE : PageOrientationProperty.PORTRAIT;
         }
 
         /// <summary>
