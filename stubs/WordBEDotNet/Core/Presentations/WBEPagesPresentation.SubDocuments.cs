@@ -102,18 +102,20 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// The first page after a page whose header (or footer) is another one: the first page of
-        /// the next section; the page itself when there is none.
+        /// the next section that starts a page (a continuous section may start none); the page
+        /// itself when there is none.
         /// </summary>
         public int getNextDifferentHeaderFooterPage(int page, bool header)
         {
             int section = SectionOfPage(page);
-            return section + 1 < Document.Sections.Count ? FirstPageOfSection(section + 1) : page;
+            int next = Enumerable.Range(0, getPageCount()).FirstOrDefault(p => p > page && SectionOfPage(p) != section);
+            return next > page ? next : page;
         }
 
         public int getPrevDifferentHeaderFooterPage(int page, bool header)
         {
-            int section = SectionOfPage(page);
-            return section > 0 ? FirstPageOfSection(section - 1) : page;
+            int first = FirstPageOfSection(SectionOfPage(page));
+            return first > 0 ? FirstPageOfSection(SectionOfPage(first - 1)) : page;
         }
 
         /// <summary>
