@@ -219,8 +219,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The pages one under the other, each of its section's size (the section its first
-        /// paragraph is in; the first section outside the main text), in twips.
+        /// The pages one under the other, centred, each of its section's size (the section its
+        /// first paragraph is in; the first section outside the main text), in twips.
         /// </summary>
         internal Rect[] PageRectsTw()
         {
@@ -232,6 +232,11 @@ namespace quarefen.wordbe
                 PropertyStore section = Document.Sections[Editor.IsMain ? Document.SectionIndexOf(starts[page]) : 0].Props;
                 rects[page] = new Rect(0, y, Convert.ToSingle(section.Get<object>("pageWidth", TextDocument.PageWidth)), Convert.ToSingle(section.Get<object>("pageHeight", TextDocument.PageHeight)));
                 y = rects[page].Bottom + Layout.PageGap;
+            }
+            double width = rects.Max(rect => rect.Width);
+            for (int page = 0; page < rects.Length; page++)
+            {
+                rects[page].X = (width - rects[page].Width) / 2;
             }
             return rects;
         }
