@@ -227,9 +227,14 @@ namespace quarefen.wordbe
             int[] starts = PageStarts();
             Rect[] rects = new Rect[starts.Length];
             double y = 0;
+            int sections = 0;
             for (int page = 0; page < starts.Length; page++)
             {
-                PropertyStore section = Document.Sections[Editor.IsMain ? Document.SectionIndexOf(starts[page]) : 0].Props;
+                for (int pi = page > 0 ? starts[page - 1] : 0; Editor.IsMain && pi < starts[page]; pi++)
+                {
+                    sections += Story.Paragraphs[pi].EndsSection ? 1 : 0;
+                }
+                PropertyStore section = Document.Sections[Math.Min(sections, Document.Sections.Count - 1)].Props;
                 rects[page] = new Rect(0, y, Convert.ToSingle(section.Get<object>("pageWidth", TextDocument.PageWidth)), Convert.ToSingle(section.Get<object>("pageHeight", TextDocument.PageHeight)));
                 y = rects[page].Bottom + Layout.PageGap;
             }
@@ -260,8 +265,9 @@ namespace quarefen.wordbe
         internal int PositionAtTw(double x, double y)
         {
             int[] starts = PageStarts();
+            Rect[] rects = PageRectsTw();
             int page = 0;
-            while (page + 1 < starts.Length && PageRectTw(page + 1).Y <= y)
+            while (page + 1 < starts.Length && rects[page + 1].Y <= y)
             {
                 page++;
             }
