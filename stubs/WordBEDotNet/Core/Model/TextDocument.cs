@@ -308,7 +308,8 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
-        /// Pages: one text line per paragraph, <see cref="LinesPerPage"/> lines a page; a page
+        /// Pages: one text line per paragraph, as many lines a page as fit the height of the
+        /// section the page starts in (<see cref="LinesPerPage"/> on a Letter page); a page
         /// break (paragraph property "pageBreakBefore") or a section break other than a continuous
         /// one starts a new page.
         /// </summary>
@@ -316,19 +317,31 @@ namespace quarefen.wordbe.Model
         {
             List<int> starts = new List<int> { 0 };
             int lines = 0;
+            int section = 0;
+            int pageLines = LinesOf(Sections[0]);
             for (int i = 0; i < Main.Paragraphs.Count; i++)
             {
                 Paragraph p = Main.Paragraphs[i];
+                section += i > 0 && Main.Paragraphs[i - 1].EndsSection ? 1 : 0;
                 bool breakBefore = i > 0 && (p.Props.Get("pageBreakBefore", false) || (Main.Paragraphs[i - 1].EndsSection
                     && Sections[SectionIndexOf(i)].Props.Get("sectionType", 0) != (int)SectionBreakProperty.CONTINUOUS));
-                if (lines >= LinesPerPage || (breakBefore && lines > 0))
+                if (lines >= pageLines || (breakBefore && lines > 0))
                 {
                     starts.Add(i);
                     lines = 0;
+                    pageLines = LinesOf(Sections[Math.Min(section, Sections.Count - 1)]);
                 }
                 lines++;
             }
             return starts.ToArray();
+        }
+
+        /// <summary>
+        /// The lines that fit between the layout's margins of a page of a section.
+        /// </summary>
+        private static int LinesOf(Section section)
+        {
+            return Math.Max(1, (int)((Convert.ToSingle(section.Props.Get<object>("pageHeight", PageHeight)) - 2 * Layout.Margin) / Layout.LineHeight));
         }
 
         public int PageCount => PageStarts().Length;
