@@ -266,7 +266,7 @@ namespace quarefen.wordbe
                 return AutoIndentState.noIndent;
             }
             double textLeft = page.X + Layout.Margin;
-            double textWidth = PageWidthTw - 2 * Layout.Margin;
+            double textWidth = page.Width - 2 * Layout.Margin;
             double at = xTw - textLeft;
             if (at > textWidth * 2 / 3)
             {
