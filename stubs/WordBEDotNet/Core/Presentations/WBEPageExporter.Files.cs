@@ -82,7 +82,7 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Each page asked for: the size and margins of its section, and the page's paragraphs,
-        /// broken where they reach the right margin.
+        /// broken where they reach the right margin (break and page number marks as spaces).
         /// </summary>
         private List<PageText> PagesOf(RangesVector ranges)
         {
@@ -103,7 +103,7 @@ namespace quarefen.wordbe
                 int lineLength = Math.Max(1, (int)(pageText.Width - pageText.Left - pageText.Right) / CharWidth);
                 for (int i = starts[page]; i < end; i++)
                 {
-                    string text = paragraphs[i].Text;
+                    string text = new string(paragraphs[i].Text.Select(c => c >= EditorView.PageBreakChar && c <= EditorView.PageNumberChar ? ' ' : c).ToArray());
                     do
                     {
                         pageText.Lines.Add(text.Substring(0, Math.Min(lineLength, text.Length)));
