@@ -9,7 +9,7 @@ namespace quarefen.wordbe
 {
     /// <summary>
     /// Shows a story of a document and edits it through its EditorView. Layout is plain: pages
-    /// of the section's fixed size one under the other, one text line per paragraph, a fixed
+    /// of their sections' sizes one under the other, one text line per paragraph, a fixed
     /// width per character; positions in the view are pixels (twips × dpi / 1440 × zoom).
     /// </summary>
     public partial class WBEDocPresentation : EngineObject
@@ -214,7 +214,36 @@ namespace quarefen.wordbe
         /// </summary>
         internal virtual Rect PageRectTw(int page)
         {
-            return new Rect(0, page * (PageHeightTw + Layout.PageGap), PageWidthTw, PageHeightTw);
+            Rect[] rects = PageRectsTw();
+            return rects[Math.Max(0, Math.Min(page, rects.Length - 1))];
+        }
+
+        /// <summary>
+        /// The pages one under the other, centred, each of its section's size (the section its
+        /// first paragraph is in; the first section outside the main text), in twips.
+        /// </summary>
+        internal Rect[] PageRectsTw()
+        {
+            int[] starts = PageStarts();
+            Rect[] rects = new Rect[starts.Length];
+            double y = 0;
+            int sections = 0;
+            for (int page = 0; page < starts.Length; page++)
+            {
+                for (int pi = page > 0 ? starts[page - 1] : 0; Editor.IsMain && pi < starts[page]; pi++)
+                {
+                    sections += Story.Paragraphs[pi].EndsSection ? 1 : 0;
+                }
+                PropertyStore section = Document.Sections[Math.Min(sections, Document.Sections.Count - 1)].Props;
+                rects[page] = new Rect(0, y, Convert.ToSingle(section.Get<object>("pageWidth", TextDocument.PageWidth)), Convert.ToSingle(section.Get<object>("pageHeight", TextDocument.PageHeight)));
+                y = rects[page].Bottom + Layout.PageGap;
+            }
+            double width = rects.Max(rect => rect.Width);
+            for (int page = 0; page < rects.Length; page++)
+            {
+                rects[page].X = (width - rects[page].Width) / 2;
+            }
+            return rects;
         }
 
         /// <summary>
@@ -236,8 +265,9 @@ namespace quarefen.wordbe
         internal int PositionAtTw(double x, double y)
         {
             int[] starts = PageStarts();
+            Rect[] rects = PageRectsTw();
             int page = 0;
-            while (page + 1 < starts.Length && PageRectTw(page + 1).Y <= y)
+            while (page + 1 < starts.Length && rects[page + 1].Y <= y)
             {
                 page++;
             }
@@ -397,13 +427,12 @@ namespace quarefen.wordbe
 
         public virtual float wholeWidth()
         {
-            return PageWidthTw * Scale;
+            return (float)PageRectsTw().Max(rect => rect.Width) * Scale;
         }
 
         public virtual float wholeHeight()
         {
-            int pages = PageStarts().Length;
-            return (pages * PageHeightTw + (pages - 1) * Layout.PageGap) * Scale;
+            return (float)PageRectsTw().Last().Bottom * Scale;
         }
 
         /// <summary>
