@@ -64,7 +64,7 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Inserts empty paragraphs before paragraph <paramref name="at"/> (they take its
-        /// paragraph properties, no cell).
+        /// paragraph properties, no cell and no merge).
         /// </summary>
         private void InsertEmptyParagraphs(Story story, int at, int count)
         {
@@ -77,6 +77,8 @@ namespace quarefen.wordbe.Model
             {
                 story.Paragraphs[i].Cell = null;
                 story.Paragraphs[i].EndsSection = false;
+                story.Paragraphs[i].Props.Remove("mergeSpan");
+                story.Paragraphs[i].Props.Remove("mergedInto");
             }
         }
 
