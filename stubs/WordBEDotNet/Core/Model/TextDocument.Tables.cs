@@ -84,7 +84,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Removes the paragraphs <paramref name="first"/> to <paramref name="last"/> with their
-        /// marks; the paragraph after them keeps its own properties.
+        /// marks (and the inline graphics they hold); the paragraph after them keeps its own
+        /// properties.
         /// </summary>
         public void RemoveParagraphs(Story story, int first, int last)
         {
@@ -97,6 +98,7 @@ namespace quarefen.wordbe.Model
                 bool endsSection = story.Paragraphs[first - 1].EndsSection;
                 DeleteText(story, story.ParagraphEnd(first - 1), story.ParagraphEnd(last));
                 story.Paragraphs[first - 1].EndsSection = endsSection;
+                Graphics.RemoveAll(g => EditorView.IsInline(g) && g.End <= g.Start);
                 return;
             }
             Paragraph next = story.Paragraphs[last + 1];
@@ -107,6 +109,7 @@ namespace quarefen.wordbe.Model
             story.Paragraphs[0].Props = props;
             story.Paragraphs[0].Cell = cell;
             story.Paragraphs[0].EndsSection = ends;
+            Graphics.RemoveAll(g => EditorView.IsInline(g) && g.End <= g.Start);
         }
 
         /// <summary>
