@@ -258,7 +258,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Merges a block of cells into its first one: their text moves there in order (one paragraph
-        /// each) and the others are marked as covered by it.
+        /// each), with the bookmarks, comments and inline graphics in it, and the others are marked
+        /// as covered by it.
         /// </summary>
         public void MergeTableCells(Story story, int tableId, int firstRow, int firstColumn, int lastRow, int lastColumn)
         {
@@ -277,6 +278,9 @@ namespace quarefen.wordbe.Model
                     string text = string.Join("\r", cell.Select(i => story.Paragraphs[i].Text)).Trim('\r');
                     int start = story.ParagraphStart(cell.First());
                     int end = story.ParagraphEnd(cell.Last());
+                    int lead = story.GetText(start, end).TakeWhile(ch => ch == '\r').Count();
+                    List<RangeRecord> moved = story == Main ? Records.Where(x => x.Start >= start && x.End <= end).ToList() : new List<RangeRecord>();
+                    List<int[]> offsets = moved.Select(x => new[] { x.Start - start - lead, x.End - start - lead }).ToList();
                     if (end > start)
                     {
                         DeleteText(story, start, end);
@@ -289,6 +293,11 @@ namespace quarefen.wordbe.Model
                     {
                         int after = story.ParagraphEnd(targetLast);
                         InsertText(story, after, "\r" + text);
+                        for (int k = 0; k < moved.Count; k++)
+                        {
+                            moved[k].Start = after + 1 + Math.Max(0, Math.Min(text.Length, offsets[k][0]));
+                            moved[k].End = after + 1 + Math.Max(0, Math.Min(text.Length, offsets[k][1]));
+                        }
                         grid = TableGrid(story, tableId);
                         target = grid[firstRow][firstColumn];
                     }
