@@ -70,7 +70,8 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Writes each caption's label and number (kept as "captionText") again in place of the
-        /// ones it has, leaving the text after them.
+        /// ones it has, leaving the text after them (the new ones go in before the old ones are
+        /// deleted, so a bookmark or hyperlink over them keeps them).
         /// </summary>
         private void Renumber(CaptionEditor editor)
         {
@@ -84,10 +85,11 @@ namespace quarefen.wordbe
                 number++;
                 string old = Story.Paragraphs[i].Props.Get("captionText", string.Empty);
                 int start = Story.ParagraphStart(i);
-                string removed = Document.DeleteText(Story, start, start + (Story.Paragraphs[i].Text.StartsWith(old) ? old.Length : 0));
+                int oldEnd = start + (Story.Paragraphs[i].Text.StartsWith(old) ? old.Length : 0);
+                int end = Document.InsertText(Story, oldEnd, editor.Text(number));
+                Presentation?.NotifyTextInserted(oldEnd, end - oldEnd);
+                string removed = Document.DeleteText(Story, start, oldEnd);
                 Presentation?.NotifyTextDeleted(start, removed.Length);
-                int end = Document.InsertText(Story, start, editor.Text(number));
-                Presentation?.NotifyTextInserted(start, end - start);
                 Story.Paragraphs[i].Props.Set("captionText", editor.Text(number));
             }
         }
