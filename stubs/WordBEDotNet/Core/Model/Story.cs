@@ -178,6 +178,13 @@ namespace quarefen.wordbe.Model
             {
                 tail.Runs.Add(new Run("", para.Runs[para.Runs.Count - 1].Props.Clone()));
             }
+            // An empty half (a new paragraph or table cell beside a hyperlink) is no part of the link.
+            foreach (Paragraph half in new[] { para, tail }.Where(h => h.Length == 0 && h.Runs[0].Props.ContainsKey("hyperlink")))
+            {
+                half.Runs[0].Props.Remove("hyperlink");
+                half.Runs[0].Props.Remove("underline");
+                half.Runs[0].Props.Remove("fontColor2");
+            }
             tail.Props = para.Props.Clone();
             tail.Props.Remove("pageBreakBefore");
             PropertyStore plain = para.Text.StartsWith(para.Props.Get("captionText", string.Empty)) ? tail.Props : para.Props;
