@@ -199,7 +199,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Deletes the characters in [start, end); a deleted paragraph mark joins the paragraph
-        /// with the next one. The last paragraph mark is never deleted. Answers the deleted text.
+        /// with the next one (a caption that no longer starts with its label and number is no
+        /// caption). The last paragraph mark is never deleted. Answers the deleted text.
         /// </summary>
         public string Delete(int start, int end)
         {
@@ -234,6 +235,11 @@ namespace quarefen.wordbe.Model
                 first.Runs.AddRange(last.Runs.Skip(lastCut));
                 first.EndsSection = last.EndsSection;
                 Paragraphs.RemoveRange(firstPi + 1, lastPi - firstPi);
+                if (!first.Text.StartsWith(first.Props.Get("captionText", string.Empty)))
+                {
+                    first.Props.Remove("captionLabel");
+                    first.Props.Remove("captionText");
+                }
             }
             if (first.Runs.Count == 0)
             {
