@@ -6,8 +6,8 @@ using quarefen.wordbe.Model;
 namespace quarefen.wordbe
 {
     /// <summary>
-    /// The stand-in copies the selection as plain text (paragraphs as line ends) and pastes the
-    /// clipboard's plain text at the selection.
+    /// The stand-in copies the selection as plain text (paragraphs as line ends, without the places
+    /// of inline graphics) and pastes the clipboard's plain text at the selection.
     /// </summary>
     public partial class WBEDocPresentation
     {
@@ -18,7 +18,7 @@ namespace quarefen.wordbe
 
         private string SelectedText()
         {
-            return Story.GetText(Editor.SelectionStart, Editor.SelectionEnd).Replace(Story.ParagraphMark.ToString(), "\r\n");
+            return Story.GetText(Editor.SelectionStart, Editor.SelectionEnd).Replace(Story.ParagraphMark.ToString(), "\r\n").Replace(EditorView.ObjectChar.ToString(), "");
         }
 
         public void copy(ISystemClipboard clipboard)
