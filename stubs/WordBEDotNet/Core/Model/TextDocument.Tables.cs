@@ -64,7 +64,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Inserts empty paragraphs before paragraph <paramref name="at"/> (they take its
-        /// paragraph properties, no cell and no merge).
+        /// paragraph properties, or those of the table cell before it when it is the paragraph
+        /// after a table; no cell and no merge).
         /// </summary>
         private void InsertEmptyParagraphs(Story story, int at, int count)
         {
@@ -72,9 +73,11 @@ namespace quarefen.wordbe.Model
             {
                 return;
             }
+            PropertyStore cellProps = at > 0 && story.Paragraphs[at].Cell == null && story.Paragraphs[at - 1].Cell != null ? story.Paragraphs[at - 1].Props : null;
             InsertText(story, story.ParagraphStart(at), new string(Story.ParagraphMark, count));
             for (int i = at; i < at + count; i++)
             {
+                story.Paragraphs[i].Props = cellProps?.Clone() ?? story.Paragraphs[i].Props;
                 story.Paragraphs[i].Cell = null;
                 story.Paragraphs[i].EndsSection = false;
                 story.Paragraphs[i].Props.Remove("mergeSpan");
