@@ -178,6 +178,13 @@ namespace quarefen.wordbe.Model
             {
                 tail.Runs.Add(new Run("", para.Runs[para.Runs.Count - 1].Props.Clone()));
             }
+            // An empty half (a new paragraph or table cell beside a hyperlink) is no part of the link.
+            foreach (Paragraph half in new[] { para, tail }.Where(h => h.Length == 0 && h.Runs[0].Props.ContainsKey("hyperlink")))
+            {
+                half.Runs[0].Props.Remove("hyperlink");
+                half.Runs[0].Props.Remove("underline");
+                half.Runs[0].Props.Remove("fontColor2");
+            }
             tail.Props = para.Props.Clone();
             tail.Props.Remove("pageBreakBefore");
             PropertyStore plain = para.Text.StartsWith(para.Props.Get("captionText", string.Empty)) ? tail.Props : para.Props;
@@ -192,7 +199,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Deletes the characters in [start, end); a deleted paragraph mark joins the paragraph
-        /// with the next one. The last paragraph mark is never deleted. Answers the deleted text.
+        /// with the next one (a caption that no longer starts with its label and number is no
+        /// caption). The last paragraph mark is never deleted. Answers the deleted text.
         /// </summary>
         public string Delete(int start, int end)
         {
@@ -227,6 +235,11 @@ namespace quarefen.wordbe.Model
                 first.Runs.AddRange(last.Runs.Skip(lastCut));
                 first.EndsSection = last.EndsSection;
                 Paragraphs.RemoveRange(firstPi + 1, lastPi - firstPi);
+                if (!first.Text.StartsWith(first.Props.Get("captionText", string.Empty)))
+                {
+                    first.Props.Remove("captionLabel");
+                    first.Props.Remove("captionText");
+                }
             }
             if (first.Runs.Count == 0)
             {

@@ -64,7 +64,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Inserts empty paragraphs before paragraph <paramref name="at"/> (they take its
-        /// paragraph properties, no cell).
+        /// paragraph properties, or those of the table cell before it when it is the paragraph
+        /// after a table; no cell and no merge).
         /// </summary>
         private void InsertEmptyParagraphs(Story story, int at, int count)
         {
@@ -72,17 +73,22 @@ namespace quarefen.wordbe.Model
             {
                 return;
             }
+            PropertyStore cellProps = at > 0 && story.Paragraphs[at].Cell == null && story.Paragraphs[at - 1].Cell != null ? story.Paragraphs[at - 1].Props : null;
             InsertText(story, story.ParagraphStart(at), new string(Story.ParagraphMark, count));
             for (int i = at; i < at + count; i++)
             {
+                story.Paragraphs[i].Props = cellProps?.Clone() ?? story.Paragraphs[i].Props;
                 story.Paragraphs[i].Cell = null;
                 story.Paragraphs[i].EndsSection = false;
+                story.Paragraphs[i].Props.Remove("mergeSpan");
+                story.Paragraphs[i].Props.Remove("mergedInto");
             }
         }
 
         /// <summary>
         /// Removes the paragraphs <paramref name="first"/> to <paramref name="last"/> with their
-        /// marks; the paragraph after them keeps its own properties.
+        /// marks (and the inline graphics they hold); the paragraph after them keeps its own
+        /// properties.
         /// </summary>
         public void RemoveParagraphs(Story story, int first, int last)
         {
@@ -95,6 +101,7 @@ namespace quarefen.wordbe.Model
                 bool endsSection = story.Paragraphs[first - 1].EndsSection;
                 DeleteText(story, story.ParagraphEnd(first - 1), story.ParagraphEnd(last));
                 story.Paragraphs[first - 1].EndsSection = endsSection;
+                Graphics.RemoveAll(g => EditorView.IsInline(g) && g.End <= g.Start);
                 return;
             }
             Paragraph next = story.Paragraphs[last + 1];
@@ -105,6 +112,7 @@ namespace quarefen.wordbe.Model
             story.Paragraphs[0].Props = props;
             story.Paragraphs[0].Cell = cell;
             story.Paragraphs[0].EndsSection = ends;
+            Graphics.RemoveAll(g => EditorView.IsInline(g) && g.End <= g.Start);
         }
 
         /// <summary>
@@ -253,7 +261,8 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Merges a block of cells into its first one: their text moves there in order (one paragraph
-        /// each) and the others are marked as covered by it.
+        /// each), with the bookmarks, comments and inline graphics in it, and the others are marked
+        /// as covered by it.
         /// </summary>
         public void MergeTableCells(Story story, int tableId, int firstRow, int firstColumn, int lastRow, int lastColumn)
         {
@@ -272,6 +281,9 @@ namespace quarefen.wordbe.Model
                     string text = string.Join("\r", cell.Select(i => story.Paragraphs[i].Text)).Trim('\r');
                     int start = story.ParagraphStart(cell.First());
                     int end = story.ParagraphEnd(cell.Last());
+                    int lead = story.GetText(start, end).TakeWhile(ch => ch == '\r').Count();
+                    List<RangeRecord> moved = story == Main ? Records.Where(x => x.Start >= start && x.End <= end).ToList() : new List<RangeRecord>();
+                    List<int[]> offsets = moved.Select(x => new[] { x.Start - start - lead, x.End - start - lead }).ToList();
                     if (end > start)
                     {
                         DeleteText(story, start, end);
@@ -284,6 +296,11 @@ namespace quarefen.wordbe.Model
                     {
                         int after = story.ParagraphEnd(targetLast);
                         InsertText(story, after, "\r" + text);
+                        for (int k = 0; k < moved.Count; k++)
+                        {
+                            moved[k].Start = after + 1 + Math.Max(0, Math.Min(text.Length, offsets[k][0]));
+                            moved[k].End = after + 1 + Math.Max(0, Math.Min(text.Length, offsets[k][1]));
+                        }
                         grid = TableGrid(story, tableId);
                         target = grid[firstRow][firstColumn];
                     }
