@@ -216,12 +216,19 @@ namespace quarefen.wordbe.Model
             if (story == Main && removed.Length > 0)
             {
                 bool ownInsertion = Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
+                // A deletion just before or after another one joins it, so their texts keep their order.
+                RevisionRecord joined = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Deletion && (r.Start == start || r.Start == end));
+                string joinedText = joined?.Start == end ? removed + joined.Text : joined?.Text + removed;
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
                 }
                 Revisions.RemoveAll(r => r.Kind == RevisionKind.Insertion && r.End <= r.Start);
-                if (TrackChanges && !ownInsertion)
+                if (TrackChanges && !ownInsertion && joined != null)
+                {
+                    joined.Text = joinedText;
+                }
+                else if (TrackChanges && !ownInsertion)
                 {
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = removed });
                 }
