@@ -187,7 +187,8 @@ namespace quarefen.wordbe.Model
             if (story == Main)
             {
                 int delta = end - pos;
-                foreach (RangeRecord record in Records)
+                // Text put at the end of a tracked insertion is part of it only while changes are tracked.
+                foreach (RangeRecord record in Records.Where(r => TrackChanges || !(r is RevisionRecord i && i.Kind == RevisionKind.Insertion && i.End == pos)))
                 {
                     record.Shift(pos, delta);
                 }
