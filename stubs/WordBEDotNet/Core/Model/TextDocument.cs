@@ -192,7 +192,13 @@ namespace quarefen.wordbe.Model
                 {
                     record.Shift(pos, delta);
                 }
-                if (TrackChanges)
+                // Text typed within (or at the end of) a tracked insertion joins it.
+                RevisionRecord typedInto = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Insertion && r.Start <= pos && end <= r.End);
+                if (TrackChanges && typedInto != null)
+                {
+                    typedInto.Text = Main.GetText(typedInto.Start, typedInto.End);
+                }
+                else if (TrackChanges)
                 {
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Insertion, Start = pos, End = end, Author = Author, Text = text });
                 }
@@ -216,7 +222,7 @@ namespace quarefen.wordbe.Model
             string removed = story.Delete(start, end);
             if (story == Main && removed.Length > 0)
             {
-                bool ownInsertion = Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
+                RevisionRecord ownInsertion = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
                 // A deletion just before or after another one joins it, so their texts keep their order.
                 RevisionRecord joined = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Deletion && (r.Start == start || r.Start == end));
                 string joinedText = joined?.Start == end ? removed + joined.Text : joined?.Text + removed;
@@ -225,11 +231,15 @@ namespace quarefen.wordbe.Model
                     record.Shift(start, -removed.Length);
                 }
                 Revisions.RemoveAll(r => r.Kind == RevisionKind.Insertion && r.End <= r.Start);
-                if (TrackChanges && !ownInsertion && joined != null)
+                if (ownInsertion != null)
+                {
+                    ownInsertion.Text = Main.GetText(ownInsertion.Start, ownInsertion.End);
+                }
+                else if (TrackChanges && joined != null)
                 {
                     joined.Text = joinedText;
                 }
-                else if (TrackChanges && !ownInsertion)
+                else if (TrackChanges)
                 {
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = removed });
                 }
