@@ -44,7 +44,7 @@ namespace quarefen.wordbe
                 return;
             }
             int from = _editor.SelectionEnd;
-            RevisionRecord next = revisions.FirstOrDefault(r => r.Start > from || (r.Start == from && r.End > _editor.SelectionEnd && _editor.SelectionStart != r.Start));
+            RevisionRecord next = revisions.FirstOrDefault(r => r.Start > from || (r.Start == from && _editor.SelectionStart != r.Start));
             if (next == null)
             {
                 _listener?.endOfDocumentReached();
