@@ -208,7 +208,7 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Deletes [start, end); in the main story the records follow and, with track changes on,
-        /// the deletion is recorded with its text (unless it lies within a tracked insertion).
+        /// the deletion is recorded with its text (less the text of tracked insertions).
         /// Answers the deleted text.
         /// </summary>
         public string DeleteText(Story story, int start, int end)
@@ -222,26 +222,27 @@ namespace quarefen.wordbe.Model
             string removed = story.Delete(start, end);
             if (story == Main && removed.Length > 0)
             {
-                RevisionRecord ownInsertion = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
+                // The text of tracked insertions goes without a trace; the rest is the deleted text.
+                string deleted = new string(removed.Where((c, i) => !Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start + i && start + i < r.End)).ToArray());
                 // A deletion just before or after another one joins it, so their texts keep their order.
                 RevisionRecord joined = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Deletion && (r.Start == start || r.Start == end));
-                string joinedText = joined?.Start == end ? removed + joined.Text : joined?.Text + removed;
+                string joinedText = joined?.Start == end ? deleted + joined.Text : joined?.Text + deleted;
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
                 }
                 Revisions.RemoveAll(r => r.Kind == RevisionKind.Insertion && r.End <= r.Start);
-                if (ownInsertion != null)
+                foreach (RevisionRecord insertion in Revisions.Where(r => r.Kind == RevisionKind.Insertion))
                 {
-                    ownInsertion.Text = Main.GetText(ownInsertion.Start, ownInsertion.End);
+                    insertion.Text = Main.GetText(insertion.Start, insertion.End);
                 }
-                else if (TrackChanges && joined != null)
+                if (TrackChanges && deleted.Length > 0 && joined != null)
                 {
                     joined.Text = joinedText;
                 }
-                else if (TrackChanges)
+                else if (TrackChanges && deleted.Length > 0)
                 {
-                    Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = removed });
+                    Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = deleted });
                 }
                 int count = Main.Paragraphs.Count(p => p.EndsSection) + 1;
                 if (Sections.Count > count)
