@@ -12,10 +12,11 @@ namespace WordApp.Tests
         /// Backspace, which records no deletion); rejecting all changes
         /// through the manager the document's track changes view model makes (as DoRejectAllChanges
         /// calls it) gives back the old word, and accepting all keeps the new one; the view's text
-        /// change events follow (the new word deleted and the old one inserted, or the text changed).
+        /// change events follow (the old word inserted after the new one, which is then deleted, or
+        /// the text changed).
         /// </summary>
         [Theory]
-        [InlineData(false, "The cat sat.", "changed,deleted 4 3,changed,inserted 4 3")]
+        [InlineData(false, "The cat sat.", "changed,inserted 7 3,changed,deleted 4 3")]
         [InlineData(true, "The dog sat.", "changed,changed")]
         public void TypedOverWordIsRejectedOrAccepted(bool accept, string expected, string expectedEvents)
         {
@@ -46,6 +47,34 @@ namespace WordApp.Tests
 
             Assert.Equal(expected, editor.getEntireTextStringForIC(0, expected.Length));
             Assert.Equal(expectedEvents, string.Join(",", seen));
+        }
+
+        /// <summary>
+        /// Job 30: a word typed key by key over another, two Backspaces and a deletion over part of
+        /// the typed word and the text before it, all tracked; rejecting all changes gives back the
+        /// text as it was, letters in their order and nothing of the typed word.
+        /// </summary>
+        [Fact]
+        public void TypingAndDeletionsAreAllRejected()
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            EditorView editor = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96).getEditorView();
+            editor.insertString((String)"The cat sat.", 0);
+            editor.toggleTracking();
+            editor.goTo(4, 7);
+            editor.insertString((String)"d", 0);
+            editor.insertString((String)"o", 0);
+            editor.insertString((String)"g", 0);
+            editor.goTo(11, 11);
+            editor.deleteLeft();
+            editor.deleteLeft();
+            editor.goTo(2, 6);
+            editor.deleteLeft();
+            Assert.Equal("Thg s.", editor.getEntireTextStringForIC(0, 6));
+
+            new WordTrackChangesViewModel(editor, null).ManagerTrackChanges.rejectAllChanges();
+
+            Assert.Equal("The cat sat.", editor.getEntireTextStringForIC(0, 12));
         }
     }
 }

@@ -129,7 +129,7 @@ namespace quarefen.wordbe
             }
             _editor.Change(name, () =>
             {
-                foreach (RevisionRecord revision in list.OrderBy(r => r.Kind == RevisionKind.Deletion).ThenByDescending(r => r.Start))
+                foreach (RevisionRecord revision in list.OrderBy(r => r.Kind != RevisionKind.Deletion).ThenByDescending(r => r.Start))
                 {
                     RevisionRecord live = Document.Revisions.FirstOrDefault(r => r.Id == revision.Id);
                     if (live != null)
