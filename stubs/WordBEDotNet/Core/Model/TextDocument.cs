@@ -440,7 +440,7 @@ namespace quarefen.wordbe.Model
             string text = end > start ? Main.GetText(start, end) : Main.Text;
             string[] paragraphs = text.Split(new[] { Story.ParagraphMark }, StringSplitOptions.None);
             DocumentCounts counts = new DocumentCounts();
-            counts.Words = text.Split(new[] { ' ', '\t', Story.ParagraphMark, '\n', '\u00a0' }, StringSplitOptions.RemoveEmptyEntries).Length;
+            counts.Words = text.Split(new[] { ' ', '\t', Story.ParagraphMark, '\n', '\u00a0', EditorView.ColumnBreakChar, EditorView.LineBreakChar }, StringSplitOptions.RemoveEmptyEntries).Length;
             counts.Characters = text.Count(c => c != Story.ParagraphMark);
             counts.CharactersNoSpaces = text.Count(c => !char.IsWhiteSpace(c));
             counts.Paragraphs = paragraphs.Count(p => p.Trim().Length > 0);
