@@ -56,5 +56,39 @@ namespace WordApp.Tests
             Assert.Empty(sidebar.Threads);
             Assert.False(manager.hasComments());
         }
+
+        /// <summary>
+        /// Job 29: deleting the thread before the selected one keeps the sidebar's selected index on
+        /// the selected thread, so Next Comment and Previous Comment go on from there.
+        /// </summary>
+        [Fact]
+        public void SelectedIndexFollowsADeletedThread()
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            var presentationDelegate = new PostingDelegate();
+            WBEPagesPresentation presentation = document.createPagesPresentation(presentationDelegate, 96);
+            EditorView editor = presentation.getEditorView();
+            editor.insertString((String)"alpha beta gamma", 0);
+            WBECommentsManager manager = presentation.getCommentsManager();
+            var listener = new CommentsManagerListener();
+            var sidebar = new WordThreadedCommentsViewModel(null, manager, null, null);
+            manager.setListener(listener, true);
+            sidebar.AttachToListener(listener);
+            var ids = new List<int>();
+            foreach (int start in new[] { 0, 6, 11 })
+            {
+                editor.goTo(start, start + 4);
+                ids.Add(manager.addComment("on " + start, 0));
+                presentationDelegate.Posted.ForEach(work => work.run());
+                presentationDelegate.Posted.Clear();
+            }
+
+            sidebar.SelectedThreadId = ids[1];
+            manager.deleteComment(ids[0]);
+
+            Assert.Equal(0, sidebar.SelectedThreadIndex);
+            Assert.True(sidebar.NextCommentCommand.CanExecute(null));
+            Assert.False(sidebar.PreviousCommentCommand.CanExecute(null));
+        }
     }
 }

@@ -312,6 +312,7 @@ namespace OfficeSuite.Wpf.Controls.Comments.BaseClasses
         {
             NotifyPropertyChanged(nameof(HasComments));
             NotifyPropertyChanged(nameof(SelectedThread));
+            UpdateSelectedThreadIndexFromSelectedCommentId();
             if (_editingCommentId != null && EditingComment == null)
             {
                 // The comment being edited went away with its thread.
