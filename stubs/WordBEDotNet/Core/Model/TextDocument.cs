@@ -191,6 +191,11 @@ namespace quarefen.wordbe.Model
                 foreach (RangeRecord record in Records.Where(r => TrackChanges || !(r is RevisionRecord i && i.Kind == RevisionKind.Insertion && i.End == pos)))
                 {
                     record.Shift(pos, delta);
+                    // A comment whose text was all deleted takes the text put in its place.
+                    if (record is CommentRecord comment && comment.Start == end && comment.End == end)
+                    {
+                        comment.Start = pos;
+                    }
                 }
                 // Text typed within (or at the end of) a tracked insertion joins it.
                 RevisionRecord typedInto = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Insertion && r.Start <= pos && end <= r.End);
