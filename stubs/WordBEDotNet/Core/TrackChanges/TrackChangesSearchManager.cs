@@ -111,13 +111,15 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The changes at the selection (those it touches, or the one at the cursor).
+        /// The changes at the selection: the one selected (as Next and Previous select it), else
+        /// those it touches, or the one at the cursor.
         /// </summary>
         private List<RevisionRecord> AtSelection()
         {
             int start = _editor.SelectionStart;
             int end = _editor.SelectionEnd;
-            return Document.Revisions.Where(r => r.Start <= end && r.End >= start).ToList();
+            List<RevisionRecord> selected = Document.Revisions.Where(r => r.Start == start && r.End == end).ToList();
+            return selected.Count > 0 ? selected : Document.Revisions.Where(r => r.Start <= end && r.End >= start).ToList();
         }
 
         private void Resolve(IEnumerable<RevisionRecord> revisions, bool accept, string name)
