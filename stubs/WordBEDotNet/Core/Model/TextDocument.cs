@@ -261,7 +261,8 @@ namespace quarefen.wordbe.Model
         public void ApplySpan(Story story, int start, int end, string name, object value)
         {
             story.ApplySpan(start, end, name, value);
-            if (story == Main && TrackChanges && start != end)
+            // Formatting the same text again (each property of the font dialog) is the same change.
+            if (story == Main && TrackChanges && start != end && !Revisions.Any(r => r.Kind == RevisionKind.Formatting && r.Start == Math.Min(start, end) && r.End == Math.Max(start, end)))
             {
                 Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Formatting, Start = Math.Min(start, end), End = Math.Max(start, end), Author = Author, Text = name });
             }
