@@ -228,10 +228,18 @@ namespace quarefen.wordbe.Model
             if (story == Main && removed.Length > 0)
             {
                 // The text of tracked insertions goes without a trace; the rest is the deleted text.
-                string deleted = new string(removed.Where((c, i) => !Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start + i && start + i < r.End)).ToArray());
-                // A deletion just before or after another one joins it, so their texts keep their order.
-                RevisionRecord joined = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Deletion && (r.Start == start || r.Start == end));
-                string joinedText = joined?.Start == end ? deleted + joined.Text : joined?.Text + deleted;
+                Func<int, int, string> kept = (from, to) => new string(Enumerable.Range(from, to - from)
+                    .Where(p => !Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= p && p < r.End)).Select(p => removed[p - start]).ToArray());
+                // The deletions at its ends or within it join it, their texts where they stood.
+                List<RevisionRecord> joined = Revisions.Where(r => r.Kind == RevisionKind.Deletion && start <= r.Start && r.Start <= end).OrderBy(r => r.Start).ToList();
+                string deleted = "";
+                int at = start;
+                foreach (RevisionRecord deletion in joined)
+                {
+                    deleted += kept(at, deletion.Start) + deletion.Text;
+                    at = deletion.Start;
+                }
+                deleted += kept(at, end);
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
@@ -241,12 +249,9 @@ namespace quarefen.wordbe.Model
                 {
                     insertion.Text = Main.GetText(insertion.Start, insertion.End);
                 }
-                if (TrackChanges && deleted.Length > 0 && joined != null)
+                if (TrackChanges && deleted.Length > 0)
                 {
-                    joined.Text = joinedText;
-                }
-                else if (TrackChanges && deleted.Length > 0)
-                {
+                    Revisions.RemoveAll(r => joined.Contains(r));
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = deleted });
                 }
                 int count = Main.Paragraphs.Count(p => p.EndsSection) + 1;
