@@ -249,10 +249,13 @@ namespace quarefen.wordbe.Model
                 {
                     insertion.Text = Main.GetText(insertion.Start, insertion.End);
                 }
-                if (TrackChanges && deleted.Length > 0)
+                // Untracked, it still joins the deletions it brings together (a rejected insertion between them).
+                if ((TrackChanges && deleted.Length > 0) || joined.Count > 1)
                 {
+                    RevisionRecord deletion = joined.FirstOrDefault() ?? new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author };
                     Revisions.RemoveAll(r => joined.Contains(r));
-                    Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = deleted });
+                    deletion.Text = TrackChanges ? deleted : string.Concat(joined.Select(r => r.Text));
+                    Revisions.Add(deletion);
                 }
                 int count = Main.Paragraphs.Count(p => p.EndsSection) + 1;
                 if (Sections.Count > count)
