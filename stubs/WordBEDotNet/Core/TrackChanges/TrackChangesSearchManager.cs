@@ -24,7 +24,15 @@ namespace quarefen.wordbe
 
         private TextDocument Document => _editor.Document;
 
-        private List<RevisionRecord> Ordered => Document.Revisions.OrderBy(r => r.Start).ThenBy(r => r.Id).ToList();
+        private List<RevisionRecord> Ordered => Document.Revisions.OrderBy(r => r.Start).ThenBy(r => r.End).ThenBy(r => r.Id).ToList();
+
+        /// <summary>
+        /// Where the change selected (as Next and Previous select it) stands in the order, or -1.
+        /// </summary>
+        private int SelectedIndex(List<RevisionRecord> revisions)
+        {
+            return revisions.FindIndex(r => r.Start == _editor.SelectionStart && r.End == _editor.SelectionEnd);
+        }
 
         private void Found(RevisionRecord revision)
         {
@@ -44,7 +52,9 @@ namespace quarefen.wordbe
                 return;
             }
             int from = _editor.SelectionEnd;
-            RevisionRecord next = revisions.FirstOrDefault(r => r.Start > from || (r.Start == from && _editor.SelectionStart != r.Start));
+            int selected = SelectedIndex(revisions);
+            RevisionRecord next = selected >= 0 ? revisions.ElementAtOrDefault(selected + 1)
+                : revisions.FirstOrDefault(r => r.Start > from || (r.Start == from && _editor.SelectionStart != r.Start));
             if (next == null)
             {
                 _listener?.endOfDocumentReached();
@@ -79,7 +89,9 @@ namespace quarefen.wordbe
                 _listener?.noChangesInDocument();
                 return;
             }
-            RevisionRecord previous = revisions.LastOrDefault(r => r.Start < _editor.SelectionStart);
+            int selected = SelectedIndex(revisions);
+            RevisionRecord previous = selected >= 0 ? revisions.ElementAtOrDefault(selected - 1)
+                : revisions.LastOrDefault(r => r.Start < _editor.SelectionStart);
             if (previous == null)
             {
                 _listener?.beginOfDocumentReached();
