@@ -187,11 +187,23 @@ namespace quarefen.wordbe.Model
             if (story == Main)
             {
                 int delta = end - pos;
-                foreach (RangeRecord record in Records)
+                // Text put at the end of a tracked insertion is part of it only while changes are tracked.
+                foreach (RangeRecord record in Records.Where(r => TrackChanges || !(r is RevisionRecord i && i.Kind == RevisionKind.Insertion && i.End == pos)))
                 {
                     record.Shift(pos, delta);
+                    // A comment whose text was all deleted takes the text put in its place.
+                    if (record is CommentRecord comment && comment.Start == end && comment.End == end)
+                    {
+                        comment.Start = pos;
+                    }
                 }
-                if (TrackChanges)
+                // Text typed within (or at the end of) a tracked insertion joins it.
+                RevisionRecord typedInto = Revisions.FirstOrDefault(r => r.Kind == RevisionKind.Insertion && r.Start <= pos && end <= r.End);
+                if (TrackChanges && typedInto != null)
+                {
+                    typedInto.Text = Main.GetText(typedInto.Start, typedInto.End);
+                }
+                else if (TrackChanges)
                 {
                     Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Insertion, Start = pos, End = end, Author = Author, Text = text });
                 }
@@ -201,7 +213,7 @@ namespace quarefen.wordbe.Model
 
         /// <summary>
         /// Deletes [start, end); in the main story the records follow and, with track changes on,
-        /// the deletion is recorded with its text (unless it lies within a tracked insertion).
+        /// the deletion is recorded with its text (less the text of tracked insertions).
         /// Answers the deleted text.
         /// </summary>
         public string DeleteText(Story story, int start, int end)
@@ -215,15 +227,35 @@ namespace quarefen.wordbe.Model
             string removed = story.Delete(start, end);
             if (story == Main && removed.Length > 0)
             {
-                bool ownInsertion = Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= start && end <= r.End);
+                // The text of tracked insertions goes without a trace; the rest is the deleted text.
+                Func<int, int, string> kept = (from, to) => new string(Enumerable.Range(from, to - from)
+                    .Where(p => !Revisions.Any(r => r.Kind == RevisionKind.Insertion && r.Start <= p && p < r.End)).Select(p => removed[p - start]).ToArray());
+                // The deletions at its ends or within it join it, their texts where they stood.
+                List<RevisionRecord> joined = Revisions.Where(r => r.Kind == RevisionKind.Deletion && start <= r.Start && r.Start <= end).OrderBy(r => r.Start).ToList();
+                string deleted = "";
+                int at = start;
+                foreach (RevisionRecord deletion in joined)
+                {
+                    deleted += kept(at, deletion.Start) + deletion.Text;
+                    at = deletion.Start;
+                }
+                deleted += kept(at, end);
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
                 }
                 Revisions.RemoveAll(r => r.Kind == RevisionKind.Insertion && r.End <= r.Start);
-                if (TrackChanges && !ownInsertion)
+                foreach (RevisionRecord insertion in Revisions.Where(r => r.Kind == RevisionKind.Insertion))
                 {
-                    Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author, Text = removed });
+                    insertion.Text = Main.GetText(insertion.Start, insertion.End);
+                }
+                // Untracked, it still joins the deletions it brings together (a rejected insertion between them).
+                if ((TrackChanges && deleted.Length > 0) || joined.Count > 1)
+                {
+                    RevisionRecord deletion = joined.FirstOrDefault() ?? new RevisionRecord { Id = NextId(), Kind = RevisionKind.Deletion, Start = start, End = start, Author = Author };
+                    Revisions.RemoveAll(r => joined.Contains(r));
+                    deletion.Text = TrackChanges ? deleted : string.Concat(joined.Select(r => r.Text));
+                    Revisions.Add(deletion);
                 }
                 int count = Main.Paragraphs.Count(p => p.EndsSection) + 1;
                 if (Sections.Count > count)
@@ -237,7 +269,8 @@ namespace quarefen.wordbe.Model
         public void ApplySpan(Story story, int start, int end, string name, object value)
         {
             story.ApplySpan(start, end, name, value);
-            if (story == Main && TrackChanges && start != end)
+            // Formatting the same text again (each property of the font dialog) is the same change.
+            if (story == Main && TrackChanges && start != end && !Revisions.Any(r => r.Kind == RevisionKind.Formatting && r.Start == Math.Min(start, end) && r.End == Math.Max(start, end)))
             {
                 Revisions.Add(new RevisionRecord { Id = NextId(), Kind = RevisionKind.Formatting, Start = Math.Min(start, end), End = Math.Max(start, end), Author = Author, Text = name });
             }
@@ -434,7 +467,7 @@ namespace quarefen.wordbe.Model
             string text = end > start ? Main.GetText(start, end) : Main.Text;
             string[] paragraphs = text.Split(new[] { Story.ParagraphMark }, StringSplitOptions.None);
             DocumentCounts counts = new DocumentCounts();
-            counts.Words = text.Split(new[] { ' ', '\t', Story.ParagraphMark, '\n', '\u00a0' }, StringSplitOptions.RemoveEmptyEntries).Length;
+            counts.Words = text.Split(new[] { ' ', '\t', Story.ParagraphMark, '\n', '\u00a0', EditorView.ColumnBreakChar, EditorView.LineBreakChar }, StringSplitOptions.RemoveEmptyEntries).Length;
             counts.Characters = text.Count(c => c != Story.ParagraphMark);
             counts.CharactersNoSpaces = text.Count(c => !char.IsWhiteSpace(c));
             counts.Paragraphs = paragraphs.Count(p => p.Trim().Length > 0);
