@@ -47,13 +47,26 @@ namespace quarefen.wordbe
         private void ReplaceRange(int start, int end, string text)
         {
             int length = Story.Length;
-            if (end > start)
+            void Delete(int from, int to)
             {
-                string removed = Document.DeleteText(Story, start, end);
-                Presentation?.NotifyTextDeleted(start, removed.Length);
-                // An inline graphic goes with its place in the text.
-                Document.Graphics.RemoveAll(g => IsInline(g) && g.End <= g.Start);
+                if (to > from)
+                {
+                    string removed = Document.DeleteText(Story, from, to);
+                    Presentation?.NotifyTextDeleted(from, removed.Length);
+                    // An inline graphic goes with its place in the text.
+                    Document.Graphics.RemoveAll(g => IsInline(g) && g.End <= g.Start);
+                }
             }
+            // The marks at a table's or cell's edge stay: the text on each side of them goes.
+            for (int pi = Story.ParagraphIndexAt(end), mark = Story.ParagraphEnd(pi); mark >= start; mark -= Story.Paragraphs[pi--].Length + 1)
+            {
+                if (mark < end && IsCellEdge(pi))
+                {
+                    Delete(mark + 1, end);
+                    end = mark;
+                }
+            }
+            Delete(start, end);
             int after = Document.InsertText(Story, start, text);
             ApplyPendingSpan(start, after);
             // A paragraph begun at the end of another (Enter there) takes its style's next style.
@@ -152,7 +165,15 @@ namespace quarefen.wordbe
         private bool IsCellBoundary(int pos)
         {
             int pi = Story.ParagraphIndexAt(pos);
-            if (pos != Story.ParagraphEnd(pi) || pi + 1 >= Story.Paragraphs.Count)
+            return pos == Story.ParagraphEnd(pi) && IsCellEdge(pi);
+        }
+
+        /// <summary>
+        /// True when a paragraph's mark ends a table cell or the text just before a table.
+        /// </summary>
+        private bool IsCellEdge(int pi)
+        {
+            if (pi + 1 >= Story.Paragraphs.Count)
             {
                 return false;
             }
