@@ -21,6 +21,24 @@ namespace WordApp.Tests
         }
 
         /// <summary>
+        /// A document holding "alpha beta gamma" and its comments sidebar, joined to the comments
+        /// manager's listener as the page view joins it.
+        /// </summary>
+        private static WordThreadedCommentsViewModel JoinSidebar(PostingDelegate presentationDelegate, out EditorView editor, out WBECommentsManager manager)
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            WBEPagesPresentation presentation = document.createPagesPresentation(presentationDelegate, 96);
+            editor = presentation.getEditorView();
+            editor.insertString((String)"alpha beta gamma", 0);
+            manager = presentation.getCommentsManager();
+            var listener = new CommentsManagerListener();
+            var sidebar = new WordThreadedCommentsViewModel(null, manager, null, null);
+            manager.setListener(listener, true);
+            sidebar.AttachToListener(listener);
+            return sidebar;
+        }
+
+        /// <summary>
         /// Job 29: the comments sidebar, joined to the comments manager's listener as the page view
         /// joins it, hears of a new comment only after addComment has answered its id (through the
         /// UI thread), then of its reply, and deleting the thread from the sidebar removes it from
@@ -29,16 +47,8 @@ namespace WordApp.Tests
         [Fact]
         public void CommentReplyAndDeleteReachTheSidebar()
         {
-            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
             var presentationDelegate = new PostingDelegate();
-            WBEPagesPresentation presentation = document.createPagesPresentation(presentationDelegate, 96);
-            EditorView editor = presentation.getEditorView();
-            editor.insertString((String)"alpha beta gamma", 0);
-            WBECommentsManager manager = presentation.getCommentsManager();
-            var listener = new CommentsManagerListener();
-            var sidebar = new WordThreadedCommentsViewModel(null, manager, null, null);
-            manager.setListener(listener, true);
-            sidebar.AttachToListener(listener);
+            WordThreadedCommentsViewModel sidebar = JoinSidebar(presentationDelegate, out EditorView editor, out WBECommentsManager manager);
 
             editor.goTo(12, 12);
             int id = manager.addComment("on gamma", 0);
@@ -64,16 +74,8 @@ namespace WordApp.Tests
         [Fact]
         public void SelectedIndexFollowsADeletedThread()
         {
-            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
             var presentationDelegate = new PostingDelegate();
-            WBEPagesPresentation presentation = document.createPagesPresentation(presentationDelegate, 96);
-            EditorView editor = presentation.getEditorView();
-            editor.insertString((String)"alpha beta gamma", 0);
-            WBECommentsManager manager = presentation.getCommentsManager();
-            var listener = new CommentsManagerListener();
-            var sidebar = new WordThreadedCommentsViewModel(null, manager, null, null);
-            manager.setListener(listener, true);
-            sidebar.AttachToListener(listener);
+            WordThreadedCommentsViewModel sidebar = JoinSidebar(presentationDelegate, out EditorView editor, out WBECommentsManager manager);
             var ids = new List<int>();
             foreach (int start in new[] { 0, 6, 11 })
             {
