@@ -70,9 +70,10 @@ namespace quarefen.wordbe
             int after = Document.InsertText(Story, start, text);
             ApplyPendingSpan(start, after);
             // A paragraph begun at the end of another (Enter there) takes its style's next style.
-            Paragraph next = Story.Paragraphs[Story.ParagraphIndexAt(after)];
+            int nextIndex = Story.ParagraphIndexAt(after);
+            Paragraph next = Story.Paragraphs[nextIndex];
             StyleRecord style = Document.StyleById(next.Props.Get("styleId", 0));
-            if (next.Length == 0 && Story.ParagraphIndexAt(after) != Story.ParagraphIndexAt(start) && style?.NextId >= 0)
+            if (next.Length == 0 && nextIndex != Story.ParagraphIndexAt(start) && style?.NextId >= 0)
             {
                 next.Props["styleId"] = style.NextId;
             }

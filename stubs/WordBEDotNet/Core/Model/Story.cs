@@ -258,12 +258,22 @@ namespace quarefen.wordbe.Model
         {
             bool first = true;
             object common = null;
+            // The runs come in order: their paragraphs are found moving forward.
+            int owner = Math.Max(0, ParagraphIndexAt(Math.Min(start, end)) - 1);
             foreach (Run run in RunsIn(start, end))
             {
                 object value;
                 if (!run.Props.TryGetValue(name, out value))
                 {
-                    value = styleValue == null ? defaultValue : styleValue(Paragraphs.First(p => p.Runs.Contains(run)), run);
+                    value = defaultValue;
+                    if (styleValue != null)
+                    {
+                        while (!Paragraphs[owner].Runs.Contains(run))
+                        {
+                            owner++;
+                        }
+                        value = styleValue(Paragraphs[owner], run);
+                    }
                 }
                 if (first)
                 {

@@ -233,13 +233,16 @@ namespace quarefen.wordbe.Model
                 // The deletions at its ends or within it join it, their texts where they stood.
                 List<RevisionRecord> joined = Revisions.Where(r => r.Kind == RevisionKind.Deletion && start <= r.Start && r.Start <= end).OrderBy(r => r.Start).ToList();
                 string deleted = "";
-                int at = start;
-                foreach (RevisionRecord deletion in joined)
+                if (TrackChanges)
                 {
-                    deleted += kept(at, deletion.Start) + deletion.Text;
-                    at = deletion.Start;
+                    int at = start;
+                    foreach (RevisionRecord deletion in joined)
+                    {
+                        deleted += kept(at, deletion.Start) + deletion.Text;
+                        at = deletion.Start;
+                    }
+                    deleted += kept(at, end);
                 }
-                deleted += kept(at, end);
                 foreach (RangeRecord record in Records)
                 {
                     record.Shift(start, -removed.Length);
@@ -355,14 +358,16 @@ namespace quarefen.wordbe.Model
             for (int i = 0; i < Main.Paragraphs.Count; i++)
             {
                 Paragraph p = Main.Paragraphs[i];
-                section += i > 0 && Main.Paragraphs[i - 1].EndsSection ? 1 : 0;
-                bool breakBefore = i > 0 && (p.Props.Get("pageBreakBefore", false) || (Main.Paragraphs[i - 1].EndsSection
-                    && Sections[SectionIndexOf(i)].Props.Get("sectionType", 0) != (int)SectionBreakProperty.CONTINUOUS));
+                bool sectionStarts = i > 0 && Main.Paragraphs[i - 1].EndsSection;
+                section += sectionStarts ? 1 : 0;
+                Section current = Sections[Math.Min(section, Sections.Count - 1)];
+                bool breakBefore = i > 0 && (p.Props.Get("pageBreakBefore", false)
+                    || (sectionStarts && current.Props.Get("sectionType", 0) != (int)SectionBreakProperty.CONTINUOUS));
                 if (lines >= pageLines || (breakBefore && lines > 0))
                 {
                     starts.Add(i);
                     lines = 0;
-                    pageLines = LinesOf(Sections[Math.Min(section, Sections.Count - 1)]);
+                    pageLines = LinesOf(current);
                 }
                 lines++;
             }

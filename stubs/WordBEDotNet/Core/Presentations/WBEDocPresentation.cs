@@ -271,7 +271,7 @@ namespace quarefen.wordbe
             {
                 page++;
             }
-            Rect rect = PageRectTw(page);
+            Rect rect = rects[page];
             int last = page + 1 < starts.Length ? starts[page + 1] - 1 : Story.Paragraphs.Count - 1;
             int pi = Math.Max(starts[page], Math.Min(last, starts[page] + (int)Math.Floor((y - rect.Y - Layout.Margin) / Layout.LineHeight)));
             int offset = (int)Math.Round((x - rect.X - Layout.Margin) / Layout.CharWidth);
@@ -325,9 +325,10 @@ namespace quarefen.wordbe
             int pos = PositionAtTw(xTw, yTw);
             Cursor cursor = Cursor.At(Editor, pos);
             cursor.X = (int)xTw;
-            cursor.Y = (int)(yTw - PageRectTw(cursor.PageIdx).Y);
+            Rect page = PageRectTw(cursor.PageIdx);
+            cursor.Y = (int)(yTw - page.Y);
             GraphicRecord graphic = Editor.IsMain ? Document.Graphics.OrderBy(g => g.Props.Get("zOrder", 0)).ThenBy(g => g.Id).LastOrDefault(g => g.PageIndex == cursor.PageIdx &&
-                new Rect(PageRectTw(g.PageIndex).X + g.X, PageRectTw(g.PageIndex).Y + g.Y, g.Width, g.Height).Contains(xTw, yTw)) : null;
+                new Rect(page.X + g.X, page.Y + g.Y, g.Width, g.Height).Contains(xTw, yTw)) : null;
             if (graphic != null)
             {
                 cursor.GraphicId = graphic.Id;

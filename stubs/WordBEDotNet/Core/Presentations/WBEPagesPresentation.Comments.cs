@@ -121,8 +121,9 @@ namespace quarefen.wordbe
         private Rect BalloonRect(CommentInfo info)
         {
             int page = Document.PageOf(info.getRefTextPos());
-            double top = PositionTw(info.getRefTextPos()).Y - PageRectTw(page).Y;
-            return new Rect(PageRectTw(page).Width - BalloonWidth - Layout.CharWidth, top, BalloonWidth, BalloonHeight);
+            Rect pageRect = PageRectTw(page);
+            double top = PositionTw(info.getRefTextPos()).Y - pageRect.Y;
+            return new Rect(pageRect.Width - BalloonWidth - Layout.CharWidth, top, BalloonWidth, BalloonHeight);
         }
 
         /// <summary>

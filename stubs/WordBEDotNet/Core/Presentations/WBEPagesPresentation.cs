@@ -163,7 +163,8 @@ namespace quarefen.wordbe
 
         public PageOrientationProperty getPageOrientation(int page)
         {
-            return PageRectTw(page).Width > PageRectTw(page).Height ? PageOrientationProperty.LANDSCAPE : PageOrientationProperty.PORTRAIT;
+            Rect rect = PageRectTw(page);
+            return rect.Width > rect.Height ? PageOrientationProperty.LANDSCAPE : PageOrientationProperty.PORTRAIT;
         }
 
         /// <summary>
