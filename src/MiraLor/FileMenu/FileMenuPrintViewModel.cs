@@ -795,8 +795,8 @@ namespace MiraLor
             string description = Path.GetFileName(documentName ?? xpsFilePath);
 
             // The queue belongs to the thread that opened it, the UI thread that calls this, so the
-            // pages are loaded and written here rather than on a thread of their own.
-            var completion = new TaskCompletionSource<bool>();
+            // pages are loaded and written here rather than on a thread of their own; the task
+            // answered is done, and holds the error when printing failed.
             try
             {
                 using (var xps = new XpsDocument(xpsFilePath, FileAccess.Read))
@@ -819,14 +819,12 @@ namespace MiraLor
                     collator.EndBatchWrite();
                 }
 
-                completion.SetResult(true);
+                return Task.FromResult(true);
             }
             catch (Exception ex)
             {
-                completion.SetException(ex);
+                return Task.FromException(ex);
             }
-
-            return completion.Task;
         }
 
         #endregion
