@@ -5210,11 +5210,11 @@ namespace WordApp
             }
             else if (arg.IsStaticCursor)
             {
-                original = this.TouchSelectionViewModel.StaticCursorRectInWholeView.BottomLeft;
+                original = this.TouchSelectionViewModel.StaticCursorRectInViewport.BottomLeft;
             }
             else
             {
-                original = this.TouchSelectionViewModel.MovingCursorRectInWholeView.BottomLeft;
+                original = this.TouchSelectionViewModel.MovingCursorRectInViewport.BottomLeft;
             }
 
             if (arg.TextSelectionCompleted)
