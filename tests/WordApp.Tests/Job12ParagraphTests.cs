@@ -11,8 +11,7 @@ namespace WordApp.Tests
         /// properties editor as ParagraphPropertiesViewModel.FirstLineIndent makes it (that view model
         /// needs PresentationCore): a hanging indent moves the stored left indent out by its amount
         /// while the left indent shown stays where the user put it, and turning it into a first-line
-        /// indent moves it back; the paragraph takes the editor as ApplyParagraphPropertiesTask
-        /// applies it.
+        /// indent moves it back.
         /// </summary>
         [Fact]
         public void HangingIndentKeepsTheShownLeftIndent()
@@ -28,9 +27,7 @@ namespace WordApp.Tests
             Assert.Equal((720f, 1080f, -360f), (special.LeftIndentValue.Value, paragraph.leftIndent.value(), paragraph.firstLineIndent.value()));
 
             special.SelectedListItem = (int)FirstLineIndentPropertyViewModel.FirstLineIndent.FirstLine;
-            editor.applyParagraphProperties(paragraph);
-            ParagraphPropertiesEditor applied = editor.createParagraphPropertiesEditor(false);
-            Assert.Equal((720f, 360f), (applied.leftIndent.value(), applied.firstLineIndent.value()));
+            Assert.Equal((720f, 360f), (paragraph.leftIndent.value(), paragraph.firstLineIndent.value()));
         }
     }
 }

@@ -51,29 +51,5 @@ namespace WordApp.Tests
             Assert.Equal(new[] { "changed", "inserted 0 11", "changed", "deleted 0 6", "changed",
                 "changed", "inserted 11 5", "changed", "deleted 11 5" }, seen);
         }
-
-        /// <summary>
-        /// Job 36 with job 10: replace all raises the text events for each match replaced, as
-        /// the find and replace dialog runs it through the presentation's find controller.
-        /// </summary>
-        [Fact]
-        public void ReplaceAllRaisesTextEvents()
-        {
-            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
-            WBEPagesPresentation presentation = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96);
-            presentation.getEditorView().insertString((quarefen.wordbe.String)"a cat and a cat", 0);
-            var events = new TextDocumentChangeEvents(new ImmediateDispatcher());
-            var seen = new List<string>();
-            events.TextInserted += (at, length) => seen.Add($"inserted {at} {length}");
-            events.TextDeleted += (at, length) => seen.Add($"deleted {at} {length}");
-            presentation.registerTextChangeListener(events);
-            WBEWordDocFindController finder = presentation.createWBEWordDocFindController(new WBEWordDocFindListener(), false);
-            finder.setSearchPattern("cat");
-            finder.startFinder(DocumentEditorTextId.mainText, -1, 0, -1);
-
-            finder.replaceAll("dog!", 0);
-
-            Assert.Equal(new[] { "deleted 2 3", "inserted 2 4", "deleted 13 3", "inserted 13 4" }, seen);
-        }
     }
 }

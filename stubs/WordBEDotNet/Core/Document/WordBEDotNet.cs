@@ -60,11 +60,8 @@ namespace quarefen.wordbe
             }
         }
 
-        internal static bool TrackChangesLocalized { get; private set; }
-
         public static void enableTrackChangesLocalization()
         {
-            TrackChangesLocalized = true;
         }
 
         internal static UnitConverter.Units CurrentUnits { get; private set; } = UnitConverter.Units.Inches;

@@ -19,7 +19,6 @@ namespace quarefen.wordbe
         internal const char NoteReferenceChar = '\uE004';
 
         private int _nextOperationSleep;
-        private static bool _canEditLinkedTextBoxes;
 
         // The page colour: a document property.
 
@@ -286,7 +285,6 @@ namespace quarefen.wordbe
         /// </summary>
         public static void setCanEditLinkedTextBoxes(bool canEdit)
         {
-            _canEditLinkedTextBoxes = canEdit;
         }
 
         // Undo and redo keep the selection with the document's state; the view state needs no

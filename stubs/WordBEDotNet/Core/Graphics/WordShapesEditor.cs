@@ -18,8 +18,6 @@ namespace quarefen.wordbe
         internal const float UnitsPerInch = 72f;
 
         private readonly WBEDocPresentation _presentation;
-        private bool _forbidRotationOnTextEdit;
-        private bool _hideWhenChanging;
         private Pixels _moveX;
         private Pixels _moveY;
 
@@ -61,7 +59,6 @@ namespace quarefen.wordbe
         /// </summary>
         public void setShouldForbidShapeRotationOnTextEdit(bool forbid)
         {
-            _forbidRotationOnTextEdit = forbid;
         }
 
         /// <summary>
@@ -69,7 +66,6 @@ namespace quarefen.wordbe
         /// </summary>
         public void hideGraphicWhenChanging(bool hide)
         {
-            _hideWhenChanging = hide;
             _presentation.Redraw();
         }
 

@@ -4,6 +4,5 @@ namespace QuareFen.Office.AutoUpdate
 {
     public class BetaChannelViewModel : IBetaChannelViewModel
     {
-        public bool CanJoinBeta => false;
     }
 }

@@ -3,9 +3,5 @@ namespace QuareFen.Office.AutoUpdate
 {
     public interface IBetaChannelViewModel
     {
-        /// <summary>
-        /// True when the user may join the beta channel.
-        /// </summary>
-        bool CanJoinBeta { get; }
     }
 }
