@@ -101,7 +101,7 @@ namespace quarefen.wordbe
             int listId = AddListDefinition(editor);
             SetList(listId, level);
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level), this);
+            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level));
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace quarefen.wordbe
             Document.BeginChange("List");
             SetList(listId, level);
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level), this);
+            DocumentOwner?.RecordRepeat(view => view.insertListByIDAndLevel(listId, level));
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, name, null);
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(view => view.removeList(), this);
+            DocumentOwner?.RecordRepeat(view => view.removeList());
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace quarefen.wordbe
                 paragraph.Props.Set("leftIndent", Math.Max(0f, steps * IndentationStep));
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(editor => editor.Indent(step), this);
+            DocumentOwner?.RecordRepeat(editor => editor.Indent(step));
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, change.Key, change.Value);
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(editor => editor.ApplyParagraphChanges(changes, changeName), this);
+            DocumentOwner?.RecordRepeat(editor => editor.ApplyParagraphChanges(changes, changeName));
         }
 
         /// <summary>

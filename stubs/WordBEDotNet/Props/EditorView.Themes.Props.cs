@@ -56,7 +56,7 @@ namespace quarefen.wordbe
                 Document.ApplyParagraph(Story, SelectionStart, SelectionEnd, "styleId", style.Id);
             }
             Document.EndChange();
-            DocumentOwner?.RecordRepeat(editor => editor.changeStyle(styleId), this);
+            DocumentOwner?.RecordRepeat(editor => editor.changeStyle(styleId));
         }
 
         /// <summary>

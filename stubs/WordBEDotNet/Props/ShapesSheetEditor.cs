@@ -52,6 +52,7 @@ namespace quarefen.wordbe
             if (Editor != null)
             {
                 Editor.CroppedGraphicId = Selected.FirstOrDefault(g => g.Kind == GraphicKind.Picture)?.Id ?? WordBEDotNet.INVALID_OBJECT_ID;
+                Editor.DocumentOwner?.RecordUIRepeat(uiDelegate => uiDelegate.toggleCrop());
             }
         }
 

@@ -33,7 +33,8 @@ namespace quarefen.wordbe
         private PropertyStore _paragraphFormat;
         private PropertyStore _graphicFormat;
         private Action<EditorView> _lastRepeat;
-        private EditorView _repeatEditor;
+        private Action<RepeatCommandUIDelegate> _uiRepeat;
+        private Func<RepeatCommandUIDelegate, bool> _canUIRepeat;
         private String16Vector _creators = new String16Vector();
 
         internal WBEWordDocument(TextDocument model)
@@ -285,17 +286,29 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Remembers the last repeatable edit (typing, a deletion, span or paragraph properties
-        /// set) and the editor that made it, so Repeat can do it again at that editor's selection.
+        /// set, a table or a table of contents inserted), so Repeat can do it again at the
+        /// selection of the editor being edited then.
         /// </summary>
-        internal void RecordRepeat(Action<EditorView> edit, EditorView editor)
+        internal void RecordRepeat(Action<EditorView> edit)
         {
             _lastRepeat = edit;
-            _repeatEditor = editor;
+            _uiRepeat = null;
+        }
+
+        /// <summary>
+        /// Remembers a last command that the program carries out (paste, insert picture ...), and
+        /// the delegate's can- member that allows it again, when it has one.
+        /// </summary>
+        internal void RecordUIRepeat(Action<RepeatCommandUIDelegate> command, Func<RepeatCommandUIDelegate, bool> can = null)
+        {
+            _lastRepeat = null;
+            _uiRepeat = command;
+            _canUIRepeat = can ?? (uiDelegate => true);
         }
 
         public bool CanRepeat(RepeatCommandUIDelegate uiDelegate)
         {
-            return _lastRepeat != null && ActiveEditor != null;
+            return _uiRepeat != null ? _canUIRepeat(uiDelegate) : _lastRepeat != null && ActiveEditor != null;
         }
 
         /// <summary>
@@ -304,21 +317,33 @@ namespace quarefen.wordbe
         /// </summary>
         public bool IsUIRepeat()
         {
-            return false;
+            return _uiRepeat != null;
         }
 
+        /// <summary>
+        /// Does the last command again: through the program's delegate for its commands, else
+        /// the edit in the editor being edited now.
+        /// </summary>
         public void Repeat(RepeatCommandUIDelegate uiDelegate)
         {
-            if (_lastRepeat != null && ActiveEditor != null)
+            if (CanRepeat(uiDelegate))
             {
-                _lastRepeat(_repeatEditor);
+                if (_uiRepeat != null)
+                {
+                    _uiRepeat(uiDelegate);
+                }
+                else
+                {
+                    _lastRepeat(ActiveEditor);
+                }
             }
         }
 
         /// <summary>
-        /// The editor of the presentation in use (page view first).
+        /// The editor being edited now: the header, footer, note or text box open in the
+        /// presentation in use (page view first), else its main text.
         /// </summary>
-        internal EditorView ActiveEditor => (Presentations.FirstOrDefault())?.getEditorView();
+        internal EditorView ActiveEditor => Presentations.Select(p => p.ActiveSubPresentation?.Editor ?? p.Editor).FirstOrDefault();
 
         public void TextFormatPainter_CopyFormat(WBEDocPresentation presentation)
         {

@@ -175,7 +175,7 @@ namespace quarefen.wordbe
                     SetSpan(span.Key, span.Value);
                 }
             });
-            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans), this);
+            DocumentOwner?.RecordRepeat(editor => editor.SetSpans(changeName, spans));
         }
 
         private static KeyValuePair<string, object> SpanChange(string name, object value)

@@ -249,6 +249,7 @@ namespace quarefen.wordbe
                     SelectedGraphics.Clear();
                 }
             });
+            DocumentOwner?.RecordUIRepeat(uiDelegate => uiDelegate.insertPicture(), uiDelegate => uiDelegate.canInsertPicture());
         }
 
         /// <summary>
@@ -257,6 +258,7 @@ namespace quarefen.wordbe
         public void pasteImage(string path, string mimeType, HitGraphicArea location)
         {
             insertImages(new StringVector { path }, new StringVector { mimeType }, false, location, location == HitGraphicArea.MAIN_TEXT_AREA ? WordprocesingMLWrapTypes.NONE : WordprocesingMLWrapTypes.INFRONTOF_BELOW_TEXT);
+            DocumentOwner?.RecordUIRepeat(uiDelegate => uiDelegate.paste(), uiDelegate => uiDelegate.canPaste());
         }
 
         /// <summary>
@@ -304,6 +306,7 @@ namespace quarefen.wordbe
                     g.Props.Set("isLine", true);
                 }
             }, bounds));
+            DocumentOwner?.RecordUIRepeat(uiDelegate => uiDelegate.insertShape(shapeType, bounds, LineEndType.LE_NOT_SET, LineEndType.LE_NOT_SET), uiDelegate => uiDelegate.canInsertShape());
         }
 
         /// <summary>
@@ -316,6 +319,7 @@ namespace quarefen.wordbe
                 g.TextStory = new Story();
                 g.Props.Set("area", (int)location);
             }));
+            DocumentOwner?.RecordUIRepeat(uiDelegate => uiDelegate.insertTextBox(), uiDelegate => uiDelegate.canInsertTextBox());
         }
 
         public bool isSelectedGraphic()

@@ -149,6 +149,7 @@ namespace quarefen.wordbe
             {
                 return;
             }
+            bool edit = getLinkURLAtCursorOrSelection().Length > 0;
             Change("Hyperlink", () =>
             {
                 int start = SelectionStart;
@@ -173,6 +174,7 @@ namespace quarefen.wordbe
                 _pendingSpan = new PropertyStore { [HyperlinkProperty] = null, ["underline"] = null, ["fontColor2"] = null };
                 _pendingSpanAt = end;
             });
+            DocumentOwner?.RecordUIRepeat(edit ? uiDelegate => uiDelegate.editHyperlink() : uiDelegate => uiDelegate.insertHyperlink());
         }
 
         /// <summary>

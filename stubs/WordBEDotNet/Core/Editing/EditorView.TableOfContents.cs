@@ -112,6 +112,7 @@ namespace quarefen.wordbe
                 int end = TocRange(tocId).Item2;
                 Select(end, end);
             });
+            DocumentOwner?.RecordRepeat(editor => editor.insertTOCAtSelection());
         }
 
         public bool canUpdateTOC()

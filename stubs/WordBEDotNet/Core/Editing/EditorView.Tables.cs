@@ -106,6 +106,7 @@ namespace quarefen.wordbe
                 Presentation?.NotifyTextInserted(Story.ParagraphStart(pi), Document.TableParagraphs(Story, id).Count);
                 GoToCell(id, 0, 0);
             });
+            DocumentOwner?.RecordRepeat(editor => editor.insertTable(rows, columns));
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace quarefen.wordbe
         {
             string value = text?.toString() ?? "";
             InsertText(value);
-            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value), this);
+            DocumentOwner?.RecordRepeat(editor => editor.InsertText(value));
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos - 1, pos, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft(), this);
+            DocumentOwner?.RecordRepeat(editor => editor.deleteLeft());
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace quarefen.wordbe
                 int pos = Active;
                 Change("Delete", () => ReplaceRange(pos, pos + 1, ""));
             }
-            DocumentOwner?.RecordRepeat(editor => editor.deleteRight(), this);
+            DocumentOwner?.RecordRepeat(editor => editor.deleteRight());
         }
 
         /// <summary>

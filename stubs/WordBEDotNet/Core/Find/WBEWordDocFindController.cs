@@ -236,6 +236,7 @@ namespace quarefen.wordbe
                 _position = replaced.getEndPosition();
                 _lastFound = replaced;
             }
+            _presentation.Owner.RecordUIRepeat(uiDelegate => uiDelegate.replace());
             Find(true, true);
         }
 
@@ -247,6 +248,7 @@ namespace quarefen.wordbe
         {
             _lastOperation = Operation.ReplaceAll;
             _lastReplaceText = replaceText;
+            _presentation.Owner.RecordUIRepeat(uiDelegate => uiDelegate.replace());
             string with = replaceText ?? string.Empty;
             List<int> hits = Hits();
             if (hits.Count > 0)

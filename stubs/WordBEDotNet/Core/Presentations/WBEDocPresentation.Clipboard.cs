@@ -28,6 +28,7 @@ namespace quarefen.wordbe
             {
                 native.PutText(SelectedText());
             }
+            Owner.RecordUIRepeat(uiDelegate => uiDelegate.copy());
         }
 
         public void cut(ISystemClipboard clipboard)
@@ -38,6 +39,7 @@ namespace quarefen.wordbe
             }
             copy(clipboard);
             Editor.InsertText(string.Empty, "Cut");
+            Owner.RecordUIRepeat(uiDelegate => uiDelegate.cut());
         }
 
         /// <summary>
@@ -50,6 +52,7 @@ namespace quarefen.wordbe
             {
                 NativeClipboard(clipboard)?.PutText(url);
             }
+            Owner.RecordUIRepeat(uiDelegate => uiDelegate.copyHyperlink());
         }
 
         /// <summary>
@@ -69,6 +72,7 @@ namespace quarefen.wordbe
                 return PasteResult.Error;
             }
             Editor.InsertText(text, "Paste");
+            Owner.RecordUIRepeat(uiDelegate => uiDelegate.paste(), uiDelegate => uiDelegate.canPaste());
             return PasteResult.Ok;
         }
 

@@ -174,7 +174,7 @@ namespace quarefen.wordbe
             if (!string.IsNullOrEmpty(text))
             {
                 Editor.InsertText(text);
-                Owner.RecordRepeat(editor => editor.InsertText(text), Editor);
+                Owner.RecordRepeat(editor => editor.InsertText(text));
             }
         }
 

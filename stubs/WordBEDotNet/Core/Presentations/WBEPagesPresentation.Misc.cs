@@ -109,6 +109,7 @@ namespace quarefen.wordbe
             TwipsRect bounds = new TwipsRect((int)(rectInPixels.X / scale), (int)(rectInPixels.Y / scale), (int)Math.Max(1, rectInPixels.Width / scale), (int)Math.Max(1, rectInPixels.Height / scale));
             Editor.goTo(getPageTextOffset(pageIndex), getPageTextOffset(pageIndex));
             Editor.insertShape(ShapeType.FreehandDraw, area, WordprocesingMLWrapTypes.INFRONTOF_BELOW_TEXT, Positions.Absolute, bounds);
+            Owner.RecordRepeat(null);
             GraphicRecord graphic = SelectedGraphic;
             if (graphic != null)
             {
