@@ -75,5 +75,28 @@ namespace WordApp.Tests
 
             Assert.Equal(new[] { "deleted 2 3", "inserted 2 4", "deleted 13 3", "inserted 13 4" }, seen);
         }
+
+        /// <summary>
+        /// Job 36 with issue 27: a row inserted in a table raises the text events for its cells, as
+        /// inserting the table does (Insert Row Below in the first row).
+        /// </summary>
+        [Fact]
+        public void InsertingATableRowRaisesTextEvents()
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            WBEPagesPresentation presentation = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96);
+            EditorView editor = presentation.getEditorView();
+            editor.insertTable(2, 2);
+            editor.insertString((quarefen.wordbe.String)"One", 0);
+            var events = new TextDocumentChangeEvents(new ImmediateDispatcher());
+            var seen = new List<string>();
+            events.TextInserted += (at, length) => seen.Add($"inserted {at} {length}");
+            events.TextDeleted += (at, length) => seen.Add($"deleted {at} {length}");
+            presentation.registerTextChangeListener(events);
+
+            editor.insertTableRows(false);
+
+            Assert.Equal(new[] { "inserted 5 2" }, seen);
+        }
     }
 }

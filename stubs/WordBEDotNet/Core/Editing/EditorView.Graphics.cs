@@ -60,7 +60,7 @@ namespace quarefen.wordbe
             NativeGraphicEditor native = editor == null ? null : HandleTable.Get<NativeGraphicEditor>(GraphicPropertiesEditor.getCPtr(editor).Handle);
             if (native != null && native.IsChanged)
             {
-                native.Apply();
+                Notifying(native.Apply);
             }
         }
 

@@ -120,7 +120,7 @@ namespace quarefen.wordbe
             Change("InsertRows", () =>
             {
                 int count = lastRow - firstRow + 1;
-                Document.InsertTableRows(Story, id, above ? firstRow : lastRow + 1, count);
+                Notifying(() => Document.InsertTableRows(Story, id, above ? firstRow : lastRow + 1, count));
                 GoToCell(id, above ? firstRow : lastRow + 1, firstColumn);
             });
         }
@@ -137,7 +137,7 @@ namespace quarefen.wordbe
             Change("InsertColumns", () =>
             {
                 int count = lastColumn - firstColumn + 1;
-                Document.InsertTableColumns(Story, id, left ? firstColumn : lastColumn + 1, count);
+                Notifying(() => Document.InsertTableColumns(Story, id, left ? firstColumn : lastColumn + 1, count));
                 GoToCell(id, firstRow, left ? firstColumn : lastColumn + 1);
             });
         }
@@ -148,7 +148,7 @@ namespace quarefen.wordbe
             {
                 Change("DeleteRows", () =>
                 {
-                    Document.DeleteTableRows(Story, id, firstRow, lastRow);
+                    Notifying(() => Document.DeleteTableRows(Story, id, firstRow, lastRow));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -160,7 +160,7 @@ namespace quarefen.wordbe
             {
                 Change("DeleteColumns", () =>
                 {
-                    Document.DeleteTableColumns(Story, id, firstColumn, lastColumn);
+                    Notifying(() => Document.DeleteTableColumns(Story, id, firstColumn, lastColumn));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -191,7 +191,7 @@ namespace quarefen.wordbe
                 Change("DeleteTable", () =>
                 {
                     int start = Story.ParagraphStart(Document.TableParagraphs(Story, id).First());
-                    Document.DeleteTable(Story, id);
+                    Notifying(() => Document.DeleteTable(Story, id));
                     Select(start, start);
                 });
             }
@@ -209,7 +209,7 @@ namespace quarefen.wordbe
             {
                 Change("MergeCells", () =>
                 {
-                    Document.MergeTableCells(Story, id, firstRow, firstColumn, lastRow, lastColumn);
+                    Notifying(() => Document.MergeTableCells(Story, id, firstRow, firstColumn, lastRow, lastColumn));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -255,7 +255,7 @@ namespace quarefen.wordbe
             }
             int span = Story.Paragraphs[Story.ParagraphIndexAt(Active)].Props.Get("mergeSpan", 10001);
             int spanRows = span / 10000, spanColumns = span % 10000;
-            Change("SplitCell", () =>
+            Change("SplitCell", () => Notifying(() =>
             {
                 foreach (int i in Document.TableParagraphs(Story, cell.TableId))
                 {
@@ -288,7 +288,7 @@ namespace quarefen.wordbe
                     }
                 }
                 GoToCell(cell.TableId, cell.Row, cell.Column);
-            });
+            }));
         }
 
         /// <summary>

@@ -28,6 +28,27 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
+        /// Runs an edit the model makes in its own steps (table rows, columns and cells, a graphic's
+        /// wrap), telling the text listeners of each insert and delete it makes in this story.
+        /// </summary>
+        internal void Notifying(Action edit)
+        {
+            Document.TextEdited = (story, pos, length) =>
+            {
+                if (story == Story && length > 0)
+                {
+                    Presentation?.NotifyTextInserted(pos, length);
+                }
+                else if (story == Story && length < 0)
+                {
+                    Presentation?.NotifyTextDeleted(pos, -length);
+                }
+            };
+            edit();
+            Document.TextEdited = null;
+        }
+
+        /// <summary>
         /// Replaces the selection by text (typing): one undo step, the cursor after the text.
         /// </summary>
         internal void InsertText(string text, string name = "Typing")

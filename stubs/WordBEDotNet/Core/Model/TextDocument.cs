@@ -82,6 +82,12 @@ namespace quarefen.wordbe.Model
         /// </summary>
         public event EventHandler Changed;
 
+        /// <summary>
+        /// While set, told of each insert (a length above 0) and delete (below 0) in a story: an
+        /// editor sets it around the edits the model makes in its own steps, to send their notices.
+        /// </summary>
+        public Action<Story, int, int> TextEdited;
+
         public int NextId()
         {
             return _nextId++;
@@ -184,6 +190,7 @@ namespace quarefen.wordbe.Model
             }
             pos = story.Clamp(pos);
             int end = story.Insert(pos, text, spanProps);
+            TextEdited?.Invoke(story, pos, end - pos);
             if (story == Main)
             {
                 int delta = end - pos;
@@ -225,6 +232,7 @@ namespace quarefen.wordbe.Model
                 end = t;
             }
             string removed = story.Delete(start, end);
+            TextEdited?.Invoke(story, start, -removed.Length);
             if (story == Main && removed.Length > 0)
             {
                 // The text of tracked insertions goes without a trace; the rest is the deleted text.
