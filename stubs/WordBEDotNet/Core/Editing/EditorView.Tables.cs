@@ -121,7 +121,7 @@ namespace quarefen.wordbe
             Change("InsertRows", () =>
             {
                 int count = lastRow - firstRow + 1;
-                Document.InsertTableRows(Story, id, above ? firstRow : lastRow + 1, count);
+                Notifying(() => Document.InsertTableRows(Story, id, above ? firstRow : lastRow + 1, count));
                 GoToCell(id, above ? firstRow : lastRow + 1, firstColumn);
             });
         }
@@ -138,7 +138,7 @@ namespace quarefen.wordbe
             Change("InsertColumns", () =>
             {
                 int count = lastColumn - firstColumn + 1;
-                Document.InsertTableColumns(Story, id, left ? firstColumn : lastColumn + 1, count);
+                Notifying(() => Document.InsertTableColumns(Story, id, left ? firstColumn : lastColumn + 1, count));
                 GoToCell(id, firstRow, left ? firstColumn : lastColumn + 1);
             });
         }
@@ -149,7 +149,7 @@ namespace quarefen.wordbe
             {
                 Change("DeleteRows", () =>
                 {
-                    Document.DeleteTableRows(Story, id, firstRow, lastRow);
+                    Notifying(() => Document.DeleteTableRows(Story, id, firstRow, lastRow));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -161,7 +161,7 @@ namespace quarefen.wordbe
             {
                 Change("DeleteColumns", () =>
                 {
-                    Document.DeleteTableColumns(Story, id, firstColumn, lastColumn);
+                    Notifying(() => Document.DeleteTableColumns(Story, id, firstColumn, lastColumn));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -192,7 +192,7 @@ namespace quarefen.wordbe
                 Change("DeleteTable", () =>
                 {
                     int start = Story.ParagraphStart(Document.TableParagraphs(Story, id).First());
-                    Document.DeleteTable(Story, id);
+                    Notifying(() => Document.DeleteTable(Story, id));
                     Select(start, start);
                 });
             }
@@ -210,7 +210,7 @@ namespace quarefen.wordbe
             {
                 Change("MergeCells", () =>
                 {
-                    Document.MergeTableCells(Story, id, firstRow, firstColumn, lastRow, lastColumn);
+                    Notifying(() => Document.MergeTableCells(Story, id, firstRow, firstColumn, lastRow, lastColumn));
                     GoToCell(id, firstRow, firstColumn);
                 });
             }
@@ -256,7 +256,7 @@ namespace quarefen.wordbe
             }
             int span = Story.Paragraphs[Story.ParagraphIndexAt(Active)].Props.Get("mergeSpan", 10001);
             int spanRows = span / 10000, spanColumns = span % 10000;
-            Change("SplitCell", () =>
+            Change("SplitCell", () => Notifying(() =>
             {
                 foreach (int i in Document.TableParagraphs(Story, cell.TableId))
                 {
@@ -289,7 +289,7 @@ namespace quarefen.wordbe
                     }
                 }
                 GoToCell(cell.TableId, cell.Row, cell.Column);
-            });
+            }));
         }
 
         /// <summary>
