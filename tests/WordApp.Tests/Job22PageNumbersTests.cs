@@ -1,5 +1,7 @@
+using System.Linq;
 using quarefen.wordbe;
 using WordApp.Dialogs;
+using WordApp.PageView;
 using Xunit;
 
 namespace WordApp.Tests
@@ -49,6 +51,38 @@ namespace WordApp.Tests
             Assert.False(pageNumbers.InsertInHeader);
             Assert.Equal(NumberFormats.LowercaseLetter, pageNumbers.NumberFormat);
             Assert.Equal(0, pageNumbers.StartingPage);
+        }
+
+        /// <summary>
+        /// Job 22: with Different First Page and Different Odd and Even Pages on, the header info
+        /// of each page of a three-page document, made as the page view makes it from the page's
+        /// header (WordPagesViewModel.CreateHFInfo; WordPagesViewModel itself needs
+        /// PresentationFramework), is titled as the first, an even and an odd page's header, and
+        /// text typed in the first page's header stays out of the second page's.
+        /// </summary>
+        [Fact]
+        public void EachPageTakesTheHeaderOfItsType()
+        {
+            WBEWordDocument document = WBEWordDocumentFactory.newDocument(string.Empty, string.Empty, 0);
+            WBEPagesPresentation pages = document.createPagesPresentation(new WBEPagesPresentationDelegate(), 96);
+            EditorView editor = pages.getEditorView();
+            editor.insertString((String)"one", 0);
+            editor.insertTextBreak((String)"\uE000");
+            editor.insertString((String)"two", 0);
+            editor.insertTextBreak((String)"\uE000");
+            editor.toggleFirstPageHeaderFooter(0, false);
+            editor.toggleDifferentEvenOddPagesInDocument();
+            pages.startEditTextOfSubdocument(pages.createHeaderFooter(0, true), new WBEWebPresentationDelegate())
+                .asSingleRectPresentation().getEditorView().insertString((String)"FIRSTHDR", 0);
+            pages.stopEditSubDocument();
+
+            SubDocumentInfo[] headers = Enumerable.Range(0, 3).Select(page => pages.getHeaderFooterInfoForPage(page).headerInfo).ToArray();
+            string[] titles = headers.Select((info, page) => new HeaderFooterInfoViewModel(page, info.isHeaderSubDocInfo(), info.getHeaderFooterType(),
+                info.getIsFirstPage(), info.getIsEvenOddPages(), info.getIsLinkedToPrev(), info.getCanLinkToPrev(), info.getTextOffset(), false).Title).ToArray();
+
+            Assert.Equal(new[] { "First Page Header", "Even Page Header", "Odd Page Header" }, titles);
+            Assert.Equal("FIRSTHDR", pages.getSubDocumentPlainText(headers[0]));
+            Assert.Equal("", pages.getSubDocumentPlainText(headers[1]));
         }
 
         /// <summary>

@@ -83,8 +83,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Links a section's header (or footer) to the previous section's, or unlinks it (it
-        /// then keeps a copy of the previous one).
+        /// Links a section's header (or footer) of a type to the previous section's of that type,
+        /// or unlinks it (it then keeps a copy of the previous one).
         /// </summary>
         public void toggleHeaderFooterLinkToPrevious(int pageTextPosition, HeaderFooterType type, bool isLinkedToPrevious, bool forHeader)
         {
@@ -92,18 +92,11 @@ namespace quarefen.wordbe
             {
                 int si = Document.Sections.IndexOf(Document.SectionOf(Story.Clamp(pageTextPosition)));
                 Section section = Document.Sections[si];
-                section.Props.Set(forHeader ? "headerLinked" : "footerLinked", !isLinkedToPrevious);
+                section.Props.Set((forHeader ? "headerLinked" : "footerLinked") + type, !isLinkedToPrevious);
                 if (si > 0)
                 {
-                    Section previous = Document.Sections[si - 1];
-                    if (forHeader)
-                    {
-                        section.Header = isLinkedToPrevious ? previous.Header?.Clone() : previous.Header;
-                    }
-                    else
-                    {
-                        section.Footer = isLinkedToPrevious ? previous.Footer?.Clone() : previous.Footer;
-                    }
+                    Story previous = (forHeader ? Document.Sections[si - 1].Headers : Document.Sections[si - 1].Footers)[(int)type];
+                    (forHeader ? section.Headers : section.Footers)[(int)type] = isLinkedToPrevious ? previous?.Clone() : previous;
                 }
             });
         }

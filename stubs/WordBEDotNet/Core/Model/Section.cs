@@ -3,14 +3,14 @@ namespace quarefen.wordbe.Model
 {
     /// <summary>
     /// A section's properties (page size and margins in twips, orientation, columns ...) and its
-    /// header and footer stories. Section i ends with the i-th paragraph whose EndsSection is set;
-    /// the last section runs to the end.
+    /// header and footer stories, one of each HeaderFooterType (by its value). Section i ends
+    /// with the i-th paragraph whose EndsSection is set; the last section runs to the end.
     /// </summary>
     internal sealed partial class Section
     {
         public PropertyStore Props = new PropertyStore();
-        public Story Header;
-        public Story Footer;
+        public Story[] Headers = new Story[3];
+        public Story[] Footers = new Story[3];
 
         public Section()
         {
@@ -24,8 +24,8 @@ namespace quarefen.wordbe.Model
         {
             Section copy = new Section();
             copy.Props = Props.Clone();
-            copy.Header = Header?.Clone();
-            copy.Footer = Footer?.Clone();
+            copy.Headers = System.Array.ConvertAll(Headers, story => story?.Clone());
+            copy.Footers = System.Array.ConvertAll(Footers, story => story?.Clone());
             return copy;
         }
     }

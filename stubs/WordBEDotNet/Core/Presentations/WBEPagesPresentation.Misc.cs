@@ -172,14 +172,17 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Puts a page number in the header (or footer) of the cursor's section, aligned as asked.
+        /// Puts a page number in the header (or footer) of the cursor's section, of the cursor's
+        /// page's type, aligned as asked.
         /// </summary>
         public void insertPageNumber(int startingPageNumber, NumberFormatProperty numberFormat, bool continueFromPrevious, AlignmentProperty alignment, bool inHeader)
         {
             Editor.Change("PageNumber", () =>
             {
                 Section section = Document.SectionOf(Editor.Active);
-                Story story = inHeader ? (section.Header ?? (section.Header = new Story())) : (section.Footer ?? (section.Footer = new Story()));
+                Story[] stories = inHeader ? section.Headers : section.Footers;
+                int type = (int)HeaderFooterTypeOfPage(Document.PageOf(Editor.Active));
+                Story story = stories[type] ?? (stories[type] = new Story());
                 int at = story.Length - 1;
                 if (story.Paragraphs[story.Paragraphs.Count - 1].Length > 0)
                 {

@@ -34,19 +34,52 @@ namespace quarefen.wordbe
             return -1;
         }
 
+        /// <summary>
+        /// The number a page shows: one more than the page before's, or the starting number of a
+        /// section that restarts its numbering on the section's first page.
+        /// </summary>
+        private int PageNumberOf(int page)
+        {
+            int[] starts = PageStarts();
+            int number = 0;
+            for (int p = 0; p <= page && p < starts.Length; p++)
+            {
+                int si = Document.SectionIndexOf(starts[p]);
+                int start = p == 0 || Document.SectionIndexOf(starts[p - 1]) != si ? Document.Sections[si].Props.Get("startPageNumber", -1) : -1;
+                number = start >= 0 ? start : number + 1;
+            }
+            return number;
+        }
+
+        /// <summary>
+        /// The header and footer a page shows: the first-page ones on its section's first page when
+        /// the section has a different first page, the even-page ones on an even page number when
+        /// the document has different odd and even pages, else the default ones.
+        /// </summary>
+        internal HeaderFooterType HeaderFooterTypeOfPage(int page)
+        {
+            int si = SectionOfPage(page);
+            if (Document.Sections[si].Props.Get("titlePage", false) && (page <= 0 || SectionOfPage(page - 1) != si))
+            {
+                return HeaderFooterType.FIRST;
+            }
+            return Document.Props.Get("evenAndOddHeaders", false) && PageNumberOf(page) % 2 == 0 ? HeaderFooterType.EVEN : HeaderFooterType.DEFAULT;
+        }
+
         internal SubDocumentInfo HeaderFooterInfo(int page, bool header)
         {
             int si = SectionOfPage(page);
             Section section = Document.Sections[si];
-            Story story = header ? section.Header : section.Footer;
+            HeaderFooterType type = HeaderFooterTypeOfPage(page);
+            Story story = (header ? section.Headers : section.Footers)[(int)type];
             SubDocumentInfo info = new SubDocumentInfo(header ? DocumentEditorTextId.header : DocumentEditorTextId.footer, si, (uint)Math.Max(0, page))
             {
                 TextOffset = getPageTextOffset(page),
                 Exists = story != null,
-                HeaderFooter = HeaderFooterType.DEFAULT,
+                HeaderFooter = type,
                 FirstPage = section.Props.Get("titlePage", false),
                 EvenOddPages = Document.Props.Get("evenAndOddHeaders", false),
-                LinkedToPrevious = si > 0 && section.Props.Get(header ? "headerLinked" : "footerLinked", true),
+                LinkedToPrevious = si > 0 && section.Props.Get((header ? "headerLinked" : "footerLinked") + type, true),
                 CanLinkToPrevious = si > 0,
                 SizeTo = Convert.ToInt32(section.Props.Get<object>(header ? "headerDistance" : "footerDistance", DefaultHeaderDistance))
             };
@@ -69,24 +102,19 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Gives the section of a page an empty header or footer; answers its info.
+        /// Gives the section of a page an empty header or footer of the page's type; answers its
+        /// info.
         /// </summary>
         public SubDocumentInfo createHeaderFooter(int page, bool header)
         {
             Section section = Document.Sections[SectionOfPage(page)];
-            if ((header ? section.Header : section.Footer) == null)
+            int type = (int)HeaderFooterTypeOfPage(page);
+            if ((header ? section.Headers : section.Footers)[type] == null)
             {
                 Editor.Change(header ? "Header" : "Footer", () =>
                 {
                     Section live = Document.Sections[SectionOfPage(page)];
-                    if (header)
-                    {
-                        live.Header = new Story();
-                    }
-                    else
-                    {
-                        live.Footer = new Story();
-                    }
+                    (header ? live.Headers : live.Footers)[type] = new Story();
                 });
             }
             return HeaderFooterInfo(page, header);
@@ -181,7 +209,8 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The story of a sub-document (a header or footer is made when asked to create).
+        /// The story of a sub-document (a header or footer, of its info's type, is made when asked
+        /// to create).
         /// </summary>
         internal Story StoryOf(SubDocumentBaseInfo info, bool create)
         {
@@ -199,19 +228,13 @@ namespace quarefen.wordbe
                         return null;
                     }
                     Section section = Document.Sections[si];
-                    bool header = info.getSubDocumentType() == DocumentEditorTextId.header;
-                    if (create && (header ? section.Header : section.Footer) == null)
+                    Story[] stories = info.getSubDocumentType() == DocumentEditorTextId.header ? section.Headers : section.Footers;
+                    int type = (int)((info as SubDocumentInfo)?.HeaderFooter ?? HeaderFooterType.DEFAULT);
+                    if (create && stories[type] == null)
                     {
-                        if (header)
-                        {
-                            section.Header = new Story();
-                        }
-                        else
-                        {
-                            section.Footer = new Story();
-                        }
+                        stories[type] = new Story();
                     }
-                    return header ? section.Header : section.Footer;
+                    return stories[type];
                 case DocumentEditorTextId.footnote:
                 case DocumentEditorTextId.endnote:
                     return Document.Notes.FirstOrDefault(n => n.Id == info.getSubDocumentIndex())?.Text;

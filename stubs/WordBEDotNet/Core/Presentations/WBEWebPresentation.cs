@@ -130,7 +130,7 @@ namespace quarefen.wordbe
                 Document.InsertText(Story, at, EditorView.PageNumberChar.ToString());
                 NotifyTextInserted(at, 1);
                 Editor.Select(at + 1, at + 1);
-                Section section = Document.Sections.FirstOrDefault(s => s.Header == Story || s.Footer == Story) ?? Document.Sections[0];
+                Section section = Document.Sections.FirstOrDefault(s => s.Headers.Contains(Story) || s.Footers.Contains(Story)) ?? Document.Sections[0];
                 WBEPagesPresentation.SetNumbering(section, startingPageNumber, numberFormat, continueFromPrevious);
             });
         }
