@@ -41,11 +41,16 @@ namespace quarefen.wordbe
         private int PageNumberOf(int page)
         {
             int[] starts = PageStarts();
-            int number = 0;
+            int number = 0, section = -1, sectionEnds = 0, paragraph = 0;
             for (int p = 0; p <= page && p < starts.Length; p++)
             {
-                int si = Document.SectionIndexOf(starts[p]);
-                int start = p == 0 || Document.SectionIndexOf(starts[p - 1]) != si ? Document.Sections[si].Props.Get("startPageNumber", -1) : -1;
+                for (; paragraph < starts[p]; paragraph++)
+                {
+                    sectionEnds += Document.Main.Paragraphs[paragraph].EndsSection ? 1 : 0;
+                }
+                int si = Math.Min(sectionEnds, Document.Sections.Count - 1);
+                int start = si != section ? Document.Sections[si].Props.Get("startPageNumber", -1) : -1;
+                section = si;
                 number = start >= 0 ? start : number + 1;
             }
             return number;
