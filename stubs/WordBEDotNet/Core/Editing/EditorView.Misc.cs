@@ -83,7 +83,7 @@ namespace quarefen.wordbe
 
         /// <summary>
         /// Links a section's header (or footer) of a type to the previous section's of that type,
-        /// or unlinks it (it then keeps a copy of the previous one).
+        /// or unlinks it (it then gets a copy of the one it showed).
         /// </summary>
         public void toggleHeaderFooterLinkToPrevious(int pageTextPosition, HeaderFooterType type, bool isLinkedToPrevious, bool forHeader)
         {
@@ -92,10 +92,9 @@ namespace quarefen.wordbe
                 int si = Document.Sections.IndexOf(Document.SectionOf(Story.Clamp(pageTextPosition)));
                 Section section = Document.Sections[si];
                 section.Props.Set((forHeader ? "headerLinked" : "footerLinked") + type, !isLinkedToPrevious);
-                if (si > 0)
+                if (si > 0 && isLinkedToPrevious)
                 {
-                    Story previous = (forHeader ? Document.Sections[si - 1].Headers : Document.Sections[si - 1].Footers)[(int)type];
-                    (forHeader ? section.Headers : section.Footers)[(int)type] = isLinkedToPrevious ? previous?.Clone() : previous;
+                    (forHeader ? section.Headers : section.Footers)[(int)type] = Document.HeaderFooterStories(si - 1, forHeader, type)[(int)type]?.Clone();
                 }
             });
         }

@@ -334,6 +334,20 @@ namespace quarefen.wordbe.Model
         }
 
         /// <summary>
+        /// The headers (or footers) that hold section <paramref name="si"/>'s one of a type: while
+        /// it is linked to the previous section's, that section's (back through each linked one),
+        /// else its own.
+        /// </summary>
+        public Story[] HeaderFooterStories(int si, bool header, HeaderFooterType type)
+        {
+            while (si > 0 && Sections[si].Props.Get((header ? "headerLinked" : "footerLinked") + type, true))
+            {
+                si--;
+            }
+            return header ? Sections[si].Headers : Sections[si].Footers;
+        }
+
+        /// <summary>
         /// Ends a section after the paragraph at <paramref name="pos"/> (split there first);
         /// the new section copies the properties of the one it splits.
         /// </summary>

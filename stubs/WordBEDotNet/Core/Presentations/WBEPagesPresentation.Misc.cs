@@ -181,8 +181,9 @@ namespace quarefen.wordbe
             Editor.Change("PageNumber", () =>
             {
                 Section section = Document.SectionOf(Editor.Active);
-                Story[] stories = inHeader ? section.Headers : section.Footers;
-                int type = (int)HeaderFooterTypeOfPage(Document.PageOf(Editor.Active));
+                HeaderFooterType kind = HeaderFooterTypeOfPage(Document.PageOf(Editor.Active));
+                Story[] stories = Document.HeaderFooterStories(Document.Sections.IndexOf(section), inHeader, kind);
+                int type = (int)kind;
                 Story story = stories[type] ?? (stories[type] = new Story());
                 int at = story.Length - 1;
                 if (story.Paragraphs[story.Paragraphs.Count - 1].Length > 0)

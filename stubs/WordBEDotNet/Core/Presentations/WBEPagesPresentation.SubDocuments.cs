@@ -76,7 +76,7 @@ namespace quarefen.wordbe
             int si = SectionOfPage(page);
             Section section = Document.Sections[si];
             HeaderFooterType type = HeaderFooterTypeOfPage(page);
-            Story story = (header ? section.Headers : section.Footers)[(int)type];
+            Story story = Document.HeaderFooterStories(si, header, type)[(int)type];
             SubDocumentInfo info = new SubDocumentInfo(header ? DocumentEditorTextId.header : DocumentEditorTextId.footer, si, (uint)Math.Max(0, page))
             {
                 TextOffset = getPageTextOffset(page),
@@ -107,19 +107,17 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Gives the section of a page an empty header or footer of the page's type; answers its
-        /// info.
+        /// Gives the section whose header or footer of the page's type the page shows an empty one
+        /// of that type; answers its info.
         /// </summary>
         public SubDocumentInfo createHeaderFooter(int page, bool header)
         {
-            Section section = Document.Sections[SectionOfPage(page)];
-            int type = (int)HeaderFooterTypeOfPage(page);
-            if ((header ? section.Headers : section.Footers)[type] == null)
+            HeaderFooterType type = HeaderFooterTypeOfPage(page);
+            if (Document.HeaderFooterStories(SectionOfPage(page), header, type)[(int)type] == null)
             {
                 Editor.Change(header ? "Header" : "Footer", () =>
                 {
-                    Section live = Document.Sections[SectionOfPage(page)];
-                    (header ? live.Headers : live.Footers)[type] = new Story();
+                    Document.HeaderFooterStories(SectionOfPage(page), header, type)[(int)type] = new Story();
                 });
             }
             return HeaderFooterInfo(page, header);
@@ -134,21 +132,32 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// The first page after a page whose header (or footer) is another one: the first page of
-        /// the next section that starts a page (a continuous section may start none); the page
-        /// itself when there is none.
+        /// The nearest page after a page whose header (or footer) is another one: another
+        /// section's (a continuous section may start no page) or of another type; the page itself
+        /// when there is none.
         /// </summary>
         public int getNextDifferentHeaderFooterPage(int page, bool header)
         {
-            int section = SectionOfPage(page);
-            int next = Enumerable.Range(0, getPageCount()).FirstOrDefault(p => p > page && SectionOfPage(p) != section);
-            return next > page ? next : page;
+            return NearestDifferentHeaderFooterPage(page, 1);
         }
 
         public int getPrevDifferentHeaderFooterPage(int page, bool header)
         {
-            int first = FirstPageOfSection(SectionOfPage(page));
-            return first > 0 ? FirstPageOfSection(SectionOfPage(first - 1)) : page;
+            return NearestDifferentHeaderFooterPage(page, -1);
+        }
+
+        private int NearestDifferentHeaderFooterPage(int page, int step)
+        {
+            int section = SectionOfPage(page);
+            HeaderFooterType type = HeaderFooterTypeOfPage(page);
+            for (int p = page + step; p >= 0 && p < getPageCount(); p += step)
+            {
+                if (SectionOfPage(p) != section || HeaderFooterTypeOfPage(p) != type)
+                {
+                    return p;
+                }
+            }
+            return page;
         }
 
         /// <summary>
@@ -232,9 +241,9 @@ namespace quarefen.wordbe
                     {
                         return null;
                     }
-                    Section section = Document.Sections[si];
-                    Story[] stories = info.getSubDocumentType() == DocumentEditorTextId.header ? section.Headers : section.Footers;
-                    int type = (int)((info as SubDocumentInfo)?.HeaderFooter ?? HeaderFooterType.DEFAULT);
+                    HeaderFooterType kind = (info as SubDocumentInfo)?.HeaderFooter ?? HeaderFooterType.DEFAULT;
+                    Story[] stories = Document.HeaderFooterStories(si, info.getSubDocumentType() == DocumentEditorTextId.header, kind);
+                    int type = (int)kind;
                     if (create && stories[type] == null)
                     {
                         stories[type] = new Story();
