@@ -297,6 +297,7 @@ namespace WordApp.BaseWordView
                     // Any other gesture breaks a tap sequence, so the next tap starts counting
                     // from 1.
                     _tapGestureCount = 0;
+                    _tapLastGesture = e.SystemGesture;
                     break;
             }
         }
