@@ -263,17 +263,17 @@ namespace WordApp.CopyPaste
                 new GetPicturePathAction
                 {
                     MimeType = PngMimeType,
-                    GetPicturePathFunction = GetPictureFromClipboardStream
+                    GetPicturePathFunction = _ => GetPictureFromClipboardStream(PngMimeType)
                 },
                 new GetPicturePathAction
                 {
                     MimeType = JpegMimeType,
-                    GetPicturePathFunction = GetPictureFromClipboardStream
+                    GetPicturePathFunction = _ => GetPictureFromClipboardStream(JpegMimeType)
                 },
                 new GetPicturePathAction
                 {
                     MimeType = GifMimeType,
-                    GetPicturePathFunction = GetPictureFromClipboardStream
+                    GetPicturePathFunction = _ => GetPictureFromClipboardStream(GifMimeType)
                 },
                 new GetPicturePathAction
                 {
@@ -934,21 +934,26 @@ namespace WordApp.CopyPaste
                 // process holds the clipboard), the temp file stays empty.
                 if (OpenClipboard(IntPtr.Zero))
                 {
-                    if (IsClipboardFormatAvailable(CF_ENHMETAFILE))
+                    try
                     {
-                        IntPtr hClipboard = GetClipboardData(CF_ENHMETAFILE);
-                        if (!hClipboard.Equals(IntPtr.Zero))
+                        if (IsClipboardFormatAvailable(CF_ENHMETAFILE))
                         {
-                            // With false, the Metafile does not take ownership of the handle. The
-                            // handle belongs to the clipboard, which must stay open while it is
-                            // used.
-                            writeToFileFunction(fileStream, new System.Drawing.Imaging.Metafile(hClipboard, false));
+                            IntPtr hClipboard = GetClipboardData(CF_ENHMETAFILE);
+                            if (!hClipboard.Equals(IntPtr.Zero))
+                            {
+                                // With false, the Metafile does not take ownership of the handle. The
+                                // handle belongs to the clipboard, which must stay open while it is
+                                // used.
+                                writeToFileFunction(fileStream, new System.Drawing.Imaging.Metafile(hClipboard, false));
+                            }
                         }
                     }
-
-                    // CloseClipboard is reached only when OpenClipboard succeeded, and runs even
-                    // if no EMF was present. An exception from the writer skips it.
-                    CloseClipboard();
+                    finally
+                    {
+                        // CloseClipboard is reached only when OpenClipboard succeeded, and runs even
+                        // if no EMF was present. It also runs when the writer throws.
+                        CloseClipboard();
+                    }
                 }
             });
         }
