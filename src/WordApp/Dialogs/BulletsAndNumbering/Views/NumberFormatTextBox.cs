@@ -80,6 +80,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
       richTextBox = GetTemplateChild("PART_RichTextBox") as RichTextBox;
       richTextBox.Document = new FlowDocument(paragraph);
       richTextBox.Document.PageWidth = MaxFlowDocumentWidth;
+      GenerateParagraphInlines(Text);
 
       DataObject.AddPastingHandler(richTextBox, OnPastingCommand);
       DataObject.AddCopyingHandler(richTextBox, OnCopyingCommand);
@@ -229,12 +230,15 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
 
     private void ChangeReplacements(IReplacements newReplacements)
     {
+      var hadReplacements = replacements != null;
       replacements = newReplacements;
 
       // The new set is always stored, but shown values are refreshed only when the change does not
       // come from this control's own write-back.
       if (!textChangedProcesing)
       {
+        if (!hadReplacements)
+          GenerateParagraphInlines(Text);
         foreach (var item in replacementItems)
         {
           if (replacements.TryFindReplace(item.Key, out var newValue))
@@ -246,8 +250,8 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     private void GenerateParagraphInlines(string newRawText)
     {
       // Skipped during write-back so the document being typed into is not replaced under the
-      // caret.
-      if (!textChangedProcesing)
+      // caret. It also waits until both the template and the replacements are available.
+      if (!textChangedProcesing && replacements != null && richTextBox != null)
       {
         paragraph.Inlines.Clear();
         replacementItems.Clear();
