@@ -372,6 +372,8 @@ namespace WordApp.Dialogs
 
         private void ShowMsgToUser(string message)
         {
+            if (_dlgFindReplace == null)
+                return;
             MSMessageBox.Show(message, 
                 _dlgFindReplace.Title,
                 MSMessageBoxButton.OK,
@@ -687,9 +689,10 @@ namespace WordApp.Dialogs
         {
             MSApplication.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                // The prompt only applies while searching inside a selection; otherwise nothing is
-                // shown and the engine is left waiting for neither continue nor abort.
-                if (_findReplaceVM.FlagSearchInSelection && _selectionEndTextPos >= 0)
+                // The prompt only applies while the dialog is open and searching inside a selection;
+                // otherwise nothing is shown and the engine is left waiting for neither continue nor
+                // abort.
+                if (_dlgFindReplace != null && _findReplaceVM.FlagSearchInSelection && _selectionEndTextPos >= 0)
                 {
                     string message = LocalizersRegistry.Localize("FindReplaceDialog_EOS");
                     if (showCount && _numReplaces > 0)
