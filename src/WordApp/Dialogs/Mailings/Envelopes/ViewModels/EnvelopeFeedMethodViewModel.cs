@@ -111,17 +111,20 @@ namespace WordApp.Dialogs.Mailings.Envelopes.ViewModels
 				}
 			}
 
-			// Writes only when the id differs, and applies it synchronously before returning, so
-			// later reads see the new source.
-			set
+			set => ApplyPaperSource(value);
+		}
+
+		// Writes only when the id differs. The apply is awaited rather than waited on, because it
+		// resumes on the UI thread that a blocking wait would hold; the selection is read again after it.
+		private async void ApplyPaperSource(PaperSourceViewModel value)
+		{
+			using (var sectionProperties = new SectionPropertiesViewModel(WordDocument.MainTextViewModel, WordDocument.MainTextViewModel.Model.getEditorView()))
 			{
-				using (var sectionProperties = new SectionPropertiesViewModel(WordDocument.MainTextViewModel, WordDocument.MainTextViewModel.Model.getEditorView()))
+				if (value.Id != sectionProperties.FirstPagePaperSource.Value)
 				{
-					if (value.Id != sectionProperties.FirstPagePaperSource.Value)
-					{
-						sectionProperties.FirstPagePaperSource.Value = value.Id;
-						sectionProperties.ApplyPropertiesAsync().RunSynchronously();
-					}
+					sectionProperties.FirstPagePaperSource.Value = value.Id;
+					await sectionProperties.ApplyPropertiesAsync();
+					NotifyPropertyChanged(nameof(SelectedPaperSource));
 				}
 			}
 		}
