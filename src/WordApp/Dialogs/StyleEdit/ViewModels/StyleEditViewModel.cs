@@ -284,10 +284,10 @@ namespace WordApp.Dialogs.StyleEdit.ViewModels
                 // Choosing the style itself is stored as -1, so it stays self-referencing whatever
                 // id the style ends up with.
                 var nextParagraphStyle = ReferenceEquals(CurrentStyleListItem, value) ? -1 : value.StyleId;
-                // Only writes when the editor already has a next-style value and it differs, to
+                // Skips the write when the editor already holds the same next-style value, to
                 // avoid marking the style as changed needlessly.
-                if (ParagraphStylePropertiesEditor.nextParagraphStyle.hasValue()
-                    && ParagraphStylePropertiesEditor.nextParagraphStyle.value() != nextParagraphStyle)
+                if (!ParagraphStylePropertiesEditor.nextParagraphStyle.hasValue()
+                    || ParagraphStylePropertiesEditor.nextParagraphStyle.value() != nextParagraphStyle)
                 {
                     ParagraphStylePropertiesEditor.nextParagraphStyle.setValue(nextParagraphStyle);
                 }
@@ -332,7 +332,7 @@ namespace WordApp.Dialogs.StyleEdit.ViewModels
                 // A new base changes inherited values, so both property view models reload them
                 // before the preview redraws.
                 CurrentFontProperties.UpdateProperties();
-                CurrentParagraphProperties.UpdateProperties();
+                CurrentParagraphProperties?.UpdateProperties();
                 UpdatePreview();
             }
         }
