@@ -70,7 +70,7 @@ namespace WordApp.DocProperties
         /// </summary>
         public void ReleaseAlignmentEditor()
         {
-            _alignmentEditor.Dispose();
+            _alignmentEditor?.Dispose();
             _alignmentEditor = null;
         }
 
