@@ -199,7 +199,8 @@ namespace WordApp.DocProperties
                                 // The hang is added to the left indent before the first-line value
                                 // is negated. Both steps use the same magnitude, so their order
                                 // does not change the result.
-                                _leftIndent.setValue(_leftIndent.value() + HangingDelta);
+                                if (_firstLineIndent.value() > 0)
+                                    _leftIndent.setValue(_leftIndent.value() + HangingDelta);
                                 _firstLineIndent.setValue( - Math.Abs(_firstLineIndent.value()));
                             }
                             break;
