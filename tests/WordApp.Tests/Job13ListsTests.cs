@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using quarefen.wordbe;
 using WordApp.Dialogs.BulletsAndNumbering;
+using WordApp.DocProperties.Paragraph;
 using Xunit;
 
 namespace WordApp.Tests
@@ -40,6 +41,22 @@ namespace WordApp.Tests
                 Assert.Equal(Enumerable.Range(1, 9).Select(level => "%" + level), replacements.Keys);
             }
             Assert.Equal("%1", ListDefinition.GetLevelNumberFormat(0));
+        }
+
+        /// <summary>
+        /// The lock on the list library is given back when a save is done with it, also while
+        /// another instance keeps the machine-wide semaphore open, so the next save takes it.
+        /// </summary>
+        [Fact]
+        public void LibraryLockIsGivenBackAfterASave()
+        {
+            using (var otherInstance = new BulletsAndNumberingLocker())
+            {
+                using (var save = new BulletsAndNumberingLocker())
+                    Assert.True(save.Lock());
+                using (var nextSave = new BulletsAndNumberingLocker())
+                    Assert.True(nextSave.Lock());
+            }
         }
     }
 }

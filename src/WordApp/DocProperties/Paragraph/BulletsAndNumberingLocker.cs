@@ -10,6 +10,7 @@ namespace WordApp.DocProperties.Paragraph
     public class BulletsAndNumberingLocker : IDisposable
     {
         Semaphore crossProcessLock;
+        bool locked;
         public BulletsAndNumberingLocker()
         {
             crossProcessLock = new Semaphore(1, 1, "23B1F6F0-7928-4488-8D1E-2F7A4230AAA3");
@@ -21,10 +22,13 @@ namespace WordApp.DocProperties.Paragraph
             {
                 // Waits zero milliseconds, so a busy lock gives false at once rather than
                 // blocking.
-                return crossProcessLock.WaitOne(0);
+                bool acquired = crossProcessLock.WaitOne(0);
+                locked = locked || acquired;
+                return acquired;
             }
             catch (AbandonedMutexException)
             {
+                locked = true;
                 return true;
             }
             catch
@@ -43,7 +47,12 @@ namespace WordApp.DocProperties.Paragraph
         {
             if (disposing)
             {
-                // The lock is not released here, only the handle is closed.
+                // The lock is released if held, then the handle is closed.
+                if (locked)
+                {
+                    locked = false;
+                    crossProcessLock.Release();
+                }
                 crossProcessLock.Dispose();
             }
         }
