@@ -261,7 +261,7 @@ namespace WordApp.DocProperties
         /// </summary>
         public void ReleaseParagraphProperties()
         {
-            _paragraphPropertiesEditor.Dispose();
+            _paragraphPropertiesEditor?.Dispose();
             _paragraphPropertiesEditor = null;
         }
 
