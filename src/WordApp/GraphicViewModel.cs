@@ -279,6 +279,7 @@ namespace WordApp
                     _webTextViewModel = value;
                     NotifyPropertyChanged("WebTextViewModel");
                     NotifyPropertyChanged("TextBoundsInGraphic");
+                    NotifyPropertyChanged("TextBoundsTransform");
                     NotifyPropertyChanged("IsEditingText");
                     NotifyPropertyChanged("IsEditingTextNoTable");
                     NotifyPropertyChanged("TextBoundsInWholeView");
@@ -297,6 +298,7 @@ namespace WordApp
                     _linkedTextBoxesHolder = value;
                     NotifyPropertyChanged("LinkedTextBoxesHolder");
                     NotifyPropertyChanged("TextBoundsInGraphic");
+                    NotifyPropertyChanged("TextBoundsTransform");
                     NotifyPropertyChanged("IsEditingText");
                     NotifyPropertyChanged("IsEditingTextNoTable");
                     NotifyPropertyChanged("TextBoundsInWholeView");
