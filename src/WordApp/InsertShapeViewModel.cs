@@ -472,6 +472,7 @@ namespace WordApp
 			if (Width <= 1 && Height <= 1)
 			{
 				rect.Width = _pixelsAndIPs.twipsToIP(1440);
+				_shapeRatio = InsertShapesManager.GetShapeRatio(_shapeType);
 				if (Math.Abs(_shapeRatio) > 0.001)
 				{
 					rect.Height = rect.Width / _shapeRatio;
