@@ -53,6 +53,7 @@ namespace WordApp.PageView
         private double _headerHeight = 40;
         private double _footerHeight = 40;
         private int _pageWidth = 300;
+        private int _pageHeight;
         private HeaderFooterInfoViewModel _headerInfo = null;
         private HeaderFooterInfoViewModel _footerInfo = null;
 
@@ -121,17 +122,16 @@ namespace WordApp.PageView
         }
 
         /// <summary>
-        /// This reads and writes the same field as PageWidth. Setting it changes the width but only
-        /// raises PageHeight, so bindings on PageWidth are not refreshed.
+        /// This reads and writes the page height, kept separately from PageWidth.
         /// </summary>
         public int PageHeight
         {
-            get { return _pageWidth; }
+            get { return _pageHeight; }
             set
             {
-                if (_pageWidth != value)
+                if (_pageHeight != value)
                 {
-                    _pageWidth = value;
+                    _pageHeight = value;
                     NotifyPropertyChanged("PageHeight");
                 }
             }
