@@ -53,12 +53,12 @@ namespace WordApp.PageView
             int top = (int) ((rectangle.Top - 10)/110);
             if (top < 0) top = 0;
 
-            // Clamping to 49 keeps indexes at 99 or below. Index 98 and the loop's upper bound of
-            // 99 mean the final page, 99, is never returned.
+            // Clamping to 49 keeps indexes at 99 or below, so the loop ends with the right-hand
+            // page of the bottom row.
             int bottomRow = (int) ((rectangle.Bottom + 110)/110);
             if (bottomRow > 49) bottomRow = 49;
 
-            for (int i = top*2; i < bottomRow*2 + 1; i++)
+            for (int i = top*2; i < bottomRow*2 + 2; i++)
                 yield return i;
         }
 
