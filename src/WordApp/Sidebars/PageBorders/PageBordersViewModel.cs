@@ -28,6 +28,7 @@ namespace WordApp.Sidebars.PageBorders
 
         private readonly Dictionary<EApplyBordersTo, DisplayType> ApplyBordersToDisplayType = new Dictionary<EApplyBordersTo, DisplayType>
         {
+            [EApplyBordersTo.WholeDocument] = DisplayType.AllPages,
             [EApplyBordersTo.FirstPageOnly] = DisplayType.FirstPage,
             [EApplyBordersTo.AllExceptFirstPage] = DisplayType.NotFirstPage,
             [EApplyBordersTo.ThisSection] = DisplayType.AllPages
@@ -97,7 +98,7 @@ namespace WordApp.Sidebars.PageBorders
                 SetProperty(ref _applyBordersTo, value, () =>
                 {
                     _applyBordersToManualSet = value;
-                    // WholeDocument and Paragraph have no entry here, so choosing them leaves the
+                    // Paragraph has no entry here, so choosing it leaves the
                     // page editor's display type as it was.
                     if (ApplyBordersToDisplayType.TryGetValue(value, out var displayType))
                     {
