@@ -37,11 +37,11 @@ namespace WordApp.SubDocumentViews
 
                 if (tv._lastAdorner != null)
                 {
-                    adornerLayer.Remove(tv._lastAdorner);
+                    adornerLayer?.Remove(tv._lastAdorner);
                     tv._lastAdorner = null;
                 }
 
-                if (e.NewValue is IList<Rect> rectList)
+                if (adornerLayer != null && e.NewValue is IList<Rect> rectList)
                 {
                     Adorner adorner = new CompositionLineAdorner(tv, rectList);
                     adornerLayer.Add(adorner);
