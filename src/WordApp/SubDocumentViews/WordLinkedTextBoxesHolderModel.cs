@@ -84,6 +84,7 @@ namespace WordApp.SubDocumentViews
             {
                 if (!TrySetViewModel())
                 {
+                    LinkedTextBoxes = null;
                     _documentViewModel.PropertyChanged += WordDocumentViewModel_PropertyChangedEventHandler;
                 }
             }
