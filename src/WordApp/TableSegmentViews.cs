@@ -231,12 +231,13 @@ namespace WordApp
 
         /// <summary>
         /// First column whose right edge is at or past pt.X. FindIndex gives −1 beyond the last
-        /// column, which is clamped to 0. For example, with right edges 100, 200 and 300, X = 150
-        /// gives 1 and X = 350 gives 0.
+        /// column, which maps to the last column. For example, with right edges 100, 200 and 300, X = 150
+        /// gives 1 and X = 350 gives 2.
         /// </summary>
         private int FindColumnIndex(Point pt)
         {
-            return Math.Max(0, Owner.ColumnSelectionRectangles.FindIndex(vm => pt.X <= vm.Rect.X + vm.Rect.Width));
+            var idx = Owner.ColumnSelectionRectangles.FindIndex(vm => pt.X <= vm.Rect.X + vm.Rect.Width);
+            return idx < 0 ? Math.Max(0, Owner.ColumnSelectionRectangles.Count - 1) : idx;
         }
 
         public override ITableSelectionAndMoveDelegate.ElementType Type => ITableSelectionAndMoveDelegate.ElementType.Column;
@@ -276,11 +277,12 @@ namespace WordApp
         }
 
         /// <summary>
-        /// First row whose bottom edge is at or past pt.Y. Beyond the last row, −1 is clamped to 0.
+        /// First row whose bottom edge is at or past pt.Y. Beyond the last row, −1 maps to the last row.
         /// </summary>
         private int FindRowIndex(Point pt)
         {
-            return Math.Max(0, Owner.RowSelectionRectangles.FindIndex(vm => pt.Y <= vm.Rect.Y + vm.Rect.Height));
+            var idx = Owner.RowSelectionRectangles.FindIndex(vm => pt.Y <= vm.Rect.Y + vm.Rect.Height);
+            return idx < 0 ? Math.Max(0, Owner.RowSelectionRectangles.Count - 1) : idx;
         }
        
         public override ITableSelectionAndMoveDelegate.ElementType Type => ITableSelectionAndMoveDelegate.ElementType.Row;
