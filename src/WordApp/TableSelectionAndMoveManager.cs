@@ -208,12 +208,12 @@ namespace WordApp
             if (BeginSelectionType != ITableSelectionAndMoveDelegate.ElementType.Row && BeginSelectionType != ITableSelectionAndMoveDelegate.ElementType.Table)
             {
                 var desiredCursor = Presentation.Model.getCursorFromViewPoint(WordBeUtils.AsWBEPoint(pt));
-                var pos = desiredCursor.getY();
+                var pos = desiredCursor.getTextPos();
 
                 Cursor other;
-                // When the cursor's y lies past the table rectangle's origin y, the anchor is the
+                // When the cursor's text position is at or after the range start, the anchor is the
                 // range start; otherwise it is the range end.
-                if (TableInfo.tableRectangle.origin.y < pos)
+                if (SelectedTableRange.start <= pos)
                     other = editorView.getCursorFromTextPosition(SelectedTableRange.start, 2);
                 else
                     other = editorView.getCursorFromTextPosition(SelectedTableRange.end, 5);
