@@ -26,7 +26,7 @@ namespace WordApp
             {
                 // The value stops one before the text length and is capped at 10,000 characters,
                 // and capping is reported.
-                var length = ViewModel.Model.getEditorView().getTextLength() - 1;
+                var length = (ViewModel?.Model?.getEditorView()?.getTextLength() ?? 0) - 1;
                 if (length > MaxLoadText)
                 {
                     length = MaxLoadText;
