@@ -104,6 +104,8 @@ namespace WordApp.Views
                 ViewModel.CreateShapeViaDrag();
 
                 e.Handled = true;
+
+                this.HasCaptureMouse = false;
             }
             else
             {
