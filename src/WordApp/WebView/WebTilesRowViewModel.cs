@@ -101,14 +101,18 @@ namespace WordApp.WebView
                     }
                     else
                     {
-                        // On a mismatch the old tile is dropped and the new one is inserted at the
-                        // same spot; for old [1,2,3] and new [1,3], tile 2 is removed and 3 is
-                        // then matched.
-                        if (oldTileId != -1)
+                        // On a mismatch an old tile absent from the remaining new tiles is dropped,
+                        // otherwise the new one is inserted at the same spot; for old [1,2,3] and
+                        // new [1,3], tile 2 is removed and 3 is then matched.
+                        bool oldTileKept = false;
+                        for (int i = indexNewTiles; i < subtiles.Count && oldTileId != -1; i++)
+                            if (subtiles[i].getTileId() == oldTileId)
+                                oldTileKept = true;
+                        if (oldTileId != -1 && !oldTileKept)
                         {
                             currentVM.RemoveAt(indexOldTiles);
                         }
-                        if (newTileId != -1)
+                        else if (newTileId != -1)
                         {
                             WebTileViewModel vm = new WebTileViewModel();
                             vm.TileId = subtiles[indexNewTiles].getTileId();
