@@ -600,7 +600,7 @@ namespace WordApp.WebView
 
             if (scrollToRect.Top < Viewport.Top + deltaY + VisualMarginIp)
             {
-                deltaY = scrollToRect.Top - (Viewport.Top + deltaY + VisualMarginIp);
+                deltaY += scrollToRect.Top - (Viewport.Top + deltaY + VisualMarginIp);
             }
 
             if (scrollToRect.Right > Viewport.Right - VisualMarginIp + WebScroll.X)
@@ -610,7 +610,7 @@ namespace WordApp.WebView
 
             if (scrollToRect.Left < Viewport.Left + deltaX + VisualMarginIp + WebScroll.X)
             {
-                deltaX = scrollToRect.Left - (Viewport.Left + deltaX + VisualMarginIp + WebScroll.X);
+                deltaX += scrollToRect.Left - (Viewport.Left + deltaX + VisualMarginIp + WebScroll.X);
             }
 
             Point scrollToPoint = WebScroll;
