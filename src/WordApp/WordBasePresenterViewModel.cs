@@ -2216,8 +2216,8 @@ namespace WordApp
                     int len = _model.getEditorView().getTextLength();
                     // The text editor may report a position at the text length, so both ends are
                     // clamped to length - 1.
-                    int staticPos = System.Math.Min(newSelection.Start, len - 1);
-                    int movingPos = System.Math.Min(newSelection.End, len - 1);
+                    int staticPos = System.Math.Min(VisibleToAbsoluteTextPosition(newSelection.Start), len - 1);
+                    int movingPos = System.Math.Min(VisibleToAbsoluteTextPosition(newSelection.End), len - 1);
                     _model.getEditorView().goTo(staticPos, movingPos, false);
                     this._currentSelection = newSelection;
                 }
@@ -3775,8 +3775,9 @@ namespace WordApp
                     var cursor = _model.getCursorFromViewPoint(WordBeUtils.AsWBEPoint(pt), new quarefen.wordbe.CursorHitParams(tableBorderHitToleranceTwips, GetValidHitGraphicAreas()));
                     // A right-click inside the current selection keeps it, so the context menu
                     // acts on it.
-                    if (cursor.getTextPos() < CursorViewModel.Selection.Start
-                        || cursor.getTextPos() > CursorViewModel.Selection.End)
+                    int clickPos = AbsoluteToVisibleTextPosition(cursor.getTextPos());
+                    if (clickPos < CursorViewModel.Selection.Start
+                        || clickPos > CursorViewModel.Selection.End)
                     {
                         // collapse & move to cursor
                         OnMouseBDown(mousePtIp, MouseButton.Right, clickCount);
@@ -3900,7 +3901,7 @@ namespace WordApp
         private bool ClickedOnSelection(Point mousePos)
         {
             var cursor = _model.getCursorFromViewPoint(WordBeUtils.AsWBEPoint(mousePos), new quarefen.wordbe.CursorHitParams(tableBorderHitToleranceTwips));
-            int clickTextPos = cursor.getTextPos();
+            int clickTextPos = AbsoluteToVisibleTextPosition(cursor.getTextPos());
 
             if (this.CursorViewModel.Selection.Start <= clickTextPos && clickTextPos <= this.CursorViewModel.Selection.End)
             {
@@ -5157,7 +5158,7 @@ namespace WordApp
             {
                 var cursor = _model.getCursorFromViewPoint(WordBeUtils.AsWBEPoint(target), new quarefen.wordbe.CursorHitParams(tableBorderHitToleranceTwips));
                 int textPos = cursor.getTextPos();
-                if (this.CursorViewModel.Selection.Start != textPos)
+                if (this.CursorViewModel.Selection.Start != AbsoluteToVisibleTextPosition(textPos))
                 {
                     _model.getEditorView().setSelection(cursor);
                 }
