@@ -2947,7 +2947,7 @@ namespace WordApp
 				// keep edits disabled.
 				UnblockInputQueue();
 
-				if (finishedTask.Result != backgroundTask)
+				if (finishedTask.Result == backgroundTask)
 				{
 					// Awaiting the same task again surfaces its exception, so the catch below logs
 					// it and rethrows it to the caller.
