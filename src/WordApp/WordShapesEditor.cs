@@ -600,8 +600,11 @@ namespace WordApp
                             // text-position drag; other graphics begin a shape change.
                             if (IsInline && !EditorViewModel.IsCrop)
                             {
-                                IsInInlineDrag = true;
-                                BeginInlineDragCommand?.Execute(this);
+                                if (!IsInInlineDrag)
+                                {
+                                    IsInInlineDrag = true;
+                                    BeginInlineDragCommand?.Execute(this);
+                                }
                             }
                             else
                             {
