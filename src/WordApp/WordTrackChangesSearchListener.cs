@@ -30,18 +30,18 @@ namespace WordApp
 	        {
 	            // Selection scrolling is queued at ApplicationIdle, so it runs after the Normal
 	            // priority handler has moved the selection.
-	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel.handleChangeFoundAt(position, length)));
+	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel?.handleChangeFoundAt(position, length)));
 	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (Action)(() => _documentPresentation.MakeSelectionVisible(true)));
 	        }
 	
 	        public override void beginOfDocumentReached()
 	        {
-	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel.prevChangeFromBegin()));
+	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel?.prevChangeFromBegin()));
 	        }
 	
 	        public override void endOfDocumentReached()
 	        {
-	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel.nextChangeFromEnd()));
+	            MSApplication.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => _wordTrackChangesViewModel?.nextChangeFromEnd()));
 	        }
 	
 	        public override void noChangesInDocument()
