@@ -437,8 +437,9 @@ namespace WordApp
             if (MSApplication.Current.Resources["CommentsSideBar"] is SideBarBase commentsSideBar)
             {
                 commentsSideBar.DataContext = ViewModel;
-                // Each call adds a further Closing handler; repeated calls make the resume or
-                // discard prompt run more than once per close.
+                // The handler is removed before it is added, so repeated calls keep a single
+                // Closing handler and the resume or discard prompt runs once per close.
+                commentsSideBar.Closing -= CommentsSideBar_Closing;
                 commentsSideBar.Closing += CommentsSideBar_Closing;
             }
         }
