@@ -273,8 +273,8 @@ namespace MiraLor
         public void CloseDocument()
         {
             OfficeDocumentViewModel closing = Document;
-            Document = null;
             closing?.CloseDocumentFile();
+            Document = null;
         }
 
         /// <summary>
@@ -333,8 +333,8 @@ namespace MiraLor
         private void ReplaceDocument(OfficeDocumentViewModel newDocument)
         {
             OfficeDocumentViewModel old = Document;
-            Document = newDocument;
             old?.CloseDocumentFile();
+            Document = newDocument;
         }
 
         /// <summary>
