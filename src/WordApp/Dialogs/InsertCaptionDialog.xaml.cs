@@ -31,11 +31,11 @@ namespace WordApp.Dialogs
         /// </summary>
         private void OnNewLabelClick(object sender, RoutedEventArgs e)
         {
-            NewCaptionLabelDialog newCaptionLableDialog = new NewCaptionLabelDialog();
-            bool? result = newCaptionLableDialog.ShowDialog();
+            NewCaptionLabelDialog newCaptionLabelDialog = new NewCaptionLabelDialog();
+            bool? result = newCaptionLabelDialog.ShowDialog();
             if (result == true)
             {
-                (this.DataContext as CaptionPropertiesViewModel)?.AddCustomLabel(newCaptionLableDialog.Label);
+                (this.DataContext as CaptionPropertiesViewModel)?.AddCustomLabel(newCaptionLabelDialog.Label);
                 // Once a label, deletion or numbering change has been applied, Cancel no longer
                 // undoes anything, so its text becomes Close.
                 this.ChangeCancelButtonContentToClose();

@@ -680,14 +680,14 @@ namespace WordApp.DocProperties
             {
                 if (TopMargin.Value != null)
                 {
-                    var costumItem = GetCustomMargin();
+                    var customItem = GetCustomMargin();
 
                     foreach (var item in MarginItems)
                     {
                         // Ten twips expressed in the user's unit is the tolerance for matching a
                         // preset, so rounding from unit conversion still finds it.
                         float delta = MeasureUnitsManager.ConvertToPredefinedUserUnit(UnitType.Twip, 10f);
-                        if (costumItem.Equals(item, delta))
+                        if (customItem.Equals(item, delta))
                         {
                             currentMargin = item;
                             break;

@@ -33,7 +33,7 @@ namespace WordApp.Dialogs.FormatShape
             // Starts the height/width scale link from the current aspect lock.
             listener = AspectRatioLocked;
 
-            InitCommnads();
+            InitCommands();
         }
 
         #region Helper methods
@@ -346,7 +346,7 @@ namespace WordApp.Dialogs.FormatShape
         #endregion
 
         #region Overrided methods
-        private void InitCommnads()
+        private void InitCommands()
         {
             _okCommand = new DelegateCommand(Ok);
             _cancelCommand = new DelegateCommand(Cancel);
@@ -381,13 +381,13 @@ namespace WordApp.Dialogs.FormatShape
             if (!disposedValue)
             {
                 if (disposing)
-                    ReleaseGrphicProperties();
+                    ReleaseGraphicProperties();
 
                 disposedValue = true;
             }
         }
 
-        void ReleaseGrphicProperties()
+        void ReleaseGraphicProperties()
         {
             GraphicEditor?.Dispose();
         }

@@ -44,7 +44,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     /// Set while this control writes Text back from the document, so the Text and Replacements
     /// callbacks leave the inlines alone.
     /// </summary>
-    private bool textChangedProcesing = false;
+    private bool textChangedProcessing = false;
 
     private readonly Paragraph paragraph;
 
@@ -177,7 +177,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     /// </summary>
     private void RichTextBox_TextChanged(object sender, TextChangedEventArgs e)
     {
-      textChangedProcesing = true;
+      textChangedProcessing = true;
       if (enableTextChageProcessing && paragraph != null)
       {
         var builder = new StringBuilder();
@@ -193,7 +193,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
         Text = builder.ToString();
       }
 
-      textChangedProcesing = false;
+      textChangedProcessing = false;
     }
 
     private static void ReplacementsBackgroundChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -235,7 +235,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
 
       // The new set is always stored, but shown values are refreshed only when the change does not
       // come from this control's own write-back.
-      if (!textChangedProcesing)
+      if (!textChangedProcessing)
       {
         if (!hadReplacements)
           GenerateParagraphInlines(Text);
@@ -251,7 +251,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     {
       // Skipped during write-back so the document being typed into is not replaced under the
       // caret. It also waits until both the template and the replacements are available.
-      if (!textChangedProcesing && replacements != null && richTextBox != null)
+      if (!textChangedProcessing && replacements != null && richTextBox != null)
       {
         paragraph.Inlines.Clear();
         replacementItems.Clear();

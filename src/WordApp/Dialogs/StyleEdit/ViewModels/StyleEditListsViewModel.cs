@@ -8,7 +8,7 @@ namespace WordApp.Dialogs.StyleEdit.ViewModels
 {
     /// <summary>
     /// The list part of the style dialog: the list that paragraphs of the edited style are in.
-    /// ApplyList puts the style in a library or document list (or in none), DefinewNewList lets
+    /// ApplyList puts the style in a library or document list (or in none), DefineNewList lets
     /// the user define a new list for it; both change only the style being edited.
     /// </summary>
     public class StyleEditListsViewModel : IDisposable
@@ -80,7 +80,7 @@ namespace WordApp.Dialogs.StyleEdit.ViewModels
         /// current list (or the default definition of that kind); on OK the style gets the new
         /// list and the preview is redrawn.
         /// </summary>
-        public async void DefinewNewList(ListState state)
+        public async void DefineNewList(ListState state)
         {
             int listId = ParagraphEditor.listId.hasValue() ? ParagraphEditor.listId.value() : -1;
             using (NumberDefinitionEditor definition = listId >= 0

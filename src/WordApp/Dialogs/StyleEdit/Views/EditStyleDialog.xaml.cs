@@ -92,7 +92,7 @@ namespace WordApp.Dialogs.StyleEdit.Views
                 {
                     // Invoke is synchronous, so this handler returns only after the list has been
                     // defined, even though the work waits for ContextIdle.
-                    this.ViewModel.StyleEditListsViewModel.DefinewNewList(ListState.Multilevel);
+                    this.ViewModel.StyleEditListsViewModel.DefineNewList(ListState.Multilevel);
                 },
                 System.Windows.Threading.DispatcherPriority.ContextIdle);
         }

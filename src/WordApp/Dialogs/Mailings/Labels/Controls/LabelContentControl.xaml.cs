@@ -13,7 +13,7 @@ namespace WordApp.Dialogs.Mailings.Labels.Controls
         /// Gives keyboard focus back to the preview editor; does nothing if its DataContext is not
         /// a WordWebViewModel.
         /// </summary>
-        private void ReturnFocustToWebView(object obj)
+        private void ReturnFocusToWebView(object obj)
         {
             var viewmodel = xPreviewWebView.DataContext as WebView.WordWebViewModel;
             viewmodel?.CursorViewModel.RequestFocus(true);
