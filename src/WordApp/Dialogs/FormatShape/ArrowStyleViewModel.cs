@@ -27,7 +27,7 @@ namespace WordApp.Dialogs.FormatShape
         /// <summary>
         /// Order must match the ArrowLength values, for the same index cast.
         /// </summary>
-        private static List<string> arrowLenghtList = new List<string>() { LocalizersRegistry.Localize("ArrowTypeLenght_SHORT"), LocalizersRegistry.Localize("ArrowTypeLenght_MEDIUM"), LocalizersRegistry.Localize("ArrowTypeLenght_LONG") };
+        private static List<string> arrowLengthList = new List<string>() { LocalizersRegistry.Localize("ArrowTypeLenght_SHORT"), LocalizersRegistry.Localize("ArrowTypeLenght_MEDIUM"), LocalizersRegistry.Localize("ArrowTypeLenght_LONG") };
 
         /// <summary>
         /// Builds new images on each read, so bind once rather than polling it.
@@ -75,7 +75,7 @@ namespace WordApp.Dialogs.FormatShape
         }
 
         public List<string> ArrowWidthList => arrowWidthList;
-        public List<string> ArrowLenghtList => arrowLenghtList;
+        public List<string> ArrowLengthList => arrowLengthList;
 
         public Array StylesList => isStartStyle ? StartStylesList : EndStylesList;
 

@@ -121,7 +121,7 @@ namespace WordApp.Dialogs.Mailings
                 addressLines.MarginTopLeftPx = new Point(
                     ToPixels(addressLines.MarginTopLeftIn.X, scale),
                     ToPixels(addressLines.MarginTopLeftIn.Y, scale));
-                addressLines.LenghtPx = ToPixels(addressLines.LenghtIn, scale);
+                addressLines.LengthPx = ToPixels(addressLines.LengthIn, scale);
             }
         }
 
@@ -149,7 +149,7 @@ namespace WordApp.Dialogs.Mailings
                 {
                     drawingContext.DrawLine(StrokePen,
                         new Point(addressLines.MarginTopLeftPx.X, posY),
-                        new Point(Math.Min(addressLines.MarginTopLeftPx.X + addressLines.LenghtPx, MailingRectPx.Right - MailingMarginRightPx), posY));
+                        new Point(Math.Min(addressLines.MarginTopLeftPx.X + addressLines.LengthPx, MailingRectPx.Right - MailingMarginRightPx), posY));
 
                     posY += addressLines.SpacingPx;
                 }

@@ -14,8 +14,8 @@ namespace WordApp.Dialogs.Mailings.Common
         public Point MarginTopLeftIn { get; set; } = new Point(0.2, 0.2);
         public double SpacingPx { get; set; }
         public double SpacingIn { get; set; } = 0.2;
-        public double LenghtPx { get; set; }
-        public double LenghtIn { get; set; } = 3.0;
+        public double LengthPx { get; set; }
+        public double LengthIn { get; set; } = 3.0;
         public int Count { get; set; } = 4;
     }
 }

@@ -44,7 +44,7 @@ namespace WordApp.Dialogs.Mailings.Labels.Controls
 				{
 					MarginTopLeftIn = new System.Windows.Point(0.2,0.2),
 					SpacingIn = 0.2,
-					LenghtIn = 3,
+					LengthIn = 3,
 					Count = 4,
 				}
 			};
