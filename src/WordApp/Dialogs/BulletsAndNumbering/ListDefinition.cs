@@ -14,7 +14,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering
 		/// Each list is filled on first request and then returned as the same instance on every
 		/// later call.
 		/// </summary>
-		private static List<AligmentPair> aligments;
+		private static List<AlignmentPair> alignments;
 
 		private static List<SuffixPair> suffixes;
 
@@ -45,24 +45,24 @@ namespace WordApp.Dialogs.BulletsAndNumbering
 		}
 
 		/// <summary>
-		/// Gets a list of available list aligments.
+		/// Gets a list of available list alignments.
 		/// </summary>
-		/// <returns>Returns a list with the available aligments.</returns>
-		public static IEnumerable<AligmentPair> GetAligments()
+		/// <returns>Returns a list with the available alignments.</returns>
+		public static IEnumerable<AlignmentPair> GetAlignments()
 		{
-			if (aligments == null)
+			if (alignments == null)
 			{
 				// The keys are localized when each pair is built, so the text stays in the
 				// language that was active on the first call. GetListSuffixes works the same way.
-				aligments = new List<AligmentPair>()
+				alignments = new List<AlignmentPair>()
 				{
-					new AligmentPair(Aligment.Left, "AligmentLeft"),
-					new AligmentPair(Aligment.Center, "AligmentCenter"),
-					new AligmentPair(Aligment.Right, "AligmentRight")
+					new AlignmentPair(Alignment.Left, "AligmentLeft"),
+					new AlignmentPair(Alignment.Center, "AligmentCenter"),
+					new AlignmentPair(Alignment.Right, "AligmentRight")
 				};
 			}
 
-			return aligments;
+			return alignments;
 		}
 
 		/// <summary>
@@ -159,28 +159,28 @@ namespace WordApp.Dialogs.BulletsAndNumbering
 	}
 
 	/// <summary>
-	/// Represents an aligment setting options with it's representative text.
+	/// Represents an alignment setting options with it's representative text.
 	/// </summary>
-	public class AligmentPair
+	public class AlignmentPair
 	{
 		/// <summary>
-		/// Initializes a new instance of the <see cref="AligmentPair"/> class.
+		/// Initializes a new instance of the <see cref="AlignmentPair"/> class.
 		/// </summary>
-		/// <param name="aligment">Aligment of the list.</param>
+		/// <param name="alignment">Alignment of the list.</param>
 		/// <param name="text">List option text.</param>
-		public AligmentPair(Aligment aligment, string text)
+		public AlignmentPair(Alignment alignment, string text)
 		{
-			this.Aligment = aligment;
+			this.Alignment = alignment;
 			this.Text = LocalizersRegistry.Localize(text);
 		}
 
 		/// <summary>
-		/// Gets the list aligment setting.
+		/// Gets the list alignment setting.
 		/// </summary>
-		public Aligment Aligment { get; private set; }
+		public Alignment Alignment { get; private set; }
 
 		/// <summary>
-		/// Gets the representative aligment text.
+		/// Gets the representative alignment text.
 		/// </summary>
 		public string Text { get; private set; }
 	}

@@ -38,11 +38,11 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
 
     private DelegateCommand selectSymbolCommand;
     private DelegateCommand selectPictureCommand;
-    private DelegateCommand selectAligmentCommand;
+    private DelegateCommand selectAlignmentCommand;
 
     private NumberLevelDefinitionEditor levelEditor;
     private ImageSource preview;
-    private AligmentPair aligment;
+    private AlignmentPair alignment;
     private int level;
 
     public DefineNewBulletViewModel(EditorView editor, WBEWordDocument wordDocument, WordDocumentViewModel wordDocumentViewModel, NumberDefinitionEditor numberDefinitionEditor, int level, Func<WBEListPreviewDrawer> getListPreviewDrawer)
@@ -51,9 +51,9 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       levelEditor = numberDefinitionEditor.getEditorForLevel(level);
       this.selectSymbolCommand = new DelegateCommand(SelectSymbol);
       this.selectPictureCommand = new DelegateCommand(SelectPicture);
-      this.selectAligmentCommand = new DelegateCommand(SelectAligment);
+      this.selectAlignmentCommand = new DelegateCommand(SelectAlignment);
       // First throws if the level's stored alignment matches no listed alignment.
-      this.aligment = BulletAligmentsList.First((bulletAligment) => (int)bulletAligment.Aligment == levelEditor.alignment.value());
+      this.alignment = BulletAlignmentsList.First((bulletAlignment) => (int)bulletAlignment.Alignment == levelEditor.alignment.value());
       // This must be set before UpdatePreview, which draws this level.
       this.level = level;
       UpdatePreview();
@@ -69,9 +69,9 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       get { return selectPictureCommand; }
     }
 
-    public ICommand SelectAligmentCommand
+    public ICommand SelectAlignmentCommand
     {
-      get { return selectAligmentCommand; }
+      get { return selectAlignmentCommand; }
     }
 
     public ImageSource Preview
@@ -94,26 +94,26 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       }
     }
 
-    public IEnumerable<AligmentPair> BulletAligmentsList
+    public IEnumerable<AlignmentPair> BulletAlignmentsList
     {
       get
       {
-        return ListDefinition.GetAligments();
+        return ListDefinition.GetAlignments();
       }
     }
 
-    public AligmentPair Aligment
+    public AlignmentPair Alignment
     {
       get
       {
-        return aligment;
+        return alignment;
       }
       set
       {
         // The alignment command runs only when the value actually changes.
-        SetProperty(ref aligment, value, () =>
+        SetProperty(ref alignment, value, () =>
         {
-          SelectAligmentCommand.Execute(aligment);
+          SelectAlignmentCommand.Execute(alignment);
         });
       }
     }
@@ -142,7 +142,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       if (result == true)
       {
         fontPropertiesViewModel.EditFont.Value = symbolDialogViewModel.SelectedFont;
-        levelEditor.alignment.setValue((int)this.Aligment.Aligment);
+        levelEditor.alignment.setValue((int)this.Alignment.Alignment);
 
         // A value of -1 means nothing was picked. If both a symbol and a recent symbol are set,
         // the recent one is applied last and wins.
@@ -175,7 +175,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
         // The MIME type is derived from the file name's extension.
         string mimeType = MimeMapping.GetMimeMapping(fileName);
         levelEditor.setPictureBullet(fileName, mimeType);
-        levelEditor.alignment.setValue((int)this.Aligment.Aligment);
+        levelEditor.alignment.setValue((int)this.Alignment.Alignment);
         UpdatePreview();
 
         RaisePropertyChanged(nameof(IsSelectFontEnable));
@@ -210,9 +210,9 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       }
     }
 
-    private void SelectAligment()
+    private void SelectAlignment()
     {
-      levelEditor.alignment.setValue((int)this.Aligment.Aligment);
+      levelEditor.alignment.setValue((int)this.Alignment.Alignment);
       UpdatePreview();
     }
 

@@ -51,7 +51,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
 
     public IEnumerable<NumberStylePair> NumberStyles => ListDefinition.GetNumberStyles();
 
-    public IEnumerable<AligmentPair> Aligments => ListDefinition.GetAligments();
+    public IEnumerable<AlignmentPair> Alignments => ListDefinition.GetAlignments();
 
     /// <summary>
     /// The numbers of the levels, by placeholder (%1 ... %9), for the format box.
@@ -93,18 +93,18 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
       }
     }
 
-    public AligmentPair Aligment
+    public AlignmentPair Alignment
     {
       get
       {
         int alignment = levelEditor.alignment.hasValue() ? levelEditor.alignment.value() : 0;
-        return Aligments.FirstOrDefault(pair => (int)pair.Aligment == alignment);
+        return Alignments.FirstOrDefault(pair => (int)pair.Alignment == alignment);
       }
       set
       {
         if (value != null)
         {
-          levelEditor.alignment.setValue((int)value.Aligment);
+          levelEditor.alignment.setValue((int)value.Alignment);
           LevelChanged();
         }
       }
@@ -127,7 +127,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.ViewModels
     {
       RaisePropertyChanged(nameof(SelectedNumberStyle));
       RaisePropertyChanged(nameof(NumberFormat));
-      RaisePropertyChanged(nameof(Aligment));
+      RaisePropertyChanged(nameof(Alignment));
       RaisePropertyChanged(nameof(Replacements));
       UpdatePreview();
     }

@@ -1,6 +1,6 @@
 namespace WordApp.Dialogs.BulletsAndNumbering;
 
-public enum Aligment
+public enum Alignment
 {
     Left,
     Center,
