@@ -44,7 +44,7 @@ namespace WordApp.DocProperties
 
         private ColorPropertyViewModel _tableShadeColor;
 
-        private HighlighPropertyViewModel _highlightColor;
+        private HighlightPropertyViewModel _highlightColor;
 
         private BoldItalicPropertyViewModel _fontStyle;
 
@@ -270,9 +270,9 @@ namespace WordApp.DocProperties
             get => _tableShadeColor ?? (_tableShadeColor = new ColorPropertyViewModel("TableShadeColor", this, setTableShadeColor, null, _documentViewModel, new WordColorItem(System.Windows.Media.Colors.Red), WordDocumentViewModel.LastColor, CanApplyProperty));
         }
 
-        public HighlighPropertyViewModel HighlightColor
+        public HighlightPropertyViewModel HighlightColor
         {
-            get => _highlightColor ?? (_highlightColor = new HighlighPropertyViewModel("HighlightColor", this, SetHighlight, _spanPropertiesEditor.fontHighlight, CanApplyProperty, WordDocumentViewModel.LastHighlightColor));
+            get => _highlightColor ?? (_highlightColor = new HighlightPropertyViewModel("HighlightColor", this, SetHighlight, _spanPropertiesEditor.fontHighlight, CanApplyProperty, WordDocumentViewModel.LastHighlightColor));
         }
 
         private void setTableShadeColor(EditColor colorName)

@@ -52,7 +52,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     /// True only between a key down and the next key up, so only keyboard edits write back to Text;
     /// rebuilding the inlines from Text does not.
     /// </summary>
-    private bool enableTextChageProcessing = false;
+    private bool enableTextChangeProcessing = false;
 
     private RichTextBox richTextBox;
 
@@ -178,7 +178,7 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
     private void RichTextBox_TextChanged(object sender, TextChangedEventArgs e)
     {
       textChangedProcessing = true;
-      if (enableTextChageProcessing && paragraph != null)
+      if (enableTextChangeProcessing && paragraph != null)
       {
         var builder = new StringBuilder();
 
@@ -291,12 +291,12 @@ namespace WordApp.Dialogs.BulletsAndNumbering.Views
 
     private void NumberFormatRichTextBox_PreviewKeyUp(object sender, KeyEventArgs e)
     {
-      enableTextChageProcessing = false;
+      enableTextChangeProcessing = false;
     }
 
     private void NumberFormatRichTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
     {
-      enableTextChageProcessing = true;
+      enableTextChangeProcessing = true;
     }
   }
 }

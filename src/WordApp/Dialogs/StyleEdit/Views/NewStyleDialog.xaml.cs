@@ -14,7 +14,7 @@ namespace WordApp.Dialogs.StyleEdit.Views
 
         public StyleEditViewModel ViewModel { get; private set; }
 
-        public bool OpenEdityStyleDialog { get; private set; }
+        public bool OpenEditStyleDialog { get; private set; }
 
         /// <summary>
         /// Hides Window.DialogResult so callers get the result of whichever dialog ran last.
@@ -66,7 +66,7 @@ namespace WordApp.Dialogs.StyleEdit.Views
         {
             // Closes without setting a result. ShowDialog then opens the edit dialog on the same
             // view model, so the entries made here carry over.
-            this.OpenEdityStyleDialog = true;
+            this.OpenEditStyleDialog = true;
             this.Close();
         }
 
@@ -77,14 +77,14 @@ namespace WordApp.Dialogs.StyleEdit.Views
         public new bool? ShowDialog()
         {
             // Reset before showing so the flag reflects only this run.
-            this.OpenEdityStyleDialog = false;
+            this.OpenEditStyleDialog = false;
             base.ShowDialog();
 
-            if (this.OpenEdityStyleDialog)
+            if (this.OpenEditStyleDialog)
             {
-                WordApp.Dialogs.StyleEdit.Views.EditStyleDialog edityStyleDialog = new WordApp.Dialogs.StyleEdit.Views.EditStyleDialog(this.ViewModel);
+                WordApp.Dialogs.StyleEdit.Views.EditStyleDialog editStyleDialog = new WordApp.Dialogs.StyleEdit.Views.EditStyleDialog(this.ViewModel);
                 // The edit dialog's result replaces this dialog's result.
-                return this.DialogResult = edityStyleDialog.ShowDialog();
+                return this.DialogResult = editStyleDialog.ShowDialog();
             }
 
             return this.DialogResult = base.DialogResult;

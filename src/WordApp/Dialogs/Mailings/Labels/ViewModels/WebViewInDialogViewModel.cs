@@ -37,9 +37,9 @@ namespace WordApp.Dialogs.Mailings.Labels.ViewModels
         }
 
         /// <summary>Raised with FilePath once the document has been saved there.</summary>
-        public event Action<string> Submited;
+        public event Action<string> Submitted;
 
-        /// <summary>Raised after Submited, when the dialog may close.</summary>
+        /// <summary>Raised after Submitted, when the dialog may close.</summary>
         public event Action SaveCompleted;
 
         /// <summary>Raised when the user gives the editing up.</summary>
@@ -73,14 +73,14 @@ namespace WordApp.Dialogs.Mailings.Labels.ViewModels
 
         /// <summary>
         /// Waits for the document to be open, saves it to FilePath in the format of its
-        /// extension, then raises Submited and SaveCompleted.
+        /// extension, then raises Submitted and SaveCompleted.
         /// </summary>
         public async Task SubmitAsync()
         {
             await Loading;
             await DocumentViewModel.WaitForActiveTasksToFinish();
             await DocumentViewModel.SaveMultisessionLocalFile(FilePath, Path.GetExtension(FilePath));
-            Submited?.Invoke(FilePath);
+            Submitted?.Invoke(FilePath);
             SaveCompleted?.Invoke();
         }
 

@@ -74,7 +74,7 @@ namespace WordApp.Dialogs.Mailings.Labels.Views
         }
 
         /// <summary>
-        /// Shows the dialog modally. The result is true only if a Submited path reached
+        /// Shows the dialog modally. The result is true only if a Submitted path reached
         /// createDocument and it returned true. The view model is disposed on return.
         /// </summary>
         public static bool Show(Func<WebViewInDialogViewModel> createVM, Predicate<string> createDocument)
@@ -82,18 +82,18 @@ namespace WordApp.Dialogs.Mailings.Labels.Views
             bool success = false;
             using var vm = createVM();
 
-            void onSubmited(string pathToSavedLabelContentDocument)
+            void onSubmitted(string pathToSavedLabelContentDocument)
             {
                 success = createDocument(pathToSavedLabelContentDocument);
             }
 
-            vm.Submited += onSubmited;
+            vm.Submitted += onSubmitted;
 
             new LabelContentDialog { DataContext = vm }.ShowDialog();
 
             // Detached before the view model is disposed, so no late submission can set the
             // result.
-            vm.Submited -= onSubmited;
+            vm.Submitted -= onSubmitted;
 
             return success;
         }

@@ -9,13 +9,13 @@ namespace WordApp.DocProperties
     /// the delegate; LastHighlight is the colour last chosen, shared by all documents, which the
     /// highlight button applies again.
     /// </summary>
-    public class HighlighPropertyViewModel : IntPropertyViewModel
+    public class HighlightPropertyViewModel : IntPropertyViewModel
     {
         public static readonly string LastHighlightProperty = "LastHighlight";
 
         private readonly Reference<Color> _lastHighlight;
 
-        public HighlighPropertyViewModel(string propertyName, IPropertyUpdateCollection notifyUpdate,
+        public HighlightPropertyViewModel(string propertyName, IPropertyUpdateCollection notifyUpdate,
             Action<object> setHighlight, IntOptionalProperty valueGetter, Predicate<object> canSetValue,
             Reference<Color> lastHighlight)
             : base(propertyName, notifyUpdate, setHighlight, valueGetter, canSetValue)
