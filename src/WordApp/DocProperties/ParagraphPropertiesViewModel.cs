@@ -414,7 +414,7 @@ namespace WordApp.DocProperties
                         (_alignmentInDialog = new IntPropertyViewModel("AlignmentInDialog", this, null, _paragraphPropertiesEditor.alignment, CanApplyProperty));
 
         public IntPropertyViewModel SpaceBefore => _spaceBefore ?? (_spaceBefore =
-           new IntPropertyViewModel("SaceBefore", this, null, _paragraphPropertiesEditor.spaceBefore, CanApplyProperty));
+           new IntPropertyViewModel("SpaceBefore", this, null, _paragraphPropertiesEditor.spaceBefore, CanApplyProperty));
 
         public IntPropertyViewModel SpaceAfter => _spaceAfter ?? (_spaceAfter =
             new IntPropertyViewModel("SpaceAfter", this, null, _paragraphPropertiesEditor.spaceAfter, CanApplyProperty));
