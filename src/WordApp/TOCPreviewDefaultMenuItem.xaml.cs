@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace WordApp
 {
     /// <summary>
-    /// Interaction logic for TOCPreviewDefaultMenuitem.xaml
+    /// Interaction logic for TOCPreviewDefaultMenuItem.xaml
     /// </summary>
     public partial class TOCPreviewDefaultMenuItem : MenuItem
     {
