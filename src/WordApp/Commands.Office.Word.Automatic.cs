@@ -17,7 +17,7 @@ namespace WordApp
         		// The manual-by-default setting is switched to false only for the registrations
         		// below. Whatever value the call returns is kept here and passed back at the end,
         		// so code that runs after this method sees that value rather than false.
-        		bool semnalizare = ControlsManager.SetDescriptorsManualByDefault(false);
+        		bool previousManualByDefault = ControlsManager.SetDescriptorsManualByDefault(false);
 
 			// The section break entries (next page, continuous, even page, odd page) are four
 			// separate descriptors. Each needs its own tooltip, label and icon resources under its
@@ -175,7 +175,7 @@ namespace WordApp
             // Hands the value saved at the start back to the manager. Any descriptor added after
             // this point is therefore registered under that value, not under the false used in
             // this method.
-            ControlsManager.SetDescriptorsManualByDefault(semnalizare);
+            ControlsManager.SetDescriptorsManualByDefault(previousManualByDefault);
 
         }
     }
