@@ -5,7 +5,7 @@ using System.Windows.Input;
 namespace WordApp.PageView
 {
     /// <summary>
-    /// Interaction logic for SimpleTrackChangesView.xaml
+    /// Interaction logic for SimpleTrackChangeView.xaml
     /// </summary>
     public partial class SimpleTrackChangeView : ItemsControl
     {
