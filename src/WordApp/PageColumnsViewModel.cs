@@ -486,7 +486,7 @@ namespace WordApp
             // the editor.
             if (size < _numColumns)
             {
-                int zasizeColumnWidth = (int)colEditor.getEqualColumnWidthForCurrentSpace();
+                int newColumnWidth = (int)colEditor.getEqualColumnWidthForCurrentSpace();
                 int columnSpace = colEditor.getColumnsSpace();
 
                 colEditor.setColumnsCount(_numColumns);
@@ -495,13 +495,13 @@ namespace WordApp
                     PageColumnDetails currCol = new PageColumnDetails(this)
                     {
                         ColumnNum = i + 1,
-                        ColumnWidth = zasizeColumnWidth,
+                        ColumnWidth = newColumnWidth,
                         ColumnSpace = columnSpace,
                         Enabled = !_equalColumnWidth || (i == 0),
                         EnabledLine = this.LineBetweenImpl
                     };
                     details.Add(currCol);
-                    colEditor.updateColumn((uint)i, zasizeColumnWidth, columnSpace);
+                    colEditor.updateColumn((uint)i, newColumnWidth, columnSpace);
                 }
             }
 

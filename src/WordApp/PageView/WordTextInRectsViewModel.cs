@@ -537,12 +537,12 @@ namespace WordApp.PageView
             if (grCursor != null)
             {
                 int pageIndex = grCursor.getPageIdx();
-                Rect bobinaRect = _textRextsModel.getGraphicRectInRect(grCursor);
+                Rect graphicRect = _textRextsModel.getGraphicRectInRect(grCursor);
                 Rect firstPageRect = _textRextsModel.getRectInWholeView(pageIndex);
 
-                bobinaRect.Offset(firstPageRect.Left, firstPageRect.Top);
-                bobinaRect = pixelsAndIPs.pixelsToIP(bobinaRect);
-                return bobinaRect;
+                graphicRect.Offset(firstPageRect.Left, firstPageRect.Top);
+                graphicRect = pixelsAndIPs.pixelsToIP(graphicRect);
+                return graphicRect;
             }
             return Rect.Empty;
         }
