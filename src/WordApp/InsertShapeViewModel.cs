@@ -41,18 +41,18 @@ namespace WordApp
 
 		private bool _visible;
 
-		private bool _isInInsertShapeByDraging;
-		public bool IsInInsertShapeByDraging
+		private bool _isInInsertShapeByDragging;
+		public bool IsInInsertShapeByDragging
 		{
 			get
 			{
-				return _isInInsertShapeByDraging;
+				return _isInInsertShapeByDragging;
 			}
 			set
 			{
-				_isInInsertShapeByDraging = value;
+				_isInInsertShapeByDragging = value;
 
-				NotifyPropertyChanged("IsInInsertShapeByDraging");
+				NotifyPropertyChanged("IsInInsertShapeByDragging");
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace WordApp
 			FillGeometry = InsertShapesManager.shapeGeometryForInsertingShape((int)(width - OutlineStrokeThickness * 2.0), (int)(height - OutlineStrokeThickness*2.0), true, false);
 			StrokeGeometry = InsertShapesManager.shapeGeometryForInsertingShape((int)(width - OutlineStrokeThickness * 2.0), (int)(height - OutlineStrokeThickness*2.0), false, true);
 			OutlineStroke = InsertShapesManager.shapeStrokeBrushForInsertingShape();
-			OutlineStrokeThickness = InsertShapesManager.shapeStrokeTickness();
+			OutlineStrokeThickness = InsertShapesManager.shapeStrokeThickness();
 			OutlineFill = InsertShapesManager.shapeFillBrushForInsertingShape();
 			// The ratio is refreshed after drawing, so the first Shift-constrained update uses the
 			// ratio left from before, which is 1 after construction.
@@ -352,10 +352,10 @@ namespace WordApp
 		{
 			Reset();
 			Location = location;
-			IsInInsertShapeByDraging = false;
+			IsInInsertShapeByDragging = false;
 			ShapeType = shapeType;
 			IsShapeLine = InsertShapesManager.IsShapeLine(shapeType);
-			AllowFlip = InsertShapesManager.AllowFlipWhileCreateGrag(shapeType);
+			AllowFlip = InsertShapesManager.AllowFlipWhileCreateDrag(shapeType);
 			Width = 1;
 			Height = 1;
 			Visible = true;
@@ -367,7 +367,7 @@ namespace WordApp
 
 		public void StartCreateShapeByDrag(Point start)
 		{
-			IsInInsertShapeByDraging = true;
+			IsInInsertShapeByDragging = true;
 			SelectedEdgePosition = start;
 			Visible = true;
 			Width = 1;
@@ -395,7 +395,7 @@ namespace WordApp
 		/// </summary>
 		public void UpdateCreateShapeByDrag(double xDelta, double yDelta)
 		{
-			if (IsInInsertShapeByDraging)
+			if (IsInInsertShapeByDragging)
 			{
 				_mouseDragDelta.X = xDelta;
 				_mouseDragDelta.Y = yDelta;
@@ -510,12 +510,12 @@ namespace WordApp
 		{
 			// endInsertShape runs only if a drag actually started, but all handlers are detached
 			// in every case.
-			if (IsInInsertShapeByDraging)
+			if (IsInInsertShapeByDragging)
 			{
 				InsertShapesManager.endInsertShape();
 			}
 
-			IsInInsertShapeByDraging = false;
+			IsInInsertShapeByDragging = false;
 			Visible = false;
             
 		    System.Windows.Input.KeyEventHandler sizeWithShiftOrCtrlKeyHandler = InsertShapeResize_KeyDown;
@@ -548,7 +548,7 @@ namespace WordApp
 
 	    private void InsertShapeResize_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			if (IsInInsertShapeByDraging)
+			if (IsInInsertShapeByDragging)
 			{
 				if (e.Key == Key.Escape)
 				{
@@ -562,7 +562,7 @@ namespace WordApp
 
 		private void InsertShapeResize_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			if (IsInInsertShapeByDraging)
+			if (IsInInsertShapeByDragging)
 			{
 				UpdateOnShiftOrCtrlKey(e);
 			}

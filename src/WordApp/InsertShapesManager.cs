@@ -71,7 +71,7 @@ namespace WordApp
             ShapeType.CurvedConnector3
         };
 
-        public static bool AllowFlipWhileCreateGrag(ShapeType shapeType)
+        public static bool AllowFlipWhileCreateDrag(ShapeType shapeType)
         {
             return _shapesAllowedToFlip.Contains(shapeType);
         }
@@ -141,7 +141,7 @@ namespace WordApp
             return brush;
         }
 
-        public static double shapeStrokeTickness()
+        public static double shapeStrokeThickness()
         {
             double width = (float)_insertShapes[0].getStrokeWidthPointsForInsertShape(); ;
 

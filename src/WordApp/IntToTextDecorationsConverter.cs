@@ -60,17 +60,17 @@ namespace WordApp
             }
             else if (doubleStrikeThrough)
             {
-                TextDecoration firstStrikeTrough = new TextDecoration();
-                firstStrikeTrough.Location = TextDecorationLocation.Strikethrough;
-                firstStrikeTrough.PenOffsetUnit = TextDecorationUnit.FontRecommended;
+                TextDecoration firstStrikeThrough = new TextDecoration();
+                firstStrikeThrough.Location = TextDecorationLocation.Strikethrough;
+                firstStrikeThrough.PenOffsetUnit = TextDecorationUnit.FontRecommended;
                 // The two strike lines sit at offsets of 0.4 each way, in font-recommended units.
-                firstStrikeTrough.PenOffset = -0.4;
-                textDecorations.Add(firstStrikeTrough);
-                TextDecoration secondStrikeTrough = new TextDecoration();
-                secondStrikeTrough.Location = TextDecorationLocation.Strikethrough;
-                secondStrikeTrough.PenOffsetUnit = TextDecorationUnit.FontRecommended;
-                secondStrikeTrough.PenOffset = 0.4;
-                textDecorations.Add(secondStrikeTrough);
+                firstStrikeThrough.PenOffset = -0.4;
+                textDecorations.Add(firstStrikeThrough);
+                TextDecoration secondStrikeThrough = new TextDecoration();
+                secondStrikeThrough.Location = TextDecorationLocation.Strikethrough;
+                secondStrikeThrough.PenOffsetUnit = TextDecorationUnit.FontRecommended;
+                secondStrikeThrough.PenOffset = 0.4;
+                textDecorations.Add(secondStrikeThrough);
             }
 
             return textDecorations;

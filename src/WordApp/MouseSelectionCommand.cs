@@ -27,8 +27,8 @@ namespace WordApp
 			// release them, or the instance stays referenced.
 			DelegateAndRoutedCommandsManager.PreviewCommandExecute += DelegateAndRoutedCommandsManager_PreviewCommandExecute;
 
-		    System.Windows.Input.KeyEventHandler escpedKeyDownHandler = MouseSelectionCommand_KeyDown;
-            ((System.Windows.Application)MiraLor.MSApplication.Current).MainWindow.KeyDown += escpedKeyDownHandler;
+		    System.Windows.Input.KeyEventHandler escapeKeyDownHandler = MouseSelectionCommand_KeyDown;
+            ((System.Windows.Application)MiraLor.MSApplication.Current).MainWindow.KeyDown += escapeKeyDownHandler;
 		}
 
 		void DelegateAndRoutedCommandsManager_PreviewCommandExecute(object command, System.EventArgs e)
@@ -73,8 +73,8 @@ namespace WordApp
 		{
 			_cursor = null;
 
-		    System.Windows.Input.KeyEventHandler escpedKeyDownHandler = MouseSelectionCommand_KeyDown;
-            ((System.Windows.Application)MiraLor.MSApplication.Current).MainWindow.KeyDown -= escpedKeyDownHandler;
+		    System.Windows.Input.KeyEventHandler escapeKeyDownHandler = MouseSelectionCommand_KeyDown;
+            ((System.Windows.Application)MiraLor.MSApplication.Current).MainWindow.KeyDown -= escapeKeyDownHandler;
 
 			DelegateAndRoutedCommandsManager.PreviewCommandExecute -= DelegateAndRoutedCommandsManager_PreviewCommandExecute;
 			if (End != null)

@@ -564,13 +564,13 @@ namespace WordApp
         /// Upper bound on column count that the dialog offers.
         /// </summary>
         private int _maxNumColumns = 14;
-        public int MaxNumColunms
+        public int MaxNumColumns
         {
             get { return _maxNumColumns; }
             set
             {
                 _maxNumColumns = value;
-                NotifyPropertyChanged("MaxNumColunms");
+                NotifyPropertyChanged("MaxNumColumns");
             }
         }
 
@@ -749,7 +749,7 @@ namespace WordApp
                    && columnsViewModel.HasSelectedSections == HasSelectedSections
                    && columnsViewModel.LabelColumnWidth == LabelColumnWidth
                    && columnsViewModel.LineBetweenImpl == LineBetweenImpl
-                   && columnsViewModel.MaxNumColunms == MaxNumColunms
+                   && columnsViewModel.MaxNumColumns == MaxNumColumns
                    && columnsViewModel.NumColumnsImpl == NumColumnsImpl
                    && columnsViewModel.StartNewColumn == StartNewColumn;
         }
@@ -760,7 +760,7 @@ namespace WordApp
             Convert.ToInt32(HasSelectedSections),
             Convert.ToInt32(LabelColumnWidth),
             Convert.ToInt32(LineBetweenImpl),
-            MaxNumColunms,
+            MaxNumColumns,
             NumColumnsImpl,
             Convert.ToInt32(StartNewColumn)
         ).GetHashCode();

@@ -160,7 +160,7 @@ namespace WordApp
         /// </summary>
         public bool Equals(StyleListItem other) => AsTuple.Equals(other?.AsTuple);
 
-        private (string StyleName, string FontName, string ParagraphStyle, float FontSize, FontWeight FontWeight, FontStyle FontStyle, Color? ForegroungColor, (double? Opacity, int StyleId, int GroupId) opacity) AsTuple =>
+        private (string StyleName, string FontName, string ParagraphStyle, float FontSize, FontWeight FontWeight, FontStyle FontStyle, Color? ForegroundColor, (double? Opacity, int StyleId, int GroupId) opacity) AsTuple =>
             (StyleName, FontName, ParagraphStyle, FontSize, FontWeight, FontStyle, Foreground?.Color, (Foreground?.Opacity, StyleId, GroupId));
 
     }

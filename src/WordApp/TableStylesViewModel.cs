@@ -192,7 +192,7 @@ namespace WordApp
         /// The engine stores banding as a "do not apply" flag, so this property and the column one
         /// below invert both on read and on write.
         /// </summary>
-        public bool ApplyRowBandingFormating {
+        public bool ApplyRowBandingFormatting {
             get {
                 return !GetTblLook(TblLookProperty.DO_NOT_APPLY_ROW_BANDING_FORMATTING);
             }
@@ -202,7 +202,7 @@ namespace WordApp
             }
         }
 
-        public bool ApplyColumnBandingFormating {
+        public bool ApplyColumnBandingFormatting {
             get {
                 return !GetTblLook(TblLookProperty.DO_NOT_APPLY_COLUMN_BANDING_FORMATING);
             }
@@ -218,8 +218,8 @@ namespace WordApp
             NotifyPropertyChanged(nameof(ApplyLastRowFormating));
             NotifyPropertyChanged(nameof(ApplyFirstColumnFormating));
             NotifyPropertyChanged(nameof(ApplyLastColumnFormating));
-            NotifyPropertyChanged(nameof(ApplyRowBandingFormating));
-            NotifyPropertyChanged(nameof(ApplyColumnBandingFormating));
+            NotifyPropertyChanged(nameof(ApplyRowBandingFormatting));
+            NotifyPropertyChanged(nameof(ApplyColumnBandingFormatting));
         }
 
         public List<TableStylesSetViewModel> AllStyles {

@@ -48,7 +48,7 @@ namespace WordApp
         protected WordDocumentViewModel DocumentViewModel { get; }
         protected quarefen.wordbe.EditorView EditorView => ViewModel.Model.getEditorView();
         protected int DocumentLength => EditorView.getTextLength();
-        protected int DocumentEndPositon => DocumentLength - 1;
+        protected int DocumentEndPosition => DocumentLength - 1;
 
         public int Start
         {
@@ -131,7 +131,7 @@ namespace WordApp
         {
             // The position is clamped into 0 through the last position before the paragraph
             // lookup.
-            pos = pos.Clamp(min: 0, max: DocumentEndPositon); // getParagraphAtPosition(...) crashes if Start lies between -1 and 0
+            pos = pos.Clamp(min: 0, max: DocumentEndPosition); // getParagraphAtPosition(...) crashes if Start lies between -1 and 0
             var editorView = EditorView;
             var paragraphRange = editorView.getParagraphAtPosition(pos, outputEmptyRangeIfAtTheEnd: true);
             if (paragraphRange.getEndPosition() < DocumentLength - 1) // Don't extend range by 1 if it is the last paragraph in the document.
@@ -196,7 +196,7 @@ namespace WordApp
                 case TextUnit.Character:
                     // A single character never reaches past the last text position, so at the end
                     // the range may stay empty.
-                    End = Math.Min(Start + 1, DocumentEndPositon);
+                    End = Math.Min(Start + 1, DocumentEndPosition);
                     break;
                 case TextUnit.Format:
                 case TextUnit.Word:
@@ -219,7 +219,7 @@ namespace WordApp
                         AccessibilityUtils.TrackUnimplementedMethod(nameof(ExpandToEnclosingUnit), unit);
                     }
                     Start = 0;
-                    End = DocumentEndPositon;
+                    End = DocumentEndPosition;
                     break;
                 default: break;
             }
@@ -363,7 +363,7 @@ namespace WordApp
                         newStart = 0;
                     }
 
-                    var maxPosition = DocumentEndPositon;
+                    var maxPosition = DocumentEndPosition;
                     if (newStart > maxPosition)
                     {
                         _moved = (int)maxPosition - start;
@@ -418,7 +418,7 @@ namespace WordApp
                     else
                     {
                         _moved = 1;
-                        SetEndpoint(endpoint, DocumentEndPositon);
+                        SetEndpoint(endpoint, DocumentEndPosition);
                     }
                     break;
                 default:

@@ -2681,7 +2681,7 @@ namespace WordApp
             }
         }
 
-        public bool IsPictuteSelected
+        public bool IsPictureSelected
         {
             get { return SelectedGraphic.ActiveEditor != null && SelectedGraphic.ActiveEditor.selectedGraphicHasImage(); }
         }
@@ -4873,18 +4873,18 @@ namespace WordApp
 
             var cellBoxPageTw = this.GetCursorCellBoxPageTw(cursor);
 
-            int cursorCellBoxLeftMargintTw = this._model.getCursorCellBoxLeftMarginTw(cursor);
-            this.CurrentTableCellLeftMargin = (int)(cellBoxPageTw.Left + cursorCellBoxLeftMargintTw);
-            int cursorCellBoxRightMargintTw = this._model.getCursorCellBoxRightMarginTw(cursor);
+            int cursorCellBoxLeftMarginTw = this._model.getCursorCellBoxLeftMarginTw(cursor);
+            this.CurrentTableCellLeftMargin = (int)(cellBoxPageTw.Left + cursorCellBoxLeftMarginTw);
+            int cursorCellBoxRightMarginTw = this._model.getCursorCellBoxRightMarginTw(cursor);
             // The right and bottom margins are measured from the page's far edge: with page width
             // 12240 and a cell right at 9000, the base is 3240 plus the cell's inner margin.
-            this.CurrentTableCellRightMargin = (int)((int)this.CurrentSectionPropertiesViewModel.PageWidth.Value - cellBoxPageTw.Right + cursorCellBoxRightMargintTw);
+            this.CurrentTableCellRightMargin = (int)((int)this.CurrentSectionPropertiesViewModel.PageWidth.Value - cellBoxPageTw.Right + cursorCellBoxRightMarginTw);
 
-            int cursorCellBoxTopMargintTw = this._model.getCursorCellBoxTopMarginTw(cursor);
-            this.CurrentTableCellTopMargin = (int)cellBoxPageTw.Top + cursorCellBoxTopMargintTw;
+            int cursorCellBoxTopMarginTw = this._model.getCursorCellBoxTopMarginTw(cursor);
+            this.CurrentTableCellTopMargin = (int)cellBoxPageTw.Top + cursorCellBoxTopMarginTw;
 
-            int cursorCellBoxBottomMargintTw = this._model.getCursorCellBoxBottomMarginTw(cursor);
-            this.CurrentTableCellBottomMargin = (int)((int)this.CurrentSectionPropertiesViewModel.PageHeight.Value - cellBoxPageTw.Bottom + cursorCellBoxBottomMargintTw);
+            int cursorCellBoxBottomMarginTw = this._model.getCursorCellBoxBottomMarginTw(cursor);
+            this.CurrentTableCellBottomMargin = (int)((int)this.CurrentSectionPropertiesViewModel.PageHeight.Value - cellBoxPageTw.Bottom + cursorCellBoxBottomMarginTw);
 
             var offsetTw = new System.Windows.Point();
             // Inside a sub-document the values are shifted by the container's page offset, so the

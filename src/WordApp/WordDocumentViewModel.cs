@@ -66,7 +66,7 @@ namespace WordApp
 		private static readonly string PagesViewModelProperty = "PagesViewModel";
 		private static readonly string mainTextWebViewModelProperty = "MainTextWebViewModel";
 		private readonly LoadReadChangeTasksHolder _tasks = new LoadReadChangeTasksHolder();
-		private bool? _visibileRuler = null;
+		private bool? _visibleRuler = null;
 		private TaskCompletionSource<string> _taskCompletionSource;
 		public const long fileSizeLimit = 536870912;
 		private const string fileSizeLimitMessage = "FileSizeIsLargerThanLimit";
@@ -1085,43 +1085,43 @@ namespace WordApp
 			}
 		}
 
-		public ICommand SetVisibileRuler
+		public ICommand SetVisibleRuler
 		{
 			get
 			{
 				return new MiraLor.DelegateCommand(param =>
 				{
-					VisibileRuler = !VisibileRuler;
+					VisibleRuler = !VisibleRuler;
 				});
 			}
 		}
 
-		public bool VisibileRuler
+		public bool VisibleRuler
 		{
 			get
 			{
-				if (!_visibileRuler.HasValue)
+				if (!_visibleRuler.HasValue)
 				{
-					_visibileRuler = applicationSettingsRepository.Read<IApplicationSettings>().ShowRuler;
+					_visibleRuler = applicationSettingsRepository.Read<IApplicationSettings>().ShowRuler;
 				}
 
-				return _visibileRuler.Value;
+				return _visibleRuler.Value;
 			}
 
 			set
 			{
-				if (!_visibileRuler.HasValue || _visibileRuler.Value != value)
+				if (!_visibleRuler.HasValue || _visibleRuler.Value != value)
 				{
-					_visibileRuler = value;
-					NotifyPropertyChanged("VisibileRuler");
+					_visibleRuler = value;
+					NotifyPropertyChanged("VisibleRuler");
 					NotifyPropertyChanged("RulerVisibility");
 
 					// The setting is written only if it differs from the value already stored.
 					applicationSettingsRepository.ReadWriteAtomic((settings) =>
 					{
-						if (settings.ShowRuler != _visibileRuler.Value)
+						if (settings.ShowRuler != _visibleRuler.Value)
 						{
-							settings.ShowRuler = _visibileRuler.Value;
+							settings.ShowRuler = _visibleRuler.Value;
 						}
 					});
 				}
@@ -1132,7 +1132,7 @@ namespace WordApp
 		{
 			get
 			{
-				if (!VisibileRuler)
+				if (!VisibleRuler)
 				{
 					return Visibility.Collapsed;
 				}
@@ -1271,7 +1271,7 @@ namespace WordApp
 					fileFormat = quarefen.wordbe.Format.PLAIN_TEXT;
 				}
 
-				_realFileFormat = getExtenstionByFileType(fileFormat);
+				_realFileFormat = getExtensionByFileType(fileFormat);
 				// The template and macro extensions are only known from the file name, because the
 				// detected format for all of them is DOCX, DOC or ODT. Example: a ".dotm" file is
 				// detected as DOCX, but ".dotm" is reported.
@@ -2123,7 +2123,7 @@ namespace WordApp
 				return quarefen.wordbe.WBEFileType.Docx;
 		}
 
-		private string getExtenstionByFileType(quarefen.wordbe.Format fileType)
+		private string getExtensionByFileType(quarefen.wordbe.Format fileType)
 		{
 			switch (fileType)
 			{
@@ -2719,12 +2719,12 @@ namespace WordApp
 			}, CommandTypeFlags.ReadCommand, "miTestLongClipboardOperation");
 		}
 
-		private async Task RunLongOperation(Action action, CommandTypeFlags cmdType, string opNameId, int miliseconds = 10000)
+		private async Task RunLongOperation(Action action, CommandTypeFlags cmdType, string opNameId, int milliseconds = 10000)
 		{
 			// Test hook: the wait before input unblocks is half the simulated sleep. Example:
 			// 10000 ms gives 5 s.
-			_overrideMaxTaskExecutionDelay = TimeSpan.FromMilliseconds(miliseconds / 2);
-			MainTextViewModel?.Model?.getEditorView()?.setNextOperationSleepTime(miliseconds);
+			_overrideMaxTaskExecutionDelay = TimeSpan.FromMilliseconds(milliseconds / 2);
+			MainTextViewModel?.Model?.getEditorView()?.setNextOperationSleepTime(milliseconds);
 			await callAsyncTask(action, cmdType, opNameId);
 			_overrideMaxTaskExecutionDelay = null;
 		}

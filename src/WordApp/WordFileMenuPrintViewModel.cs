@@ -745,12 +745,12 @@ namespace WordApp
         // Specific for Word: center all content (including envelope preview) in paper to avoid having content at the edge of the paper
         private void CenterContentForNonXpsPrinter(PrintQueue q, FixedPage content, PrintTicket ticket, bool firstPage)
         {
-            double getOffset(double pageLenght, double contentLenght)
+            double getOffset(double pageLength, double contentLength)
             {
                 // The offset is half the spare length. For example, a paper side of 816 and a
                 // content side of 528 give (816 - 528) / 2 = 144. If the content is larger than
                 // the paper, the offset is negative.
-                return (pageLenght - contentLenght) / 2.0;
+                return (pageLength - contentLength) / 2.0;
             }
 
             var caps = q.GetPrintCapabilities();

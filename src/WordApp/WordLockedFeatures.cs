@@ -59,7 +59,7 @@ namespace WordApp
 
         public const string TranslateDocumentsFeatureDialogTitleKey = "TranslateDocumentsFeatureDialogTitle";
         public const string TranslateDocumentsFeatureDialogMsgKey = "TranslateDocumentsFeatureDialogMessage";
-        public const string TrnaslateDocumentTipOfTheDayDialogKey = "TranslateDocumentsTipOfTheDayDialogMessage";
+        public const string TranslateDocumentTipOfTheDayDialogKey = "TranslateDocumentsTipOfTheDayDialogMessage";
         public const string TranslateDocumentsFeatureImageSource = "TranslateDocuments";
 
         public const string AIAssistantDocumentsTitleKey = "AIAssistantDocumentsPremiumFeatureDialogTitle";

@@ -94,7 +94,7 @@ namespace WordApp
         /// </summary>
         private static System.Windows.Input.Cursor CursorFreeHandDrawing = null;
         protected override bool MultiSelection => false;
-        private GeneralTransform uiToModelRransform;
+        private GeneralTransform uiToModelTransform;
         private bool IsInInlineDrag;
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace WordApp
         {
             get
             {
-                return uiToModelRransform;
+                return uiToModelTransform;
             }
         }
 
@@ -259,7 +259,7 @@ namespace WordApp
             Background = Brushes.Transparent;
             HorizontalAlignment = HorizontalAlignment.Stretch;
             VerticalAlignment = VerticalAlignment.Stretch;
-            uiToModelRransform = LibToWPFTransform;
+            uiToModelTransform = LibToWPFTransform;
             IsVisibleChanged += IsVisibleChanged_EventHandler;
             KeyDown += WordShapesEditor_KeyDown;
             KeyUp += WordShapesEditor_KeyUp;
@@ -445,7 +445,7 @@ namespace WordApp
                 transform.Children.Add(this.ScrollTransform);
                 transform.Children.Add(this.ZoomTransform);
                 transform.Children.Add(LibToWPFTransform);
-                this.uiToModelRransform = transform;
+                this.uiToModelTransform = transform;
                 // Redraws at render priority so several property changes made in one pass lead to
                 // a single redraw.
                 this.Dispatcher.BeginInvoke(new Action(() => this.Draw()), DispatcherPriority.Render);
@@ -687,7 +687,7 @@ namespace WordApp
             else if (DragStart is { } dragStart)
             {
                 WordApp.ViewModels.WordShapeEditorViewModel wordVM = EditorViewModel as WordShapeEditorViewModel;
-                quarefen.wordbe.WordShapesEditor wordControler = wordVM.GraphicViewModel.WordShapesEditor;
+                quarefen.wordbe.WordShapesEditor wordController = wordVM.GraphicViewModel.WordShapesEditor;
                 // Treated as a click when no inline drag ended, a group was clicked and the
                 // pointer did not move. In that case the hit is resolved again inside the group.
                 if (!EndDragSelectedShape() && ClickOnShapeGroup && dragStart.X == UIPoint.X && dragStart.Y == UIPoint.Y)
@@ -704,14 +704,14 @@ namespace WordApp
 
                     // The release point is converted from IP units to pixels and handed to the
                     // controller before the commit, so the move ends where the mouse was released.
-                    wordControler.setGrMoveCursorInPage(new Pixels((float)wordVM.PixelsAndIPs.ipToPixels(point.X)),
+                    wordController.setGrMoveCursorInPage(new Pixels((float)wordVM.PixelsAndIPs.ipToPixels(point.X)),
                         new Pixels((float)wordVM.PixelsAndIPs.ipToPixels(point.Y)));
                     CommitChangingShape();
                 }
 
                 if (wordVM.GraphicViewModel.IsHeaderFooter && e.ClickCount == 1)
                 {
-                    HitGraphicArea hitArea = wordControler.getHitArea((float)ModelPoint.X, (float)ModelPoint.Y, wordVM.GraphicViewModel.PageIdx);
+                    HitGraphicArea hitArea = wordController.getHitArea((float)ModelPoint.X, (float)ModelPoint.Y, wordVM.GraphicViewModel.PageIdx);
                     bool isOverShape = EditorViewModel.IsOverShape(ModelPoint);
                     bool headerFooterHit = hitArea == HitGraphicArea.HEADER_AREA || hitArea == HitGraphicArea.FOOTER_AREA;
 

@@ -747,9 +747,9 @@ namespace WordApp.BaseWordView
                             Color shadeColor = vm.ShadeColor;
                             // Custom colours are written as #AARRGGBB hex, e.g. opaque red becomes
                             // "#FFFF0000".
-                            string stringToAssingTo = $"#{shadeColor.A:X2}{shadeColor.R:X2}{shadeColor.G:X2}{shadeColor.B:X2}";
+                            string stringToAssignTo = $"#{shadeColor.A:X2}{shadeColor.R:X2}{shadeColor.G:X2}{shadeColor.B:X2}";
 
-                            vm.Borders.shadeColor2.setValue(new EditColor(stringToAssingTo));
+                            vm.Borders.shadeColor2.setValue(new EditColor(stringToAssignTo));
                         }
                     }
 

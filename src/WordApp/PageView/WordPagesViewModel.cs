@@ -51,7 +51,7 @@ namespace WordApp.PageView
         private CommentIndicatorsManager _commentIndicatorsManager;
         private Visibility _visibleComments = Visibility.Collapsed;
         private int _selectedCommentId = -1;
-        private int _lastPageThatHadPropetiesLoaded = -1;
+        private int _lastPageThatHadPropertiesLoaded = -1;
         /// <summary>
         /// Slot order fixes the item index of each fixed view model: Query and the indexer hand out
         /// 0..10 for these, and page n becomes item n + 11. Adding an entry means resizing this
@@ -546,7 +546,7 @@ namespace WordApp.PageView
         {
             return CurrentPage < NumValidPages;
         }
-        private bool CanNavigatePreviousePage()
+        private bool CanNavigatePreviousPage()
         {
             return CurrentPage > 1;
         }
@@ -609,7 +609,7 @@ namespace WordApp.PageView
             get
             {
                 return new DelegateCommand(arg => NavigationCommandsFirstPage(),
-                    canExecuteArg => CanNavigatePreviousePage());
+                    canExecuteArg => CanNavigatePreviousPage());
             }
         }
         public ICommand NavigatePageNext
@@ -625,7 +625,7 @@ namespace WordApp.PageView
             get
             {
                 return new DelegateCommand(arg => NavigationCommandsPreviousPage(),
-                    canExecuteArg => CanNavigatePreviousePage());
+                    canExecuteArg => CanNavigatePreviousPage());
             }
         }
 
@@ -2617,9 +2617,9 @@ namespace WordApp.PageView
             int pageIdx = CurrentPageIdx;
 
             //update on page change because header and footer could be different
-            if (_lastPageThatHadPropetiesLoaded != pageIdx)
+            if (_lastPageThatHadPropertiesLoaded != pageIdx)
             {
-                _lastPageThatHadPropetiesLoaded = pageIdx;
+                _lastPageThatHadPropertiesLoaded = pageIdx;
                 UpdatePropertiesViewModelsImpl();
             }
             else

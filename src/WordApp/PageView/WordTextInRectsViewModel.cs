@@ -23,17 +23,17 @@ namespace WordApp.PageView
     /// </summary>
     public class WordTextInRectsViewModel : WordBasePresenterViewModel
     {
-        private WBETextInRectsPresentation _textRextsModel;
+        private WBETextInRectsPresentation _textRectsModel;
 
         protected WBETextInRectsPresentation TextRectsModel
         {
-            get { return _textRextsModel; }
+            get { return _textRectsModel; }
             set
             {
                 // Assigning the same instance again leaves the base Model untouched.
-                if (_textRextsModel != value)
+                if (_textRectsModel != value)
                 {
-                    _textRextsModel = value;
+                    _textRectsModel = value;
                     this.Model = value;
                 }
             }
@@ -58,12 +58,12 @@ namespace WordApp.PageView
         /// </summary>
         public override Rect GetCursorRectInWholeView(Cursor cursor)
         {
-            if (cursor != null && cursor.getPageIdx() < _textRextsModel.getRectsCount())
+            if (cursor != null && cursor.getPageIdx() < _textRectsModel.getRectsCount())
             {
                 int pageIndex = cursor.getPageIdx();
 
-                Rect pageRect = _textRextsModel.getRectInWholeView(pageIndex);
-                Rect cursorRect = _textRextsModel.getCursorBoxInRect(cursor);
+                Rect pageRect = _textRectsModel.getRectInWholeView(pageIndex);
+                Rect cursorRect = _textRectsModel.getCursorBoxInRect(cursor);
 
                 cursorRect.Offset(pageRect.Left, pageRect.Top);
                 cursorRect = pixelsAndIPs.pixelsToIP(cursorRect);
@@ -78,8 +78,8 @@ namespace WordApp.PageView
             if (cursor != null)
             {
                 int pageIndex = cursor.getPageIdx();
-                Rect pageRect = _textRextsModel.getRectInWholeView(pageIndex);
-                Rect autoCorrectRect = _textRextsModel.getAutoCorrectBoxInRect(cursor, autoCorrectRuleId);
+                Rect pageRect = _textRectsModel.getRectInWholeView(pageIndex);
+                Rect autoCorrectRect = _textRectsModel.getAutoCorrectBoxInRect(cursor, autoCorrectRuleId);
                 autoCorrectRect.Offset(pageRect.Left, pageRect.Top);
                 autoCorrectRect = pixelsAndIPs.pixelsToIP(autoCorrectRect);
                 return autoCorrectRect;
@@ -97,9 +97,9 @@ namespace WordApp.PageView
             {
                 int pageIndex = cursor.getPageIdx();
 
-                WBEPoint borderPosInRect = _textRextsModel.getSelectedTableBorderPositonInRect(cursor);
+                WBEPoint borderPosInRect = _textRectsModel.getSelectedTableBorderPositonInRect(cursor);
                 Point borderPos = new Point(borderPosInRect.x(), borderPosInRect.y());
-                var pageRect = _textRextsModel.getRectInWholeView(pageIndex);
+                var pageRect = _textRectsModel.getRectInWholeView(pageIndex);
                 borderPos.Offset(pageRect.TopLeft.X, pageRect.TopLeft.Y);
 
                 borderPos = pixelsAndIPs.pixelsToIP(borderPos);
@@ -117,7 +117,7 @@ namespace WordApp.PageView
         {
             if (cursor != null)
             {
-                double result = _textRextsModel.getTableBorderMinMove((Cursor)cursor);
+                double result = _textRectsModel.getTableBorderMinMove((Cursor)cursor);
                 if (result != -1)
                 {
                     result = pixelsAndIPs.pixelsToIP(result);
@@ -134,7 +134,7 @@ namespace WordApp.PageView
         {
             if (cursor != null)
             {
-                double result = _textRextsModel.getTableBorderMaxMove((Cursor)cursor);
+                double result = _textRectsModel.getTableBorderMaxMove((Cursor)cursor);
                 if (result != -1)
                 {
                     result = pixelsAndIPs.pixelsToIP(result);
@@ -168,7 +168,7 @@ namespace WordApp.PageView
             var composingRange = ComposingRange;
             if (composingRange.Start < composingRange.End)
             {
-                TextPositionsInfos textPositions = _textRextsModel.getTextPositions(rectIdx, 
+                TextPositionsInfos textPositions = _textRectsModel.getTextPositions(rectIdx, 
                     composingRange.Start, composingRange.End);
                 
                 if (textPositions.Count > 0)
@@ -218,7 +218,7 @@ namespace WordApp.PageView
         /// </summary>
         protected virtual void RefreshRectTiles(uint fromRect, uint toRect, bool thumbs)
         {
-            int rectCount = _textRextsModel.getRectsCount();
+            int rectCount = _textRectsModel.getRectsCount();
             if (rectCount <= 0)
             {
                 return;
@@ -242,7 +242,7 @@ namespace WordApp.PageView
                         // images already shown in place.
                         if (thumbs)
                         {
-                            TilesVector thumbv = _textRextsModel.getThumbsForPage((int)i);
+                            TilesVector thumbv = _textRectsModel.getThumbsForPage((int)i);
                             if (thumbv.Count > 0)
                             {
                                 rectVm.UpdateThumbs(thumbv, pixelsAndIPs.pixelsToIP);
@@ -250,7 +250,7 @@ namespace WordApp.PageView
                         }
                         else
                         {
-                            TilesVector tiles = _textRextsModel.getTilesForPage((int)i);
+                            TilesVector tiles = _textRectsModel.getTilesForPage((int)i);
                             if (tiles.Count > 0)
                             {
                                 rectVm.UpdateTiles(tiles, pixelsAndIPs.pixelsToIP);
@@ -279,7 +279,7 @@ namespace WordApp.PageView
                 {
                     try
                     {
-                        RectFVector rects = _textRextsModel.getSelectionOverlays(i);
+                        RectFVector rects = _textRectsModel.getSelectionOverlays(i);
                         // Overlay rectangles are scaled with twipsToIP, unlike tiles, which use
                         // pixelsToIP.
                         rectVm.UpdateSelectionOverlay(rects, pixelsAndIPs.twipsToIP);
@@ -297,9 +297,9 @@ namespace WordApp.PageView
         /// </summary>
         protected override void HideSelectionOverlay(bool hideSelection)
         {
-            int firstVis = _textRextsModel.getFirstVisibleRect();
+            int firstVis = _textRectsModel.getFirstVisibleRect();
 
-            int lastVis = _textRextsModel.getLastVisibleRect();
+            int lastVis = _textRectsModel.getLastVisibleRect();
             for (int i = firstVis; i <= lastVis; i++)
             {
                 TextInRectViewModel rectVm = null;
@@ -321,14 +321,14 @@ namespace WordApp.PageView
         {
             base.UpdateSelection(selectionInViewChanged);
 
-            int firstVis = _textRextsModel.getFirstVisibleRect();
+            int firstVis = _textRectsModel.getFirstVisibleRect();
             // A negative first index means nothing is visible, so overlays are not refreshed.
             if (firstVis < 0)
             {
                 return;
             }
 
-            int lastVis = _textRextsModel.getLastVisibleRect();
+            int lastVis = _textRectsModel.getLastVisibleRect();
             RefreshRectSelectionOverlay(firstVis, lastVis);
         }
 
@@ -342,7 +342,7 @@ namespace WordApp.PageView
         protected override void UpdateViewport()
         {
             // Nothing happens, including the base update, until a model is attached.
-            if (_textRextsModel == null)
+            if (_textRectsModel == null)
             {
                 return;
             }
@@ -353,8 +353,8 @@ namespace WordApp.PageView
 
         protected virtual bool updateVisibleRects()
         {
-            int first = _textRextsModel.getFirstCachedRect();
-            int last = _textRextsModel.getLastCachedRect();
+            int first = _textRectsModel.getFirstCachedRect();
+            int last = _textRectsModel.getLastCachedRect();
             return loadCachedRects(first, last);
         }
 
@@ -364,7 +364,7 @@ namespace WordApp.PageView
         /// </summary>
         protected Rect rectInPixels(int idx)
         {
-            Rect r = _textRextsModel.getRectInWholeView(idx);
+            Rect r = _textRectsModel.getRectInWholeView(idx);
             r.Width = Math.Floor(r.Width);
             r.Height = Math.Floor(r.Height);
             return r;
@@ -482,7 +482,7 @@ namespace WordApp.PageView
             
             // Removal is queued only when the whole document is wrapped; otherwise the indices
             // stay pending for a later call.
-            if (_textRextsModel.isWholeDocumentWrapped())
+            if (_textRectsModel.isWholeDocumentWrapped())
             {
                 _removeOperation = _dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                 {
@@ -537,8 +537,8 @@ namespace WordApp.PageView
             if (grCursor != null)
             {
                 int pageIndex = grCursor.getPageIdx();
-                Rect graphicRect = _textRextsModel.getGraphicRectInRect(grCursor);
-                Rect firstPageRect = _textRextsModel.getRectInWholeView(pageIndex);
+                Rect graphicRect = _textRectsModel.getGraphicRectInRect(grCursor);
+                Rect firstPageRect = _textRectsModel.getRectInWholeView(pageIndex);
 
                 graphicRect.Offset(firstPageRect.Left, firstPageRect.Top);
                 graphicRect = pixelsAndIPs.pixelsToIP(graphicRect);

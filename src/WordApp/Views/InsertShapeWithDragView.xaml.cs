@@ -94,7 +94,7 @@ namespace WordApp.Views
                 return;
             }
 
-            if (ViewModel.IsInInsertShapeByDraging)
+            if (ViewModel.IsInInsertShapeByDragging)
             {
                 Point p = e.GetPosition(this);
                 // The final offset is sent before the shape is created, so a release without a
@@ -122,7 +122,7 @@ namespace WordApp.Views
                 return;
             }
 
-            if (ViewModel.IsInInsertShapeByDraging)
+            if (ViewModel.IsInInsertShapeByDragging)
             {
                 Point p = e.GetPosition(this);
                 // Re-sends the current offset on wheel input, measured from the press point like a
@@ -140,7 +140,7 @@ namespace WordApp.Views
                 return;
             }
 
-            if (ViewModel.IsInInsertShapeByDraging)
+            if (ViewModel.IsInInsertShapeByDragging)
             {
                 Point p = e.GetPosition(this);
                 ViewModel.UpdateCreateShapeByDrag(p.X - MouseDownPosition.X, p.Y - MouseDownPosition.Y);

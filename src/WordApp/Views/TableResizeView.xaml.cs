@@ -146,13 +146,13 @@ public partial class TableResizeView : UserControl
             {
                 _dragThumb.DragStarted -= this.Thumb_DragStarted;
                 _dragThumb.DragDelta -= this.Thumb_DragDelta;
-                _dragThumb.DragCompleted -= Thum_DragComplete;
+                _dragThumb.DragCompleted -= Thumb_DragComplete;
             }
 
             Thumb dragThumb = new Thumb();
             dragThumb.DragStarted += this.Thumb_DragStarted;
             dragThumb.DragDelta += this.Thumb_DragDelta;
-            dragThumb.DragCompleted += Thum_DragComplete;
+            dragThumb.DragCompleted += Thumb_DragComplete;
 
             dragThumb.Style = _shapeEditorThumbStyle;
 
@@ -222,7 +222,7 @@ public partial class TableResizeView : UserControl
             this.InitCursor();
         }
 
-        private void Thum_DragComplete(object sender, DragCompletedEventArgs e)
+        private void Thumb_DragComplete(object sender, DragCompletedEventArgs e)
         {
             this.CompleteTableResizeCommand?.Execute(this);
         }

@@ -651,8 +651,8 @@ namespace WordApp.WebView
                 return new List<int>();
             }
 
-            var allITemsIds = Enumerable.Range(0, this.ClippedViewModels.Count);
-            return _visibleTiles.Keys.ToList().Union(allITemsIds);
+            var allItemsIds = Enumerable.Range(0, this.ClippedViewModels.Count);
+            return _visibleTiles.Keys.ToList().Union(allItemsIds);
         }
 
         /// <summary>

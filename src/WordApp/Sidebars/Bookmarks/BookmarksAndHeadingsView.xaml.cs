@@ -84,12 +84,12 @@ namespace WordApp.Sidebars.Bookmarks
                 contextMenu = Resources[key] as ContextMenu;
                 if (contextMenu != null)
                 {
-                    MiraLor.ContextPopupService.SetContextMenu(xBoomarksListBox, contextMenu);
+                    MiraLor.ContextPopupService.SetContextMenu(xBookmarksListBox, contextMenu);
                 }
             }
             else
             {
-                MiraLor.ContextPopupService.SetContextMenu(xBoomarksListBox, null);
+                MiraLor.ContextPopupService.SetContextMenu(xBookmarksListBox, null);
             }
         }
 
@@ -107,9 +107,9 @@ namespace WordApp.Sidebars.Bookmarks
             // Go to is enabled only for exactly one selected item. An item that is not a Bookmark
             // is passed as null.
             e.CanExecute =
-                xBoomarksListBox.SelectedItems.Count == 1 &&
+                xBookmarksListBox.SelectedItems.Count == 1 &&
                 GoToCommand != null &&
-                GoToCommand.CanExecute(xBoomarksListBox.SelectedItems[0] as Bookmark);
+                GoToCommand.CanExecute(xBookmarksListBox.SelectedItems[0] as Bookmark);
         }
 
         private void CommandBinding_Delete_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -122,9 +122,9 @@ namespace WordApp.Sidebars.Bookmarks
             // The whole SelectedItems collection is passed, so several bookmarks can be deleted at
             // once.
             e.CanExecute =
-                xBoomarksListBox.SelectedItems.Count > 0 &&
+                xBookmarksListBox.SelectedItems.Count > 0 &&
                 DeleteCommand != null &&
-                DeleteCommand.CanExecute(xBoomarksListBox.SelectedItems);
+                DeleteCommand.CanExecute(xBookmarksListBox.SelectedItems);
         }
 
         /// <summary>
@@ -133,9 +133,9 @@ namespace WordApp.Sidebars.Bookmarks
         /// </summary>
         private void NavigateToSelectedBookmark()
         {
-            if (xBoomarksListBox.SelectedItems.Count == 1)
+            if (xBookmarksListBox.SelectedItems.Count == 1)
             {
-                var selectedBookmark = xBoomarksListBox.SelectedItems[0] as Bookmark;
+                var selectedBookmark = xBookmarksListBox.SelectedItems[0] as Bookmark;
 
                 if (GoToCommand != null && GoToCommand.CanExecute(selectedBookmark))
                 {
@@ -148,11 +148,11 @@ namespace WordApp.Sidebars.Bookmarks
         {
             // The Delete key path skips the command binding, so the CanExecute checks are repeated
             // here.
-            if (xBoomarksListBox.SelectedItems.Count > 0 &&
+            if (xBookmarksListBox.SelectedItems.Count > 0 &&
                 DeleteCommand != null &&
-                DeleteCommand.CanExecute(xBoomarksListBox.SelectedItems))
+                DeleteCommand.CanExecute(xBookmarksListBox.SelectedItems))
             {
-                DeleteCommand.Execute(xBoomarksListBox.SelectedItems);
+                DeleteCommand.Execute(xBookmarksListBox.SelectedItems);
             }
         }
 
@@ -161,16 +161,16 @@ namespace WordApp.Sidebars.Bookmarks
             InitContextMenu(true);
 
             // If the popup was opened by the keyboard we need to position it manually
-            if (args.OpenByKeyboard && xBoomarksListBox.SelectedItems.Count > 0)
+            if (args.OpenByKeyboard && xBookmarksListBox.SelectedItems.Count > 0)
             {
                 // Only realized containers are searched. If none is found, the popup position
                 // falls back to the default point.
-                var selectedListBoxItem = xBoomarksListBox.ChildrenOfType<ListBoxItem>().Where(item => item.IsSelected).LastOrDefault();
+                var selectedListBoxItem = xBookmarksListBox.ChildrenOfType<ListBoxItem>().Where(item => item.IsSelected).LastOrDefault();
 
                 // The popup goes under the item's bottom-left corner. For example, an item 24 px
                 // high at y=48 in the list gives (0, 72).
                 var popupPosition = new Point(0, selectedListBoxItem?.ActualHeight ?? 0);
-                args.PopupPosition = selectedListBoxItem?.TranslatePoint(popupPosition, xBoomarksListBox) ?? default;
+                args.PopupPosition = selectedListBoxItem?.TranslatePoint(popupPosition, xBookmarksListBox) ?? default;
             }
         }
     }
