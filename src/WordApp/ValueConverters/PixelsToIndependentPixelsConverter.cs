@@ -7,7 +7,7 @@ namespace WordApp.ValueConverters
     /// <summary>
     /// Converts integer pixels to independent pixels using one shared converter instance.
     /// </summary>
-    public class PixelsToIndependantPixelsConverter : BaseValueConverter
+    public class PixelsToIndependentPixelsConverter : BaseValueConverter
     {
         private static readonly PixelsTwipsAndIPs converter = new PixelsTwipsAndIPs();
 

@@ -7,7 +7,7 @@ namespace WordApp.ValueConverters
     /// <summary>
     /// Divides a border weight by 8 to get a thickness, for example 12 gives 1.5. Null gives 0.
     /// </summary>
-    public class BorderWeightToThicnessConverter : IValueConverter
+    public class BorderWeightToThicknessConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
