@@ -127,7 +127,7 @@ namespace WordApp
 		{
 			MiraLor.MSConnect.MSConnect.Instance.ApplicationMode.PropertyChanged += ApplicationModePropertyChanged;
 			_tasks.TasksChanged += TasksStateChanged;
-			BulletsAndNumeringViewModel = new BulletsAndNumberingViewModel(this);
+			BulletsAndNumberingViewModel = new BulletsAndNumberingViewModel(this);
 			_dispatcher = ServiceLocator.Current.GetInstance<Utils.IDispatcher>();
 			_changeEvents = new WordDocumentChangeEvents(_dispatcher);
 			applicationSettingsRepository = ServiceLocator.Current.GetInstance<OfficeSuite.Settings.IApplicationSettingsRepository>();
@@ -293,7 +293,7 @@ namespace WordApp
 			}
 		}
 
-		public BulletsAndNumberingViewModel BulletsAndNumeringViewModel { get; private set; }
+		public BulletsAndNumberingViewModel BulletsAndNumberingViewModel { get; private set; }
 
 		#endregion
 

@@ -18,7 +18,7 @@ namespace WordApp.DocProperties
 {
     public class ParagraphPropertiesViewModel : BasePropertiesViewModel, IPropertyUpdateCollection, IStyleProperty, IDisposable
     {
-        public BulletsAndNumberingViewModel BulletsAndNumberingViewModel => _documentViewModel.BulletsAndNumeringViewModel;
+        public BulletsAndNumberingViewModel BulletsAndNumberingViewModel => _documentViewModel.BulletsAndNumberingViewModel;
 
         /// <summary>
         /// Delegates to the main constructor with a fresh editor from the view;
