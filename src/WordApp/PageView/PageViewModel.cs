@@ -84,9 +84,7 @@ namespace WordApp.PageView
 
         internal void UpdateSimpleTrackChangeView(quarefen.wordbe.RectFVector selectionTiles, ConvertRectDelegate rcConverter)
         {
-            var tcvm = prepareSimpleTrackChangeVM(selectionTiles, rcConverter);
-
-            SimpleTrackChanges = tcvm;
+            SimpleTrackChanges = prepareSimpleTrackChangeVM(selectionTiles, rcConverter);
         }
 
         private static readonly Size DeleteButtonSizeInTwips = new Size(405, 405);
