@@ -2370,7 +2370,7 @@ namespace WordApp
         /// <summary>
         /// gets the current value of <see cref="_moveTableBorderCommand"/> 
         /// </summary>
-        /// <seealso cref="ТableResizeBorderArg"/>
+        /// <seealso cref="TableResizeBorderArg"/>
         public ICommand MoveTableBorderCommand => _moveTableBorderCommand ?? (_moveTableBorderCommand = new MouseCommandCancelingDelegateCommand(TableBorderResize));
 
         /// <summary>
@@ -2383,7 +2383,7 @@ namespace WordApp
         {
             quarefen.wordbe.TableBorderInfo borderInfo = null;
 
-            ТableResizeBorderArg resizeData = arg as ТableResizeBorderArg;
+            TableResizeBorderArg resizeData = arg as TableResizeBorderArg;
             if (resizeData.VerticalBorder)
             {
                 // BorderIndex indexes the vectors cached by UpdateCurrentTableCell, so that method

@@ -302,7 +302,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
         }
 
         /// <summary>
-        /// Runs with a <see cref="ТableResizeBorderArg"/> after a table border has been dragged.
+        /// Runs with a <see cref="TableResizeBorderArg"/> after a table border has been dragged.
         /// </summary>
         public ICommand MoveTableBorderCommand
         {
@@ -552,7 +552,7 @@ namespace OfficeSuite.Wpf.Controls.Rulers
                 case DragKind.TableBorder:
                     if (delta != 0)
                     {
-                        Execute(MoveTableBorderCommand, new ТableResizeBorderArg(IsHorizontal, index, delta));
+                        Execute(MoveTableBorderCommand, new TableResizeBorderArg(IsHorizontal, index, delta));
                     }
                     break;
                 case DragKind.ColumnEnd:

@@ -2,11 +2,11 @@ namespace OfficeSuite.Wpf.Controls.Rulers
 {
     /// <summary>
     /// The parameter of the ruler's table border command when a table border marker has been
-    /// dragged. (The first letter of the name is the Cyrillic Т, as the callers write it.)
+    /// dragged.
     /// </summary>
-    public class ТableResizeBorderArg
+    public class TableResizeBorderArg
     {
-        public ТableResizeBorderArg(bool verticalBorder, int borderIndex, double delta)
+        public TableResizeBorderArg(bool verticalBorder, int borderIndex, double delta)
         {
             VerticalBorder = verticalBorder;
             BorderIndex = borderIndex;
