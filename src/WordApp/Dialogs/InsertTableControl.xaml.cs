@@ -54,15 +54,15 @@ namespace WordApp.Dialogs
 								{
 									inputElement.Focus();
 									Keyboard.Focus(inputElement);
-									if (inputElement is NumericUpDownCrtl)
+									if (inputElement is NumericUpDownCtrl)
 									{
-										(inputElement as NumericUpDownCrtl).SelectAll();
+										(inputElement as NumericUpDownCtrl).SelectAll();
 
 										// Error warning of invalid input (Tooltips, Balloon, ToolPick):
 										ToolTip toolTip = new ToolTip();
 										toolTip.Content = message;
 										toolTip.Placement = System.Windows.Controls.Primitives.PlacementMode.Top;
-										toolTip.PlacementTarget = inputElement as NumericUpDownCrtl;
+										toolTip.PlacementTarget = inputElement as NumericUpDownCtrl;
 										toolTip.Background = new SolidColorBrush(Colors.LightYellow);
 										// The tooltip is opened by hand as a warning next to the
 										// box, and closes when focus or the mouse leaves.

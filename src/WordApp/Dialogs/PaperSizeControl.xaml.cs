@@ -30,7 +30,7 @@ namespace WordApp.Dialogs
             {
                 InputValidation status = vm.Validate();
 
-                NumericUpDownCrtl errorControl = null;
+                NumericUpDownCtrl errorControl = null;
 
                 switch (status)
                 {

@@ -85,17 +85,17 @@ namespace WordApp.Dialogs
                         {
                             errorControl.Focus();
                             Keyboard.Focus(errorControl);
-                            // Only NumericUpDownCrtl fields get text selection and a tooltip.
+                            // Only NumericUpDownCtrl fields get text selection and a tooltip.
                             // Other inputs only receive focus.
-                            if (errorControl is NumericUpDownCrtl)
+                            if (errorControl is NumericUpDownCtrl)
                             {
-                                (errorControl as NumericUpDownCrtl).TextBoxCtrl.SelectAll();
+                                (errorControl as NumericUpDownCtrl).TextBoxCtrl.SelectAll();
 
                                 ToolTip tooltip = new ToolTip
                                 {
                                     Content = message,
                                     Placement = System.Windows.Controls.Primitives.PlacementMode.Top,
-                                    PlacementTarget = (errorControl as NumericUpDownCrtl).TextBoxCtrl,
+                                    PlacementTarget = (errorControl as NumericUpDownCtrl).TextBoxCtrl,
                                     Background = new SolidColorBrush(Colors.LightYellow),
                                     StaysOpen = false,
                                     IsOpen = true

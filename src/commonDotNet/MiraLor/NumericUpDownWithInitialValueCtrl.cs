@@ -4,12 +4,12 @@ using System.Windows;
 namespace MiraLor
 {
     /// <summary>
-    /// A <see cref="NumericUpDownCrtl"/> whose data context is an
+    /// A <see cref="NumericUpDownCtrl"/> whose data context is an
     /// <see cref="INumericUpDownWithInitialValueCtrlViewModel"/>. It takes its range from the view
     /// model, shows "Auto" while the view model is at its initial value, writes each value the user
     /// gives back to the view model, and has a button that runs the view model's ResetCommand.
     /// </summary>
-    public class NumericUpDownWithInitialValueCtrl : NumericUpDownCrtl
+    public class NumericUpDownWithInitialValueCtrl : NumericUpDownCtrl
     {
         public static readonly DependencyProperty AutoTextProperty =
             DependencyProperty.Register(nameof(AutoText), typeof(string), typeof(NumericUpDownWithInitialValueCtrl),

@@ -15,30 +15,30 @@ namespace MiraLor
     [TemplatePart(Name = TextBoxPartName, Type = typeof(TextBox))]
     [TemplatePart(Name = UpButtonPartName, Type = typeof(ButtonBase))]
     [TemplatePart(Name = DownButtonPartName, Type = typeof(ButtonBase))]
-    public class NumericUpDownCrtl : Control
+    public class NumericUpDownCtrl : Control
     {
         private const string TextBoxPartName = "PART_TextBox";
         private const string UpButtonPartName = "PART_UpButton";
         private const string DownButtonPartName = "PART_DownButton";
 
         public static readonly DependencyProperty ValueProperty =
-            DependencyProperty.Register(nameof(Value), typeof(double?), typeof(NumericUpDownCrtl),
+            DependencyProperty.Register(nameof(Value), typeof(double?), typeof(NumericUpDownCtrl),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValuePropertyChanged, CoerceValueProperty));
 
         public static readonly DependencyProperty MinimumProperty =
-            DependencyProperty.Register(nameof(Minimum), typeof(double), typeof(NumericUpDownCrtl),
+            DependencyProperty.Register(nameof(Minimum), typeof(double), typeof(NumericUpDownCtrl),
                 new FrameworkPropertyMetadata(0.0, OnRangeChanged));
 
         public static readonly DependencyProperty MaximumProperty =
-            DependencyProperty.Register(nameof(Maximum), typeof(double), typeof(NumericUpDownCrtl),
+            DependencyProperty.Register(nameof(Maximum), typeof(double), typeof(NumericUpDownCtrl),
                 new FrameworkPropertyMetadata(double.MaxValue, OnRangeChanged));
 
         public static readonly DependencyProperty StepProperty =
-            DependencyProperty.Register(nameof(Step), typeof(double), typeof(NumericUpDownCrtl),
+            DependencyProperty.Register(nameof(Step), typeof(double), typeof(NumericUpDownCtrl),
                 new FrameworkPropertyMetadata(1.0));
 
         public static readonly DependencyProperty UnitProperty =
-            DependencyProperty.Register(nameof(Unit), typeof(string), typeof(NumericUpDownCrtl),
+            DependencyProperty.Register(nameof(Unit), typeof(string), typeof(NumericUpDownCtrl),
                 new FrameworkPropertyMetadata(string.Empty, OnDisplayChanged));
 
         /// <summary>
@@ -46,18 +46,18 @@ namespace MiraLor
         /// binding.
         /// </summary>
         public static readonly RoutedEvent ValueChangedEvent =
-            EventManager.RegisterRoutedEvent(nameof(ValueChanged), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(NumericUpDownCrtl));
+            EventManager.RegisterRoutedEvent(nameof(ValueChanged), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(NumericUpDownCtrl));
 
         private TextBox _textBox;
         private ButtonBase _upButton;
         private ButtonBase _downButton;
 
-        static NumericUpDownCrtl()
+        static NumericUpDownCtrl()
         {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(NumericUpDownCrtl), new FrameworkPropertyMetadata(typeof(NumericUpDownCrtl)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(NumericUpDownCtrl), new FrameworkPropertyMetadata(typeof(NumericUpDownCtrl)));
             // The text box inside takes the focus; the control itself is skipped by Tab.
-            IsTabStopProperty.OverrideMetadata(typeof(NumericUpDownCrtl), new FrameworkPropertyMetadata(false));
-            FocusableProperty.OverrideMetadata(typeof(NumericUpDownCrtl), new FrameworkPropertyMetadata(true));
+            IsTabStopProperty.OverrideMetadata(typeof(NumericUpDownCtrl), new FrameworkPropertyMetadata(false));
+            FocusableProperty.OverrideMetadata(typeof(NumericUpDownCtrl), new FrameworkPropertyMetadata(true));
         }
 
         public event RoutedEventHandler ValueChanged
@@ -331,7 +331,7 @@ namespace MiraLor
 
         private static object CoerceValueProperty(DependencyObject d, object baseValue)
         {
-            var control = (NumericUpDownCrtl)d;
+            var control = (NumericUpDownCtrl)d;
             var value = (double?)baseValue;
             if (!value.HasValue)
             {
@@ -349,7 +349,7 @@ namespace MiraLor
 
         private static void OnValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var control = (NumericUpDownCrtl)d;
+            var control = (NumericUpDownCtrl)d;
             if (control._textBox != null && !control._textBox.IsKeyboardFocusWithin)
             {
                 control.UpdateText();
@@ -364,7 +364,7 @@ namespace MiraLor
 
         private static void OnDisplayChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((NumericUpDownCrtl)d).UpdateText();
+            ((NumericUpDownCtrl)d).UpdateText();
         }
     }
 }
