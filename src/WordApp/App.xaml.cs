@@ -127,7 +127,7 @@ namespace WordApp
 			return new WordDocumentCollaboration();
 		}
 
-        protected override MSFactoryCreater CreateMSFactoryCreater()
+        protected override MSFactoryCreator CreateMSFactoryCreator()
         {
             return new WordFactoryCreater();
         }

@@ -13,7 +13,7 @@ namespace MiraLor
         /// <summary>
         /// Makes the application's file menu parts.
         /// </summary>
-        MSFactoryCreater FactoryCreater { get; }
+        MSFactoryCreator FactoryCreator { get; }
 
         RecentFilesViewModel RecentFiles { get; }
 

@@ -64,7 +64,7 @@ namespace MiraLor
             return null;
         }
 
-        protected abstract MSFactoryCreater CreateMSFactoryCreater();
+        protected abstract MSFactoryCreator CreateMSFactoryCreator();
 
         protected abstract RecentFilesViewModel CreateRecentFilesViewModel();
 
@@ -111,7 +111,7 @@ namespace MiraLor
         {
             MSWindow window = CreateWindow();
             var parameters = new WindowViewModelParams(
-                CreateMSFactoryCreater(),
+                CreateMSFactoryCreator(),
                 CreateRecentFilesViewModel(),
                 new DocumentDialogService(),
                 new MessageBoxCollaborationUI(),

@@ -18,7 +18,7 @@ namespace MiraLor
     /// operations on it. A file is opened in this window while it shows no document or an
     /// untouched new one; otherwise it opens in a new instance of the application.
     /// </summary>
-    public abstract class OfficeWindowViewModel : ViewModelBase, IMSFactoryCreaterProvider
+    public abstract class OfficeWindowViewModel : ViewModelBase, IMSFactoryCreatorProvider
     {
         private OfficeDocumentViewModel document;
         private Func<IDocumentCollaborationDelegate> collaborationDelegateCreator;
@@ -43,7 +43,7 @@ namespace MiraLor
         /// <summary>
         /// The application's maker of the file menu's print and export panels.
         /// </summary>
-        public MSFactoryCreater FactoryCreater => Params?.FactoryCreater;
+        public MSFactoryCreator FactoryCreator => Params?.FactoryCreator;
 
         /// <summary>
         /// Remembers the folder of the documents last opened or saved.

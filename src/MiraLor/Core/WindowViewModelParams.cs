@@ -11,20 +11,20 @@ namespace MiraLor
     public class WindowViewModelParams : IWindowViewModelParams
     {
         public WindowViewModelParams(
-            MSFactoryCreater factoryCreater,
+            MSFactoryCreator factoryCreator,
             RecentFilesViewModel recentFiles,
             IDocumentDialogService dialogService,
             ICollaborationUI collaborationUI,
             Func<IDocumentCollaborationDelegate> collaborationDelegateCreator)
         {
-            FactoryCreater = factoryCreater;
+            FactoryCreator = factoryCreator;
             RecentFiles = recentFiles;
             DialogService = dialogService;
             CollaborationUI = collaborationUI;
             CollaborationDelegateCreator = collaborationDelegateCreator;
         }
 
-        public MSFactoryCreater FactoryCreater { get; }
+        public MSFactoryCreator FactoryCreator { get; }
 
         public RecentFilesViewModel RecentFiles { get; }
 

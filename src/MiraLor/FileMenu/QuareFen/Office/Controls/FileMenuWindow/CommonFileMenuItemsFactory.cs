@@ -69,7 +69,7 @@ namespace QuareFen.Office.Controls.FileMenuWindow
             yield return new WindowCommandFileMenuItemViewModel("Save", "miFileMenuSave", ApplicationCommands.Save);
             yield return new WindowCommandFileMenuItemViewModel("SaveAs", "miFileMenuSaveAs", ApplicationCommands.SaveAs);
 
-            MSFactoryCreater factory = FindFactoryCreater();
+            MSFactoryCreator factory = FindFactoryCreator();
             if (factory != null)
             {
                 yield return new FileMenuPageViewModel("Print", "miFileMenuPrint",
@@ -96,10 +96,10 @@ namespace QuareFen.Office.Controls.FileMenuWindow
         /// The application's maker of the print panels, given by its window view model or by the
         /// application itself; null when neither gives one.
         /// </summary>
-        private static MSFactoryCreater FindFactoryCreater()
+        private static MSFactoryCreator FindFactoryCreator()
         {
-            return ((MSApplication.Current?.WindowViewModel as IMSFactoryCreaterProvider)
-                ?? (MSApplication.Current as IMSFactoryCreaterProvider))?.FactoryCreater;
+            return ((MSApplication.Current?.WindowViewModel as IMSFactoryCreatorProvider)
+                ?? (MSApplication.Current as IMSFactoryCreatorProvider))?.FactoryCreator;
         }
 
         private static bool HasDocument()

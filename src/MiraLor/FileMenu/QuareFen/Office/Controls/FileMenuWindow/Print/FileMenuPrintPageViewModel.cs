@@ -17,12 +17,12 @@ namespace QuareFen.Office.Controls.FileMenuWindow.Print
     public class FileMenuPrintPageViewModel : ViewModelBase, IFileMenuPage
     {
         private readonly FileMenuWindowViewModel _fileMenuWindow;
-        private readonly MSFactoryCreater _factory;
+        private readonly MSFactoryCreator _factory;
         private FileMenuPrintViewModel _printViewModel;
         private UIElement _settingsView;
         private UserControl _preview;
 
-        public FileMenuPrintPageViewModel(FileMenuWindowViewModel fileMenuWindow, MSFactoryCreater factory, bool isExport)
+        public FileMenuPrintPageViewModel(FileMenuWindowViewModel fileMenuWindow, MSFactoryCreator factory, bool isExport)
         {
             _fileMenuWindow = fileMenuWindow;
             _factory = factory ?? throw new ArgumentNullException(nameof(factory));

@@ -7,7 +7,7 @@ namespace MiraLor
     /// Makes the application's own parts of the file menu's print and export to PDF panels: their
     /// view models, their settings views and their previews.
     /// </summary>
-    public abstract class MSFactoryCreater
+    public abstract class MSFactoryCreator
     {
         public abstract FileMenuPrintViewModel CreateFileMenuPrintViewModel();
 

@@ -3,8 +3,8 @@ namespace MiraLor
     /// <summary>
     /// Gives the file menu the application's maker of its print and export panels.
     /// </summary>
-    public interface IMSFactoryCreaterProvider
+    public interface IMSFactoryCreatorProvider
     {
-        MSFactoryCreater FactoryCreater { get; }
+        MSFactoryCreator FactoryCreator { get; }
     }
 }
