@@ -10,7 +10,7 @@ namespace WordApp
     /// Tips for the word processor, each pointing to a premium feature and its related-feature
     /// list.
     /// </summary>
-    public class WordTipsOfTheDay : TipsOfTheDaysBase
+    public class WordTipsOfTheDay : TipsOfTheDayBase
     {
         private readonly IRelatedFeatures relatedFeatures;
         public WordTipsOfTheDay(IRelatedFeatures relatedFeatures)

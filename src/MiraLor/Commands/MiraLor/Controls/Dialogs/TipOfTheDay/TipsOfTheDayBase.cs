@@ -7,7 +7,7 @@ namespace MiraLor.Controls.Dialogs.TipOfTheDay
     /// <summary>
     /// Base of an application's tips of the day; the application lists its tips.
     /// </summary>
-    public abstract class TipsOfTheDaysBase : ITipsOfTheDay
+    public abstract class TipsOfTheDayBase : ITipsOfTheDay
     {
         public abstract Dictionary<int, Func<TipOfTheDayViewModel>> Tips { get; }
 
