@@ -67,7 +67,7 @@ namespace Fluent
 
         private bool IsOnArrow(DependencyObject element)
         {
-            var arrow = GetTemplateChild("PART_Arrow") as DependencyObject;
+            var arrow = GetTemplateChild("PART_Arrow");
             for (DependencyObject current = element; current != null && current != this; current = System.Windows.Media.VisualTreeHelper.GetParent(current))
             {
                 if (current == arrow)

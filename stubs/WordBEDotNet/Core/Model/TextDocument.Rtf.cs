@@ -69,7 +69,7 @@ namespace quarefen.wordbe.Model
                         i++;
                         if (next == '\'' && i + 2 < rtf.Length)
                         {
-                            Add(text, skipping, ref skipAfterUnicode, (char)Encoding.GetEncoding(1252).GetChars(new[] { byte.Parse(rtf.Substring(i + 1, 2), NumberStyles.HexNumber) })[0]);
+                            Add(text, skipping, ref skipAfterUnicode, Encoding.GetEncoding(1252).GetChars(new[] { byte.Parse(rtf.Substring(i + 1, 2), NumberStyles.HexNumber) })[0]);
                             i += 2;
                         }
                         else if (next == '\\' || next == '{' || next == '}')
