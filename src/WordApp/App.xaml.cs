@@ -129,7 +129,7 @@ namespace WordApp
 
         protected override MSFactoryCreator CreateMSFactoryCreator()
         {
-            return new WordFactoryCreater();
+            return new WordFactoryCreator();
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace WordApp
     /// Supplies the word-processor views and view models for the shared print and PDF-export panels
     /// in the file menu.
     /// </summary>
-    public class WordFactoryCreater : MiraLor.MSFactoryCreator
+    public class WordFactoryCreator : MiraLor.MSFactoryCreator
     {
         /// <summary>
         /// Resolved on every read, so each preview gets whichever document is current when the
