@@ -104,13 +104,9 @@ namespace WordApp.Views
                 ViewModel.CreateShapeViaDrag();
 
                 e.Handled = true;
+            }
 
-                this.HasCaptureMouse = false;
-            }
-            else
-            {
-                this.HasCaptureMouse = false;
-            }
+            this.HasCaptureMouse = false;
         }
 
         protected override void OnMouseWheel(MouseWheelEventArgs e)
