@@ -20,11 +20,10 @@ namespace WordApp.DocProperties
             {
                 if (_valueGetter != null)
                 {
-                    // Null only unsets when CanUnsetValue; otherwise null is passed to
-                    // FontListItemToEditFont.
+                    // Null only unsets when CanUnsetValue; otherwise it leaves the font as it is.
                     if (value == null && CanUnsetValue)
                         _valueGetter.unsetValue();
-                    else
+                    else if (value != null)
                         _valueGetter.setValue(FontListItemToEditFont(value));
                 }
 
