@@ -299,8 +299,9 @@ namespace WordApp.WebView
         }
 
         /// <summary>
-        /// Returns (-1, -1) when there is no cursor. Note that the viewport origin is subtracted
-        /// here, not added.
+        /// Returns (-1, -1) when there is no cursor. The presentation reports the point in viewport
+        /// pixels; it is converted to IPs and shifted by the viewport origin into whole-view
+        /// coordinates.
         /// </summary>
         protected override Point GetSelectedTableBorderPositionInWholeView(Cursor cursor)
         {
@@ -309,7 +310,7 @@ namespace WordApp.WebView
                 WBEPoint pos = this._webModel.getSelectedTableBorderPositonInViewPort(cursor);
                 Point p = new Point(pos.x(), pos.y());
                 p = this.pixelsAndIPs.pixelsToIP(p);
-                p.Offset(-Viewport.Left, -Viewport.Top);
+                p.Offset(Viewport.Left, Viewport.Top);
                 return p;
             }
 

@@ -102,11 +102,11 @@ namespace quarefen.wordbe
         }
 
         /// <summary>
-        /// Where the table border under a cursor is, in pixels of the whole view.
+        /// Where the table border under a cursor is, in pixels from the viewport's corner.
         /// </summary>
         public WBEPoint getSelectedTableBorderPositonInViewPort(Cursor cursor)
         {
-            return TableBorderPosition(cursor, new Point(0, 0));
+            return TableBorderPosition(cursor, new Point(Viewport.X / Scale, Viewport.Y / Scale));
         }
 
         public float getTableBorderMinMove(Cursor cursor)
